@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no content beyond the base page.
+/// </summary>
+public class ActivePage2 : UIPageBase 
+{
+    public ActivePage2()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Holds CampId only.
+/// </summary>
+public class BuildInfo
+{
+    public int CampId;
+}

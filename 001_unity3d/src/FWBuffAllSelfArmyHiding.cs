@@ -1,0 +1,41 @@
+/// <summary>
+/// Tower-held buff that, when applied, hands out a hiding buff aimed at armies; the holder itself
+/// is never hidden.
+/// </summary>
+public class FWBuffAllSelfArmyHiding : FWBuffBase
+{
+    public int TotalTime { get; set; }
+
+    public FWBuffAllSelfArmyHiding()
+    {
+        BuffCategory = FWBuffCategory.PersistentBuffAffectedOthers;
+        TargetType = FWEntityType.Tower;
+    }
+
+    public override System.Collections.Generic.List<FWBuffBase> Apply()
+    {
+        // A new child buff is built on each call, so several armies never share one instance; the
+        // category flips to BuffAffectedSelf for the receiver.
+        FWBuffArmyHiding tmpBuff = new FWBuffArmyHiding
+        {
+            TotalTime = TotalTime,
+            BuffCategory = FWBuffCategory.BuffAffectedSelf,
+            TargetType = FWEntityType.Army
+        };
+
+        System.Collections.Generic.List<FWBuffBase> list = new System.Collections.Generic.List<FWBuffBase>();
+        list.Add(tmpBuff);
+        return list;
+    }
+
+    public override FWBuffBase Clone()
+    {
+        FWBuffAllSelfArmyHiding tmpClone = new FWBuffAllSelfArmyHiding
+        {
+            TotalTime = TotalTime,
+            BuffCategory = BuffCategory,
+            TargetType = TargetType
+        };
+        return tmpClone;
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Key for the building tables. As a struct, it compares equal only when all four values match.
+/// </summary>
+[Serializable]
+public struct FWBuildIndex
+{
+    [SerializeField]
+    public BuildType BuildType { get; set; }
+    [SerializeField]
+    public int Page { get; set; }
+    [SerializeField]
+    public int StageId { get; set; }
+    [SerializeField]
+    public int Level { get; set; }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using IxleMex;
+
+/// <summary>
+/// Page with no behaviour of its own beyond UIPageBase.
+/// </summary>
+public class Main : UIPageBase
+{
+	// Use this for initialization
+	void Start () 
+	{
+
+	}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class PVPLoseGuide : MonoBehaviour {
+
+    public GameObject UIAnimation;
+    public PVPManager pvpmanager;
+    void Start () {
+        UIAnimation.SetActive(false);
+        // The listener is added in Start but removed in OnDisable, so a disable and re-enable
+        // leaves it unregistered.
+        Messenger.AddListener<bool>(FWEventType.U2U_ShowPVPLoseGuide, ShowAni);
+    }
+
+    void OnDisable()
+    {
+        Messenger.RemoveListener<bool>(FWEventType.U2U_ShowPVPLoseGuide, ShowAni);
+       
+    }
+
+    void ShowAni(bool isactive)
+    {
+        UIAnimation.SetActive(isactive);
+
+        if (pvpmanager != null)
+        {
+            // Keeps the manager's flag in step with the animation's visibility.
+            pvpmanager.showLoseGuideAni = isactive;
+        }
+    }
+}
