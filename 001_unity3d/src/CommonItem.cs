@@ -1,5 +1,4 @@
 using UnityEngine;
-using IxleMex;
 
 /// <summary>
 /// Package slot showing one item's icon and count. A click broadcasts the item id and its data.

@@ -104,7 +104,10 @@ public class FWPackage
 public class FWProtocol
 {
 	public const UInt32 FW_CS_DELAY_SYN = 1;
+	public const UInt32 FW_PING = 1;
 	public const UInt32 FW_CS_LOGIN = 2;
+	public const UInt32 FW_PLAYER_LOGIN = 2;
+	public const UInt32 FW_SC_REPLY_LOGIN = 2;
 	public const UInt32 FW_SC_REPLY_MESSAGE = 3;
 	public const UInt32 FW_CS_GET_USER_STATE = 4;
 	public const UInt32 FW_CS_CREATE_GAME = 5;
@@ -112,7 +115,9 @@ public class FWProtocol
 	public const UInt32 FW_CS_INVITE_GAME = 7;
 	public const UInt32 FW_CS_JOIN_GAME = 8;
 	public const UInt32 FW_CS_NOTIFY_JOIN_GAME = 9;
+	public const UInt32 FW_SC_NOTIFY_JOIN_GAME = 9;
 	public const UInt32 FW_CS_START_GAME = 16;
+	public const UInt32 FW_SC_START_GAME = 16;
 	public const UInt32 FW_P_TOWER_EVENT = 0x0100;
 	public const UInt32 FW_P_ARMY_EVENT = 0x0200;
 	public const UInt32 FW_P_GAME_EVENT = 0x0300;

@@ -55,7 +55,7 @@ public class FWAchPveWipeOutAllEnemiesBySelf : FWAchievementBase
                 TowerEntity entity = ga.GetComponent<TowerEntity>();
                 // preFaction is the owner before the capture; taking a tower that no one owned
                 // does not count.
-                if (entity.towerInfo.faction != FWUIFactionColor.Blue && entity.towerInfo.preFaction != FWUIFactionColor.None)
+                if (entity.towerInfo.faction != FWUIFactionColor.Blue && entity.towerInfo.preFaction != FWUIFactionColor.Colourless)
                 {
                     List<GameObject> list = TowersManager.GetInstance().GetTowersforFaction(entity.towerInfo.preFaction);
                     if (list == null || list.Count == 0)

@@ -288,15 +288,15 @@ public class FWNetworkManager
 							// If the server sends a mode not listed below, the game starts in
 							// Normal mode.
 							FWUIGameMode gameMode = FWUIGameMode.Normal;
-							if (startGame.Mode == Login.GameMode.CLASSIC)
+							if (startGame.Mode == Login.GameMode.Normal)
 							{
 								gameMode = FWUIGameMode.Normal;
 							}
-							if (startGame.Mode == Login.GameMode.SCORE)
+							if (startGame.Mode == Login.GameMode.Score)
 							{
 								gameMode = FWUIGameMode.Score;
 							}
-							if (startGame.Mode == Login.GameMode.SEIZE)
+							if (startGame.Mode == Login.GameMode.Seize)
 							{
 								gameMode = FWUIGameMode.Seize;
 							}
@@ -383,22 +383,22 @@ public class FWNetworkManager
 				Messenger.Broadcast<long, long, List<FWUIGameResultItem>>(FWEventType.N2G_GameOver, gameEvent.startTime, gameEvent.endTime, listUser);
 				break;
 			}
-			case FWProtoPackage.GameEventType.Disconnected:
+			case FWProtoPackage.GameEventType.UserDisconnected:
 			{
 				Messenger.Broadcast<int, int>(FWEventType.N2G_UserDisconnected, gameEvent.targetUserId, gameEvent.mainUserId);
 				break;
 			}
-			case FWProtoPackage.GameEventType.Surrender:
+			case FWProtoPackage.GameEventType.UserSurrender:
 			{
 				Messenger.Broadcast<int, int>(FWEventType.N2G_UserSurrender, gameEvent.targetUserId, gameEvent.mainUserId);
 				break;
 			}
-			case FWProtoPackage.GameEventType.ExitGame:
+			case FWProtoPackage.GameEventType.UserExitGame:
 			{
 				Messenger.Broadcast<int, int>(FWEventType.N2G_UserExitGame, gameEvent.targetUserId, gameEvent.mainUserId);
 				break;
 			}
-			case FWProtoPackage.GameEventType.UpdateGameUsers:
+			case FWProtoPackage.GameEventType.RefreshUserModeScore:
 			{
 				Messenger.Broadcast<List<User.UserInformation>>(FWEventType.N2G_UpdateGameUserInfo, gameEvent.userModeScores	);
 				break;
@@ -410,12 +410,12 @@ public class FWNetworkManager
 	{
 		switch(runeEvent.eventType)
 		{
-			case FWProtoPackage.RuneEventType.NextProductionCountDown:
+			case FWProtoPackage.RuneEventType.StartRefreshCountDown:
 			{
 				Messenger.Broadcast<int>(FWEventType.N2G_RuneStartRefresh, runeEvent.countDown);
 				break;
 			}
-			case FWProtoPackage.RuneEventType.HasProduction:
+			case FWProtoPackage.RuneEventType.ProductionRune:
 			{
 				Messenger.Broadcast<int>(FWEventType.N2G_RuneProduction, runeEvent.runeType);
 				break;
@@ -434,7 +434,7 @@ public class FWNetworkManager
 	{
 		switch(petEvent.eventType)
 		{
-			case FWProtoPackage.PETEventType.RefreshSkill:
+			case FWProtoPackage.PETEventType.UpdateFury:
 			{
 				List<FWUIPetFury> listFurys = new List<FWUIPetFury>();
 				foreach (FWProtoPackage.PetEvent.Fury fury in petEvent.listFury)
@@ -446,7 +446,7 @@ public class FWNetworkManager
 				break;
 			}
 			
-			case FWProtoPackage.PETEventType.ResultReleaseSkill:
+			case FWProtoPackage.PETEventType.ReleaseSkill:
 			{
 				FWUIPetSkillResult skillResult = new FWUIPetSkillResult(petEvent.skillResult);
 				Messenger.Broadcast<FWUIPetSkillResult>(FWEventType.N2G_PetReleaseSkill, skillResult);
@@ -495,7 +495,7 @@ public class FWNetworkManager
 				{
 					Logs.Log(this, "TowerEventType.Dispatch && bHasSync");
 					bLog = true;
-					HandleTowerChildEvent(FWProtoPackage.TowerEventType.Sync, towerEvent);
+					HandleTowerChildEvent(FWProtoPackage.TowerEventType.SyncTowerAll, towerEvent);
 					bHasSync = false;
 					bLog = false;
 				}
@@ -506,7 +506,7 @@ public class FWNetworkManager
 			// sync-only packet, this is the only handler that runs.
 			if (bHasSync)
 			{
-				HandleTowerChildEvent(FWProtoPackage.TowerEventType.Sync, towerEvent);
+				HandleTowerChildEvent(FWProtoPackage.TowerEventType.SyncTowerAll, towerEvent);
 			}
 		}
 		else
@@ -639,7 +639,7 @@ public class FWNetworkManager
 		Login.JoinGame joinGame = new Login.JoinGame();
 		joinGame.GameSessionID = gameSessionId;
 		joinGame.UserID = userData.id;
-		joinGame.Type = joinType;
+		joinGame.Type = (Login.JoinGame.JoinType)joinType;
 		joinGame.InviteUserID = inviteUserId;
 		tcpClient.SendPackage<Login.JoinGame>(FWProtocol.FW_CS_JOIN_GAME, joinGame);
 	}
@@ -652,7 +652,7 @@ public class FWNetworkManager
 		FWUIUserData userData = FWUserManager.GetInstance().GetUserData();
 		FWProtoPackage.GameEvent gameEvent = new FWProtoPackage.GameEvent();
 		gameEvent.userId = userData.id;
-		gameEvent.eventType = FWProtoPackage.GameEventType.Surrender;
+		gameEvent.eventType = FWProtoPackage.GameEventType.UserSurrender;
 		if (_gameSessionId > 0)
 		{
 			gameEvent.gameSessionID = _gameSessionId;
@@ -667,7 +667,7 @@ public class FWNetworkManager
 		{
 			FWProtoPackage.GameEvent gameEvent = new FWProtoPackage.GameEvent();
 			gameEvent.userId = userData.id;
-			gameEvent.eventType = FWProtoPackage.GameEventType.ExitGame;
+			gameEvent.eventType = FWProtoPackage.GameEventType.UserExitGame;
 			if (_gameSessionId > 0)
 			{
 				gameEvent.gameSessionID = _gameSessionId;

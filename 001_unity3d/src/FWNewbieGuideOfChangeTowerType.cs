@@ -232,10 +232,10 @@ public class FWNewbieGuideOfChangeTowerType : FWNewbieGuideBase
 			};
 			
 			int i = 0;
-			// Fills the two icon slots with every tower type except the current one and GodTower.
+			// Fills the two icon slots with every tower type except the current one and Rune.
 			// More than two such types would overrun the list.
 			foreach (FWUITowerType type in Enum.GetValues(typeof(FWUITowerType))) {
-				if (type != towerInfo.type && type != FWUITowerType.GodTower) {
+				if (type != towerInfo.type && type != FWUITowerType.Rune) {
 					dataDict.Add (type, datas [i]);
 					i++;
 				}

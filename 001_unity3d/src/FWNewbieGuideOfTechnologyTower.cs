@@ -92,7 +92,7 @@ public class FWNewbieGuideOfTechnologyTower : FWNewbieGuideBase
             TowerEntity tower = tower8.GetComponent<TowerEntity>();
             if (tower != null)
             {
-                while (tower.towerInfo.faction == FWUIFactionColor.None)
+                while (tower.towerInfo.faction == FWUIFactionColor.Colourless)
                 {
                     yield return new WaitForSeconds(.1f);
                 }

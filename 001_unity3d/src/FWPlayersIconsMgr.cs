@@ -1,5 +1,4 @@
 using UnityEngine;
-using JsonFx;
 using System;
 
 using System.Collections.Generic;
@@ -334,7 +333,7 @@ public class FWPlayersIconsMgr : MonoBehaviour {
                     if (_warManager != null && _warManager.GetUserData(userdata.id) != null && icoPair.Value.flagcolor == _warManager.GetUserData(userdata.id).faction) {
                         // Only the first rune in the list is shown, and its countdown is the
                         // configured EffectTime for that rune type. Any other type leaves it at 0.
-                        if( icoPair.Value.flagcolor !=  FWUIFactionColor.None &&  userdata.ListRune != null && userdata.ListRune.Count > 0) {
+                        if( icoPair.Value.flagcolor !=  FWUIFactionColor.Colourless &&  userdata.ListRune != null && userdata.ListRune.Count > 0) {
                             float countDown = 0;
                             switch(userdata.ListRune [0]) {
                             case RuneType.Attack:

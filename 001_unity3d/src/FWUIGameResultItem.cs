@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using FWProtoPackage;
 using ServerIPC;
-using UMGameAnalyticsLibForAndroid;
 /// <summary>
 /// 游戏结果中角色玩家的数据
 /// </summary>

@@ -4,15 +4,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-using FWEvent;
 using Login;
 using FWProtoPackage;
-using JsonFx.Json;
 using com.xd.FieldWarsEnterprise.msdk.unity3d;
 using com.xd.FieldWarsEnterprise.Active.unity3d;
 using Ionic.Zlib;
 using User;
-using FieldWarsMsdkFramework;
 
 
 public class GameController : MonoBehaviour , NoticePage.INoticePage{

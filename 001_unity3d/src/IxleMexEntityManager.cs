@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Lazily created process-wide registry that indexes entities both by id and by type.

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
 using System.Text;
-using Message;
 
 /// <summary>
 /// 描述：PVE、PVP战斗界面之上的提示

@@ -1,5 +1,4 @@
 using UnityEngine;
-using IxleMex;
 
 /// <summary>
 /// Page with no behaviour of its own beyond UIPageBase.

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using FW_Define;
 using System.Collections.Generic;
 
 public class MainMenu : UIPageBase 

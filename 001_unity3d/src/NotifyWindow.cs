@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.gallaro.MsgEvents;
 
 /// <summary>
 /// Prompt for a join-game notification; accept or refuse is forwarded to UIManager, and an

@@ -51,7 +51,7 @@ public partial class PVEAIController : MonoBehaviour
                     TowerFightingFireLevel towerType = TowerFightingFireLevel.NoFire;
                     int towerlost = 0;
                     // This comparison also has a side effect: while the sort runs, it records in
-                    // targetTower the tower with the highest fire level of at least Level_2.
+                    // targetTower the tower with the highest fire level of at least FireLevel2.
                     // Because the test uses >=, on equal fire level the tower seen last by the
                     // sort wins. That makes the choice depend on the sort's comparison order, not
                     // only on the data.
@@ -66,14 +66,14 @@ public partial class PVEAIController : MonoBehaviour
                         // The targetTower != tower1 check stops a tower from re-recording itself.
                         // The lambda captures targetTower, towerType and towerlost by reference,
                         // so these writes are visible after Sort returns.
-                        if (targetTower != tower1 && tower1Entity._firelevel >= TowerFightingFireLevel.Level_2 && tower1Entity._firelevel >= towerType)
+                        if (targetTower != tower1 && tower1Entity._firelevel >= TowerFightingFireLevel.FireLevel2 && tower1Entity._firelevel >= towerType)
                         {
                             towerType = tower1Entity._firelevel;
                             towerlost = tower1Entity.GetLostSoldierCount();
                             targetTower = tower1;
                         }
 
-                        if (targetTower != tower2 && tower2Entity._firelevel >= TowerFightingFireLevel.Level_2 && tower2Entity._firelevel >= towerType)
+                        if (targetTower != tower2 && tower2Entity._firelevel >= TowerFightingFireLevel.FireLevel2 && tower2Entity._firelevel >= towerType)
                         {
                             towerType = tower2Entity._firelevel;
                             towerlost = tower2Entity.GetLostSoldierCount();

@@ -248,7 +248,7 @@ public partial class PVEAIController:MonoBehaviour
 		{
 			fromTower = fromTowerList[i];
 			tempCtrl = fromTower.GetComponent<TowerEntity>();
-			if (tempCtrl.towerInfo.type != FWUITowerType.CannonTower)
+			if (tempCtrl.towerInfo.type != FWUITowerType.AttackTower)
 			{
 				fromTowerList.RemoveAt(i);
 				// Stepping i back keeps the element that slid into the removed slot from being
@@ -477,11 +477,11 @@ public partial class PVEAIController:MonoBehaviour
 			//当炮塔兵力满足升级条件并且未处于升级状态
 			needCount = pveManager.GetTowerUpgradeNeedSoldierCount(towerCtrl.towerInfo);
 			// Every condition must hold. The tower must be a cannon, not already queued or
-			// upgrading, below Elite, and holding at least the soldiers the upgrade needs.
-			if(towerCtrl.towerInfo.type == FWUITowerType.CannonTower 
+			// upgrading, below TowerLevel_4, and holding at least the soldiers the upgrade needs.
+			if(towerCtrl.towerInfo.type == FWUITowerType.AttackTower 
 			   && !towerCtrl.willUpgrade
 			   && ((towerCtrl.towerInfo.state & FWUITowerState.Upgrading) == FWUITowerState.None)
-			   && towerCtrl.towerInfo.level < FWUITowerLevel.Elite
+			   && towerCtrl.towerInfo.level < FWUITowerLevel.TowerLevel_4
 			   && needCount <= towerCtrl.towerInfo.soldierCount)
 			{
 				// Random.Range with ints excludes the upper bound, so the multiplier is 1–4 and

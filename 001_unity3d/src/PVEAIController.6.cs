@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MainUI;
 using UnityEngine;
 using System;
 

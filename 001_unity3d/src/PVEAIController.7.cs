@@ -105,11 +105,11 @@ public partial class PVEAIController : MonoBehaviour {
                 towerCtrl = tower.GetComponent<TowerEntity>();
                 needCount = pveManager.GetTowerUpgradeNeedSoldierCount(towerCtrl.towerInfo);
                 // A tower is upgraded only if it is not an attack tower, has no upgrade already
-                // scheduled or running, is below Building3, and holds at least the soldiers the
+                // scheduled or running, is below TowerLevel_3, and holds at least the soldiers the
                 // upgrade needs.
                 if(towerCtrl.towerInfo.type != FWUITowerType.AttackTower && 
                     !towerCtrl.willUpgrade && (towerCtrl.towerInfo.state & FWUITowerState.Upgrading) == 0 
-                    && towerCtrl.towerInfo.level < FWUITowerLevel.Building3 && needCount <= towerCtrl.towerInfo.soldierCount){
+                    && towerCtrl.towerInfo.level < FWUITowerLevel.TowerLevel_3 && needCount <= towerCtrl.towerInfo.soldierCount){
                     // Random.Range with int arguments excludes the upper bound, so this gives 1 to
                     // 4. The delay is therefore 5, 10, 15 or 20.
                     int delayTime = 5 * Random.Range(1,5);

@@ -582,8 +582,8 @@ public partial class PVEAIController : MonoBehaviour
             // from starting a second delayed upgrade for the same tower.
             if (!towerCtrl.willUpgrade)
             {
-                // Towers that are already upgrading, or are at LEVEL_4 or above, are skipped.
-                if ((towerCtrl.towerInfo.state & FWUITowerState.Upgrading) == 0 && towerCtrl.towerInfo.level < FWUITowerLevel.LEVEL_4)
+                // Towers that are already upgrading, or are at TowerLevel_4 or above, are skipped.
+                if ((towerCtrl.towerInfo.state & FWUITowerState.Upgrading) == 0 && towerCtrl.towerInfo.level < FWUITowerLevel.TowerLevel_4)
                 {
                     if (needCount <= towerCtrl.towerInfo.soldierCount)
                     {

@@ -115,11 +115,11 @@ public partial class PVEAIController : MonoBehaviour {
 	void StartAIOfLevel7() {
 		// 自动升级
 		List<int> towerAttackType = new List<int>();
-		towerAttackType.Add((int)FWUITowerType.Towe_EliteSoldier);
-		towerAttackType.Add((int)FWUITowerType.Tower_HolyGhost);
-		towerAttackType.Add((int)FWUITowerType.Tower_UndeadSentry);
-		towerAttackType.Add((int)FWUITowerType.Tower_FireSniper);
-		towerAttackType.Add((int)FWUITowerType.Tow_SoldierAttack1);
+		towerAttackType.Add((int)FWUITowerType.AttackTower);
+		towerAttackType.Add((int)FWUITowerType.AttackTower);
+		towerAttackType.Add((int)FWUITowerType.AttackTower);
+		towerAttackType.Add((int)FWUITowerType.AttackTower);
+		towerAttackType.Add((int)FWUITowerType.AttackTower);
 		StartCoroutine(TowersAutoUpgrade(0, 0, null, towerAttackType, 99999, 4, 1f));
 
 		Invoke("AI1ForLevel6", 2);

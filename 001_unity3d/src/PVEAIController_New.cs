@@ -1,12 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ce_hz;
-using ml_hz;
-using ui_hz.game;
-using ui_hz.server;
-using ui_hz.base_;
-using ui_hz.frame;
 
 public partial class PVEAIController {
 	private void Level_18TowersAttack () {

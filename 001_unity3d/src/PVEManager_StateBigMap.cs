@@ -190,7 +190,7 @@ public class PVEManager_StateBigMap : PVEState<PVEManager>,AchievementPage.IAchi
         loadingPage.transform.parent = GameObject.Find("UI Root").transform;
         loadingPage.transform.localScale = Vector3.one;
         loadingPage.transform.localPosition = Vector3.zero;
-        loadingPage.GetComponent<LoadingPage>().Show(true);
+        loadingPage.GetComponent<LoginLogo>().Show(true);
 
         System.Collections.Generic.Dictionary<string, object> dic =
             new System.Collections.Generic.Dictionary<string, object>();

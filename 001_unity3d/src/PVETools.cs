@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
 using System;
-using com.u3d.bases.debug;
 
 /// <summary>
 /// PVE工具类

@@ -126,7 +126,7 @@ public class PVPAIController : MonoBehaviour
             foreach (GameObject go in listMyTowers)
             {
                 FWTower_Dynamic towerData = go.GetComponent<TowerEntity>().towerInfo;
-                if (towerData.type == FWUITowerType.TowerType_Fixed)
+                if (towerData.type == FWUITowerType.ProducationTower)
                 {
                     Messenger.Broadcast<GameObject>(FWEventType.UserAction_Upgrade, go);
                 }
@@ -773,9 +773,9 @@ public class PVPAIController : MonoBehaviour
                         if (dispatchTower == go)
                             continue;
                         FWTower_Dynamic dispatchTowerData = dispatchTower.GetComponent<TowerEntity>().towerInfo;
-                        // Only an idle, fixed, level-4 tower above 20% stock may help. The first
+                        // Only an idle, production, level-4 tower above 20% stock may help. The first
                         // one found within range is used.
-                        if (dispatchTowerData.type == FWUITowerType.TowerType_Fixed
+                        if (dispatchTowerData.type == FWUITowerType.ProducationTower
                             && dispatchTowerData.level == FWUITowerLevel.TowerLevel_4
                             && dispatchTower.GetComponent<TowerEntity>().GetSoldierStockPercent() > 0.2f
                             && !dispatchTowerData.IsFighting()

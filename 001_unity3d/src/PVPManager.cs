@@ -456,7 +456,7 @@ public class PVPManager : WarManager {
                                             // negated both for the soldier change and for the red
                                             // number that floats up.
                                             tower.ChangeSoldierCount(-item.changeCount*1, false);
-                                            tower.PlayAnimationforAttack(TowerFightingFireLevel.SmokeFire3);
+                                            tower.PlayAnimationforAttack(TowerFightingFireLevel.FireLevel_3);
                                             tower.PlayTowerUpCountAnimation(item.changeCount*-1, Color.red, 1.5f);
                                             // The attack effect stops after 2 seconds. The tower
                                             // is checked again because it may have been destroyed
@@ -811,7 +811,7 @@ public class PVPManager : WarManager {
 			loadingPanel.transform.localScale = Vector3.one;
 			loadingPanel.transform.localPosition = Vector3.zero;
 
-            loadingPanel.GetComponent<LoadingPage>().Show(true);
+            loadingPanel.GetComponent<LoginLogo>().Show(true);
 		}
     }
 	

@@ -5,11 +5,11 @@ public class PVPShowSupplyFX : MonoBehaviour {
     /// Spawns a coloured halo at the pickup point for 4s. It is black when the supply was not
     /// obtained, and returns null if the prefab fails to load.
     /// </summary>
-    public static GameObject Show(Vector3 pos, bool isGet, FWUIFactionColor color = FWUIFactionColor.None)
+    public static GameObject Show(Vector3 pos, bool isGet, FWUIFactionColor color = FWUIFactionColor.Colourless)
     {
         GameObject fx = Instantiate(Resources.Load("Game/ParticleEffects/PVPShowSupplyFX")) as GameObject;
         if (fx != null) {
-            // With None or any other colour the name stays at the bare prefix.
+            // With Colourless or any other colour the name stays at the bare prefix.
             string spriteName = "Sprite_war_HaloBuff_";
             switch(color) {
                 case FWUIFactionColor.Blue:

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using IxleMex;
 using System.Linq;
 
 /// <summary>

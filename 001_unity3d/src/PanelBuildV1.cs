@@ -1,5 +1,4 @@
 using UnityEngine;
-using CEvent;
 
 /// <summary>
 /// Empty behaviour; it only gives a panel object a component of this type.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using IxleMex;
 
 /// <summary>
 /// Shows total combat power on this object's UILabel and refreshes it after every build response,

@@ -58,12 +58,12 @@ public class Tower
 
     public bool IsModeScore()
     {
-        return (_mode & (int)ModeType.MT_Score) > 0;
+        return (_mode & (int)eTowerMode.Score) > 0;
     }
 
     public bool IsModeSeize()
     {
-        return (_mode & (int)ModeType.MT_Seize) > 0;
+        return (_mode & (int)eTowerMode.Seize) > 0;
     }
 
     public bool IsChanging()

@@ -100,7 +100,7 @@ public class FWTower_Dynamic
     {
         // state is a set of bit flags, so a tower can be upgrading, converting, sinking,
         // dispatching and fighting all at once.
-        if (((int)state & (int)FWUITowerState.IsUpgrading) > 0 || ((int)state & (int)FWUITowerState.IsConverting) > 0) {
+        if (((int)state & (int)FWUITowerState.Upgrading) > 0 || ((int)state & (int)FWUITowerState.ChangTyping) > 0) {
             return true;
         }
         return false;
@@ -108,7 +108,7 @@ public class FWTower_Dynamic
 
     public bool IsSinking()
     {
-        if (((int)state & (int)FWUITowerState.IsSinking) > 0) {
+        if (((int)state & (int)FWUITowerState.Sinking) > 0) {
             return true;
         }
         return false;
@@ -116,11 +116,11 @@ public class FWTower_Dynamic
 
     public bool IsDispatching()
     {
-        return ((int)state & (int)FWUITowerState.IsDispatching) > 0;
+        return ((int)state & (int)FWUITowerState.Dispatching) > 0;
     }
     public bool IsFighting()
     {
-        return ((int)state & (int)FWUITowerState.IsEncountering) > 0;
+        return ((int)state & (int)FWUITowerState.Fighting) > 0;
     }
 
     //Function

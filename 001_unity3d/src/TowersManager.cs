@@ -600,7 +600,7 @@ public class TowersManager
 				 
 						// Colorless factions are skipped in PVE. In 2v2 PVE, Blue and Green share
 						// one pooled list and every other colour shares the Yellow and Red pool.
-						if(faction != FWUIFactionColor.Colorless)
+						if(faction != FWUIFactionColor.Colourless)
 						{
 							// This cast assumes the war manager is a PVEManager whenever the game
 							// type is PVE.
@@ -708,7 +708,7 @@ public class TowersManager
 	{
 		List<FWUIFactionColor> listFaction = new List<FWUIFactionColor>();
 		foreach (KeyValuePair<FWUIFactionColor,List<GameObject>> kvp in dicFactionTowers) {
-			if(ignoreColorless && kvp.Key == FWUIFactionColor.Colorless)
+			if(ignoreColorless && kvp.Key == FWUIFactionColor.Colourless)
 			{
 				continue;
 			}
@@ -731,7 +731,7 @@ public class TowersManager
 	{
 		List<FWUIFactionColor> listFaction = new List<FWUIFactionColor>();
 		foreach (KeyValuePair<FWUIFactionColor,List<GameObject>> kvp in dicFactionTowers) {
-			if(kvp.Key == FWUIFactionColor.Colorless)
+			if(kvp.Key == FWUIFactionColor.Colourless)
 			{
 				continue;
 			}
@@ -761,7 +761,7 @@ public class TowersManager
 	{
 		List<FWUIFactionColor> listFaction = new List<FWUIFactionColor>();
 		foreach (KeyValuePair<FWUIFactionColor,List<GameObject>> kvp in dicFactionTowers) {
-			if(kvp.Key == FWUIFactionColor.Colorless)
+			if(kvp.Key == FWUIFactionColor.Colourless)
 			{
 				continue;
 			}
@@ -962,7 +962,7 @@ public class TowersManager
 		if (dicFactionTowers != null && dicFactionTowers.Count > 0) {
 			foreach(FWUIFactionColor kvpFaction in dicFactionTowers.Keys)
 			{
-				if (kvpFaction == FWUIFactionColor.Colorless)
+				if (kvpFaction == FWUIFactionColor.Colourless)
 				{
 					continue;
 				}
@@ -1007,7 +1007,7 @@ public class TowersManager
 		// The faction's own list is returned live and the friend's towers are appended to it in
 		// place. Each refresh therefore grows the stored list of this faction.
 		List<GameObject> technologyTowers = GetTechnologyTowers(faction);
-		if (friendFaction != faction && friendFaction != FWUIFactionColor.Colorless) {
+		if (friendFaction != faction && friendFaction != FWUIFactionColor.Colourless) {
 			List<GameObject> technologyTowersFriend = GetTechnologyTowers (friendFaction);
 			if (technologyTowersFriend != null) {
 				if (technologyTowers != null) {

@@ -251,7 +251,7 @@ public class UIManager
         panelAuthorize_.transform.parent = _UIRoot.transform;
         panelAuthorize_.transform.localScale = Vector3.one;
         panelAuthorize_.transform.localPosition = Vector3.zero;
-        LoadingPage loadingPage = panelAuthorize_.GetComponent<LoadingPage>();
+        LoginLogo loadingPage = panelAuthorize_.GetComponent<LoginLogo>();
         loadingPage.Show (hasAuthored);
     }
 
@@ -308,7 +308,7 @@ public class UIManager
     {
         removeMaskLayer ();
         if (panelAuthorize_ != null) {
-            panelAuthorize_.GetComponent<LoadingPage>().Remove(null);
+            panelAuthorize_.GetComponent<LoginLogo>().Remove(null);
             panelAuthorize_ = null;
         }
         
@@ -351,7 +351,7 @@ public class UIManager
     private void openMainPanel(HomePanelState state)
     {
         if (panelAuthorize_ != null) {
-            panelAuthorize_.GetComponent<LoadingPage>().Remove(null);
+            panelAuthorize_.GetComponent<LoginLogo>().Remove(null);
             panelAuthorize_ = null;
         }
         if (panelMainHome_ == null)
@@ -367,7 +367,7 @@ public class UIManager
     private void openMainPanelWith1v1Matching()
     {
         if (panelAuthorize_ != null) {
-            panelAuthorize_.GetComponent<LoadingPage>().Remove(null);
+            panelAuthorize_.GetComponent<LoginLogo>().Remove(null);
             panelAuthorize_ = null;
         }
         if (panelMainHome_ == null)
@@ -384,7 +384,7 @@ public class UIManager
     private void openMainPanelWithBuilding()
     {
         if (panelAuthorize_ != null) {
-            panelAuthorize_.GetComponent<LoadingPage>().Remove(null);
+            panelAuthorize_.GetComponent<LoginLogo>().Remove(null);
             panelAuthorize_ = null;
         }
         if (panelMainHome_ == null)
@@ -400,7 +400,7 @@ public class UIManager
     private void openMainPanelWithActive()
     {
         if (panelAuthorize_ != null) {
-            panelAuthorize_.GetComponent<LoadingPage>().Remove(null);
+            panelAuthorize_.GetComponent<LoginLogo>().Remove(null);
             panelAuthorize_ = null;
         }
         if (panelMainHome_ == null)

@@ -72,7 +72,7 @@ public class UINotifyJoinGame
     {
         _userId = notifyData.userID;
         _gameSessionId = notifyData.GameSessionID;
-        _type = notifyData.Type;
+        _type = (NotifyJoinGameType)notifyData.Type;
         _createUserId = notifyData.CreateUserID;
         // A create time or joined user id of zero or less leaves the default of 0.
         if (notifyData.CreateTime > 0)

@@ -251,13 +251,13 @@ public partial class PVEAIController : MonoBehaviour
         {
             towerCtrl = tower.GetComponent<TowerEntity>();
             needCount = pveManager.GetTowerUpgradeNeedSoldierCount(towerCtrl.towerInfo);
-            // Only normal towers below Lv4 that hold at least the upgrade cost qualify. They must
+            // Only production towers below TowerLevel_4 that hold at least the upgrade cost qualify. They must
             // also be neither flagged nor already upgrading. The willUpgrade flag stops the same
             // tower being scheduled again on the next tick while the coroutine waits.
-            if (towerCtrl.towerInfo.type == FWUITowerType.Normal
+            if (towerCtrl.towerInfo.type == FWUITowerType.ProducationTower
                 && !towerCtrl.willUpgrade
                 && (towerCtrl.towerInfo.state & FWUITowerState.Upgrading) == 0
-                && towerCtrl.towerInfo.level < FWUITowerLevel.Lv4
+                && towerCtrl.towerInfo.level < FWUITowerLevel.TowerLevel_4
                 && needCount <= towerCtrl.towerInfo.soldierCount)
             {
                 // The random factor is 1 to 4, so the value is 5, 10, 15 or 20.

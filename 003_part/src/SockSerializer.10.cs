@@ -64,26 +64,26 @@ public sealed partial class SockSerializer : TypeModel
                             }
                             ServerIPC.ReplyGameScore modeTarget = instance;
                             // Field 4 holds the wire number for Login.GameMode. The numbers map as
-                            // 0 Normal, 1 Boss, 2 Knockout and 4 StoryChallenge. Number 3 is not
+                            // 0 Random, 1 Normal, 2 Seize and 4 Score. Number 3 is not
                             // accepted.
                             int modeValue = reader.ReadInt32();
                             if (modeValue == 0)
                             {
-                                modeTarget.Mode = Login.GameMode.Normal;
+                                modeTarget.Mode = Login.GameMode.Random;
                                 continue;
                             }
                             else
                             {
                                 if (modeValue == 1)
                                 {
-                                    modeTarget.Mode = Login.GameMode.Boss;
+                                    modeTarget.Mode = Login.GameMode.Normal;
                                     continue;
                                 }
                                 else
                                 {
                                     if (modeValue == 2)
                                     {
-                                        modeTarget.Mode = Login.GameMode.Knockout;
+                                        modeTarget.Mode = Login.GameMode.Seize;
                                         continue;
                                     }
                                     else
@@ -97,7 +97,7 @@ public sealed partial class SockSerializer : TypeModel
                                         }
                                         else
                                         {
-                                            modeTarget.Mode = Login.GameMode.StoryChallenge;
+                                            modeTarget.Mode = Login.GameMode.Score;
                                             continue;
                                         }
                                     }
@@ -115,18 +115,18 @@ public sealed partial class SockSerializer : TypeModel
                         }
                         ServerIPC.ReplyGameScore typeTarget = instance;
                         // Field 3 holds the wire number for Login.TeamMode. The numbers map as 1
-                        // AI_Single, 2 AI_Team and 3 PVP. Zero is not one of the accepted numbers.
+                        // TM1VN, 2 TM2V2 and 3 TM1V1. Zero is not one of the accepted numbers.
                         int typeValue = reader.ReadInt32();
                         if (typeValue == 1)
                         {
-                            typeTarget.GameType = Login.TeamMode.AI_Single;
+                            typeTarget.GameType = Login.TeamMode.TM1VN;
                             continue;
                         }
                         else
                         {
                             if (typeValue == 2)
                             {
-                                typeTarget.GameType = Login.TeamMode.AI_Team;
+                                typeTarget.GameType = Login.TeamMode.TM2V2;
                                 continue;
                             }
                             else
@@ -138,7 +138,7 @@ public sealed partial class SockSerializer : TypeModel
                                 }
                                 else
                                 {
-                                    typeTarget.GameType = Login.TeamMode.PVP;
+                                    typeTarget.GameType = Login.TeamMode.TM1V1;
                                     continue;
                                 }
                             }
@@ -478,32 +478,32 @@ public sealed partial class SockSerializer : TypeModel
             }
         }
         Login.GameMode mode = instance.Mode;
-        // When Mode is Boss, field 5 is left out entirely. Every other mode is written as a wire
+        // When Mode is Normal, field 5 is left out entirely. Every other mode is written as a wire
         // number.
-        if (mode != Login.GameMode.Boss)
+        if (mode != Login.GameMode.Normal)
         {
             ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
-            // The wire numbers here must match the ones the Read methods accept: 0 Normal, 1 Boss,
-            // 2 Knockout and 4 StoryChallenge.
-            if (mode == Login.GameMode.Normal)
+            // The wire numbers here must match the ones the Read methods accept: 0 Random, 1 Normal,
+            // 2 Seize and 4 Score.
+            if (mode == Login.GameMode.Random)
             {
                 ProtoWriter.WriteInt32(0, writer);
             }
             else
             {
-                if (mode == Login.GameMode.Boss)
+                if (mode == Login.GameMode.Normal)
                 {
                     ProtoWriter.WriteInt32(1, writer);
                 }
                 else
                 {
-                    if (mode == Login.GameMode.Knockout)
+                    if (mode == Login.GameMode.Seize)
                     {
                         ProtoWriter.WriteInt32(2, writer);
                     }
                     else
                     {
-                        if (mode != Login.GameMode.StoryChallenge)
+                        if (mode != Login.GameMode.Score)
                         {
                             // A GameMode value with no wire number is reported instead of being
                             // written.
@@ -518,24 +518,24 @@ public sealed partial class SockSerializer : TypeModel
             }
         }
         Login.TeamMode gameTeamMode = instance.GameTeamMode;
-        // When GameTeamMode is AI_Single, field 6 is left out. The other modes are written as 2
-        // for AI_Team and 3 for PVP.
-        if (gameTeamMode != Login.TeamMode.AI_Single)
+        // When GameTeamMode is TM1VN, field 6 is left out. The other modes are written as 2
+        // for TM2V2 and 3 for TM1V1.
+        if (gameTeamMode != Login.TeamMode.TM1VN)
         {
             ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
-            if (gameTeamMode == Login.TeamMode.AI_Single)
+            if (gameTeamMode == Login.TeamMode.TM1VN)
             {
                 ProtoWriter.WriteInt32(1, writer);
             }
             else
             {
-                if (gameTeamMode == Login.TeamMode.AI_Team)
+                if (gameTeamMode == Login.TeamMode.TM2V2)
                 {
                     ProtoWriter.WriteInt32(2, writer);
                 }
                 else
                 {
-                    if (gameTeamMode != Login.TeamMode.PVP)
+                    if (gameTeamMode != Login.TeamMode.TM1V1)
                     {
                         ProtoWriter.ThrowEnumException(writer, gameTeamMode);
                     }
@@ -625,17 +625,17 @@ public sealed partial class SockSerializer : TypeModel
                                             }
                                             else
                                             {
-                                                gameTeamMode = Login.TeamMode.PVP;
+                                                gameTeamMode = Login.TeamMode.TM1V1;
                                             }
                                         }
                                         else
                                         {
-                                            gameTeamMode = Login.TeamMode.AI_Team;
+                                            gameTeamMode = Login.TeamMode.TM2V2;
                                         }
                                     }
                                     else
                                     {
-                                        gameTeamMode = Login.TeamMode.AI_Single;
+                                        gameTeamMode = Login.TeamMode.TM1VN;
                                     }
                                     teamModeTarget.GameTeamMode = gameTeamMode;
                                     continue;
@@ -656,19 +656,19 @@ public sealed partial class SockSerializer : TypeModel
                                 Login.GameMode mode = default(Login.GameMode);
                                 if (modeValue == 0)
                                 {
-                                    mode = Login.GameMode.Normal;
+                                    mode = Login.GameMode.Random;
                                 }
                                 else
                                 {
                                     if (modeValue == 1)
                                     {
-                                        mode = Login.GameMode.Boss;
+                                        mode = Login.GameMode.Normal;
                                     }
                                     else
                                     {
                                         if (modeValue == 2)
                                         {
-                                            mode = Login.GameMode.Knockout;
+                                            mode = Login.GameMode.Seize;
                                         }
                                         else
                                         {
@@ -678,7 +678,7 @@ public sealed partial class SockSerializer : TypeModel
                                             }
                                             else
                                             {
-                                                mode = Login.GameMode.StoryChallenge;
+                                                mode = Login.GameMode.Score;
                                             }
                                         }
                                     }

@@ -13,7 +13,7 @@ public sealed partial class SockSerializer : TypeModel
         // dropped from the output.
         if (obj.GetType() != typeof(global::ServerIPC.StoreGameScore)) ThrowUnexpectedSubtype(typeof(global::ServerIPC.StoreGameScore), obj.GetType());
         // value = obj.GameSessionID
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         var tmp2 = obj.GameSessionID;
         // This is a 64-bit value. Read uses ReadInt64 to match, because a 32-bit read would not
         // accept a large ID.
@@ -39,17 +39,17 @@ public sealed partial class SockSerializer : TypeModel
         }
         // value = obj.GameType (Enum)
         var tmp4 = obj.GameType;
-        ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
         // TeamMode starts at 1 on the wire, so there is no zero. Read throws on 0, which means
         // this field must always carry one of the three listed values.
         switch(tmp4) {
-            case Login.TeamMode.Mode1v1:
+            case Login.TeamMode.TM1VN:
                 ProtoWriter.WriteInt32((int)1,dest);
                 break;
-            case Login.TeamMode.Mode2v2:
+            case Login.TeamMode.TM2V2:
                 ProtoWriter.WriteInt32((int)2,dest);
                 break;
-            case Login.TeamMode.Mode3v3:
+            case Login.TeamMode.TM1V1:
                 ProtoWriter.WriteInt32((int)3,dest);
                 break;
             default:
@@ -57,25 +57,25 @@ public sealed partial class SockSerializer : TypeModel
                 break;
         }
         // value = obj.OverTime
-        ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
         var tmp8 = obj.OverTime;
         ProtoWriter.WriteInt32(tmp8, dest);
         // value = obj.Mode (Enum)
         var tmp12 = obj.Mode;
-        ProtoWriter.WriteFieldHeader(5, WireType.Varint, dest);
-        // The wire numbers for Mode skip 3, so Replay goes out as 4. Read must use the same
+        ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
+        // The wire numbers for Mode skip 3, so Score goes out as 4. Read must use the same
         // numbers, or a replay would come back as a different mode or throw.
         switch(tmp12) {
-            case Login.GameMode.Playing:
+            case Login.GameMode.Random:
                 ProtoWriter.WriteInt32((int)0,dest);
                 break;
-            case Login.GameMode.TrainPisteAdd:
+            case Login.GameMode.Normal:
                 ProtoWriter.WriteInt32((int)1,dest);
                 break;
-            case Login.GameMode.TrainPistePull:
+            case Login.GameMode.Seize:
                 ProtoWriter.WriteInt32((int)2,dest);
                 break;
-            case Login.GameMode.Replay:
+            case Login.GameMode.Score:
                 ProtoWriter.WriteInt32((int)4,dest);
                 break;
             default:
@@ -131,13 +131,13 @@ public sealed partial class SockSerializer : TypeModel
                     // A 0 here throws, because TeamMode has no zero mapping.
                     switch(tmp3b) {
                         case 1:
-                            tmp4 = Login.TeamMode.Mode1v1;
+                            tmp4 = Login.TeamMode.TM1VN;
                             break;
                         case 2:
-                            tmp4 = Login.TeamMode.Mode2v2;
+                            tmp4 = Login.TeamMode.TM2V2;
                             break;
                         case 3:
-                            tmp4 = Login.TeamMode.Mode3v3;
+                            tmp4 = Login.TeamMode.TM1V1;
                             break;
                         default:
                             source.ThrowEnumException(typeof(Login.TeamMode), tmp3b);
@@ -160,16 +160,16 @@ public sealed partial class SockSerializer : TypeModel
                     // throws, even though it falls inside the range used.
                     switch(tmp11b) {
                         case 0:
-                            tmp12 = Login.GameMode.Playing;
+                            tmp12 = Login.GameMode.Random;
                             break;
                         case 1:
-                            tmp12 = Login.GameMode.TrainPisteAdd;
+                            tmp12 = Login.GameMode.Normal;
                             break;
                         case 2:
-                            tmp12 = Login.GameMode.TrainPistePull;
+                            tmp12 = Login.GameMode.Seize;
                             break;
                         case 4:
-                            tmp12 = Login.GameMode.Replay;
+                            tmp12 = Login.GameMode.Score;
                             break;
                         default:
                             source.ThrowEnumException(typeof(Login.GameMode), tmp11b);
@@ -194,11 +194,11 @@ public sealed partial class SockSerializer : TypeModel
     {
         if (obj.GetType() != typeof(global::ServerIPC.StoreGameScore.UserScore)) ThrowUnexpectedSubtype(typeof(global::ServerIPC.StoreGameScore.UserScore), obj.GetType());
         // value = obj.UserID
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         var tmp2 = obj.UserID;
         ProtoWriter.WriteInt32(tmp2, dest);
         // value = obj.Winner
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
         var tmp5 = obj.Winner;
         ProtoWriter.WriteInt32(tmp5, dest);
         ProtoWriter.AppendExtensionData(obj, dest);
@@ -233,7 +233,7 @@ public sealed partial class SockSerializer : TypeModel
     {
         if (obj.GetType() != typeof(global::User.GetUserStates)) ThrowUnexpectedSubtype(typeof(global::User.GetUserStates), obj.GetType());
         // value = obj.UserID
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         var tmp2 = obj.UserID;
         ProtoWriter.WriteInt32(tmp2, dest);
         // value = obj.TargetUserIDs (Enumerable)
@@ -246,7 +246,7 @@ public sealed partial class SockSerializer : TypeModel
             foreach (var tmp6 in tmp5b)
             {
                 // TargetUserIDs (Property:Int32)
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(tmp6, dest);
             }
             #endregion
@@ -284,7 +284,7 @@ public sealed partial class SockSerializer : TypeModel
                         var tmp7v = ProtoReader.StartSubItem(source);
                         // This keeps reading integers until the packed block is used up. An empty
                         // block adds nothing.
-                        while(ProtoReader.HasSubValue(WireType.Varint,source)) {
+                        while(ProtoReader.HasSubValue(WireType.Variant,source)) {
                             tmp5b.Add(source.ReadInt32());
                         }
                         ProtoReader.EndSubItem(tmp7v, source);
@@ -303,18 +303,18 @@ public sealed partial class SockSerializer : TypeModel
     {
         // This writes the enum as a standalone field 1 with its own header. The values run from 1
         // to 4, with no 0.
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         switch(obj) {
-            case User.OSType.AndroidMarket:
+            case User.OSType.OS_IOS:
                 ProtoWriter.WriteInt32((int)1,dest);
                 break;
-            case User.OSType.AndroidOneStore:
+            case User.OSType.OS_Android:
                 ProtoWriter.WriteInt32((int)2,dest);
                 break;
-            case User.OSType.IOSMarket:
+            case User.OSType.OS_MAC:
                 ProtoWriter.WriteInt32((int)3,dest);
                 break;
-            case User.OSType.WindowsMarket:
+            case User.OSType.OS_WIN:
                 ProtoWriter.WriteInt32((int)4,dest);
                 break;
             default:
@@ -329,13 +329,13 @@ public sealed partial class SockSerializer : TypeModel
         var tmp1 = source.ReadInt32();
         switch(tmp1) {
             case 1:
-                return User.OSType.AndroidMarket;
+                return User.OSType.OS_IOS;
             case 2:
-                return User.OSType.AndroidOneStore;
+                return User.OSType.OS_Android;
             case 3:
-                return User.OSType.IOSMarket;
+                return User.OSType.OS_MAC;
             case 4:
-                return User.OSType.WindowsMarket;
+                return User.OSType.OS_WIN;
         }
         // This line is reached only for an unmapped number. The return after it exists only to
         // satisfy the compiler.
@@ -346,11 +346,11 @@ public sealed partial class SockSerializer : TypeModel
     {
         if (obj.GetType() != typeof(global::User.PropsItem)) ThrowUnexpectedSubtype(typeof(global::User.PropsItem), obj.GetType());
         // value = obj.Props
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         var tmp2 = obj.Props;
         ProtoWriter.WriteInt32(tmp2, dest);
         // value = obj.Count
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
         var tmp5 = obj.Count;
         ProtoWriter.WriteInt32(tmp5, dest);
         ProtoWriter.AppendExtensionData(obj, dest);
@@ -384,23 +384,23 @@ public sealed partial class SockSerializer : TypeModel
     private static void Write(global::User.PropsType obj, ProtoWriter dest)
     {
         // This writes the enum as a standalone field 1 with its own header.
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         // The wire numbers run 103 to 106 and then 108, so 107 is not a known PropsType. Read
         // accepts the same five numbers and throws on any other value.
         switch(obj) {
-            case User.PropsType.ExpPoint:
+            case User.PropsType.Nerve:
                 ProtoWriter.WriteInt32((int)103,dest);
                 break;
-            case User.PropsType.GoldPoint:
+            case User.PropsType.Volition:
                 ProtoWriter.WriteInt32((int)104,dest);
                 break;
-            case User.PropsType.MedalPoint:
+            case User.PropsType.Sprint:
                 ProtoWriter.WriteInt32((int)105,dest);
                 break;
-            case User.PropsType.BlueRubyPoint:
+            case User.PropsType.NoFireToken:
                 ProtoWriter.WriteInt32((int)106,dest);
                 break;
-            case User.PropsType.CouponPoint:
+            case User.PropsType.WinToken:
                 ProtoWriter.WriteInt32((int)108,dest);
                 break;
             default:
@@ -415,15 +415,15 @@ public sealed partial class SockSerializer : TypeModel
         // rather than falling back to a default.
         switch(tmp1) {
             case 103:
-                return User.PropsType.ExpPoint;
+                return User.PropsType.Nerve;
             case 104:
-                return User.PropsType.GoldPoint;
+                return User.PropsType.Volition;
             case 105:
-                return User.PropsType.MedalPoint;
+                return User.PropsType.Sprint;
             case 106:
-                return User.PropsType.BlueRubyPoint;
+                return User.PropsType.NoFireToken;
             case 108:
-                return User.PropsType.CouponPoint;
+                return User.PropsType.WinToken;
         }
         // This is reached only for a number outside 103 to 106 and 108.
         source.ThrowEnumException(typeof(global::User.PropsType), tmp1);
@@ -433,7 +433,7 @@ public sealed partial class SockSerializer : TypeModel
     {
         if (obj.GetType() != typeof(global::User.RespondUserStates)) ThrowUnexpectedSubtype(typeof(global::User.RespondUserStates), obj.GetType());
         // value = obj.UserID
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         var tmp2 = obj.UserID;
         ProtoWriter.WriteInt32(tmp2, dest);
         // value = obj.States (Enumerable)
@@ -496,11 +496,11 @@ public sealed partial class SockSerializer : TypeModel
     {
         if (obj.GetType() != typeof(global::User.RespondUserStates.UserState)) ThrowUnexpectedSubtype(typeof(global::User.RespondUserStates.UserState), obj.GetType());
         // value = obj.UserID
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         var tmp2 = obj.UserID;
         ProtoWriter.WriteInt32(tmp2, dest);
         // value = obj.State
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
         var tmp5 = obj.State;
         // State is a 64-bit value, and Read uses ReadInt64 to match.
         ProtoWriter.WriteInt64(tmp5, dest);
@@ -536,15 +536,15 @@ public sealed partial class SockSerializer : TypeModel
     {
         if (obj.GetType() != typeof(global::User.UserBuilding)) ThrowUnexpectedSubtype(typeof(global::User.UserBuilding), obj.GetType());
         // value = obj.buildingType
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         var tmp2 = obj.buildingType;
         ProtoWriter.WriteInt32(tmp2, dest);
         // value = obj.id
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
         var tmp5 = obj.id;
         ProtoWriter.WriteInt32(tmp5, dest);
         // value = obj.level
-        ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
         var tmp8 = obj.level;
         ProtoWriter.WriteInt32(tmp8, dest);
         // value = obj.page (Property:Int32)
@@ -552,7 +552,7 @@ public sealed partial class SockSerializer : TypeModel
         // A zero page is not sent, so the reader leaves page at whatever the newly built object
         // holds.
         if (tmp11 != 0) {
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
             ProtoWriter.WriteInt32(tmp11, dest);
         }
         // value = obj.combatPower (Property:Int32)
@@ -560,7 +560,7 @@ public sealed partial class SockSerializer : TypeModel
         // A zero combatPower is not sent, just like page. buildingType, id and level are always
         // sent, even when they are zero.
         if (tmp14 != 0) {
-            ProtoWriter.WriteFieldHeader(5, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
             ProtoWriter.WriteInt32(tmp14, dest);
         }
 
@@ -619,29 +619,29 @@ public sealed partial class SockSerializer : TypeModel
         // Zero groupId is not sent. When the field is missing, Read leaves the constructed value
         // in place.
         if (tmp2 != 0) {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             ProtoWriter.WriteInt32(tmp2, dest);
         }
         // value = obj.faction (Property:Enum)
         var tmp5 = obj.faction;
-        // DefaultColor is not sent, so a missing field 2 means the faction is left as the
+        // Colourless is not sent, so a missing field 2 means the faction is left as the
         // constructed value.
-        if (tmp5 != FWProtoPackage.FactionColor.DefaultColor) {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+        if (tmp5 != FWProtoPackage.FactionColor.Colourless) {
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
             switch(tmp5) {
-                case FWProtoPackage.FactionColor.DefaultColor:
+                case FWProtoPackage.FactionColor.Colourless:
                     ProtoWriter.WriteInt32((int)0,dest);
                     break;
-                case FWProtoPackage.FactionColor.RedGang:
+                case FWProtoPackage.FactionColor.Red:
                     ProtoWriter.WriteInt32((int)1,dest);
                     break;
-                case FWProtoPackage.FactionColor.BlueGang:
+                case FWProtoPackage.FactionColor.Blue:
                     ProtoWriter.WriteInt32((int)2,dest);
                     break;
-                case FWProtoPackage.FactionColor.YellowGang:
+                case FWProtoPackage.FactionColor.Green:
                     ProtoWriter.WriteInt32((int)3,dest);
                     break;
-                case FWProtoPackage.FactionColor.GreenGang:
+                case FWProtoPackage.FactionColor.Yellow:
                     ProtoWriter.WriteInt32((int)4,dest);
                     break;
                 default:
@@ -653,14 +653,14 @@ public sealed partial class SockSerializer : TypeModel
         var tmp11 = obj.isMainClient;
         // Only true is sent. A false value leaves field 3 absent.
         if (tmp11) {
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
             ProtoWriter.WriteBoolean(tmp11, dest);
         }
         // value = obj.modeScore (Property:Int32)
         var tmp14 = obj.modeScore;
         // A zero modeScore is not sent.
         if (tmp14 != 0) {
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
             ProtoWriter.WriteInt32(tmp14, dest);
         }
 
@@ -688,19 +688,19 @@ public sealed partial class SockSerializer : TypeModel
                     // Numbers 0 to 4 map to the five colors. Any other number throws.
                     switch(tmp3b) {
                         case 0:
-                            tmp4 = FWProtoPackage.FactionColor.DefaultColor;
+                            tmp4 = FWProtoPackage.FactionColor.Colourless;
                             break;
                         case 1:
-                            tmp4 = FWProtoPackage.FactionColor.RedGang;
+                            tmp4 = FWProtoPackage.FactionColor.Red;
                             break;
                         case 2:
-                            tmp4 = FWProtoPackage.FactionColor.BlueGang;
+                            tmp4 = FWProtoPackage.FactionColor.Blue;
                             break;
                         case 3:
-                            tmp4 = FWProtoPackage.FactionColor.YellowGang;
+                            tmp4 = FWProtoPackage.FactionColor.Green;
                             break;
                         case 4:
-                            tmp4 = FWProtoPackage.FactionColor.GreenGang;
+                            tmp4 = FWProtoPackage.FactionColor.Yellow;
                             break;
                         default:
                             source.ThrowEnumException(typeof(FWProtoPackage.FactionColor), tmp3b);

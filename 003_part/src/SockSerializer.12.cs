@@ -573,7 +573,7 @@ public sealed partial class SockSerializer : global::ProtoBuf.Meta.TypeModel {
     /// Dispatches on the key from GetKeyImpl. Each key must name the same type here, in Deserialize
     /// and in knownTypes, or values will be cast to the wrong type.
     /// </summary>
-    protected internal override void Serialize(int key, object value, ProtoBuf.ProtoWriter dest) {
+    protected override void Serialize(int key, object value, ProtoBuf.ProtoWriter dest) {
         switch (key)
         {
             // Keys 0 to 77 follow the full type names in sorted order. Adding a type in the middle
@@ -819,7 +819,7 @@ public sealed partial class SockSerializer : global::ProtoBuf.Meta.TypeModel {
     /// Reads the type for the given key, merging into value when it is not null. An unmatched key
     /// returns null.
     /// </summary>
-    protected internal override object Deserialize(int key, object value, ProtoBuf.ProtoReader source) {
+    protected override object Deserialize(int key, object value, ProtoBuf.ProtoReader source) {
         switch (key)
         {
             case 0:

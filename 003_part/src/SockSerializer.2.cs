@@ -85,7 +85,7 @@ public sealed partial class SockSerializer : TypeModel
         if(obj.GetType() != typeof(FWProtoPackage.Collider))
             ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(FWProtoPackage.Collider), obj.GetType());
         // colliderType is always written, even when it holds the enum's default value. Any value
-        // other than BOX (1), SPHERE (2) or CAPSULE (3) throws rather than reaching the wire.
+        // other than BoxCollider (1), SphereCollider (2) or CapsuleCollider (3) throws rather than reaching the wire.
         FWProtoPackage.ColliderType colliderType = obj.colliderType;
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
         switch(colliderType)
@@ -93,13 +93,13 @@ public sealed partial class SockSerializer : TypeModel
             default:
                 ProtoBuf.ProtoWriter.ThrowEnumException(writer, colliderType);
                 break;
-            case FWProtoPackage.ColliderType.BOX:
+            case FWProtoPackage.ColliderType.BoxCollider:
                 ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                 break;
-            case FWProtoPackage.ColliderType.SPHERE:
+            case FWProtoPackage.ColliderType.SphereCollider:
                 ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                 break;
-            case FWProtoPackage.ColliderType.CAPSULE:
+            case FWProtoPackage.ColliderType.CapsuleCollider:
                 ProtoBuf.ProtoWriter.WriteInt32(3, writer);
                 break;
         }
@@ -202,13 +202,13 @@ public sealed partial class SockSerializer : TypeModel
                             reader.ThrowEnumException(typeof(FWProtoPackage.ColliderType), typeValue);
                             break;
                         case 1:
-                            colliderType = FWProtoPackage.ColliderType.BOX;
+                            colliderType = FWProtoPackage.ColliderType.BoxCollider;
                             break;
                         case 2:
-                            colliderType = FWProtoPackage.ColliderType.SPHERE;
+                            colliderType = FWProtoPackage.ColliderType.SphereCollider;
                             break;
                         case 3:
-                            colliderType = FWProtoPackage.ColliderType.CAPSULE;
+                            colliderType = FWProtoPackage.ColliderType.CapsuleCollider;
                             break;
                     }
                     typeTarget.colliderType = colliderType;
@@ -325,13 +325,13 @@ public sealed partial class SockSerializer : TypeModel
             default:
                 ProtoBuf.ProtoWriter.ThrowEnumException(writer, value);
                 break;
-            case FWProtoPackage.ColliderType.BOX:
+            case FWProtoPackage.ColliderType.BoxCollider:
                 ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                 break;
-            case FWProtoPackage.ColliderType.SPHERE:
+            case FWProtoPackage.ColliderType.SphereCollider:
                 ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                 break;
-            case FWProtoPackage.ColliderType.CAPSULE:
+            case FWProtoPackage.ColliderType.CapsuleCollider:
                 ProtoBuf.ProtoWriter.WriteInt32(3, writer);
                 break;
         }
@@ -351,21 +351,21 @@ public sealed partial class SockSerializer : TypeModel
                 reader.ThrowEnumException(typeof(FWProtoPackage.ColliderType), raw);
                 break;
             case 1:
-                result = FWProtoPackage.ColliderType.BOX;
+                result = FWProtoPackage.ColliderType.BoxCollider;
                 break;
             case 2:
-                result = FWProtoPackage.ColliderType.SPHERE;
+                result = FWProtoPackage.ColliderType.SphereCollider;
                 break;
             case 3:
-                result = FWProtoPackage.ColliderType.CAPSULE;
+                result = FWProtoPackage.ColliderType.CapsuleCollider;
                 break;
         }
         return result;
     }
 
     /// <summary>
-    /// FactionColor numbering starts at 0, unlike the other enums here: RED is 0 and WHITE is 4.
-    /// Because RED is 0, it is still written explicitly.
+    /// FactionColor numbering starts at 0, unlike the other enums here: Colourless is 0 and Yellow is 4.
+    /// Because Colourless is 0, it is still written explicitly.
     /// </summary>
     private static void Write(FWProtoPackage.FactionColor value, ProtoBuf.ProtoWriter writer)
     {
@@ -375,19 +375,19 @@ public sealed partial class SockSerializer : TypeModel
             default:
                 ProtoBuf.ProtoWriter.ThrowEnumException(writer, value);
                 break;
-            case FWProtoPackage.FactionColor.RED:
+            case FWProtoPackage.FactionColor.Colourless:
                 ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                 break;
-            case FWProtoPackage.FactionColor.BLUE:
+            case FWProtoPackage.FactionColor.Red:
                 ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                 break;
-            case FWProtoPackage.FactionColor.BROWN:
+            case FWProtoPackage.FactionColor.Blue:
                 ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                 break;
-            case FWProtoPackage.FactionColor.YELLOW:
+            case FWProtoPackage.FactionColor.Green:
                 ProtoBuf.ProtoWriter.WriteInt32(3, writer);
                 break;
-            case FWProtoPackage.FactionColor.WHITE:
+            case FWProtoPackage.FactionColor.Yellow:
                 ProtoBuf.ProtoWriter.WriteInt32(4, writer);
                 break;
         }
@@ -406,19 +406,19 @@ public sealed partial class SockSerializer : TypeModel
                 reader.ThrowEnumException(typeof(FWProtoPackage.FactionColor), raw);
                 break;
             case 0:
-                result = FWProtoPackage.FactionColor.RED;
+                result = FWProtoPackage.FactionColor.Colourless;
                 break;
             case 1:
-                result = FWProtoPackage.FactionColor.BLUE;
+                result = FWProtoPackage.FactionColor.Red;
                 break;
             case 2:
-                result = FWProtoPackage.FactionColor.BROWN;
+                result = FWProtoPackage.FactionColor.Blue;
                 break;
             case 3:
-                result = FWProtoPackage.FactionColor.YELLOW;
+                result = FWProtoPackage.FactionColor.Green;
                 break;
             case 4:
-                result = FWProtoPackage.FactionColor.WHITE;
+                result = FWProtoPackage.FactionColor.Yellow;
                 break;
         }
         return result;
@@ -444,22 +444,22 @@ public sealed partial class SockSerializer : TypeModel
             default:
                 ProtoBuf.ProtoWriter.ThrowEnumException(writer, eventType);
                 break;
-            case FWProtoPackage.GameEventType.ACTIVE:
+            case FWProtoPackage.GameEventType.GameOver:
                 ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                 break;
-            case FWProtoPackage.GameEventType.INACTIVE:
+            case FWProtoPackage.GameEventType.UserDisconnected:
                 ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                 break;
-            case FWProtoPackage.GameEventType.GAMEOVER:
+            case FWProtoPackage.GameEventType.UserSurrender:
                 ProtoBuf.ProtoWriter.WriteInt32(3, writer);
                 break;
-            case FWProtoPackage.GameEventType.HITTOME:
+            case FWProtoPackage.GameEventType.RefreshUserModeScore:
                 ProtoBuf.ProtoWriter.WriteInt32(4, writer);
                 break;
-            case FWProtoPackage.GameEventType.SHOWPING:
+            case FWProtoPackage.GameEventType.UserExitGame:
                 ProtoBuf.ProtoWriter.WriteInt32(5, writer);
                 break;
-            case FWProtoPackage.GameEventType.GAMEPREPARE:
+            case FWProtoPackage.GameEventType.ClientCleared:
                 ProtoBuf.ProtoWriter.WriteInt32(6, writer);
                 break;
         }
@@ -568,22 +568,22 @@ public sealed partial class SockSerializer : TypeModel
                             reader.ThrowEnumException(typeof(FWProtoPackage.GameEventType), eventValue);
                             break;
                         case 1:
-                            eventType = FWProtoPackage.GameEventType.ACTIVE;
+                            eventType = FWProtoPackage.GameEventType.GameOver;
                             break;
                         case 2:
-                            eventType = FWProtoPackage.GameEventType.INACTIVE;
+                            eventType = FWProtoPackage.GameEventType.UserDisconnected;
                             break;
                         case 3:
-                            eventType = FWProtoPackage.GameEventType.GAMEOVER;
+                            eventType = FWProtoPackage.GameEventType.UserSurrender;
                             break;
                         case 4:
-                            eventType = FWProtoPackage.GameEventType.HITTOME;
+                            eventType = FWProtoPackage.GameEventType.RefreshUserModeScore;
                             break;
                         case 5:
-                            eventType = FWProtoPackage.GameEventType.SHOWPING;
+                            eventType = FWProtoPackage.GameEventType.UserExitGame;
                             break;
                         case 6:
-                            eventType = FWProtoPackage.GameEventType.GAMEPREPARE;
+                            eventType = FWProtoPackage.GameEventType.ClientCleared;
                             break;
                     }
                     eventTarget.eventType = eventType;
@@ -701,22 +701,22 @@ public sealed partial class SockSerializer : TypeModel
             default:
                 ProtoBuf.ProtoWriter.ThrowEnumException(writer, value);
                 break;
-            case FWProtoPackage.GameEventType.ACTIVE:
+            case FWProtoPackage.GameEventType.GameOver:
                 ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                 break;
-            case FWProtoPackage.GameEventType.INACTIVE:
+            case FWProtoPackage.GameEventType.UserDisconnected:
                 ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                 break;
-            case FWProtoPackage.GameEventType.GAMEOVER:
+            case FWProtoPackage.GameEventType.UserSurrender:
                 ProtoBuf.ProtoWriter.WriteInt32(3, writer);
                 break;
-            case FWProtoPackage.GameEventType.HITTOME:
+            case FWProtoPackage.GameEventType.RefreshUserModeScore:
                 ProtoBuf.ProtoWriter.WriteInt32(4, writer);
                 break;
-            case FWProtoPackage.GameEventType.SHOWPING:
+            case FWProtoPackage.GameEventType.UserExitGame:
                 ProtoBuf.ProtoWriter.WriteInt32(5, writer);
                 break;
-            case FWProtoPackage.GameEventType.GAMEPREPARE:
+            case FWProtoPackage.GameEventType.ClientCleared:
                 ProtoBuf.ProtoWriter.WriteInt32(6, writer);
                 break;
         }
@@ -735,22 +735,22 @@ public sealed partial class SockSerializer : TypeModel
                 reader.ThrowEnumException(typeof(FWProtoPackage.GameEventType), raw);
                 break;
             case 1:
-                result = FWProtoPackage.GameEventType.ACTIVE;
+                result = FWProtoPackage.GameEventType.GameOver;
                 break;
             case 2:
-                result = FWProtoPackage.GameEventType.INACTIVE;
+                result = FWProtoPackage.GameEventType.UserDisconnected;
                 break;
             case 3:
-                result = FWProtoPackage.GameEventType.GAMEOVER;
+                result = FWProtoPackage.GameEventType.UserSurrender;
                 break;
             case 4:
-                result = FWProtoPackage.GameEventType.HITTOME;
+                result = FWProtoPackage.GameEventType.RefreshUserModeScore;
                 break;
             case 5:
-                result = FWProtoPackage.GameEventType.SHOWPING;
+                result = FWProtoPackage.GameEventType.UserExitGame;
                 break;
             case 6:
-                result = FWProtoPackage.GameEventType.GAMEPREPARE;
+                result = FWProtoPackage.GameEventType.ClientCleared;
                 break;
         }
         return result;

@@ -77,9 +77,9 @@ public sealed partial class SockSerializer : TypeModel {
     // MapType goes on the wire as 1 to 3. Any other value, including the enum's default, throws
     // rather than writing a value the reader would reject.
     switch (type) {
-      case FWProtoPackage.MapType.BattleField: ProtoWriter.WriteInt32(1, writer); break;
-      case FWProtoPackage.MapType.Mine: ProtoWriter.WriteInt32(2, writer); break;
-      case FWProtoPackage.MapType.Ranking: ProtoWriter.WriteInt32(3, writer); break;
+      case FWProtoPackage.MapType.PVE: ProtoWriter.WriteInt32(1, writer); break;
+      case FWProtoPackage.MapType.PVP: ProtoWriter.WriteInt32(2, writer); break;
+      case FWProtoPackage.MapType.NVE: ProtoWriter.WriteInt32(3, writer); break;
       default: ProtoWriter.ThrowEnumException(writer, type); break;
     }
     ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
@@ -171,9 +171,9 @@ public sealed partial class SockSerializer : TypeModel {
   private static void Write(FWProtoPackage.MapType value, ProtoWriter writer) {
     ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     switch (value) {
-      case FWProtoPackage.MapType.BattleField: ProtoWriter.WriteInt32(1, writer); break;
-      case FWProtoPackage.MapType.Mine: ProtoWriter.WriteInt32(2, writer); break;
-      case FWProtoPackage.MapType.Ranking: ProtoWriter.WriteInt32(3, writer); break;
+      case FWProtoPackage.MapType.PVE: ProtoWriter.WriteInt32(1, writer); break;
+      case FWProtoPackage.MapType.PVP: ProtoWriter.WriteInt32(2, writer); break;
+      case FWProtoPackage.MapType.NVE: ProtoWriter.WriteInt32(3, writer); break;
       default: ProtoWriter.ThrowEnumException(writer, value); break;
     }
   }
@@ -186,9 +186,9 @@ public sealed partial class SockSerializer : TypeModel {
     FWProtoPackage.MapType type = default(FWProtoPackage.MapType);
     int raw = reader.ReadInt32();
     switch (raw) {
-      case 1: type = FWProtoPackage.MapType.BattleField; break;
-      case 2: type = FWProtoPackage.MapType.Mine; break;
-      case 3: type = FWProtoPackage.MapType.Ranking; break;
+      case 1: type = FWProtoPackage.MapType.PVE; break;
+      case 2: type = FWProtoPackage.MapType.PVP; break;
+      case 3: type = FWProtoPackage.MapType.NVE; break;
       default: reader.ThrowEnumException(typeof(FWProtoPackage.MapType), raw); break;
     }
     return type;
@@ -207,9 +207,9 @@ public sealed partial class SockSerializer : TypeModel {
     // PETEventType uses the wire values 1 to 3, matching the reader in the field-2 case below. The
     // two switches must change together.
     switch (eventType) {
-      case FWProtoPackage.PETEventType.USE_ITEM: ProtoWriter.WriteInt32(1, writer); break;
-      case FWProtoPackage.PETEventType.FURY: ProtoWriter.WriteInt32(2, writer); break;
-      case FWProtoPackage.PETEventType.SKILL: ProtoWriter.WriteInt32(3, writer); break;
+      case FWProtoPackage.PETEventType.UpdateFury: ProtoWriter.WriteInt32(1, writer); break;
+      case FWProtoPackage.PETEventType.RequestReleaseSkill: ProtoWriter.WriteInt32(2, writer); break;
+      case FWProtoPackage.PETEventType.ReleaseSkill: ProtoWriter.WriteInt32(3, writer); break;
       default: ProtoWriter.ThrowEnumException(writer, eventType); break;
     }
     ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
@@ -254,11 +254,11 @@ public sealed partial class SockSerializer : TypeModel {
         case 2: {
           FWProtoPackage.PETEventType eventType = default(FWProtoPackage.PETEventType);
           int raw = reader.ReadInt32();
-          // Wire 1, 2 and 3 map to USE_ITEM, FURY and SKILL respectively. Any other number throws.
+          // Wire 1, 2 and 3 map to UpdateFury, RequestReleaseSkill and ReleaseSkill respectively. Any other number throws.
           switch (raw) {
-            case 1: eventType = FWProtoPackage.PETEventType.USE_ITEM; break;
-            case 2: eventType = FWProtoPackage.PETEventType.FURY; break;
-            case 3: eventType = FWProtoPackage.PETEventType.SKILL; break;
+            case 1: eventType = FWProtoPackage.PETEventType.UpdateFury; break;
+            case 2: eventType = FWProtoPackage.PETEventType.RequestReleaseSkill; break;
+            case 3: eventType = FWProtoPackage.PETEventType.ReleaseSkill; break;
             default: reader.ThrowEnumException(typeof(FWProtoPackage.PETEventType), raw); break;
           }
           obj.eventType = eventType;

@@ -10,18 +10,18 @@ public sealed partial class SockSerializer : TypeModel
 {
 	private static void Write(PETEventType obj, ProtoWriter dest)
 	{
-		// A bare enum is written as field 1 holding its wire code: T_ClientMsg is 1, T_SysMsg is 2
-		// and T_SyncMsg is 3. Any other value throws, so nothing unknown reaches the wire.
+		// A bare enum is written as field 1 holding its wire code: UpdateFury is 1, RequestReleaseSkill is 2
+		// and ReleaseSkill is 3. Any other value throws, so nothing unknown reaches the wire.
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 		switch (obj)
 		{
-		case PETEventType.T_ClientMsg:
+		case PETEventType.UpdateFury:
 			ProtoWriter.WriteInt32(1, dest);
 			break;
-		case PETEventType.T_SysMsg:
+		case PETEventType.RequestReleaseSkill:
 			ProtoWriter.WriteInt32(2, dest);
 			break;
-		case PETEventType.T_SyncMsg:
+		case PETEventType.ReleaseSkill:
 			ProtoWriter.WriteInt32(3, dest);
 			break;
 		default:
@@ -40,13 +40,13 @@ public sealed partial class SockSerializer : TypeModel
 		switch (enumValue)
 		{
 		case 1:
-			obj = PETEventType.T_ClientMsg;
+			obj = PETEventType.UpdateFury;
 			break;
 		case 2:
-			obj = PETEventType.T_SysMsg;
+			obj = PETEventType.RequestReleaseSkill;
 			break;
 		case 3:
-			obj = PETEventType.T_SyncMsg;
+			obj = PETEventType.ReleaseSkill;
 			break;
 		default:
 			source.ThrowEnumException(typeof(PETEventType), enumValue);
@@ -68,16 +68,16 @@ public sealed partial class SockSerializer : TypeModel
 		ProtoWriter.WriteInt64(rawValue, dest);
 		TeamMode teamType = obj.TeamType;
 		ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
-		// TeamMode wire codes start at 1: tmAlone is 1, tmTeam is 2, tmCorps is 3. Read rejects 0.
+		// TeamMode wire codes start at 1: TM1VN is 1, TM2V2 is 2, TM1V1 is 3. Read rejects 0.
 		switch (teamType)
 		{
-		case TeamMode.tmAlone:
+		case TeamMode.TM1VN:
 			ProtoWriter.WriteInt32(1, dest);
 			break;
-		case TeamMode.tmTeam:
+		case TeamMode.TM2V2:
 			ProtoWriter.WriteInt32(2, dest);
 			break;
-		case TeamMode.tmCorps:
+		case TeamMode.TM1V1:
 			ProtoWriter.WriteInt32(3, dest);
 			break;
 		default:
@@ -90,16 +90,16 @@ public sealed partial class SockSerializer : TypeModel
 		{
 		// GameMode wire values are 0, 1, 2 and 4, with no 3; Read accepts only these four, so a 3
 		// on the wire throws instead of mapping to a mode.
-		case GameMode.gmNormal:
+		case GameMode.Random:
 			ProtoWriter.WriteInt32(0, dest);
 			break;
-		case GameMode.gmTeam:
+		case GameMode.Normal:
 			ProtoWriter.WriteInt32(1, dest);
 			break;
-		case GameMode.gmCity:
+		case GameMode.Seize:
 			ProtoWriter.WriteInt32(2, dest);
 			break;
-		case GameMode.gmRandomFight:
+		case GameMode.Score:
 			ProtoWriter.WriteInt32(4, dest);
 			break;
 		default:
@@ -156,9 +156,9 @@ public sealed partial class SockSerializer : TypeModel
 	private static PlayBackFile Read(PlayBackFile obj, ProtoReader source)
 	{
 		// The enum locals live outside the loop and keep the last value read; TeamMode starts from
-		// its default, and GameMode starts from gmNormal, which is written as 0.
+		// its default, and GameMode starts from Random, which is written as 0.
 		TeamMode teamMode = default(TeamMode);
-		GameMode gameMode = GameMode.gmNormal;
+		GameMode gameMode = GameMode.Random;
 		int num;
 		while ((num = source.ReadFieldHeader()) > 0)
 		{
@@ -188,13 +188,13 @@ public sealed partial class SockSerializer : TypeModel
 				switch (enumValue)
 				{
 				case 1:
-					teamMode = TeamMode.tmAlone;
+					teamMode = TeamMode.TM1VN;
 					break;
 				case 2:
-					teamMode = TeamMode.tmTeam;
+					teamMode = TeamMode.TM2V2;
 					break;
 				case 3:
-					teamMode = TeamMode.tmCorps;
+					teamMode = TeamMode.TM1V1;
 					break;
 				default:
 					source.ThrowEnumException(typeof(TeamMode), enumValue);
@@ -215,16 +215,16 @@ public sealed partial class SockSerializer : TypeModel
 				switch (enumValue)
 				{
 				case 0:
-					gameMode = GameMode.gmNormal;
+					gameMode = GameMode.Random;
 					break;
 				case 1:
-					gameMode = GameMode.gmTeam;
+					gameMode = GameMode.Normal;
 					break;
 				case 2:
-					gameMode = GameMode.gmCity;
+					gameMode = GameMode.Seize;
 					break;
 				case 4:
-					gameMode = GameMode.gmRandomFight;
+					gameMode = GameMode.Score;
 					break;
 				default:
 					source.ThrowEnumException(typeof(GameMode), enumValue);
@@ -429,23 +429,23 @@ public sealed partial class SockSerializer : TypeModel
 		ProtoWriter.WriteInt32(rawValue, dest);
 		FactionColor faction = obj.Faction;
 		ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
-		// FC_NONE is written as 0, so Faction always puts a field on the wire, even for the zero
+		// Colourless is written as 0, so Faction always puts a field on the wire, even for the zero
 		// value.
 		switch (faction)
 		{
-		case FactionColor.FC_NONE:
+		case FactionColor.Colourless:
 			ProtoWriter.WriteInt32(0, dest);
 			break;
-		case FactionColor.FC_WHITE:
+		case FactionColor.Red:
 			ProtoWriter.WriteInt32(1, dest);
 			break;
-		case FactionColor.FC_BLUE:
+		case FactionColor.Blue:
 			ProtoWriter.WriteInt32(2, dest);
 			break;
-		case FactionColor.FC_YELLOW:
+		case FactionColor.Green:
 			ProtoWriter.WriteInt32(3, dest);
 			break;
-		case FactionColor.FC_GREEN:
+		case FactionColor.Yellow:
 			ProtoWriter.WriteInt32(4, dest);
 			break;
 		default:
@@ -463,7 +463,7 @@ public sealed partial class SockSerializer : TypeModel
 
 	private static PlayBackFile.Result Read(PlayBackFile.Result obj, ProtoReader source)
 	{
-		FactionColor factionColor = FactionColor.FC_NONE;
+		FactionColor factionColor = FactionColor.Colourless;
 		int num;
 		while ((num = source.ReadFieldHeader()) > 0)
 		{
@@ -490,19 +490,19 @@ public sealed partial class SockSerializer : TypeModel
 				switch (enumValue)
 				{
 				case 0:
-					factionColor = FactionColor.FC_NONE;
+					factionColor = FactionColor.Colourless;
 					break;
 				case 1:
-					factionColor = FactionColor.FC_WHITE;
+					factionColor = FactionColor.Red;
 					break;
 				case 2:
-					factionColor = FactionColor.FC_BLUE;
+					factionColor = FactionColor.Blue;
 					break;
 				case 3:
-					factionColor = FactionColor.FC_YELLOW;
+					factionColor = FactionColor.Green;
 					break;
 				case 4:
-					factionColor = FactionColor.FC_GREEN;
+					factionColor = FactionColor.Yellow;
 					break;
 				default:
 					source.ThrowEnumException(typeof(FactionColor), enumValue);
@@ -664,13 +664,13 @@ public sealed partial class SockSerializer : TypeModel
 		ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 		switch (runeEventType)
 		{
-		case RuneEventType.SummonRune_Start:
+		case RuneEventType.StartRefreshCountDown:
 			ProtoWriter.WriteInt32(1, dest);
 			break;
-		case RuneEventType.SummonRune_Stop:
+		case RuneEventType.ProductionRune:
 			ProtoWriter.WriteInt32(2, dest);
 			break;
-		case RuneEventType.SummonRune_UseRune:
+		case RuneEventType.GetRune:
 			ProtoWriter.WriteInt32(3, dest);
 			break;
 		default:
@@ -741,13 +741,13 @@ public sealed partial class SockSerializer : TypeModel
 				switch (enumValue)
 				{
 				case 1:
-					runeEventType = RuneEventType.SummonRune_Start;
+					runeEventType = RuneEventType.StartRefreshCountDown;
 					break;
 				case 2:
-					runeEventType = RuneEventType.SummonRune_Stop;
+					runeEventType = RuneEventType.ProductionRune;
 					break;
 				case 3:
-					runeEventType = RuneEventType.SummonRune_UseRune;
+					runeEventType = RuneEventType.GetRune;
 					break;
 				default:
 					source.ThrowEnumException(typeof(RuneEventType), enumValue);
@@ -820,21 +820,21 @@ public sealed partial class SockSerializer : TypeModel
 	}
 
 	/// <summary>
-	/// Same codes as the eventType field of RuneEvent: SummonRune_Start 1, SummonRune_Stop 2,
-	/// SummonRune_UseRune 3. Both switches must change together.
+	/// Same codes as the eventType field of RuneEvent: StartRefreshCountDown 1, ProductionRune 2,
+	/// GetRune 3. Both switches must change together.
 	/// </summary>
 	private static void Write(RuneEventType obj, ProtoWriter dest)
 	{
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 		switch (obj)
 		{
-		case RuneEventType.SummonRune_Start:
+		case RuneEventType.StartRefreshCountDown:
 			ProtoWriter.WriteInt32(1, dest);
 			break;
-		case RuneEventType.SummonRune_Stop:
+		case RuneEventType.ProductionRune:
 			ProtoWriter.WriteInt32(2, dest);
 			break;
-		case RuneEventType.SummonRune_UseRune:
+		case RuneEventType.GetRune:
 			ProtoWriter.WriteInt32(3, dest);
 			break;
 		default:
@@ -852,13 +852,13 @@ public sealed partial class SockSerializer : TypeModel
 		switch (enumValue)
 		{
 		case 1:
-			obj = RuneEventType.SummonRune_Start;
+			obj = RuneEventType.StartRefreshCountDown;
 			break;
 		case 2:
-			obj = RuneEventType.SummonRune_Stop;
+			obj = RuneEventType.ProductionRune;
 			break;
 		case 3:
-			obj = RuneEventType.SummonRune_UseRune;
+			obj = RuneEventType.GetRune;
 			break;
 		default:
 			source.ThrowEnumException(typeof(RuneEventType), enumValue);

@@ -27,49 +27,49 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
 
             case 1:
                 {
-                    result = FWProtoPackage.TowerState.TowerTypeNone;
+                    result = FWProtoPackage.TowerState.Normal;
                     break;
                 }
 
             case 2:
                 {
-                    result = FWProtoPackage.TowerState.TowerTypeBullet;
+                    result = FWProtoPackage.TowerState.Upgradable;
                     break;
                 }
 
             case 4:
                 {
-                    result = FWProtoPackage.TowerState.TowerTypeCycle;
+                    result = FWProtoPackage.TowerState.Upgrading;
                     break;
                 }
 
             case 8:
                 {
-                    result = FWProtoPackage.TowerState.TowerTypeGrape;
+                    result = FWProtoPackage.TowerState.ChangTyping;
                     break;
                 }
 
             case 16:
                 {
-                    result = FWProtoPackage.TowerState.TowerTypeLaser;
+                    result = FWProtoPackage.TowerState.Fighting;
                     break;
                 }
 
             case 64:
                 {
-                    result = FWProtoPackage.TowerState.TowerTypeBiu;
+                    result = FWProtoPackage.TowerState.Firing;
                     break;
                 }
 
             case 128:
                 {
-                    result = FWProtoPackage.TowerState.TowerTypeBomb;
+                    result = FWProtoPackage.TowerState.Occupying;
                     break;
                 }
 
             case 256:
                 {
-                    result = FWProtoPackage.TowerState.TowerTypeAddUserVision;
+                    result = FWProtoPackage.TowerState.Attacking;
                     break;
                 }
         }
@@ -84,25 +84,25 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
         switch (value)
         {
-            case FWProtoPackage.TowerType.eTowerType_None:
+            case FWProtoPackage.TowerType.ProducationTower:
                 {
                     ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                     break;
                 }
 
-            case FWProtoPackage.TowerType.eTowerType_Bullet:
+            case FWProtoPackage.TowerType.AttackTower:
                 {
                     ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                     break;
                 }
 
-            case FWProtoPackage.TowerType.eTowerType_Cycle:
+            case FWProtoPackage.TowerType.TechnologyTower:
                 {
                     ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                     break;
                 }
 
-            case FWProtoPackage.TowerType.eTowerType_Laser:
+            case FWProtoPackage.TowerType.Rune:
                 {
                     ProtoBuf.ProtoWriter.WriteInt32(3, writer);
                     break;
@@ -130,25 +130,25 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
         {
             case 0:
                 {
-                    result = FWProtoPackage.TowerType.eTowerType_None;
+                    result = FWProtoPackage.TowerType.ProducationTower;
                     break;
                 }
 
             case 1:
                 {
-                    result = FWProtoPackage.TowerType.eTowerType_Bullet;
+                    result = FWProtoPackage.TowerType.AttackTower;
                     break;
                 }
 
             case 2:
                 {
-                    result = FWProtoPackage.TowerType.eTowerType_Cycle;
+                    result = FWProtoPackage.TowerType.TechnologyTower;
                     break;
                 }
 
             case 3:
                 {
-                    result = FWProtoPackage.TowerType.eTowerType_Laser;
+                    result = FWProtoPackage.TowerType.Rune;
                     break;
                 }
 
@@ -346,8 +346,8 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
     }
 
     /// <summary>
-    /// Field 1 is always written. Fields 2, 3 and 4 are left out at their skip values (TM_i1v1,
-    /// PERSPECTIVE_MODE, 0).
+    /// Field 1 is always written. Fields 2, 3 and 4 are left out at their skip values (TM1VN,
+    /// Random, 0).
     /// </summary>
     private static void Write(Login.CreateGame value, ProtoBuf.ProtoWriter writer)
     {
@@ -363,27 +363,27 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
         }
 
         var teamMode = value.GameTeamMode;
-        // TM_i1v1 is never put on the wire; field 2 is left out instead. Read then leaves
+        // TM1VN is never put on the wire; field 2 is left out instead. Read then leaves
         // GameTeamMode as the instance already holds it, so both ends must agree on what a missing
         // field 2 means.
-        if (teamMode != Login.TeamMode.TM_i1v1)
+        if (teamMode != Login.TeamMode.TM1VN)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
             switch (teamMode)
             {
-                case Login.TeamMode.TM_i1v1:
+                case Login.TeamMode.TM1VN:
                     {
                         ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                         break;
                     }
 
-                case Login.TeamMode.TM_2v2:
+                case Login.TeamMode.TM2V2:
                     {
                         ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                         break;
                     }
 
-                case Login.TeamMode.TM_3v3:
+                case Login.TeamMode.TM1V1:
                     {
                         ProtoBuf.ProtoWriter.WriteInt32(3, writer);
                         break;
@@ -398,35 +398,35 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
         }
 
         var gameMode = value.Mode;
-        // PERSPECTIVE_MODE (wire 0) is left out the same way. A message without field 3 is read
+        // Random (wire 0) is left out the same way. A message without field 3 is read
         // back with Mode untouched.
-        if (gameMode != Login.GameMode.PERSPECTIVE_MODE)
+        if (gameMode != Login.GameMode.Random)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
             switch (gameMode)
             {
-                case Login.GameMode.PERSPECTIVE_MODE:
+                case Login.GameMode.Random:
                     {
                         ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                         break;
                     }
 
-                case Login.GameMode.REAL_TIME_MODE:
+                case Login.GameMode.Normal:
                     {
                         ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                         break;
                     }
 
-                case Login.GameMode.DET_REAL_TIME_MODE:
+                case Login.GameMode.Seize:
                     {
                         ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                         break;
                     }
 
-                // Wire value 3 is not assigned and PRACTICE_MODE is 4. Renumbering any case here
+                // Wire value 3 is not assigned and Score is 4. Renumbering any case here
                 // without the matching change in Read makes messages throw or decode as a
                 // different mode.
-                case Login.GameMode.PRACTICE_MODE:
+                case Login.GameMode.Score:
                     {
                         ProtoBuf.ProtoWriter.WriteInt32(4, writer);
                         break;
@@ -493,19 +493,19 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
                         {
                             case 1:
                                 {
-                                    teamMode = Login.TeamMode.TM_i1v1;
+                                    teamMode = Login.TeamMode.TM1VN;
                                     break;
                                 }
 
                             case 2:
                                 {
-                                    teamMode = Login.TeamMode.TM_2v2;
+                                    teamMode = Login.TeamMode.TM2V2;
                                     break;
                                 }
 
                             case 3:
                                 {
-                                    teamMode = Login.TeamMode.TM_3v3;
+                                    teamMode = Login.TeamMode.TM1V1;
                                     break;
                                 }
 
@@ -537,19 +537,19 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
                         {
                             case 0:
                                 {
-                                    gameMode = Login.GameMode.PERSPECTIVE_MODE;
+                                    gameMode = Login.GameMode.Random;
                                     break;
                                 }
 
                             case 1:
                                 {
-                                    gameMode = Login.GameMode.REAL_TIME_MODE;
+                                    gameMode = Login.GameMode.Normal;
                                     break;
                                 }
 
                             case 2:
                                 {
-                                    gameMode = Login.GameMode.DET_REAL_TIME_MODE;
+                                    gameMode = Login.GameMode.Seize;
                                     break;
                                 }
 
@@ -557,7 +557,7 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
                             // 4 decode.
                             case 4:
                                 {
-                                    gameMode = Login.GameMode.PRACTICE_MODE;
+                                    gameMode = Login.GameMode.Score;
                                     break;
                                 }
 
@@ -700,25 +700,25 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
         switch (value)
         {
-            case Login.GameMode.PERSPECTIVE_MODE:
+            case Login.GameMode.Random:
                 {
                     ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                     break;
                 }
 
-            case Login.GameMode.REAL_TIME_MODE:
+            case Login.GameMode.Normal:
                 {
                     ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                     break;
                 }
 
-            case Login.GameMode.DET_REAL_TIME_MODE:
+            case Login.GameMode.Seize:
                 {
                     ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                     break;
                 }
 
-            case Login.GameMode.PRACTICE_MODE:
+            case Login.GameMode.Score:
                 {
                     ProtoBuf.ProtoWriter.WriteInt32(4, writer);
                     break;
@@ -743,25 +743,25 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
         {
             case 0:
                 {
-                    result = Login.GameMode.PERSPECTIVE_MODE;
+                    result = Login.GameMode.Random;
                     break;
                 }
 
             case 1:
                 {
-                    result = Login.GameMode.REAL_TIME_MODE;
+                    result = Login.GameMode.Normal;
                     break;
                 }
 
             case 2:
                 {
-                    result = Login.GameMode.DET_REAL_TIME_MODE;
+                    result = Login.GameMode.Seize;
                     break;
                 }
 
             case 4:
                 {
-                    result = Login.GameMode.PRACTICE_MODE;
+                    result = Login.GameMode.Score;
                     break;
                 }
 
@@ -793,24 +793,24 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
         }
 
         var teamMode = value.GameTeamMode;
-        if (teamMode != Login.TeamMode.TM_i1v1)
+        if (teamMode != Login.TeamMode.TM1VN)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
             switch (teamMode)
             {
-                case Login.TeamMode.TM_i1v1:
+                case Login.TeamMode.TM1VN:
                     {
                         ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                         break;
                     }
 
-                case Login.TeamMode.TM_2v2:
+                case Login.TeamMode.TM2V2:
                     {
                         ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                         break;
                     }
 
-                case Login.TeamMode.TM_3v3:
+                case Login.TeamMode.TM1V1:
                     {
                         ProtoBuf.ProtoWriter.WriteInt32(3, writer);
                         break;
@@ -825,30 +825,30 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
         }
 
         var gameMode = value.Mode;
-        if (gameMode != Login.GameMode.PERSPECTIVE_MODE)
+        if (gameMode != Login.GameMode.Random)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
             switch (gameMode)
             {
-                case Login.GameMode.PERSPECTIVE_MODE:
+                case Login.GameMode.Random:
                     {
                         ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                         break;
                     }
 
-                case Login.GameMode.REAL_TIME_MODE:
+                case Login.GameMode.Normal:
                     {
                         ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                         break;
                     }
 
-                case Login.GameMode.DET_REAL_TIME_MODE:
+                case Login.GameMode.Seize:
                     {
                         ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                         break;
                     }
 
-                case Login.GameMode.PRACTICE_MODE:
+                case Login.GameMode.Score:
                     {
                         ProtoBuf.ProtoWriter.WriteInt32(4, writer);
                         break;
@@ -920,19 +920,19 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
                         {
                             case 1:
                                 {
-                                    teamMode = Login.TeamMode.TM_i1v1;
+                                    teamMode = Login.TeamMode.TM1VN;
                                     break;
                                 }
 
                             case 2:
                                 {
-                                    teamMode = Login.TeamMode.TM_2v2;
+                                    teamMode = Login.TeamMode.TM2V2;
                                     break;
                                 }
 
                             case 3:
                                 {
-                                    teamMode = Login.TeamMode.TM_3v3;
+                                    teamMode = Login.TeamMode.TM1V1;
                                     break;
                                 }
 
@@ -962,25 +962,25 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
                         {
                             case 0:
                                 {
-                                    gameMode = Login.GameMode.PERSPECTIVE_MODE;
+                                    gameMode = Login.GameMode.Random;
                                     break;
                                 }
 
                             case 1:
                                 {
-                                    gameMode = Login.GameMode.REAL_TIME_MODE;
+                                    gameMode = Login.GameMode.Normal;
                                     break;
                                 }
 
                             case 2:
                                 {
-                                    gameMode = Login.GameMode.DET_REAL_TIME_MODE;
+                                    gameMode = Login.GameMode.Seize;
                                     break;
                                 }
 
                             case 4:
                                 {
-                                    gameMode = Login.GameMode.PRACTICE_MODE;
+                                    gameMode = Login.GameMode.Score;
                                     break;
                                 }
 
@@ -1089,19 +1089,19 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
         int userID = value.UserID;
         ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
         ProtoBuf.ProtoWriter.WriteInt32(userID, writer);
-        // Type is always written and has no fallback. Any value other than CANCEL or BACKGROUND
+        // Type is always written and has no fallback. Any value other than JOIN or REFUSE
         // throws during Write, whatever its source.
         var type = value.Type;
         ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
         switch (type)
         {
-            case Login.JoinGame.JoinType.CANCEL:
+            case Login.JoinGame.JoinType.JOIN:
                 {
                     ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                     break;
                 }
 
-            case Login.JoinGame.JoinType.BACKGROUND:
+            case Login.JoinGame.JoinType.REFUSE:
                 {
                     ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                     break;
@@ -1173,13 +1173,13 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
                         {
                             case 1:
                                 {
-                                    type = Login.JoinGame.JoinType.CANCEL;
+                                    type = Login.JoinGame.JoinType.JOIN;
                                     break;
                                 }
 
                             case 2:
                                 {
-                                    type = Login.JoinGame.JoinType.BACKGROUND;
+                                    type = Login.JoinGame.JoinType.REFUSE;
                                     break;
                                 }
 
@@ -1241,13 +1241,13 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
         switch (value)
         {
-            case Login.JoinGame.JoinType.CANCEL:
+            case Login.JoinGame.JoinType.JOIN:
                 {
                     ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                     break;
                 }
 
-            case Login.JoinGame.JoinType.BACKGROUND:
+            case Login.JoinGame.JoinType.REFUSE:
                 {
                     ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                     break;
@@ -1272,13 +1272,13 @@ public sealed partial class SockSerializer : ProtoBuf.Meta.TypeModel
         {
             case 1:
                 {
-                    result = Login.JoinGame.JoinType.CANCEL;
+                    result = Login.JoinGame.JoinType.JOIN;
                     break;
                 }
 
             case 2:
                 {
-                    result = Login.JoinGame.JoinType.BACKGROUND;
+                    result = Login.JoinGame.JoinType.REFUSE;
                     break;
                 }
 

@@ -14,15 +14,15 @@ public sealed partial class SockSerializer : TypeModel
         int num = b.ReadInt32();
         if (num == 1)
         {
-            result = Login.TeamMode.Personal;
+            result = Login.TeamMode.TM1VN;
         }
         else if (num == 2)
         {
-            result = Login.TeamMode.Tag;
+            result = Login.TeamMode.TM2V2;
         }
         else if (num == 3)
         {
-            result = Login.TeamMode.TeamRandom;
+            result = Login.TeamMode.TM1V1;
         }
         else
         {
@@ -64,28 +64,28 @@ public sealed partial class SockSerializer : TypeModel
             }
         }
         Login.GameMode mode = a.Mode;
-        // Mode is left off the wire when it is Duel, so Duel is carried by the field being absent.
-        // A reader that finds no field 4 keeps whatever Mode the object already holds, so Duel
-        // survives a round trip only if that value is Duel.
-        if (mode != Login.GameMode.GameMode_Duel)
+        // Mode is left off the wire when it is Normal, so Normal is carried by the field being absent.
+        // A reader that finds no field 4 keeps whatever Mode the object already holds, so Normal
+        // survives a round trip only if that value is Normal.
+        if (mode != Login.GameMode.Normal)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, b);
             // Wire numbers for GameMode are 0, 1, 2 and 4, and 3 is never produced. The reader
             // rejects 3 and any other value, so these numbers must match the reader's table
             // exactly.
-            if (mode == Login.GameMode.GameMode_Custom)
+            if (mode == Login.GameMode.Random)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(0, b);
             }
-            else if (mode == Login.GameMode.GameMode_Duel)
+            else if (mode == Login.GameMode.Normal)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(1, b);
             }
-            else if (mode == Login.GameMode.GameMode_Game2v2)
+            else if (mode == Login.GameMode.Seize)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(2, b);
             }
-            else if (mode == Login.GameMode.GameMode_MemberVs)
+            else if (mode == Login.GameMode.Score)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(4, b);
             }
@@ -95,22 +95,22 @@ public sealed partial class SockSerializer : TypeModel
             }
         }
         Login.TeamMode gameTeamMode = a.GameTeamMode;
-        // Personal is left off the wire the same way. Its absence is the only way Personal
-        // travels, so the reader must start from an object whose GameTeamMode is already Personal.
-        if (gameTeamMode != Login.TeamMode.Personal)
+        // TM1VN is left off the wire the same way. Its absence is the only way TM1VN
+        // travels, so the reader must start from an object whose GameTeamMode is already TM1VN.
+        if (gameTeamMode != Login.TeamMode.TM1VN)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, b);
             // TeamMode wire numbers start at 1. Wire 0 is not a valid TeamMode and the reader
             // throws on it.
-            if (gameTeamMode == Login.TeamMode.Personal)
+            if (gameTeamMode == Login.TeamMode.TM1VN)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(1, b);
             }
-            else if (gameTeamMode == Login.TeamMode.Tag)
+            else if (gameTeamMode == Login.TeamMode.TM2V2)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(2, b);
             }
-            else if (gameTeamMode == Login.TeamMode.TeamRandom)
+            else if (gameTeamMode == Login.TeamMode.TM1V1)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(3, b);
             }
@@ -200,19 +200,19 @@ public sealed partial class SockSerializer : TypeModel
                 Login.GameMode mode = default(Login.GameMode);
                 if (num2 == 0)
                 {
-                    mode = Login.GameMode.GameMode_Custom;
+                    mode = Login.GameMode.Random;
                 }
                 else if (num2 == 1)
                 {
-                    mode = Login.GameMode.GameMode_Duel;
+                    mode = Login.GameMode.Normal;
                 }
                 else if (num2 == 2)
                 {
-                    mode = Login.GameMode.GameMode_Game2v2;
+                    mode = Login.GameMode.Seize;
                 }
                 else if (num2 == 4)
                 {
-                    mode = Login.GameMode.GameMode_MemberVs;
+                    mode = Login.GameMode.Score;
                 }
                 else
                 {
@@ -234,15 +234,15 @@ public sealed partial class SockSerializer : TypeModel
                 Login.TeamMode gameTeamMode = default(Login.TeamMode);
                 if (num3 == 1)
                 {
-                    gameTeamMode = Login.TeamMode.Personal;
+                    gameTeamMode = Login.TeamMode.TM1VN;
                 }
                 else if (num3 == 2)
                 {
-                    gameTeamMode = Login.TeamMode.Tag;
+                    gameTeamMode = Login.TeamMode.TM2V2;
                 }
                 else if (num3 == 3)
                 {
-                    gameTeamMode = Login.TeamMode.TeamRandom;
+                    gameTeamMode = Login.TeamMode.TM1V1;
                 }
                 else
                 {
@@ -721,18 +721,18 @@ public sealed partial class SockSerializer : TypeModel
         {
             TypeModel.ThrowUnexpectedSubtype(typeof(ServerIPC.RegisterServer), a.GetType());
         }
-        // GateID and SvrType are always written. OrdinaryServer goes out as an explicit 0 rather
+        // GateID and SvrType are always written. GateServerType goes out as an explicit 0 rather
         // than being left off.
         long gateID = a.GateID;
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, b);
         ProtoBuf.ProtoWriter.WriteInt64(gateID, b);
         ServerIPC.RegisterServer.ServerType svrType = a.SvrType;
         ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, b);
-        if (svrType == ServerIPC.RegisterServer.ServerType.OrdinaryServer)
+        if (svrType == ServerIPC.RegisterServer.ServerType.GateServerType)
         {
             ProtoBuf.ProtoWriter.WriteInt32(0, b);
         }
-        else if (svrType == ServerIPC.RegisterServer.ServerType.MapServer)
+        else if (svrType == ServerIPC.RegisterServer.ServerType.ScoreServerType)
         {
             ProtoBuf.ProtoWriter.WriteInt32(1, b);
         }
@@ -772,11 +772,11 @@ public sealed partial class SockSerializer : TypeModel
                 int num2 = b.ReadInt32();
                 if (num2 == 0)
                 {
-                    svrType = ServerIPC.RegisterServer.ServerType.OrdinaryServer;
+                    svrType = ServerIPC.RegisterServer.ServerType.GateServerType;
                 }
                 else if (num2 == 1)
                 {
-                    svrType = ServerIPC.RegisterServer.ServerType.MapServer;
+                    svrType = ServerIPC.RegisterServer.ServerType.ScoreServerType;
                 }
                 else
                 {
@@ -807,11 +807,11 @@ public sealed partial class SockSerializer : TypeModel
     private static void Write(ServerIPC.RegisterServer.ServerType a, ProtoBuf.ProtoWriter b)
     {
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, b);
-        if (a == ServerIPC.RegisterServer.ServerType.OrdinaryServer)
+        if (a == ServerIPC.RegisterServer.ServerType.GateServerType)
         {
             ProtoBuf.ProtoWriter.WriteInt32(0, b);
         }
-        else if (a == ServerIPC.RegisterServer.ServerType.MapServer)
+        else if (a == ServerIPC.RegisterServer.ServerType.ScoreServerType)
         {
             ProtoBuf.ProtoWriter.WriteInt32(1, b);
         }
@@ -830,11 +830,11 @@ public sealed partial class SockSerializer : TypeModel
         int num = b.ReadInt32();
         if (num == 0)
         {
-            result = ServerIPC.RegisterServer.ServerType.OrdinaryServer;
+            result = ServerIPC.RegisterServer.ServerType.GateServerType;
         }
         else if (num == 1)
         {
-            result = ServerIPC.RegisterServer.ServerType.MapServer;
+            result = ServerIPC.RegisterServer.ServerType.ScoreServerType;
         }
         else
         {
@@ -865,22 +865,22 @@ public sealed partial class SockSerializer : TypeModel
                 ProtoBuf.ProtoWriter.EndSubItem(token, b);
             }
         }
-        // GameType uses the TeamMode numbering as field 3 and is skipped when Personal. In
+        // GameType uses the TeamMode numbering as field 3 and is skipped when TM1VN. In
         // CreateGame, by contrast, team mode is field 5 and mode is field 4, so field numbers must
         // not be copied from one message to the other.
         Login.TeamMode gameType = a.GameType;
-        if (gameType != Login.TeamMode.Personal)
+        if (gameType != Login.TeamMode.TM1VN)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, b);
-            if (gameType == Login.TeamMode.Personal)
+            if (gameType == Login.TeamMode.TM1VN)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(1, b);
             }
-            else if (gameType == Login.TeamMode.Tag)
+            else if (gameType == Login.TeamMode.TM2V2)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(2, b);
             }
-            else if (gameType == Login.TeamMode.TeamRandom)
+            else if (gameType == Login.TeamMode.TM1V1)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(3, b);
             }
@@ -889,24 +889,24 @@ public sealed partial class SockSerializer : TypeModel
                 ProtoBuf.ProtoWriter.ThrowEnumException(b, gameType);
             }
         }
-        // Mode is field 4 here as in CreateGame, with the same table, and is omitted when Duel.
+        // Mode is field 4 here as in CreateGame, with the same table, and is omitted when Normal.
         Login.GameMode mode = a.Mode;
-        if (mode != Login.GameMode.GameMode_Duel)
+        if (mode != Login.GameMode.Normal)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, b);
-            if (mode == Login.GameMode.GameMode_Custom)
+            if (mode == Login.GameMode.Random)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(0, b);
             }
-            else if (mode == Login.GameMode.GameMode_Duel)
+            else if (mode == Login.GameMode.Normal)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(1, b);
             }
-            else if (mode == Login.GameMode.GameMode_Game2v2)
+            else if (mode == Login.GameMode.Seize)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(2, b);
             }
-            else if (mode == Login.GameMode.GameMode_MemberVs)
+            else if (mode == Login.GameMode.Score)
             {
                 ProtoBuf.ProtoWriter.WriteInt32(4, b);
             }

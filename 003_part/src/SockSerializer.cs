@@ -20,40 +20,40 @@ private static void Write(FWProtoPackage.Army obj, ProtoWriter writer)
         // Army writes every scalar field unconditionally, zeros included, so a reader always sees
         // the sender's values even when they equal the defaults.
         int value = (obj).id;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         ProtoWriter.WriteInt32(value, writer);
     }
     {
         int value = (obj).fromTowerId;
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
         ProtoWriter.WriteInt32(value, writer);
     }
     {
         int value = (obj).targetTowerId;
-        ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
         ProtoWriter.WriteInt32(value, writer);
     }
     {
         FWProtoPackage.FactionColor value = (obj).faction;
-        ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
         // Enum members are mapped to fixed wire numbers instead of being cast, so renumbering the
         // C# enum does not change the protocol. Any value outside the listed members throws before
         // a number is written, but after the field header has already gone out.
         switch (value)
         {
-            case FWProtoPackage.FactionColor.ERROR_TYPE:
+            case FWProtoPackage.FactionColor.Colourless:
                 ProtoWriter.WriteInt32((int)0, writer);
                 break;
-            case FWProtoPackage.FactionColor.RED:
+            case FWProtoPackage.FactionColor.Red:
                 ProtoWriter.WriteInt32((int)1, writer);
                 break;
-            case FWProtoPackage.FactionColor.BLUE:
+            case FWProtoPackage.FactionColor.Blue:
                 ProtoWriter.WriteInt32((int)2, writer);
                 break;
-            case FWProtoPackage.FactionColor.GREEN:
+            case FWProtoPackage.FactionColor.Green:
                 ProtoWriter.WriteInt32((int)3, writer);
                 break;
-            case FWProtoPackage.FactionColor.YELLOW:
+            case FWProtoPackage.FactionColor.Yellow:
                 ProtoWriter.WriteInt32((int)4, writer);
                 break;
             default:
@@ -63,21 +63,21 @@ private static void Write(FWProtoPackage.Army obj, ProtoWriter writer)
     }
     {
         FWProtoPackage.SoldierLevel value = (obj).soldierLevel;
-        ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
         // SoldierLevel has no member on the wire for 0. The valid range is 1 to 4, and anything
         // else throws.
         switch (value)
         {
-            case FWProtoPackage.SoldierLevel.SOLDIER_LEVEL_ONE:
+            case FWProtoPackage.SoldierLevel.SoldierLevel_1:
                 ProtoWriter.WriteInt32((int)1, writer);
                 break;
-            case FWProtoPackage.SoldierLevel.SOLDIER_LEVEL_TWO:
+            case FWProtoPackage.SoldierLevel.SoldierLevel_2:
                 ProtoWriter.WriteInt32((int)2, writer);
                 break;
-            case FWProtoPackage.SoldierLevel.SOLDIER_LEVEL_THREE:
+            case FWProtoPackage.SoldierLevel.SoldierLevel_3:
                 ProtoWriter.WriteInt32((int)3, writer);
                 break;
-            case FWProtoPackage.SoldierLevel.SOLDIER_LEVEL_FOUR:
+            case FWProtoPackage.SoldierLevel.SoldierLevel_4:
                 ProtoWriter.WriteInt32((int)4, writer);
                 break;
             default:
@@ -87,28 +87,28 @@ private static void Write(FWProtoPackage.Army obj, ProtoWriter writer)
     }
     {
         int value = (obj).maxSoldierCount;
-        ProtoWriter.WriteFieldHeader(6, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
         ProtoWriter.WriteInt32(value, writer);
     }
     {
         int value = (obj).currentSoldierCount;
-        ProtoWriter.WriteFieldHeader(7, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
         ProtoWriter.WriteInt32(value, writer);
     }
     {
         FWProtoPackage.ArmyState value = (obj).state;
-        ProtoWriter.WriteFieldHeader(8, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(8, WireType.Variant, writer);
         // ArmyState wire values run from 1 to 3. A default-initialised state that maps to no
         // member throws here.
         switch (value)
         {
-            case FWProtoPackage.ArmyState.ARMY_STATE_TOWER:
+            case FWProtoPackage.ArmyState.Massing:
                 ProtoWriter.WriteInt32((int)1, writer);
                 break;
-            case FWProtoPackage.ArmyState.ARMY_STATE_MOVE:
+            case FWProtoPackage.ArmyState.Moving:
                 ProtoWriter.WriteInt32((int)2, writer);
                 break;
-            case FWProtoPackage.ArmyState.ARMY_STATE_OCCUPY:
+            case FWProtoPackage.ArmyState.Entering:
                 ProtoWriter.WriteInt32((int)3, writer);
                 break;
             default:
@@ -199,22 +199,22 @@ private static FWProtoPackage.Army Read(FWProtoPackage.Army obj, ProtoReader rea
                     // condition reads a fresh header before the next use.
                     switch (num = reader.ReadInt32())
                     {
-                        // 0 maps to ERROR_TYPE and is accepted, so a faction of 0 on the wire
+                        // 0 maps to Colourless and is accepted, so a faction of 0 on the wire
                         // reads without error. Values above 4 or below 0 throw.
                         case 0:
-                            ((obj).faction) = FWProtoPackage.FactionColor.ERROR_TYPE;
+                            ((obj).faction) = FWProtoPackage.FactionColor.Colourless;
                             break;
                         case 1:
-                            ((obj).faction) = FWProtoPackage.FactionColor.RED;
+                            ((obj).faction) = FWProtoPackage.FactionColor.Red;
                             break;
                         case 2:
-                            ((obj).faction) = FWProtoPackage.FactionColor.BLUE;
+                            ((obj).faction) = FWProtoPackage.FactionColor.Blue;
                             break;
                         case 3:
-                            ((obj).faction) = FWProtoPackage.FactionColor.GREEN;
+                            ((obj).faction) = FWProtoPackage.FactionColor.Green;
                             break;
                         case 4:
-                            ((obj).faction) = FWProtoPackage.FactionColor.YELLOW;
+                            ((obj).faction) = FWProtoPackage.FactionColor.Yellow;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(FWProtoPackage.FactionColor), num);
@@ -234,16 +234,16 @@ private static FWProtoPackage.Army Read(FWProtoPackage.Army obj, ProtoReader rea
                     switch (num = reader.ReadInt32())
                     {
                         case 1:
-                            ((obj).soldierLevel) = FWProtoPackage.SoldierLevel.SOLDIER_LEVEL_ONE;
+                            ((obj).soldierLevel) = FWProtoPackage.SoldierLevel.SoldierLevel_1;
                             break;
                         case 2:
-                            ((obj).soldierLevel) = FWProtoPackage.SoldierLevel.SOLDIER_LEVEL_TWO;
+                            ((obj).soldierLevel) = FWProtoPackage.SoldierLevel.SoldierLevel_2;
                             break;
                         case 3:
-                            ((obj).soldierLevel) = FWProtoPackage.SoldierLevel.SOLDIER_LEVEL_THREE;
+                            ((obj).soldierLevel) = FWProtoPackage.SoldierLevel.SoldierLevel_3;
                             break;
                         case 4:
-                            ((obj).soldierLevel) = FWProtoPackage.SoldierLevel.SOLDIER_LEVEL_FOUR;
+                            ((obj).soldierLevel) = FWProtoPackage.SoldierLevel.SoldierLevel_4;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(FWProtoPackage.SoldierLevel), num);
@@ -283,13 +283,13 @@ private static FWProtoPackage.Army Read(FWProtoPackage.Army obj, ProtoReader rea
                     switch (num = reader.ReadInt32())
                     {
                         case 1:
-                            ((obj).state) = FWProtoPackage.ArmyState.ARMY_STATE_TOWER;
+                            ((obj).state) = FWProtoPackage.ArmyState.Massing;
                             break;
                         case 2:
-                            ((obj).state) = FWProtoPackage.ArmyState.ARMY_STATE_MOVE;
+                            ((obj).state) = FWProtoPackage.ArmyState.Moving;
                             break;
                         case 3:
-                            ((obj).state) = FWProtoPackage.ArmyState.ARMY_STATE_OCCUPY;
+                            ((obj).state) = FWProtoPackage.ArmyState.Entering;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(FWProtoPackage.ArmyState), num);
@@ -363,26 +363,26 @@ private static void Write(FWProtoPackage.ArmyEvent obj, ProtoWriter writer)
         ThrowUnexpectedSubtype(typeof(FWProtoPackage.ArmyEvent), (obj).GetType());
     {
         int value = (obj).userId;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         ProtoWriter.WriteInt32(value, writer);
     }
     {
         int value = (obj).armyId;
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
         ProtoWriter.WriteInt32(value, writer);
     }
     {
         FWProtoPackage.ArmyEventType value = (obj).eventType;
-        ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
         switch (value)
         {
-            case FWProtoPackage.ArmyEventType.ARMY_UPDATE:
+            case FWProtoPackage.ArmyEventType.Enter:
                 ProtoWriter.WriteInt32((int)1, writer);
                 break;
-            case FWProtoPackage.ArmyEventType.ARMY_ARRIVE:
+            case FWProtoPackage.ArmyEventType.AdjustRow:
                 ProtoWriter.WriteInt32((int)2, writer);
                 break;
-            case FWProtoPackage.ArmyEventType.ARMY_REMOVE:
+            case FWProtoPackage.ArmyEventType.SyncArmyAll:
                 ProtoWriter.WriteInt32((int)3, writer);
                 break;
             default:
@@ -395,7 +395,7 @@ private static void Write(FWProtoPackage.ArmyEvent obj, ProtoWriter writer)
         int value = (obj).occurrenceTime;
         if (value != (int)0)
         {
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
             ProtoWriter.WriteInt32(value, writer);
         }
     }
@@ -403,7 +403,7 @@ private static void Write(FWProtoPackage.ArmyEvent obj, ProtoWriter writer)
         int value = (obj).towerId;
         if (value != (int)0)
         {
-            ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
             ProtoWriter.WriteInt32(value, writer);
         }
     }
@@ -436,28 +436,28 @@ private static void Write(FWProtoPackage.ArmyEvent obj, ProtoWriter writer)
     }
     {
         FWProtoPackage.FactionColor value = (obj).faction;
-        // Unlike Army, an event omits fields that hold their default value: zero, ERROR_TYPE,
-        // SOLDIER_LEVEL_ONE or 0F. A reader that never sees the field keeps whatever the new
+        // Unlike Army, an event omits fields that hold their default value: zero, Colourless,
+        // SoldierLevel_1 or 0F. A reader that never sees the field keeps whatever the new
         // object was constructed with, so these skips only round-trip if the constructors use the
         // same defaults.
-        if (value != FWProtoPackage.FactionColor.ERROR_TYPE)
+        if (value != FWProtoPackage.FactionColor.Colourless)
         {
-            ProtoWriter.WriteFieldHeader(8, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(8, WireType.Variant, writer);
             switch (value)
             {
-                case FWProtoPackage.FactionColor.ERROR_TYPE:
+                case FWProtoPackage.FactionColor.Colourless:
                     ProtoWriter.WriteInt32((int)0, writer);
                     break;
-                case FWProtoPackage.FactionColor.RED:
+                case FWProtoPackage.FactionColor.Red:
                     ProtoWriter.WriteInt32((int)1, writer);
                     break;
-                case FWProtoPackage.FactionColor.BLUE:
+                case FWProtoPackage.FactionColor.Blue:
                     ProtoWriter.WriteInt32((int)2, writer);
                     break;
-                case FWProtoPackage.FactionColor.GREEN:
+                case FWProtoPackage.FactionColor.Green:
                     ProtoWriter.WriteInt32((int)3, writer);
                     break;
-                case FWProtoPackage.FactionColor.YELLOW:
+                case FWProtoPackage.FactionColor.Yellow:
                     ProtoWriter.WriteInt32((int)4, writer);
                     break;
                 default:
@@ -468,24 +468,24 @@ private static void Write(FWProtoPackage.ArmyEvent obj, ProtoWriter writer)
     }
     {
         FWProtoPackage.SoldierLevel value = (obj).soldierLevel;
-        // SOLDIER_LEVEL_ONE, which is wire value 1, counts as the default here, so it is never
+        // SoldierLevel_1, which is wire value 1, counts as the default here, so it is never
         // sent. An event read back gets its level from the constructor whenever the sender held
         // level one.
-        if (value != FWProtoPackage.SoldierLevel.SOLDIER_LEVEL_ONE)
+        if (value != FWProtoPackage.SoldierLevel.SoldierLevel_1)
         {
-            ProtoWriter.WriteFieldHeader(9, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(9, WireType.Variant, writer);
             switch (value)
             {
-                case FWProtoPackage.SoldierLevel.SOLDIER_LEVEL_ONE:
+                case FWProtoPackage.SoldierLevel.SoldierLevel_1:
                     ProtoWriter.WriteInt32((int)1, writer);
                     break;
-                case FWProtoPackage.SoldierLevel.SOLDIER_LEVEL_TWO:
+                case FWProtoPackage.SoldierLevel.SoldierLevel_2:
                     ProtoWriter.WriteInt32((int)2, writer);
                     break;
-                case FWProtoPackage.SoldierLevel.SOLDIER_LEVEL_THREE:
+                case FWProtoPackage.SoldierLevel.SoldierLevel_3:
                     ProtoWriter.WriteInt32((int)3, writer);
                     break;
-                case FWProtoPackage.SoldierLevel.SOLDIER_LEVEL_FOUR:
+                case FWProtoPackage.SoldierLevel.SoldierLevel_4:
                     ProtoWriter.WriteInt32((int)4, writer);
                     break;
                 default:
@@ -498,7 +498,7 @@ private static void Write(FWProtoPackage.ArmyEvent obj, ProtoWriter writer)
         int value = (obj).maxSoldierCount;
         if (value != (int)0)
         {
-            ProtoWriter.WriteFieldHeader(10, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(10, WireType.Variant, writer);
             ProtoWriter.WriteInt32(value, writer);
         }
     }
@@ -506,7 +506,7 @@ private static void Write(FWProtoPackage.ArmyEvent obj, ProtoWriter writer)
         int value = (obj).currentSoldierCount;
         if (value != (int)0)
         {
-            ProtoWriter.WriteFieldHeader(11, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(11, WireType.Variant, writer);
             ProtoWriter.WriteInt32(value, writer);
         }
     }
@@ -524,7 +524,7 @@ private static void Write(FWProtoPackage.ArmyEvent obj, ProtoWriter writer)
         // gameSessionID is written even when it is zero, and it is the only 64-bit field here, so
         // it is encoded as a varint through WriteInt64.
         long value = (obj).gameSessionID;
-        ProtoWriter.WriteFieldHeader(13, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(13, WireType.Variant, writer);
         ProtoWriter.WriteInt64(value, writer);
     }
     // Re-emits any unknown fields kept from a previous read.
@@ -567,13 +567,13 @@ private static FWProtoPackage.ArmyEvent Read(FWProtoPackage.ArmyEvent obj, Proto
                     switch (num = reader.ReadInt32())
                     {
                         case 1:
-                            ((obj).eventType) = FWProtoPackage.ArmyEventType.ARMY_UPDATE;
+                            ((obj).eventType) = FWProtoPackage.ArmyEventType.Enter;
                             break;
                         case 2:
-                            ((obj).eventType) = FWProtoPackage.ArmyEventType.ARMY_ARRIVE;
+                            ((obj).eventType) = FWProtoPackage.ArmyEventType.AdjustRow;
                             break;
                         case 3:
-                            ((obj).eventType) = FWProtoPackage.ArmyEventType.ARMY_REMOVE;
+                            ((obj).eventType) = FWProtoPackage.ArmyEventType.SyncArmyAll;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(FWProtoPackage.ArmyEventType), num);
@@ -659,19 +659,19 @@ private static FWProtoPackage.ArmyEvent Read(FWProtoPackage.ArmyEvent obj, Proto
                     switch (num = reader.ReadInt32())
                     {
                         case 0:
-                            ((obj).faction) = FWProtoPackage.FactionColor.ERROR_TYPE;
+                            ((obj).faction) = FWProtoPackage.FactionColor.Colourless;
                             break;
                         case 1:
-                            ((obj).faction) = FWProtoPackage.FactionColor.RED;
+                            ((obj).faction) = FWProtoPackage.FactionColor.Red;
                             break;
                         case 2:
-                            ((obj).faction) = FWProtoPackage.FactionColor.BLUE;
+                            ((obj).faction) = FWProtoPackage.FactionColor.Blue;
                             break;
                         case 3:
-                            ((obj).faction) = FWProtoPackage.FactionColor.GREEN;
+                            ((obj).faction) = FWProtoPackage.FactionColor.Green;
                             break;
                         case 4:
-                            ((obj).faction) = FWProtoPackage.FactionColor.YELLOW;
+                            ((obj).faction) = FWProtoPackage.FactionColor.Yellow;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(FWProtoPackage.FactionColor), num);
@@ -689,16 +689,16 @@ private static FWProtoPackage.ArmyEvent Read(FWProtoPackage.ArmyEvent obj, Proto
                     switch (num = reader.ReadInt32())
                     {
                         case 1:
-                            ((obj).soldierLevel) = FWProtoPackage.SoldierLevel.SOLDIER_LEVEL_ONE;
+                            ((obj).soldierLevel) = FWProtoPackage.SoldierLevel.SoldierLevel_1;
                             break;
                         case 2:
-                            ((obj).soldierLevel) = FWProtoPackage.SoldierLevel.SOLDIER_LEVEL_TWO;
+                            ((obj).soldierLevel) = FWProtoPackage.SoldierLevel.SoldierLevel_2;
                             break;
                         case 3:
-                            ((obj).soldierLevel) = FWProtoPackage.SoldierLevel.SOLDIER_LEVEL_THREE;
+                            ((obj).soldierLevel) = FWProtoPackage.SoldierLevel.SoldierLevel_3;
                             break;
                         case 4:
-                            ((obj).soldierLevel) = FWProtoPackage.SoldierLevel.SOLDIER_LEVEL_FOUR;
+                            ((obj).soldierLevel) = FWProtoPackage.SoldierLevel.SoldierLevel_4;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(FWProtoPackage.SoldierLevel), num);
@@ -773,16 +773,16 @@ private static FWProtoPackage.ArmyEvent Read(FWProtoPackage.ArmyEvent obj, Proto
 /// </summary>
 private static void Write(FWProtoPackage.ArmyEventType value, ProtoWriter writer)
 {
-    ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     switch (value)
     {
-        case FWProtoPackage.ArmyEventType.ARMY_UPDATE:
+        case FWProtoPackage.ArmyEventType.Enter:
             ProtoWriter.WriteInt32((int)1, writer);
             break;
-        case FWProtoPackage.ArmyEventType.ARMY_ARRIVE:
+        case FWProtoPackage.ArmyEventType.AdjustRow:
             ProtoWriter.WriteInt32((int)2, writer);
             break;
-        case FWProtoPackage.ArmyEventType.ARMY_REMOVE:
+        case FWProtoPackage.ArmyEventType.SyncArmyAll:
             ProtoWriter.WriteInt32((int)3, writer);
             break;
         default:
@@ -800,11 +800,11 @@ private static FWProtoPackage.ArmyEventType Read(FWProtoPackage.ArmyEventType va
     switch (i)
     {
         case 1:
-            return FWProtoPackage.ArmyEventType.ARMY_UPDATE;
+            return FWProtoPackage.ArmyEventType.Enter;
         case 2:
-            return FWProtoPackage.ArmyEventType.ARMY_ARRIVE;
+            return FWProtoPackage.ArmyEventType.AdjustRow;
         case 3:
-            return FWProtoPackage.ArmyEventType.ARMY_REMOVE;
+            return FWProtoPackage.ArmyEventType.SyncArmyAll;
         default:
             reader.ThrowEnumException(typeof(FWProtoPackage.ArmyEventType), i);
             return default(FWProtoPackage.ArmyEventType);
@@ -815,16 +815,16 @@ private static FWProtoPackage.ArmyEventType Read(FWProtoPackage.ArmyEventType va
 /// </summary>
 private static void Write(FWProtoPackage.ArmyState value, ProtoWriter writer)
 {
-    ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     switch (value)
     {
-        case FWProtoPackage.ArmyState.ARMY_STATE_TOWER:
+        case FWProtoPackage.ArmyState.Massing:
             ProtoWriter.WriteInt32((int)1, writer);
             break;
-        case FWProtoPackage.ArmyState.ARMY_STATE_MOVE:
+        case FWProtoPackage.ArmyState.Moving:
             ProtoWriter.WriteInt32((int)2, writer);
             break;
-        case FWProtoPackage.ArmyState.ARMY_STATE_OCCUPY:
+        case FWProtoPackage.ArmyState.Entering:
             ProtoWriter.WriteInt32((int)3, writer);
             break;
         default:
@@ -841,11 +841,11 @@ private static FWProtoPackage.ArmyState Read(FWProtoPackage.ArmyState value, Pro
     switch (i)
     {
         case 1:
-            return FWProtoPackage.ArmyState.ARMY_STATE_TOWER;
+            return FWProtoPackage.ArmyState.Massing;
         case 2:
-            return FWProtoPackage.ArmyState.ARMY_STATE_MOVE;
+            return FWProtoPackage.ArmyState.Moving;
         case 3:
-            return FWProtoPackage.ArmyState.ARMY_STATE_OCCUPY;
+            return FWProtoPackage.ArmyState.Entering;
         default:
             reader.ThrowEnumException(typeof(FWProtoPackage.ArmyState), i);
             return default(FWProtoPackage.ArmyState);
@@ -858,7 +858,7 @@ private static void Write(FWProtoPackage.BasicArmy obj, ProtoWriter writer)
         ThrowUnexpectedSubtype(typeof(FWProtoPackage.BasicArmy), (obj).GetType());
     {
         int value = (obj).id;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         ProtoWriter.WriteInt32(value, writer);
     }
     {

@@ -1,0 +1,26 @@
+// Pet explore map awards, skill unlock costs and unlock conditions (rows of the pet config).
+
+public class FWPetMapBaseAwardItem
+{
+    public int GoodsId { get; set; }
+    public int Count { get; set; }
+}
+
+public class FWPetMapRandomAwardItem
+{
+    public int GoodsId { get; set; }
+    public int Count { get; set; }
+    public int Probability { get; set; }
+}
+
+public class FWPetSkillUnlockCost
+{
+    public int GoodsId { get; set; }
+    public int CountNeeded { get; set; }
+}
+
+public class FWPetUnlockCondition
+{
+    public FWPetUnlockConditionType ConditionType { get; set; }
+    public int CountNeeded { get; set; }
+}
