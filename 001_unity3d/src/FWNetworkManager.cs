@@ -75,6 +75,8 @@ public class FWNetworkManager
 	public event NetWorkStateChangeEvent eventStateChange = null;
 	
 	public event UserStatesEvent eventUserStates = null;
+
+	public event ReplyCancelCreateGameMessage eventReplyCancelCreateGameMessage = null;
 	#endregion
 
 	#region proto包驱动(主线程中)
@@ -512,6 +514,40 @@ public class FWNetworkManager
 		else
 		{
 			Logs.Log(this, "HandleTowerEvent Error!!!!!!!!");
+		}
+	}
+
+	private void HandleTowerChildEvent(FWProtoPackage.TowerEventType type, FWProtoPackage.TowerEvent towerEvent)
+	{
+		switch (type)
+		{
+			case FWProtoPackage.TowerEventType.Upgrade:
+				Messenger.Broadcast<int, int, FWUITowerLevel, TowerUpgradeAnimationState>(FWEventType.N2G_TowerUpgrade, towerEvent.towerId, towerEvent.occurrenceTime, towerEvent.toTowerLevel, (TowerUpgradeAnimationState)towerEvent.animationState);
+				break;
+			case FWProtoPackage.TowerEventType.ChangeType:
+				Messenger.Broadcast<int, int, FWUITowerType, TowerChangeTypeAnimationState>(FWEventType.N2G_TowerChangeType, towerEvent.towerId, towerEvent.occurrenceTime, towerEvent.toTowerType, (TowerChangeTypeAnimationState)towerEvent.animationState);
+				break;
+			case FWProtoPackage.TowerEventType.Attack:
+				Messenger.Broadcast<int, int, List<FWProtoPackage.BasicArmy>>(FWEventType.N2G_TowerAttack, towerEvent.towerId, towerEvent.occurrenceTime, towerEvent.basicArmys);
+				break;
+			case FWProtoPackage.TowerEventType.Dispatch:
+			case FWProtoPackage.TowerEventType.AddRow:
+			{
+				// AddRow entries carry the army id and one row, Dispatch entries the towers and count.
+				bool bApend = type == FWProtoPackage.TowerEventType.AddRow;
+				List<FWUIDispatchInfo> listDispatchInfo = new List<FWUIDispatchInfo>();
+				foreach (FWProtoPackage.TowerEvent.DispatchTowerInfo info in towerEvent.dispatchInfos)
+				{
+					listDispatchInfo.Add(ConvertDispatchInfoNettoUI(info, bApend));
+				}
+				Messenger.Broadcast<int, List<FWUIDispatchInfo>>(bApend ? FWEventType.N2G_TowerAddRow : FWEventType.N2G_TowerDispatchArmy, towerEvent.occurrenceTime, listDispatchInfo);
+				break;
+			}
+			case FWProtoPackage.TowerEventType.SyncTowerAll:
+				Messenger.Broadcast<int, int, FWUITowerType, FWUITowerLevel, FWUIFactionColor, int>(FWEventType.N2G_TowerSync, towerEvent.towerId, towerEvent.occurrenceTime, towerEvent.towerType, towerEvent.towerLevel, towerEvent.towerFaction, towerEvent.soldierCount);
+				break;
+			default:
+				break;
 		}
 	}
 

@@ -5,6 +5,7 @@ public class TXHttpNetworkErrorCode
     /// <summary>
     /// Error codes compared against HTTP responses.
     /// </summary>
+    public static int Err_OK = 0;
     public static int Err_TX = 301;                //用户态错误
 
     public static int Err_Need_Login = 1018;          //帐号不在线（强退导致）

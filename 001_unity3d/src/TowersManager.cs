@@ -976,6 +976,31 @@ public class TowersManager
 		return towers;
 	}
 
+	public List<GameObject> GetAllTowersOtherFaction(FWUIFactionColor faction)
+	{
+		List<GameObject> towers = new List<GameObject> ();
+		if (dicFactionTowers != null && dicFactionTowers.Count > 0) {
+			foreach(FWUIFactionColor kvpFaction in dicFactionTowers.Keys)
+			{
+				if (kvpFaction != faction)
+				{
+					towers.AddRange(GetTowersforFaction (kvpFaction));
+				}
+			}
+		}
+		return towers;
+	}
+
+	public void SendTowerDispatchArmy(int towerId, List<FWUIDispatchInfo> listDispatchInfo, BasicTower syncTower = null)
+	{
+		Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, towerId, listDispatchInfo, syncTower);
+	}
+
+	public void SendTowerUpgrade(int towerId, FWUITowerLevel level)
+	{
+		Messenger.Broadcast<int, FWUITowerLevel, BasicTower, TowerUpgradeAnimationState>(FWEventType.TowerAction_Upgrade, towerId, level, null, TowerUpgradeAnimationState.PVE);
+	}
+
 	public List<GameObject> GetTowersforFaction(FWUIFactionColor faction)
 	{
 		if (dicFactionTowers != null && dicFactionTowers.Count > 0 && dicFactionTowers.ContainsKey(faction))

@@ -60,6 +60,27 @@ public class UIManager
         return _UIRoot;
     }
 
+    private UIState _uiState = UIState.Normal;
+
+    public UIState GetUIState()
+    {
+        return _uiState;
+    }
+
+    public void SwitchUIState(UIState state)
+    {
+        _uiState = state;
+    }
+
+    /// <summary>
+    /// True while the user has stamina left or unlimited stamina running.
+    /// </summary>
+    public bool HasPower()
+    {
+        FWUIUserData userData = FWUserManager.GetInstance().GetUserData();
+        return userData != null && (userData.power > 0 || userData.unlimited_power_expires > 0);
+    }
+
     /// <summary>
     /// Returns the fixed-width scale on x and y only when _bFixedWidth is set, otherwise unit
     /// scale; z always stays 1.
