@@ -31,19 +31,24 @@ public static class Program
         Application.persistentDataPath = Path.GetFullPath(data);
         Console.WriteLine("[host] data folder " + Application.persistentDataPath);
 
-        using (IDisposable servers = StartServers())
-        {
-            BuildScene();
-            Run(tailSeconds);
-        }
+        IDisposable servers;
+        try { servers = StartServers(); }
+        catch (Exception e) { Console.Error.WriteLine("[host] cannot start the stand-in servers: " + e.Message); return 1; }
+        BuildScene();
+        Run(tailSeconds);
+        servers.Dispose();
+        Environment.Exit(0); // also ends the game's own socket threads
         return 0;
     }
 
     // The stand-in servers on loopback, at the ports of the settings the game reads (StreamingAssets/DynamicConfigure.json).
     private static IDisposable StartServers()
     {
-        int httpPort = new Uri(DynamicConfigure.Instance.GetServerHost()).Port;
+        Uri http;
+        Uri.TryCreate(DynamicConfigure.Instance.GetServerHost(), UriKind.Absolute, out http);
+        int httpPort = http == null ? 0 : http.Port;
         int gatePort = DynamicConfigure.Instance.GetServerGatePort();
+        if (httpPort <= 0 || gatePort <= 0) throw new InvalidOperationException("no server ports in StreamingAssets/DynamicConfigure.json");
         Console.WriteLine("[host] stand-in servers: HTTP port " + httpPort + ", gate port " + gatePort);
         return GameServer.StandInServers.Start(httpPort, gatePort);
     }

@@ -1,5 +1,9 @@
-// The game's shared services as their callers use them (FWHttpController, FWNetworkManager and
-// NetWorkTool are not in the build yet).
+// The game's shared services and the user-profile rules, through the game code in the build that
+// uses them (ExpBarController) or as their callers use them (PanelHome, PanelPvP, FWPetLogic,
+// FWHttpController and FWNetworkManager are not in the build yet).
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 [Collection("Engine")]
@@ -14,5 +18,67 @@ public class SharedServicesTests
         Assert.Equal("127.0.0.1", settings.GetServerGateHost());
         Assert.Equal(18090, settings.GetServerGatePort());
         Assert.Equal("LOCAL", settings.ENVIRONMENT.ToString());
+    }
+
+    [Fact]
+    public void ExpBarStartsAtTheShareOfTheCurrentLevelGained()
+    {
+        EngineLoop.Reset();
+        FWUserManager.GetInstance().SelfData = new FWUIUserData();
+        try
+        {
+            ExpBarController bar = new GameObject("ExpBar").AddComponent<ExpBarController>();
+
+            // Level 3 runs from 300 to 500 experience, so 400 fills half the bar.
+            bar.AnimateExp(3, 3, 400, 400);
+
+            Assert.Equal(bar.ExpBarLength * 0.5f, bar.transform.localScale.x, 3);
+        }
+        finally
+        {
+            FWUserManager.GetInstance().ClearMyUserInfoCache();
+        }
+    }
+
+    [Fact]
+    public void BattleNeedsAFreeCellInTheFullestBag()
+    {
+        PackageAndBuildData.GetInstance().PackageData = new UIPackageBag
+        {
+            MaterialBag = Enumerable.Range(1, 20).Select(id => new PackageBagItem { nItemId = id, nItemCount = 1 }).ToList()
+        };
+        try
+        {
+            Assert.False(new FWUIUserData { bagSize = 20 }.CanPlayGameforBagSize());
+            Assert.True(new FWUIUserData { bagSize = 21 }.CanPlayGameforBagSize());
+        }
+        finally
+        {
+            PackageAndBuildData.GetInstance().PackageData = null;
+        }
+    }
+
+    [Fact]
+    public void PvpOpensAfterTenPveLevels()
+    {
+        Assert.False(new FWUIUserData { pveLevelProgress = 9 }.CanOpenPVP());
+        Assert.True(new FWUIUserData { pveLevelProgress = 10 }.CanOpenPVP());
+    }
+
+    [Fact]
+    public void TotalCombatPowerAddsTheThreeBuildingsAndThePets()
+    {
+        FWUIUserData friend = new FWUIUserData
+        {
+            listBuildingCombatPower = new List<FWBuildingCombatPower>
+            {
+                new FWBuildingCombatPower { BuildType = BuildType.barracks, CombatPower = 100 },
+                new FWBuildingCombatPower { BuildType = BuildType.smithery, CombatPower = 30 },
+                new FWBuildingCombatPower { BuildType = BuildType.turret, CombatPower = 50 }
+            },
+            listPetCombatPower = new List<FWPetCombatPower> { new FWPetCombatPower { PetId = 5, CombatPower = 20 } }
+        };
+
+        Assert.Equal(200, friend.CalcTotalCombatPower());
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using com.xd.FieldWarsEnterprise.msdk.unity3d;
 
 /// <summary>
 /// Keeps the signed-in user's profile, the friends and the two rankings, and the QQ identity the

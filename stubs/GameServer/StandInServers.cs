@@ -54,6 +54,8 @@ namespace GameServer
         public List<object> Tasks;
         public List<int> UnlockedAvatars = new List<int>();
         public List<string> AchievementAwards = new List<string>();
+        public HashSet<string> OpenedPages = new HashSet<string>();
+        public Dictionary<string, object> Activities;
     }
 
     /// <summary>Users, issued tokens and the data files, shared by the HTTP server and the gate.</summary>

@@ -1,0 +1,642 @@
+// Stand-in game server (HTTP): the action handlers over the per-user records, in the reply shapes FWHttpTool reads.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    public sealed partial class HttpGameServer
+    {
+        private static readonly string[] BuildingTypes = { "barracks", "turret", "smithery" };
+        private static readonly string[] ConfigActions =
+        {
+            "get_building_all_config", "get_pet_config", "get_achievement_system", "get_symbol_config",
+            "get_team_mode_map", "get_material", "get_avatar_config", "get_error_code_list",
+            "get_invite_friend_award_rule", "get_send_power_award_rule", "get_point_first_award_rule",
+        };
+
+        private Dictionary<string, Func<HttpRequestData, Dictionary<string, object>>> BuildActions()
+        {
+            var a = new Dictionary<string, Func<HttpRequestData, Dictionary<string, object>>>();
+            foreach (string config in ConfigActions)
+            {
+                string name = config;
+                a[name] = r => state.LoadData(name) ?? throw new ServerError(404, "no data for " + name);
+            }
+            a["get_configs_version"] = r => new Dictionary<string, object> { { "list", new Dictionary<string, object>(state.ConfigVersions) } };
+
+            // Account and profile.
+            a["sign_up"] = r =>
+            {
+                if (r.Str("openid").Length == 0) throw new ServerError(1002, "openid missing");
+                UserRecord user = state.FindByOpenId(r.Str("openid")) ?? state.CreateUser(r.Str("openid"), r.Str("name"), r.Int("gender"), r.Int("is_ai") == 1);
+                return new Dictionary<string, object> { { "uid", user.Uid } };
+            };
+            a["login"] = r =>
+            {
+                Need(r).Token = Guid.NewGuid().ToString("N");
+                return new Dictionary<string, object> { { "token", r.User.Token } };
+            };
+            a["get_my_info"] = r => MyInfo(Need(r));
+            a["get_random_nickname"] = r => new Dictionary<string, object> { { "nickname", (r.Int("gender") == 2 ? "Lady" : "Knight") + new Random().Next(1000, 9999) } };
+            a["change_nickname"] = r =>
+            {
+                string name = r.Str("nickname").Trim();
+                if (name.Length == 0) throw new ServerError(1101, "empty nickname");
+                if (state.Users.Values.Any(u => u != Need(r) && (string)u.Profile["name"] == name)) throw new ServerError(1102, "nickname taken");
+                r.User.Profile["name"] = name;
+                r.User.Profile["changed_name"] = 1;
+                return new Dictionary<string, object> { { "nickname", name } };
+            };
+            a["update_user_shadow_info"] = r => { Need(r); return null; };
+            a["tell_open_the_page"] = r =>
+            {
+                Need(r).OpenedPages.Add(r.Str("the_page"));
+                return null;
+            };
+            a["get_game_coin_balance"] = r => new Dictionary<string, object>
+            {
+                { "tx_rets", new Dictionary<string, object> { { "ret", 0 }, { "msg", "" }, { "balance", Num(Need(r), "diamond") }, { "first_save", 0 }, { "gen_balance", 0 }, { "save_amt", 0 } } },
+            };
+
+            // Friends and rankings.
+            a["update_friends"] = r =>
+            {
+                UserRecord self = Need(r);
+                foreach (object openId in r.Params.ContainsKey("friends") ? (r.Params["friends"] as List<object> ?? new List<object>()) : new List<object>())
+                {
+                    UserRecord friend = state.FindByOpenId(openId == null ? null : openId.ToString());
+                    if (friend == null || friend == self) continue;
+                    if (!self.Friends.Contains(friend.Uid)) self.Friends.Add(friend.Uid);
+                    if (!friend.Friends.Contains(self.Uid)) friend.Friends.Add(self.Uid);
+                }
+                return null;
+            };
+            a["get_friends"] = r => new Dictionary<string, object>
+            {
+                { "friends", Need(r).Friends.Select(state.Find).Where(f => f != null).Select(f => (object)new Dictionary<string, object>
+                    {
+                        { "uid", f.Uid }, { "name", f.Profile["name"] }, { "avatar_id", Num(f, "avatar_id") }, { "openid", f.OpenId },
+                        { "fragment", Num(f, "fragment") }, { "left_time", 0 }, { "score", Num(f, "score") },
+                        { "total_combat_force", Num(f, "total_combat_force") }, { "every_page_combat_force", CombatForce(f) }, { "pets_combat_force", new Dictionary<string, object>() },
+                    }).ToList() },
+            };
+            a["get_ranking"] = r => Ranking(Need(r), r.Str("type"), u => Num(u, "score"));
+            a["get_ranking_by_pve"] = r => Ranking(Need(r), r.Str("type"), u => Num(u, "pve_progress"));
+            a["get_fragment_count"] = r =>
+            {
+                var counts = new Dictionary<string, object>();
+                foreach (UserRecord u in state.Users.Values)
+                {
+                    string key = "f" + Num(u, "fragment");
+                    counts[key] = (counts.ContainsKey(key) ? (int)counts[key] : 0) + 1;
+                }
+                return new Dictionary<string, object> { { "list", counts } };
+            };
+
+            // Bag and market.
+            a["get_bag"] = r => new Dictionary<string, object> { { "bag", Bag(Need(r)) } };
+            a["get_market"] = r =>
+            {
+                Dictionary<string, object> market = MarketOf(r.Int("type"));
+                market["type"] = r.Int("type");
+                return market;
+            };
+            a["purchase"] = r =>
+            {
+                UserRecord user = Need(r);
+                int count = Math.Max(1, r.Int("count"));
+                Dictionary<string, object> goods = ((List<object>)MarketOf(r.Int("type"))["market"]).Cast<Dictionary<string, object>>()
+                    .FirstOrDefault(g => Convert.ToInt32(g["id"]) == r.Int("goods_id"));
+                if (goods == null) throw new ServerError(1201, "no such goods");
+                int price = Convert.ToInt32(goods["market_price"]) * count;
+                int moneyType = Convert.ToInt32(goods["money_type"]);
+                if (moneyType != 1 && moneyType != 2) throw new ServerError(1202, "goods not sold for game money");
+                Pay(user, moneyType == 1 ? "coin" : "diamond", price);
+                if (r.Int("type") == 1) Add(user.Buffs, r.Int("goods_id"), count);
+                else if (goods.ContainsKey("coin")) user.Profile["coin"] = Num(user, "coin") + Convert.ToInt32(goods["coin"]) * count;
+                else if (goods.ContainsKey("power")) user.Profile["power"] = Num(user, "power") + Convert.ToInt32(goods["power"]) * count;
+                else Add(user.Bag, r.Int("goods_id"), count);
+                return null;
+            };
+            a["sell_in_bag"] = r =>
+            {
+                UserRecord user = Need(r);
+                Take(user, r.Int("sid"), r.Int("count"));
+                Dictionary<string, object> item = ItemConfig(r.Int("sid"));
+                user.Profile["coin"] = Num(user, "coin") + (item != null && item.ContainsKey("sell_price") ? Convert.ToInt32(item["sell_price"]) : 0) * r.Int("count");
+                return null;
+            };
+            a["use_in_bag"] = r =>
+            {
+                Take(Need(r), r.Int("sid"), r.Int("count"));
+                return null;
+            };
+
+            // Buildings.
+            a["get_growth_status"] = r => new Dictionary<string, object>
+            {
+                { "growth_system", BuildingTypes.Where(t => Need(r).Buildings.ContainsKey(t)).Select(t => (object)new Dictionary<string, object> { { "name", t }, { "info", r.User.Buildings[t] } }).ToList() },
+            };
+            a["growing_to"] = r =>
+            {
+                UserRecord user = Need(r);
+                Dictionary<string, object> page = BuildingPage(user, r.Str("stage_type"), r.Int("page"));
+                string stageKey = "S" + r.Int("stage_id");
+                int level = page.ContainsKey(stageKey) ? Convert.ToInt32(page[stageKey]) : 0;
+                if (level < 1) throw new ServerError(1301, "stage locked");
+                Dictionary<string, object> next = BuildingLevel(r.Str("stage_type"), r.Int("page"), r.Int("stage_id"), level + 1);
+                if (next == null) throw new ServerError(1302, "highest level");
+                var condition = next.ContainsKey("condition") ? (Dictionary<string, object>)next["condition"] : new Dictionary<string, object>();
+                if (condition.ContainsKey("materials_needed"))
+                {
+                    foreach (Dictionary<string, object> m in ((List<object>)condition["materials_needed"]).Cast<Dictionary<string, object>>())
+                    {
+                        int have;
+                        if (!user.Bag.TryGetValue(Convert.ToInt32(m["id"]), out have) || have < Convert.ToInt32(m["count"])) throw new ServerError(1303, "not enough materials");
+                    }
+                }
+                Pay(user, "coin", condition.ContainsKey("coin") ? Convert.ToInt32(condition["coin"]) : 0);
+                if (condition.ContainsKey("materials_needed"))
+                {
+                    foreach (Dictionary<string, object> m in ((List<object>)condition["materials_needed"]).Cast<Dictionary<string, object>>())
+                    {
+                        Take(user, Convert.ToInt32(m["id"]), Convert.ToInt32(m["count"]));
+                    }
+                }
+                page[stageKey] = level + 1;
+                return null;
+            };
+            a["unlock_stage"] = r =>
+            {
+                Dictionary<string, object> page = BuildingPage(Need(r), r.Str("stage_type"), r.Int("page"));
+                int stage = r.Int("next_stage_id");
+                if (BuildingLevel(r.Str("stage_type"), r.Int("page"), stage, 1) == null) throw new ServerError(1304, "no such stage");
+                if (page.ContainsKey("S" + stage) && Convert.ToInt32(page["S" + stage]) > 0) throw new ServerError(1305, "stage already unlocked");
+                page["S" + stage] = 1;
+                page["highest_stage"] = Math.Max(stage, page.ContainsKey("highest_stage") ? Convert.ToInt32(page["highest_stage"]) : 0);
+                return null;
+            };
+            a["select_stage"] = r =>
+            {
+                UserRecord user = Need(r);
+                Dictionary<string, object> page = BuildingPage(user, r.Str("stage_type"), r.Int("page"));
+                int stage = r.Int("select_stage_id");
+                if (!page.ContainsKey("S" + stage) || Convert.ToInt32(page["S" + stage]) < 1) throw new ServerError(1301, "stage locked");
+                page["select_stage"] = stage;
+                ((Dictionary<string, object>)user.Buildings[r.Str("stage_type")])["select_page"] = r.Int("page");
+                return null;
+            };
+
+            // Avatars.
+            a["get_lock_avatar"] = r => new Dictionary<string, object>
+            {
+                { "avatar", new Dictionary<string, object> { { "lock", Need(r).UnlockedAvatars.Cast<object>().ToList() }, { "select_id", Num(r.User, "avatar_id") } } },
+            };
+            a["select_avatar"] = r =>
+            {
+                if (!Need(r).UnlockedAvatars.Contains(r.Int("aid"))) throw new ServerError(1401, "avatar locked");
+                r.User.Profile["avatar_id"] = r.Int("aid");
+                return null;
+            };
+
+            // Mail.
+            a["get_mail"] = r => new Dictionary<string, object> { { "now", ServerState.Now() }, { "email", Need(r).Mail.Cast<object>().ToList() } };
+            a["read_mail"] = r =>
+            {
+                UserRecord user = Need(r);
+                var mids = (r.Params.ContainsKey("mids") ? r.Params["mids"] as List<object> : null) ?? new List<object>();
+                foreach (Dictionary<string, object> mail in user.Mail.Where(m => mids.Any(id => id.ToString() == m["mid"].ToString())))
+                {
+                    if (Convert.ToInt32(mail["state"]) != 0) continue;
+                    mail["state"] = 1;
+                    foreach (Dictionary<string, object> award in ((mail.ContainsKey("award") ? mail["award"] as List<object> : null) ?? new List<object>()).Cast<Dictionary<string, object>>())
+                    {
+                        Give(user, Convert.ToInt32(award["type"]), Convert.ToInt32(award["count"]));
+                    }
+                }
+                return null;
+            };
+            a["send_mail"] = r =>
+            {
+                UserRecord to = state.Find(r.Int("to"));
+                if (to == null) throw new ServerError(1001, "no such user");
+                var mail = new Dictionary<string, object>
+                {
+                    { "type", r.Str("type") }, { "icon_id", Num(Need(r), "avatar_id").ToString() }, { "message", r.Str("message") },
+                    { "expire", ServerState.Now() + 7 * 86400 }, { "from", r.User.Uid }, { "to", to.Uid }, { "state", 0 },
+                    { "title", (string)r.User.Profile["name"] }, { "award", r.Params.ContainsKey("award") ? r.Params["award"] : new List<object>() },
+                };
+                state.AddMail(to, mail);
+                return new Dictionary<string, object> { { "mid", mail["mid"] } };
+            };
+
+            // Tasks, activities, achievements.
+            a["get_task"] = r => new Dictionary<string, object> { { "task", Need(r).Tasks } };
+            a["refresh_task"] = r =>
+            {
+                Dictionary<string, object> task = Task(Need(r), r.Int("tid"));
+                if (task["refresh"].ToString() != "True") throw new ServerError(1501, "task cannot be refreshed");
+                task["refresh"] = "False";
+                task["complete"] = 0;
+                return null;
+            };
+            a["commit_task"] = r =>
+            {
+                UserRecord user = Need(r);
+                foreach (Dictionary<string, object> done in ((r.Params.ContainsKey("task") ? r.Params["task"] as List<object> : null) ?? new List<object>()).Cast<Dictionary<string, object>>())
+                {
+                    Dictionary<string, object> task = Task(user, Convert.ToInt32(done["tid"]));
+                    task["complete"] = Math.Min(Convert.ToInt32(task["count"]), Convert.ToInt32(done["count"]));
+                }
+                return null;
+            };
+            a["get_activity"] = r =>
+            {
+                UserRecord user = Need(r);
+                return new Dictionary<string, object>
+                {
+                    { "is_first_open_main", Opened(user, "main") ? 0 : 1 }, { "is_first_open_activity", Opened(user, "7d_activity") ? 0 : 1 },
+                    { "is_first_open_in_time_main", Opened(user, "main") ? 0 : 1 }, { "is_first_open_in_time_daily_activity", Opened(user, "daily_activity") ? 0 : 1 },
+                    { "a4_receive_log", Activities(user)["a4_receive_log"] }, { "activity", Activities(user)["activity"] },
+                };
+            };
+            a["activity_award"] = r =>
+            {
+                UserRecord user = Need(r);
+                Dictionary<string, object> activity = ((List<object>)Activities(user)["activity"]).Cast<Dictionary<string, object>>()
+                    .FirstOrDefault(x => Convert.ToInt32(x["id"]) == r.Int("aid"));
+                if (activity == null) throw new ServerError(1601, "no such activity");
+                var schedule = (Dictionary<string, object>)activity["schedule"];
+                if (Convert.ToInt32(schedule["state"]) != 1) throw new ServerError(1602, "nothing to receive");
+                schedule["state"] = 2;
+                schedule["day"] = Convert.ToInt32(schedule["day"]) + 1;
+                var log = (List<object>)Activities(user)["a4_receive_log"];
+                if (r.Int("amount") > 0) log.Add(r.Int("amount"));
+                return new Dictionary<string, object> { { "aid", r.Int("aid") }, { "a4_receive_log", log } };
+            };
+            a["get_achievement_pve"] = r => new Dictionary<string, object> { { "list", Need(r).Profile.ContainsKey("pve_stars") ? r.User.Profile["pve_stars"] : new Dictionary<string, object>() } };
+            a["get_achievement_score"] = r => new Dictionary<string, object> { { "score", Num(Need(r), "achievement_score") } };
+            a["get_achievement_view"] = r => AchievementView(Need(r));
+            a["get_achievement_award"] = r =>
+            {
+                UserRecord user = Need(r);
+                string key = r.Str("type") + ":" + r.Str("id");
+                if (user.AchievementAwards.Contains(key)) throw new ServerError(1701, "already received");
+                user.AchievementAwards.Add(key);
+                return null;
+            };
+            a["get_achievement_award_receive_log"] = r => new Dictionary<string, object>
+            {
+                { "Pandect", AwardLog(Need(r), "pandect") }, { "PVE", AwardLog(r.User, "pve") }, { "PVP", AwardLog(r.User, "pvp") },
+            };
+
+            // QQ invitations and game coins (no real money moves here).
+            a["report_of_invite_from_friend"] = r =>
+            {
+                Need(r).Profile["invite_amount"] = Num(r.User, "invite_amount") + r.Int("count");
+                return new Dictionary<string, object> { { "count", r.User.Profile["invite_amount"] } };
+            };
+            a["receive_invite_amount_award"] = r =>
+            {
+                if (Num(Need(r), "invite_amount") < r.Int("amount")) throw new ServerError(1801, "not enough invitations");
+                return new Dictionary<string, object> { { "received", r.Int("amount") } };
+            };
+            a["deduct_game_coin"] = r =>
+            {
+                Pay(Need(r), "diamond", r.Int("amount"));
+                return new Dictionary<string, object> { { "tx_rets", new Dictionary<string, object> { { "ret", 0 }, { "msg", "" }, { "billno", Guid.NewGuid().ToString("N") }, { "balance", Num(r.User, "diamond") } } } };
+            };
+            a["cancel_pay_game_coin"] = r => { Need(r); return null; };
+            a["present_game_coin"] = r => { Need(r); return null; };
+            a["game_start"] = r => { Need(r); return null; };
+
+            // Pets.
+            a["get_pet_info"] = r => new Dictionary<string, object> { { "server_time", ServerState.Now() }, { "list", Need(r).Pets } };
+            a["feed_the_pet"] = r =>
+            {
+                UserRecord user = Need(r);
+                Dictionary<string, object> pet = Pet(user, r.Str("pet_id"));
+                var foods = (r.Params.ContainsKey("foods_id") ? r.Params["foods_id"] as List<object> : null) ?? new List<object>();
+                Dictionary<string, object> foodConfig = PetConfigPart("pet_food");
+                foreach (object food in foods)
+                {
+                    Take(user, Convert.ToInt32(food), 1);
+                    var config = foodConfig.ContainsKey(food.ToString()) ? (Dictionary<string, object>)foodConfig[food.ToString()] : new Dictionary<string, object>();
+                    foreach (string key in new[] { "experience", "property_fire", "property_water", "property_wind" })
+                    {
+                        pet[key] = Convert.ToInt32(pet[key]) + (config.ContainsKey(key) ? Convert.ToInt32(config[key]) : 0);
+                    }
+                    pet["eat_begin_time"] = ServerState.Now();
+                    pet["eat_need_time"] = config.ContainsKey("eat_need_time") ? config["eat_need_time"] : 0;
+                }
+                bool upgrade = false;
+                Dictionary<string, object> levels = PetConfigPart("experience2level");
+                string nextLevel = "l" + (Convert.ToInt32(pet["level"]) + 1);
+                if (levels.ContainsKey(nextLevel) && Convert.ToInt32(pet["experience"]) >= Convert.ToInt32(levels[nextLevel]))
+                {
+                    pet["level"] = Convert.ToInt32(pet["level"]) + 1;
+                    upgrade = true;
+                }
+                return new Dictionary<string, object> { { "pet_id", r.Str("pet_id") }, { "upgrade", upgrade ? "True" : "False" }, { "server_time", ServerState.Now() }, { "pet_info", pet } };
+            };
+            a["pet_go_explore"] = r =>
+            {
+                Dictionary<string, object> pet = Pet(Need(r), r.Str("pet_id"));
+                if (!PetConfigPart("explore_map").ContainsKey(r.Str("location"))) throw new ServerError(1902, "no such map");
+                pet["explore_location"] = r.Str("location");
+                pet["explore_begin_time"] = ServerState.Now();
+                r.User.Profile["last_explore_time"] = ServerState.Now();
+                return null;
+            };
+            a["get_pet_explore_result"] = r =>
+            {
+                var list = new Dictionary<string, object>();
+                foreach (KeyValuePair<string, object> entry in Need(r).Pets)
+                {
+                    var pet = (Dictionary<string, object>)entry.Value;
+                    string location = pet["explore_location"].ToString();
+                    Dictionary<string, object> maps = PetConfigPart("explore_map");
+                    if (location.Length == 0 || !maps.ContainsKey(location)) continue;
+                    var map = (Dictionary<string, object>)maps[location];
+                    bool done = ServerState.Now() - Convert.ToInt64(pet["explore_begin_time"]) >= Convert.ToInt64(map["cycle_time"]);
+                    var award = done ? (List<object>)map["basic_award"] : new List<object>();
+                    if (done)
+                    {
+                        foreach (Dictionary<string, object> item in award.Cast<Dictionary<string, object>>()) Give(r.User, Convert.ToInt32(item["goods_id"]), Convert.ToInt32(item["count"]));
+                        pet["explore_location"] = "";
+                    }
+                    list[entry.Key] = new Dictionary<string, object> { { "explore_state", done ? 1 : 0 }, { "award", new Dictionary<string, object> { { "base_award", award } } } };
+                }
+                return new Dictionary<string, object> { { "list", list } };
+            };
+            a["pet_go_fight_select"] = r =>
+            {
+                Pet(Need(r), r.Str("pet_id"));
+                ((Dictionary<string, object>)r.User.Profile["pets"])["fighted"] = r.Str("pet_id");
+                return null;
+            };
+            a["unlock_pet_efficiency"] = r =>
+            {
+                Dictionary<string, object> pet = Pet(Need(r), r.Str("pet_id"));
+                var unlocked = (Dictionary<string, object>)pet["efficiency_unlocked"];
+                string level = r.Str("efficiency_level");
+                if (!unlocked.ContainsKey(level)) unlocked[level] = new List<object>();
+                var list = (List<object>)unlocked[level];
+                if (list.Any(e => e.ToString() == r.Str("efficiency"))) throw new ServerError(1903, "already unlocked");
+                list.Add(r.Str("efficiency"));
+                return null;
+            };
+            a["change_pet_efficiency"] = r =>
+            {
+                Dictionary<string, object> pet = Pet(Need(r), r.Str("pet_id"));
+                var unlocked = (Dictionary<string, object>)pet["efficiency_unlocked"];
+                string level = r.Str("efficiency_level");
+                if (!unlocked.ContainsKey(level) || !((List<object>)unlocked[level]).Any(e => e.ToString() == r.Str("efficiency"))) throw new ServerError(1904, "efficiency locked");
+                ((Dictionary<string, object>)pet["efficiency_addition"])[level] = r.Str("efficiency");
+                return null;
+            };
+
+            // Lottery.
+            a["get_present_prize_list"] = r => new Dictionary<string, object> { { "list", Lottery(Need(r)) } };
+            a["oab_lottery"] = r =>
+            {
+                UserRecord user = Need(r);
+                Dictionary<string, object> lottery = Lottery(user);
+                string kind = r.Str("type").Length > 0 ? r.Str("type") : "elementary";
+                var costs = (Dictionary<string, object>)lottery["lottery_channel"];
+                if (!costs.ContainsKey(kind)) throw new ServerError(2001, "no such wish");
+                var cost = (Dictionary<string, object>)costs[kind];
+                int costId = Convert.ToInt32(cost["goods_id"]);
+                if (costId == -1) Pay(user, "diamond", Convert.ToInt32(cost["count"]));
+                else Take(user, costId, Convert.ToInt32(cost["count"]));
+                var prize = (Dictionary<string, object>)((Dictionary<string, object>)lottery["present_prize_list"])[kind];
+                Give(user, Convert.ToInt32(prize["goods_id"]), Convert.ToInt32(prize["count"]));
+                return new Dictionary<string, object> { { "list", new List<object> { prize } } };
+            };
+            a["oab_refresh_by_user"] = r =>
+            {
+                UserRecord user = Need(r);
+                var need = (Dictionary<string, object>)Lottery(user)["refresh_need"];
+                Pay(user, "diamond", Convert.ToInt32(need["count"]));
+                return null;
+            };
+            return a;
+        }
+
+        private static UserRecord Need(HttpRequestData r)
+        {
+            if (r.User == null) throw new ServerError(1000, "uid missing");
+            return r.User;
+        }
+
+        private static int Num(UserRecord user, string key)
+        {
+            object value;
+            int result;
+            return user.Profile.TryGetValue(key, out value) && value != null && int.TryParse(value.ToString(), out result) ? result : 0;
+        }
+
+        private static bool Opened(UserRecord user, string page)
+        {
+            return user.OpenedPages.Contains(page);
+        }
+
+        private static void Add(Dictionary<int, int> bag, int id, int count)
+        {
+            int have;
+            bag.TryGetValue(id, out have);
+            bag[id] = have + count;
+        }
+
+        private static void Pay(UserRecord user, string currency, int amount)
+        {
+            if (Num(user, currency) < amount) throw new ServerError(currency == "coin" ? 1203 : 1204, "not enough " + currency);
+            user.Profile[currency] = Num(user, currency) - amount;
+        }
+
+        private static void Take(UserRecord user, int id, int count)
+        {
+            int have;
+            if (count < 1 || !user.Bag.TryGetValue(id, out have) || have < count) throw new ServerError(1205, "not enough items " + id);
+            if (have == count) user.Bag.Remove(id);
+            else user.Bag[id] = have - count;
+        }
+
+        /// <summary>Goods id -1 is diamonds (as the lottery reads it); any other id goes to the bag.</summary>
+        private static void Give(UserRecord user, int id, int count)
+        {
+            if (id == -1) user.Profile["diamond"] = Num(user, "diamond") + count;
+            else Add(user.Bag, id, count);
+        }
+
+        private Dictionary<string, object> MyInfo(UserRecord user)
+        {
+            var info = new Dictionary<string, object>(user.Profile);
+            info["uid"] = user.Uid;
+            info["server_time"] = ServerState.Now();
+            info["unread_mail_count"] = user.Mail.Count(m => Convert.ToInt32(m["state"]) == 0);
+            info["buff"] = user.Buffs.Select(b => (object)new Dictionary<string, object> { { "id", b.Key }, { "count", b.Value } }).ToList();
+            info["every_page_combat_force"] = CombatForce(user);
+            return info;
+        }
+
+        private static Dictionary<string, object> CombatForce(UserRecord user)
+        {
+            var result = new Dictionary<string, object>();
+            foreach (string type in BuildingTypes)
+            {
+                int force = 0;
+                if (user.Buildings.ContainsKey(type))
+                {
+                    foreach (KeyValuePair<string, object> page in (Dictionary<string, object>)user.Buildings[type])
+                    {
+                        var stages = page.Value as Dictionary<string, object>;
+                        if (stages != null && stages.ContainsKey("combat_force")) force += Convert.ToInt32(stages["combat_force"]);
+                    }
+                }
+                result[type] = force;
+            }
+            return result;
+        }
+
+        private Dictionary<string, object> Ranking(UserRecord self, string type, Func<UserRecord, int> score)
+        {
+            IEnumerable<UserRecord> users = type == "friend" ? self.Friends.Select(state.Find).Where(u => u != null).Concat(new[] { self }) : state.Users.Values;
+            List<UserRecord> sorted = users.OrderByDescending(score).ThenBy(u => u.Uid).ToList();
+            var table = sorted.Select((u, i) => (object)new Dictionary<string, object>
+            {
+                { "uid", u.Uid }, { "name", u.Profile["name"] }, { "score", score(u) }, { "ranking", i + 1 }, { "fragment", Num(u, "fragment") },
+                { "avatar_id", Num(u, "avatar_id") }, { "before_today_last_rank", i + 1 }, { "current_rank", i + 1 },
+            }).ToList();
+            return new Dictionary<string, object>
+            {
+                { "type", type }, { "table", table },
+                { "self", new Dictionary<string, object> { { "score", score(self) }, { "ranking", sorted.IndexOf(self) + 1 } } },
+            };
+        }
+
+        private Dictionary<string, object> ItemConfig(int id)
+        {
+            Dictionary<string, object> material = state.LoadData("get_material");
+            return material == null ? null : ((List<object>)material["material"]).Cast<Dictionary<string, object>>().FirstOrDefault(m => Convert.ToInt32(m["id"]) == id);
+        }
+
+        /// <summary>The bag split by each item's "type" in get_material: 0 consumables, 1 material, 2 special, 3 pet foods.</summary>
+        private Dictionary<string, object> Bag(UserRecord user)
+        {
+            string[] kinds = { "consumables", "material", "special", "pet_foods" };
+            var bag = kinds.ToDictionary(k => k, k => (object)new List<object>());
+            foreach (KeyValuePair<int, int> item in user.Bag)
+            {
+                Dictionary<string, object> config = ItemConfig(item.Key);
+                int kind = config != null && config.ContainsKey("type") ? Convert.ToInt32(config["type"]) : 1;
+                ((List<object>)bag[kinds[kind >= 0 && kind < kinds.Length ? kind : 1]]).Add(new Dictionary<string, object> { { "id", item.Key }, { "count", item.Value } });
+            }
+            return bag;
+        }
+
+        private Dictionary<string, object> MarketOf(int type)
+        {
+            Dictionary<string, object> markets = state.LoadData("get_market") ?? new Dictionary<string, object>();
+            var market = markets.ContainsKey(type.ToString()) ? (Dictionary<string, object>)markets[type.ToString()] : new Dictionary<string, object>();
+            if (!market.ContainsKey("market")) market["market"] = new List<object>();
+            return market;
+        }
+
+        /// <summary>The user's page record "P&lt;page&gt;" of a building type, e.g. {"S1":2,"S2":0,"select_stage":1,"highest_stage":1}.</summary>
+        private static Dictionary<string, object> BuildingPage(UserRecord user, string type, int page)
+        {
+            var building = user.Buildings.ContainsKey(type) ? (Dictionary<string, object>)user.Buildings[type] : null;
+            if (building == null || !building.ContainsKey("P" + page)) throw new ServerError(1306, "no such building page");
+            return (Dictionary<string, object>)building["P" + page];
+        }
+
+        /// <summary>The level entry of get_building_all_config for type/page/stage/level, or null.</summary>
+        private Dictionary<string, object> BuildingLevel(string type, int page, int stage, int level)
+        {
+            Dictionary<string, object> config = state.LoadData("get_building_all_config");
+            if (config == null) return null;
+            foreach (Dictionary<string, object> group in ((List<object>)config["growth_system_config"]).Cast<Dictionary<string, object>>())
+            {
+                if (!group.ContainsKey(type)) continue;
+                foreach (Dictionary<string, object> pageEntry in ((Dictionary<string, object>)group[type]).Values.Cast<Dictionary<string, object>>())
+                {
+                    foreach (Dictionary<string, object> stageEntry in pageEntry.Values.Cast<Dictionary<string, object>>())
+                    {
+                        if (Convert.ToInt32(stageEntry["page"]) != page || Convert.ToInt32(stageEntry["stage_id"]) != stage) continue;
+                        var levels = (Dictionary<string, object>)stageEntry["level"];
+                        return levels.ContainsKey("L" + level) ? (Dictionary<string, object>)levels["L" + level] : null;
+                    }
+                }
+            }
+            return null;
+        }
+
+        private static Dictionary<string, object> Task(UserRecord user, int tid)
+        {
+            Dictionary<string, object> task = user.Tasks.Cast<Dictionary<string, object>>().FirstOrDefault(t => Convert.ToInt32(t["tid"]) == tid);
+            if (task == null) throw new ServerError(1502, "no such task");
+            return task;
+        }
+
+        /// <summary>The user's copy of Data/get_activity.json, made on first use.</summary>
+        private Dictionary<string, object> Activities(UserRecord user)
+        {
+            if (user.Activities == null)
+            {
+                Dictionary<string, object> data = state.LoadData("get_activity") ?? new Dictionary<string, object>();
+                if (!data.ContainsKey("activity")) data["activity"] = new List<object>();
+                data["a4_receive_log"] = new List<object>();
+                user.Activities = data;
+            }
+            return user.Activities;
+        }
+
+        private Dictionary<string, object> AchievementView(UserRecord user)
+        {
+            Dictionary<string, object> config = state.LoadData("get_achievement_system") ?? new Dictionary<string, object>();
+            var list = config.ContainsKey("list") ? (Dictionary<string, object>)config["list"] : new Dictionary<string, object>();
+            Func<string, Dictionary<string, object>> part = kind =>
+            {
+                var items = list.ContainsKey(kind) ? (Dictionary<string, object>)list[kind] : new Dictionary<string, object>();
+                return new Dictionary<string, object> { { "list", items.Keys.ToDictionary(k => k, k => (object)(user.AchievementAwards.Contains(kind + ":" + k) ? 2 : 0)) } };
+            };
+            Dictionary<string, object> pandect = part("pandect"), pve = part("pve"), pvp = part("pvp");
+            pandect["score"] = Num(user, "achievement_score");
+            pandect["total_score"] = 0;
+            pve["stars"] = 0;
+            var pvpAchievement = new Dictionary<string, object>();
+            foreach (string name in new[] { "total", "melee_total", "normal_total", "won", "melee_won", "normal_won", "singled_total", "seize_total", "score_total", "singled_won", "score_won", "seize_won", "team_total", "team_won", "score" })
+            {
+                pvpAchievement[name] = Num(user, name);
+            }
+            pvp["pvp_achievement"] = pvpAchievement;
+            return new Dictionary<string, object> { { "pandect", pandect }, { "pve", pve }, { "pvp", pvp } };
+        }
+
+        private static List<object> AwardLog(UserRecord user, string kind)
+        {
+            return user.AchievementAwards.Where(k => k.StartsWith(kind + ":", StringComparison.Ordinal)).Select(k => (object)k.Substring(kind.Length + 1)).ToList();
+        }
+
+        private static Dictionary<string, object> Pet(UserRecord user, string petId)
+        {
+            if (!user.Pets.ContainsKey(petId)) throw new ServerError(1901, "no such pet");
+            return (Dictionary<string, object>)user.Pets[petId];
+        }
+
+        private Dictionary<string, object> PetConfigPart(string key)
+        {
+            Dictionary<string, object> config = state.LoadData("get_pet_config");
+            return config != null && config.ContainsKey(key) ? (Dictionary<string, object>)config[key] : new Dictionary<string, object>();
+        }
+
+        private Dictionary<string, object> Lottery(UserRecord user)
+        {
+            Dictionary<string, object> lottery = state.LoadData("get_present_prize_list") ?? new Dictionary<string, object>();
+            lottery["server_time"] = ServerState.Now();
+            return lottery;
+        }
+    }
+}
