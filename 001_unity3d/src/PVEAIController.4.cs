@@ -126,7 +126,7 @@ public partial class PVEAIController:MonoBehaviour
 			//派出的兵力超过目标塔兵力时才发兵
 			if(sendCount > toTower.GetComponent<TowerEntity>().towerInfo.soldierCount)
 			{
-				Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList);
+				Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList, null);
 			}
 		}
 	}
@@ -219,7 +219,7 @@ public partial class PVEAIController:MonoBehaviour
 						dispatchList.Add(info);
 					}
 				}
-				Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList);
+				Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList, null);
 			}
 		}
 	}
@@ -368,7 +368,7 @@ public partial class PVEAIController:MonoBehaviour
 				info.armyFaction = tempCtrl.towerInfo.faction;
 				dispatchList.Add(info);
 			});
-		Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList);
+		Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList, null);
 	}
 	
 	private void AI2ForLevel15()
@@ -453,7 +453,7 @@ public partial class PVEAIController:MonoBehaviour
 						dispatchList.Add(info);
 					}
 				}
-				Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList);
+				Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList, null);
 			}
 		}
 	}
@@ -563,7 +563,7 @@ public partial class PVEAIController:MonoBehaviour
 		}
 		info.armyFaction = fromCtrl.towerInfo.faction;
 		dispatchList.Add(info);
-		Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList);
+		Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList, null);
 	}
 	
 	//中立塔兵力最少的种子兵少的塔
@@ -651,7 +651,7 @@ public partial class PVEAIController:MonoBehaviour
 							info.armyFaction = towerCtrl.towerInfo.faction;
 							dispatchList.Add(info);
 						});
-						Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList);
+						Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList, null);
 					}
 				}
 			}
@@ -729,7 +729,7 @@ public partial class PVEAIController:MonoBehaviour
 							info.armyFaction = towerCtrl.towerInfo.faction;
 							dispatchList.Add(info);
 						});
-						Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList);
+						Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList, null);
 					}
 				}
 			}
@@ -788,7 +788,7 @@ public partial class PVEAIController:MonoBehaviour
 					}
 					info.armyFaction = towerCtrl1.towerInfo.faction;
 					dispatchList.Add(info);
-					Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList);
+					Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList, null);
 				}
 			}
 		}
@@ -872,7 +872,7 @@ public partial class PVEAIController:MonoBehaviour
 							dispatchList.Add(info);
 						}
 					}
-					Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList);
+					Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList, null);
 				}
 			}
 		}
@@ -951,7 +951,7 @@ public partial class PVEAIController:MonoBehaviour
 								info.armyFaction = towerCtrl.towerInfo.faction;
 								dispatchList.Add(info);
 							});
-							Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList);
+							Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, dispatchList, null);
 						}
 					}
 				}

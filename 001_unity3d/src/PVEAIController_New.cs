@@ -54,7 +54,7 @@ public partial class PVEAIController {
 		// the number picked.
 		int maxAttackTime = Random.Range (1, 3);
 		for (int i = 0; i < (maxAttackTime > _aiTowers.Count ? _aiTowers.Count : maxAttackTime); i++) {
-			StartCoroutine (General_TowerDisPatchArmyToAnthor (_aiTowers [i].GetComponent<TowerEntity> ().towerInfo.id, targetTowerId, 0.75f, true));
+			StartCoroutine (General_TowerDisPatchArmyToAnthor (_aiTowers [i].GetComponent<TowerEntity> ().towerInfo.id, targetTowerId, 0.75f, true, 0));
 		}
 	}
 
@@ -71,7 +71,7 @@ public partial class PVEAIController {
 					// At most one reinforcement is sent per fighting tower, from the first tower
 					// in the ascending soldier sort.
 					for (int i = 0; i < (_aiNearTowers.Count > 1 ? 1 : _aiNearTowers.Count); i++) {
-						StartCoroutine (General_TowerDisPatchArmyToAnthor (_aiNearTowers [i].GetComponent<TowerEntity> ().towerInfo.id, item.GetComponent<TowerEntity> ().towerInfo.id, 0.25f, true));
+						StartCoroutine (General_TowerDisPatchArmyToAnthor (_aiNearTowers [i].GetComponent<TowerEntity> ().towerInfo.id, item.GetComponent<TowerEntity> ().towerInfo.id, 0.25f, true, 0));
 					}
 				}
 			}
@@ -127,7 +127,7 @@ public partial class PVEAIController {
 		}
 		int maxAttackTime = Random.Range (1, 3);
 		for (int i = 0; i < (maxAttackTime > _aiTowers.Count ? _aiTowers.Count : maxAttackTime); i++) {
-			StartCoroutine (General_TowerDisPatchArmyToAnthor (_aiTowers [i].GetComponent<TowerEntity> ().towerInfo.id, targetTowerId, 0.5f, true));
+			StartCoroutine (General_TowerDisPatchArmyToAnthor (_aiTowers [i].GetComponent<TowerEntity> ().towerInfo.id, targetTowerId, 0.5f, true, 0));
 		}
 	}
 
@@ -142,7 +142,7 @@ public partial class PVEAIController {
 						return a.CompareTo (b);
 					}, FWUIFactionColor.Red);
 					for (int i = 0; i < (_aiNearTowers.Count > 2 ? 2 : _aiNearTowers.Count); i++) {
-						StartCoroutine (General_TowerDisPatchArmyToAnthor (_aiNearTowers [i].GetComponent<TowerEntity> ().towerInfo.id, item.GetComponent<TowerEntity> ().towerInfo.id, 0.75f, true));
+						StartCoroutine (General_TowerDisPatchArmyToAnthor (_aiNearTowers [i].GetComponent<TowerEntity> ().towerInfo.id, item.GetComponent<TowerEntity> ().towerInfo.id, 0.75f, true, 0));
 					}
 				}
 			}
@@ -161,7 +161,7 @@ public partial class PVEAIController {
 				return a.CompareTo (b);
 			}, FWUIFactionColor.Red);
 			if (0 < _aiNearTowers.Count && null != _aiNearTowers) {
-				StartCoroutine (General_TowerDisPatchArmyToAnthor (_aiNearTowers [0].GetComponent<TowerEntity> ().towerInfo.id, _aiTowers [0].GetComponent<TowerEntity> ().towerInfo.id, 0.25f, true));
+				StartCoroutine (General_TowerDisPatchArmyToAnthor (_aiNearTowers [0].GetComponent<TowerEntity> ().towerInfo.id, _aiTowers [0].GetComponent<TowerEntity> ().towerInfo.id, 0.25f, true, 0));
 			}
 		}
 
@@ -186,7 +186,7 @@ public partial class PVEAIController {
 						return a.CompareTo (b);
 					}, FWUIFactionColor.Red);
 					for (int i = 0; i < (_aiNearTowers.Count > 2 ? 2 : _aiNearTowers.Count); i++) {
-						StartCoroutine (General_TowerDisPatchArmyToAnthor (_aiNearTowers [i].GetComponent<TowerEntity> ().towerInfo.id, item.GetComponent<TowerEntity> ().towerInfo.id, 0.5f, true));
+						StartCoroutine (General_TowerDisPatchArmyToAnthor (_aiNearTowers [i].GetComponent<TowerEntity> ().towerInfo.id, item.GetComponent<TowerEntity> ().towerInfo.id, 0.5f, true, 0));
 					}
 				}
 			}
@@ -222,7 +222,7 @@ public partial class PVEAIController {
 		// The two strongest remaining red towers each send half of their troops.
 		if (0 < aiTowers.Count) {
 			for (int i = 0; i < (aiTowers.Count >  2 ? 2 : aiTowers.Count); i++) {
-				StartCoroutine (General_TowerDisPatchArmyToAnthor (aiTowers [i].GetComponent<TowerEntity> ().towerInfo.id, targetId, 0.5f, true));
+				StartCoroutine (General_TowerDisPatchArmyToAnthor (aiTowers [i].GetComponent<TowerEntity> ().towerInfo.id, targetId, 0.5f, true, 0));
 			}
 		}
 
@@ -272,7 +272,7 @@ public partial class PVEAIController {
 			}
 		}
 		for (int i = 0; i < (_aiResultTowers.Count > 3 ? 3 : _aiResultTowers.Count); i++) {
-			StartCoroutine (General_TowerDisPatchArmyToAnthor (_aiResultTowers [i].GetComponent<TowerEntity> ().towerInfo.id, targetTowerId, 0.75f, true));
+			StartCoroutine (General_TowerDisPatchArmyToAnthor (_aiResultTowers [i].GetComponent<TowerEntity> ().towerInfo.id, targetTowerId, 0.75f, true, 0));
 		}
 	}
 
@@ -285,7 +285,7 @@ public partial class PVEAIController {
 						return a.CompareTo (b);
 					}, FWUIFactionColor.Red);
 					for (int i = 0; i < (_aiNearTowers.Count > 2 ? 2 : _aiNearTowers.Count); i++) {
-						StartCoroutine (General_TowerDisPatchArmyToAnthor (_aiNearTowers [i].GetComponent<TowerEntity> ().towerInfo.id, item.GetComponent<TowerEntity> ().towerInfo.id, 0.75f, true));
+						StartCoroutine (General_TowerDisPatchArmyToAnthor (_aiNearTowers [i].GetComponent<TowerEntity> ().towerInfo.id, item.GetComponent<TowerEntity> ().towerInfo.id, 0.75f, true, 0));
 					}
 				}
 			}
@@ -299,7 +299,7 @@ public partial class PVEAIController {
 		// Troops move from tower 1 to tower 8 only while both are red, so this never attacks
 		// either tower.
 		if (FWUIFactionColor.Red == pveManager.GetTowersManager ().GetTowerById (fromId).GetComponent<TowerEntity> ().towerInfo.faction && FWUIFactionColor.Red == pveManager.GetTowersManager ().GetTowerById (toId).GetComponent<TowerEntity> ().towerInfo.faction) {
-			StartCoroutine (General_TowerDisPatchArmyToAnthor (fromId, toId, 0.75f, true));
+			StartCoroutine (General_TowerDisPatchArmyToAnthor (fromId, toId, 0.75f, true, 0));
 		}
 	}
 

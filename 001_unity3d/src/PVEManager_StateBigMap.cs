@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Build_buff_type = Defines.Build_buff_type;
 /// <summary>
 /// 类功能描述: 管理RPG_PVE游戏大世界地图逻辑
 /// </summary>

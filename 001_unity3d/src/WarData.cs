@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 // Small data objects of the battle scene.
@@ -87,4 +88,45 @@ public class DailyTask_EventType_PVPComplete
     public FWUIGameTeamMode teamMode;
     public bool resultWin;
     public bool bStreakWin;
+}
+
+/// <summary>
+/// A map of a match as the game uses it: size, towers and obstacles, read from the protocol's map.
+/// </summary>
+public class Map
+{
+    public Map(FWProtoPackage.Map mapInfo)
+    {
+        width = mapInfo.width;
+        height = mapInfo.height;
+        towerList = new List<FWTower_Static>();
+        foreach (FWProtoPackage.TowerData towerData in mapInfo.towerDatas)
+        {
+            towerList.Add(new FWTower_Static(towerData));
+        }
+        colliderList = new List<ColliderInfo>();
+        foreach (FWProtoPackage.Collider collider in mapInfo.colliders)
+        {
+            colliderList.Add(new ColliderInfo
+            {
+                colliderType = (FWColliderType)(int)collider.colliderType,
+                position = ToVector3(collider.position),
+                center = ToVector3(collider.center),
+                size = ToVector3(collider.size),
+                rotation = ToVector3(collider.rotation),
+                radius = collider.radius,
+                height = collider.height
+            });
+        }
+    }
+
+    public int width { get; private set; }
+    public int height { get; private set; }
+    public List<FWTower_Static> towerList { get; private set; }
+    public List<ColliderInfo> colliderList { get; private set; }
+
+    private static Vector3 ToVector3(FWProtoPackage.Vector3D vector)
+    {
+        return vector == null ? Vector3.zero : new Vector3(vector.x, vector.y, vector.z);
+    }
 }

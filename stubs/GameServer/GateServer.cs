@@ -1,4 +1,4 @@
-// Stand-in game server (TCP gate): FWPackage frames with SockSerializer bodies; login against the HTTP server's tokens, ping, kick.
+// Stand-in game server (TCP gate): FWPackage frames with SockSerializer bodies; login against the HTTP server's tokens, ping, kick (game sessions in GateGames.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,7 +8,7 @@ using System.Threading;
 
 namespace GameServer
 {
-    public sealed class GateServer
+    public sealed partial class GateServer
     {
         /// <summary>ReplyMessage.errorNo values the client reads.</summary>
         public const int LoginOk = 0, LoginRetry = 5, LoginNewToken = 12, Kicked = 14;
@@ -28,7 +28,7 @@ namespace GameServer
             listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             new Thread(Accept) { IsBackground = true, Name = "StandIn gate" }.Start();
-            pingTimer = new Timer(_ => PingAll(), null, 5000, 5000);
+            pingTimer = new Timer(_ => { PingAll(); MatchWaiting(); }, null, 5000, 5000);
         }
 
         /// <summary>The user ids logged in on the gate now.</summary>
@@ -100,9 +100,10 @@ namespace GameServer
             }
         }
 
-        internal void Closed(GateConnection connection)
+        internal void Closed(GateConnection connection, int userId)
         {
             lock (connections) connections.Remove(connection);
+            if (userId != 0 && ConnectionsOf(userId).Count == 0) UserLeft(userId);
         }
 
         internal T Decode<T>(byte[] body) where T : new()
@@ -116,7 +117,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>One frame from a client. Ids below 256 are lobby messages; 256 and up are in-match events (issue 12's game sessions go here).</summary>
+        /// <summary>One frame from a client. Ids below 256 are lobby messages; 256 and up are in-match events.</summary>
         internal void Handle(GateConnection connection, FWPackage.LogicPackage package)
         {
             switch (package.ProtocolID)
@@ -132,6 +133,7 @@ namespace GameServer
                     {
                         connection.Send(FWProtocol.FW_SC_REPLY_MESSAGE, new Login.ReplyMessage { UserID = 0, errorNo = LoginNewToken, describeString = "not logged in" });
                     }
+                    else HandleGame(connection, package);
                     break;
             }
         }
@@ -161,11 +163,11 @@ namespace GameServer
             }
             if (errorNo == LoginOk)
             {
+                connection.UserId = login.UserID;
                 foreach (GateConnection old in ConnectionsOf(login.UserID))
                 {
                     if (old != connection) KickConnection(old);
                 }
-                connection.UserId = login.UserID;
             }
             connection.Send(FWProtocol.FW_SC_REPLY_LOGIN, new Login.ReplyMessage { UserID = login.UserID, errorNo = errorNo, describeString = describe });
             if (errorNo == LoginOk)
@@ -228,7 +230,11 @@ namespace GameServer
 
         public void Send<T>(uint protocolId, T message)
         {
-            byte[] frame = FWPackage.Package(protocolId, message);
+            SendFrame(FWPackage.Package(protocolId, message));
+        }
+
+        public void SendFrame(byte[] frame)
+        {
             try
             {
                 lock (stream) stream.Write(frame, 0, frame.Length);
@@ -239,9 +245,10 @@ namespace GameServer
         public void Close()
         {
             if (Interlocked.Exchange(ref closed, 1) == 1) return;
+            int userId = UserId;
             UserId = 0;
             client.Close();
-            gate.Closed(this);
+            gate.Closed(this, userId);
         }
     }
 }

@@ -1,0 +1,250 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The battle of one campaign level: sets up the level's players and rules, loads its map, starts
+/// the enemy AI, the result checker and the level's achievements, and handles pause, restart,
+/// leaving and the result view.
+/// </summary>
+public class PVEManager_StateGameScene : PVEState<PVEManager>
+{
+    private static PVEManager_StateGameScene instance;
+
+    // Ids of the computer players of a level.
+    private const int AI_USER_ID_RED = -1;
+    private const int AI_USER_ID_GREEN = -2;
+    private const int AI_USER_ID_YELLOW = -3;
+
+    private GameObject aiObj;
+    private GameObject resultCheckerObj;
+    private GameObject achievementObj;
+    private GameObject amountBarObj;
+
+    public PVEManager_StateGameScene()
+    {
+    }
+
+    public static PVEManager_StateGameScene Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new PVEManager_StateGameScene();
+            }
+            return instance;
+        }
+    }
+
+    /// <summary>
+    /// Statistics of the level being played; null outside a level.
+    /// </summary>
+    public PVEDataStatistics DataStatistics { get; private set; }
+
+    public override void Enter(PVEManager entityType)
+    {
+        int levelId = entityType.CurrentSelectedLevelId;
+        entityType.CurrentLevelId = levelId;
+        FWPlayerPrefs.SetPVELevelEntered(levelId);
+
+        entityType.ResetStates();
+        entityType.SetGameMode(PVELevelsConfig.Instance.GetGameModeByLevelId(levelId));
+        entityType.SetOperationLevel(PVELevelsConfig.Instance.GetOperationLevelByLevelId(levelId));
+        entityType.PreparePlay();
+
+        List<User.UserInformation> players = CreatePlayers(entityType.GetGameTeamMode());
+        List<FWUserData_War_Static> staticUsers = new List<FWUserData_War_Static>();
+        List<FWUserData_War_Dynamic> dynamicUsers = new List<FWUserData_War_Dynamic>();
+        foreach (User.UserInformation player in players)
+        {
+            staticUsers.Add(new FWUserData_War_Static(player));
+            dynamicUsers.Add(new FWUserData_War_Dynamic(player));
+        }
+        entityType.SetStaticUserList(staticUsers);
+        entityType.SetDynamicUserList(dynamicUsers);
+
+        entityType.LoadMapInfo(levelId, () => StartLevel(entityType, levelId));
+    }
+
+    public override void Execute(PVEManager entityType)
+    {
+    }
+
+    public override void Exit(PVEManager entityType)
+    {
+        if (aiObj != null)
+        {
+            aiObj.GetComponent<PVEAIController>().CancelInvoke();
+            GameObject.Destroy(aiObj);
+            aiObj = null;
+        }
+        if (resultCheckerObj != null)
+        {
+            GameObject.Destroy(resultCheckerObj);
+            resultCheckerObj = null;
+        }
+        if (achievementObj != null)
+        {
+            GameObject.Destroy(achievementObj);
+            achievementObj = null;
+        }
+        if (amountBarObj != null)
+        {
+            GameObject.Destroy(amountBarObj);
+            amountBarObj = null;
+        }
+        entityType.AchievementController = null;
+        entityType.StartMoving = false;
+        DataStatistics = null;
+
+        entityType.EndGame();
+        entityType.UIManager.DestroyPauseButton(true);
+        entityType.UIManager.DestroyGamePauseMenu(true);
+        entityType.UIManager.DestroyGameResultView(true);
+    }
+
+    /// <summary>
+    /// The local player is Blue; the computer is Red, joined in 2v2 by Yellow against Blue and its
+    /// computer ally Green.
+    /// </summary>
+    private List<User.UserInformation> CreatePlayers(FWUIGameTeamMode teamMode)
+    {
+        FWUIUserData self = FWUserManager.GetInstance().SelfData;
+        User.UserInformation me = CreatePlayer(self.id, self.name, self.avatarId, FWUIFactionColor.Blue, 1);
+        if (self.listBuff != null)
+        {
+            foreach (UIPropsItem item in self.listBuff)
+            {
+                me.Buffs.Add(new User.PropsItem { Props = item.type, Count = item.count });
+            }
+        }
+
+        List<User.UserInformation> players = new List<User.UserInformation> { me };
+        if (teamMode == FWUIGameTeamMode.TM2V2)
+        {
+            players.Add(CreatePlayer(AI_USER_ID_GREEN, string.Empty, 0, FWUIFactionColor.Green, 1));
+            players.Add(CreatePlayer(AI_USER_ID_RED, string.Empty, 0, FWUIFactionColor.Red, 2));
+            players.Add(CreatePlayer(AI_USER_ID_YELLOW, string.Empty, 0, FWUIFactionColor.Yellow, 2));
+        }
+        else
+        {
+            players.Add(CreatePlayer(AI_USER_ID_RED, string.Empty, 0, FWUIFactionColor.Red, 2));
+        }
+        return players;
+    }
+
+    private User.UserInformation CreatePlayer(int userId, string name, int avatarId, FWUIFactionColor faction, int groupId)
+    {
+        return new User.UserInformation
+        {
+            userID = userId,
+            name = name,
+            avatarId = avatarId,
+            userState = new User.UserGameState { faction = faction, groupId = groupId, isMainClient = userId > 0 }
+        };
+    }
+
+    private void StartLevel(PVEManager entityType, int levelId)
+    {
+        entityType.StartPlaying();
+        entityType.StartMoving = true;
+        entityType.UIManager.ShowPauseButton();
+
+        DataStatistics = new PVEDataStatistics();
+        DataStatistics.LevelInfo.LevelId = levelId;
+        DataStatistics.LevelInfo.StartTime = DateTime.Now;
+
+        achievementObj = new GameObject("PVEAchievementController");
+        entityType.AchievementController = achievementObj.AddComponent<PVEAchievementController>();
+
+        amountBarObj = new GameObject("SoldierAmountBar");
+        amountBarObj.tag = "SoldierAmountBar";
+        amountBarObj.AddComponent<AmountBarController>();
+
+        resultCheckerObj = new GameObject("PVEGameResultChecker");
+        resultCheckerObj.AddComponent<PVEGameResultChecker>();
+
+        aiObj = new GameObject("PVEAIController");
+        aiObj.AddComponent<PVEAIController>().StartAI(levelId);
+
+        FWViewAudioHandle.PlayMusic_BattleLoop(UnityEngine.Random.Range(1, 4));
+
+        Dictionary<string, object> param = new Dictionary<string, object>();
+        param.Add("LevelId", levelId);
+        FWNewbieGuideManager.Instance.HandleEvent(FWNewbieGuideEventType.PVE_EnterGameScene, param);
+    }
+
+    /// <summary>
+    /// Pausing stops the battle and opens the pause menu; unpausing is ResumeGame.
+    /// </summary>
+    public void PauseGame(bool pause)
+    {
+        PVEManager entityType = Target;
+        if (pause)
+        {
+            entityType.PauseGame(true);
+            entityType.UIManager.HidePauseButton();
+            entityType.UIManager.ShowGamePauseMenu();
+        }
+        else
+        {
+            ResumeGame();
+        }
+    }
+
+    public void ResumeGame()
+    {
+        PVEManager entityType = Target;
+        entityType.UIManager.HideGamePauseMenu();
+        entityType.UIManager.ShowPauseButton();
+        entityType.PauseGame(false);
+    }
+
+    public void RestartGame()
+    {
+        Target.ChangeState(Instance, PVESwitchType.GameSceneToGameScene);
+    }
+
+    public void BackToBigMap()
+    {
+        Target.ChangeState(PVEManager_StateBigMap.Instance, PVESwitchType.GamePauseToBigMap);
+    }
+
+    /// <summary>
+    /// Ends the level: a win records the level as won and unlocks the next one before the win view
+    /// opens; a loss opens the lose view.
+    /// </summary>
+    public void ShowResultView(bool win)
+    {
+        PVEManager entityType = Target;
+        int levelId = entityType.CurrentLevelId;
+        entityType.EndingGame();
+        if (aiObj != null)
+        {
+            aiObj.GetComponent<PVEAIController>().CancelInvoke();
+        }
+        if (DataStatistics != null)
+        {
+            DataStatistics.LevelInfo.EndTime = DateTime.Now;
+            DataStatistics.LevelInfo.PassedTime = (DataStatistics.LevelInfo.EndTime - DataStatistics.LevelInfo.StartTime).TotalSeconds;
+            DataStatistics.LevelInfo.GameResult = win ? 1 : 0;
+        }
+        entityType.HandleAchievementEvent(win ? PVEAchievementEventType.Win : PVEAchievementEventType.Fail, null);
+
+        if (win)
+        {
+            bool winBefore = PVELevelsData.GetLevelWon(levelId);
+            FWPlayerPrefs.SetPVELevelWon(levelId);
+            if (levelId < PVELevelsData._maxLevels)
+            {
+                PVELevelsData.UpdateLevel(new PVELevel(levelId + 1, FWPVELevelLockedStatus.UnLocked));
+            }
+            entityType.UIManager.ShowWinView(winBefore);
+        }
+        else
+        {
+            entityType.UIManager.ShowLoseView();
+        }
+    }
+}
