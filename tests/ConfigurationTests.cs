@@ -41,7 +41,8 @@ public class ConfigurationTests : IDisposable
         var skill = new FWPetSkillItem { SkillId = 1 };
         skill.UnlockCostList = new List<FWPetSkillUnlockCost> { new FWPetSkillUnlockCost { GoodsId = 1001, CountNeeded = 2 } };
         skill.UnlockConditionList = new List<FWPetUnlockCondition> { new FWPetUnlockCondition { CountNeeded = 3 } };
-        var petConfig = new FWPetConfig();
+        // FWHttpTool's pet config reader sets the type; FWPetConfig itself does not.
+        var petConfig = new FWPetConfig { ConfigType = FWConfigurationType.PetConfig };
         petConfig.CombatSkill = new Dictionary<int, Dictionary<int, FWPetSkillItem>> { { 1, new Dictionary<int, FWPetSkillItem> { { 1, skill } } } };
 
         Assert.True(ConfigurationManager.Instance.SaveConfiguration(buildConfig));

@@ -29,7 +29,7 @@ public class AuthorizePage : UIPageBase
         Debug.Log("[AuthorizePage] click send msg");
         if (button.name.Equals("AuthorizeButton"))
         {
-            Messenger.Broadcast(FWEventType.U2G_MSDK_RequestAuthorize);
+            Messenger.Broadcast(FWEventType.U2G_MSDK_RequestAuthorize, FWUIBindType.QQ);
         }
         else if (button.name.Equals("LoginButton"))
         {

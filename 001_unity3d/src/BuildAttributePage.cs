@@ -357,7 +357,7 @@ public class BuildAttributePage : MonoBehaviour
 
 	/// <summary>
 	/// Broadcasts whether the building can still level up, except when it is Unopen. It then looks
-	/// up the prerequisite building (PreId) at level 1 in the same type's table.
+	/// up the prerequisite building (the first of PreIds) at level 1 in the same type's table.
 	/// </summary>
 	private bool CheckBuildStatus()
 	{
@@ -378,7 +378,7 @@ public class BuildAttributePage : MonoBehaviour
 			// The prerequisite is always searched in the table for _BuildType, the same building
 			// type as this one.
 			FWBuildIndex index = new FWBuildIndex();
-			index.StageId = _BuildAttribute.PreId;
+			index.StageId = _BuildAttribute.PreIds[0];
 			index.Level = 1;
 			BuildLevelAttribute preLevelAttribute = null;
 			switch (_BuildType)
@@ -408,7 +408,7 @@ public class BuildAttributePage : MonoBehaviour
 				{
 					// The prerequisite message carries its id, its max level taken from its level
 					// 1 entry, and this building's type.
-					Messenger.Broadcast<int,int,BuildInfoType>("U2U_CheckPreBuildStatus",_BuildAttribute.PreId,preLevelAttribute.MaxLevel,_BuildData.Type);
+					Messenger.Broadcast<int,int,BuildInfoType>("U2U_CheckPreBuildStatus",_BuildAttribute.PreIds[0],preLevelAttribute.MaxLevel,_BuildData.Type);
 				}
 			}else
 			{

@@ -658,21 +658,21 @@ public class FWHttpTool
                                                             switch (buildingType)
                                                             {
                                                                 case "smithery":
-                                                                    if(!skillImpact.BuildingTypeAffected.Contains(TowerType.TYPE_SMITERRY))
+                                                                    if(!skillImpact.BuildingTypeAffected.Contains(TowerType.TechnologyTower))
                                                                     {
-                                                                        skillImpact.BuildingTypeAffected.Add(TowerType.TYPE_SMITERRY);
+                                                                        skillImpact.BuildingTypeAffected.Add(TowerType.TechnologyTower);
                                                                     }
                                                                     break;
                                                                 case "turret":
-                                                                    if(!skillImpact.BuildingTypeAffected.Contains(TowerType.TYPE_FORT))
+                                                                    if(!skillImpact.BuildingTypeAffected.Contains(TowerType.AttackTower))
                                                                     {
-                                                                        skillImpact.BuildingTypeAffected.Add(TowerType.TYPE_FORT);
+                                                                        skillImpact.BuildingTypeAffected.Add(TowerType.AttackTower);
                                                                     }
                                                                     break;
                                                                 case "barracks":
-                                                                    if(!skillImpact.BuildingTypeAffected.Contains(TowerType.TYPE_BARRACK))
+                                                                    if(!skillImpact.BuildingTypeAffected.Contains(TowerType.ProducationTower))
                                                                     {
-                                                                        skillImpact.BuildingTypeAffected.Add(TowerType.TYPE_BARRACK);
+                                                                        skillImpact.BuildingTypeAffected.Add(TowerType.ProducationTower);
                                                                     }
                                                                     break;
                                                                 default:

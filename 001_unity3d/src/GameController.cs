@@ -1171,10 +1171,10 @@ public class GameController : MonoBehaviour , NoticePage.INoticePage{
 
         Messenger.AddListener(FWEventType.U2G_CheckGameResult, CheckPVPGameResult);
 
-        Messenger.AddListener<int, FWUITowerLevel> (FWEventType.U2G_TowerUpgrade, TowerUpgrade);
-        Messenger.AddListener<int, FWUITowerType>(FWEventType.U2G_TowerChangeType, TowerChangeType);
-        Messenger.AddListener<int, List<BasicArmy>>(FWEventType.U2G_TowerAttack, TowerAttack);
-        Messenger.AddListener<int, List<FWUIDispatchInfo>>(FWEventType.U2G_TowerDispatchArmy, TowerDispatch);
+        Messenger.AddListener<int, FWUITowerLevel, BasicTower> (FWEventType.U2G_TowerUpgrade, TowerUpgrade);
+        Messenger.AddListener<int, FWUITowerType, BasicTower>(FWEventType.U2G_TowerChangeType, TowerChangeType);
+        Messenger.AddListener<int, List<BasicArmy>, BasicTower>(FWEventType.U2G_TowerAttack, TowerAttack);
+        Messenger.AddListener<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.U2G_TowerDispatchArmy, TowerDispatch);
         Messenger.AddListener<BasicTower>(FWEventType.U2G_TowerSync, TowerSyncAll);
 
         Messenger.AddListener<FWUIBindType>(FWEventType.U2G_MSDK_RequestAuthorize, RequestMSDKAuthorize);
@@ -1263,10 +1263,10 @@ public class GameController : MonoBehaviour , NoticePage.INoticePage{
 
         Messenger.RemoveListener(FWEventType.U2G_CheckGameResult, CheckPVPGameResult);
 
-        Messenger.RemoveListener<int, FWUITowerLevel>(FWEventType.U2G_TowerUpgrade, TowerUpgrade);
-        Messenger.RemoveListener<int, FWUITowerType>(FWEventType.U2G_TowerChangeType, TowerChangeType);
-        Messenger.RemoveListener<int, List<BasicArmy>>(FWEventType.U2G_TowerAttack, TowerAttack);
-        Messenger.RemoveListener<int, List<FWUIDispatchInfo>>(FWEventType.U2G_TowerDispatchArmy, TowerDispatch);
+        Messenger.RemoveListener<int, FWUITowerLevel, BasicTower>(FWEventType.U2G_TowerUpgrade, TowerUpgrade);
+        Messenger.RemoveListener<int, FWUITowerType, BasicTower>(FWEventType.U2G_TowerChangeType, TowerChangeType);
+        Messenger.RemoveListener<int, List<BasicArmy>, BasicTower>(FWEventType.U2G_TowerAttack, TowerAttack);
+        Messenger.RemoveListener<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.U2G_TowerDispatchArmy, TowerDispatch);
         Messenger.RemoveListener<BasicTower>(FWEventType.U2G_TowerSync, TowerSyncAll);
 
         Messenger.RemoveListener<FWUIBindType>(FWEventType.U2G_MSDK_RequestAuthorize, RequestMSDKAuthorize);

@@ -93,13 +93,13 @@ public class GeniusView : MonoBehaviour, IGeniusCellButtonClick
 	{
 		if (error.nCode != 0)
 		{
-			TipsLayer.showError(error.nCode);
+			TipsLayer.showError(error.nCode, gameObject);
 		}
 		else
 		{
 			handleRequestUnlockSkillSuccess();
 			Messenger.Broadcast(FWEventType.U2G_PAY_GET_Balance);
-			TipsLayer.showTips("购买成功");
+			TipsLayer.showTips("购买成功", gameObject);
 		}
 	}
 
@@ -107,12 +107,12 @@ public class GeniusView : MonoBehaviour, IGeniusCellButtonClick
 	{
 		if(error.nCode != 0)
 		{
-			TipsLayer.showError(error.nCode);
+			TipsLayer.showError(error.nCode, gameObject);
 		}
 		else
 		{
 			handleRequestEquipSkillSuccess();
-			TipsLayer.showTips("装备成功");
+			TipsLayer.showTips("装备成功", gameObject);
 		}
 	}
 
@@ -596,7 +596,7 @@ public class GeniusView : MonoBehaviour, IGeniusCellButtonClick
 				}
 				else
 				{
-					TipsLayer.showError("属性未达到要求!");
+					TipsLayer.showError("属性未达到要求!", gameObject);
 				}
 			};
 			

@@ -267,7 +267,7 @@ public class MainUIPage : UIPageBase
                 foreach (UIPropsItem item in _selfUserData.listBuff)
                 {
                     string name = string.Empty;
-                    switch (item.type)
+                    switch ((UIPropsType)item.type)
                     {
                         case UIPropsType.Nerve:
                             name = "BuffNerveButton";

@@ -227,7 +227,7 @@ public class PVEAIControllerbk2:MonoBehaviour{
 					// This level caps towers at level 3, unlike the shared upgrade routines, which
 					// go up to level 4. It does not use willUpgrade.
 					if(((int)towerCtrl.towerInfo.state & (int)FWUITowerState.Upgrading) == 0 && towerCtrl.towerInfo.level < FWUITowerLevel.TowerLevel_3 && upgradeNeedCount <= towerCtrl.towerInfo.soldierCount){
-						pveManager.GetTowersManager().SendTowerUpgrade(towerCtrl.towerInfo.id,towerCtrl.towerInfo.level+1,null,1);
+						pveManager.GetTowersManager().SendTowerUpgrade(towerCtrl.towerInfo.id,towerCtrl.towerInfo.level+1);
 					}
 				}
 			}
@@ -1799,7 +1799,7 @@ public class PVEAIControllerbk2:MonoBehaviour{
 				// Also respects willUpgrade, so a level that runs both upgrade routines will not
 				// duplicate an upgrade that is already pending with a delay. Level 4 is the cap.
 				if(!towerCtrl.willUpgrade && ((int)towerCtrl.towerInfo.state & (int)FWUITowerState.Upgrading) == 0 && towerCtrl.towerInfo.level < FWUITowerLevel.TowerLevel_4 && needCount <= towerCtrl.towerInfo.soldierCount ){
-					pveManager.GetTowersManager().SendTowerUpgrade(towerCtrl.towerInfo.id,towerCtrl.towerInfo.level+1,null,1);
+					pveManager.GetTowersManager().SendTowerUpgrade(towerCtrl.towerInfo.id,towerCtrl.towerInfo.level+1);
 				}
 			});
 		}
@@ -1933,7 +1933,7 @@ public class PVEAIControllerbk2:MonoBehaviour{
 		// The tower may have been captured during the delay, so the faction is checked again
 		// before upgrading.
 		if(towerCtrl.towerInfo.faction == FWUIFactionColor.Red){
-			pveManager.GetTowersManager().SendTowerUpgrade(towerId,level,null,1);
+			pveManager.GetTowersManager().SendTowerUpgrade(towerId,level);
 		}
 		// Cleared whether or not the upgrade was sent, so the tower can be considered again on the
 		// next check.

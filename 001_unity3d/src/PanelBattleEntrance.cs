@@ -40,6 +40,6 @@ public class PanelBattleEntrance : MonoBehaviour {
 
     private void onButtonPVEClicked(GameObject obj)
     {
-        Messenger.Broadcast(FWEventType.U2U_OpenPVEMainPanel);
+        Messenger.Broadcast(FWEventType.U2U_LocalShowPVEPanel);
     }    
 }

@@ -53,7 +53,7 @@ public class StateMachine : MonoBehaviour
 
     #endregion
 
-    public void addState(State state, State parent)
+    public void addState(State state, State parent = null)
     {
         _addState(state, parent);
     }

@@ -32,7 +32,7 @@ public class Tower
         _id = towerData.id;
         _type = towerData.type;
         _level = towerData.level;
-        _state = towerData.state;
+        _state = (FWUITowerState)towerData.state;
         _faction = towerData.faction;
         _soldierCount = towerData.soldierCount;
         _initSoldierCount = towerData.initSoldierCount;
@@ -209,7 +209,7 @@ public class Tower
         tower.id = this.id;
         tower.type = this.type;
         tower.level = this.level;
-        tower.faction = (int)this.faction;
+        tower.faction = this.faction;
         tower.soldierCount = this.soldierCount;
         tower.Print();
         return tower;

@@ -43,7 +43,7 @@ public class UICancelCreateGame
     public UICancelCreateGame(ReplyCancelCreateGame replyMsg)
     {
         _userId = replyMsg.UserID;
-        _type = replyMsg.Type;
+        _type = (ReplyType)replyMsg.Type;
         _targetUserId = replyMsg.TargetUserID;
     }
 }

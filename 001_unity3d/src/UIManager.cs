@@ -462,4 +462,140 @@ public class UIManager
             panelMainHome_ = null;
         }
     }
+
+    // The older pages report their buttons through the methods below. Each event goes where the
+    // current panels already handle the same thing; an event that has no such place does nothing.
+
+    /// <summary>
+    /// Locks or unlocks a page found by its object name, which callers give as the page type
+    /// (MainMenu is named "MainMenu", as BuyDiamondPage finds it).
+    /// </summary>
+    public void LockedUIforType(UIPageType pageType, bool bLock)
+    {
+        GameObject page = GameObject.Find(pageType.ToString());
+        if (page != null) {
+            page.GetComponent<UIPageBase>().LockedUI(bLock);
+        }
+    }
+
+    public void HandleStartPageEvent(StartPageEvent pageEvent)
+    {
+        if (pageEvent == StartPageEvent.GotoPVE) {
+            openMainPanel(HomePanelState.STATE_PVE_BIGMAP);
+        } else if (pageEvent == StartPageEvent.GotoPVP) {
+            openPVPMainPanel(PvPPanelState.STATE_RANK);
+        }
+    }
+
+    public void HandleMainPageEvent(MainPageEvent pageEvent, GameObject button, UIPropsType propsType)
+    {
+        switch (pageEvent) {
+        case MainPageEvent.GotoPVPSingle:
+            SwitchUIState(UIState.SingleMatching);
+            openPVPMainPanel(PvPPanelState.STATE_1V1_MATCHING);
+            break;
+        case MainPageEvent.GotoPVPMulti:
+            openPVPMainPanel(PvPPanelState.STATE_2V2_SHOP);
+            break;
+        case MainPageEvent.GotoMail:
+            processHomeMessage(new StateMachineMessage(PanelHomeMessage.Msg_ShowMailLayer));
+            break;
+        }
+    }
+
+    public void HandleMainMenuEvent(MainMenuEvent menuEvent, GameObject button)
+    {
+        switch (menuEvent) {
+        case MainMenuEvent.Ranking:
+            openPVPMainPanel(PvPPanelState.STATE_RANK);
+            break;
+        case MainMenuEvent.Market:
+            processHomeMessage(new StateMachineMessage(PanelHomeMessage.Msg_ShowShopLayer, MarketGoodsType.MaterialGoods));
+            break;
+        case MainMenuEvent.BuyGoldCoin:
+            processHomeMessage(new StateMachineMessage(PanelHomeMessage.Msg_ShowShopLayer, MarketGoodsType.BetaGoods));
+            break;
+        case MainMenuEvent.BuyPower:
+            Messenger.Broadcast(FWEventType.U2G_BuyPower);
+            break;
+        case MainMenuEvent.BuyDiamond:
+            Messenger.Broadcast(FWEventType.U2G_BuyDiamond);
+            break;
+        case MainMenuEvent.Back:
+            openMainPanel(HomePanelState.STATE_BATTLE_ENTRANCE);
+            break;
+        }
+    }
+
+    public void HandleSettingsPageEvent(SettingsPageEvent pageEvent)
+    {
+        if (pageEvent == SettingsPageEvent.Back) {
+            openMainPanel(HomePanelState.STATE_BATTLE_ENTRANCE);
+        }
+    }
+
+    public void HandleSocialPageEvent(SocialPageEvent pageEvent)
+    {
+        openMainPanel(HomePanelState.STATE_BATTLE_ENTRANCE);
+    }
+
+    public void HandlePersonInfoPageEvent(PersonInfoPageEvent pageEvent)
+    {
+        openMainPanel(HomePanelState.STATE_BATTLE_ENTRANCE);
+    }
+
+    public void HandleBuyDiamondPageEvent(BuyDiamondPageEvent pageEvent)
+    {
+        openMainPanel(HomePanelState.STATE_BATTLE_ENTRANCE);
+    }
+
+    /// <summary>
+    /// Team play is the 2v2 game of the PvP panel; leaving while invited refuses the invitation, as
+    /// GameController does for an invitation it drops.
+    /// </summary>
+    public void HandleTeamMatchPageEvent(TeamMatchPageEvent pageEvent, UINotifyJoinGame joinGameData, System.Collections.Generic.List<int> invitedUsers)
+    {
+        switch (pageEvent) {
+        case TeamMatchPageEvent.Start:
+            Messenger.Broadcast<FWUIGameTeamMode, FWUIGameMode>(FWEventType.U2G_CreatGame, FWUIGameTeamMode.TM2V2, FWUIGameMode.Normal);
+            break;
+        case TeamMatchPageEvent.Invite:
+            Messenger.Broadcast<FWUIGameTeamMode, FWUIGameMode, System.Collections.Generic.List<int>>(FWEventType.U2G_InviteGame, FWUIGameTeamMode.TM2V2, FWUIGameMode.Normal, invitedUsers);
+            break;
+        case TeamMatchPageEvent.CancelInvite:
+            Messenger.Broadcast(FWEventType.U2G_CancelCreatGame);
+            break;
+        case TeamMatchPageEvent.Back:
+            if (joinGameData != null) {
+                Messenger.Broadcast<long, JoinGameType, int>(FWEventType.U2G_JoinGame, joinGameData.gameSessionId, JoinGameType.Refuse, joinGameData.createUserId);
+            }
+            openMainPanel(HomePanelState.STATE_BATTLE_ENTRANCE);
+            break;
+        }
+    }
+
+    public void HandleMatchingWindowEvent(MatchingWindowEvent windowEvent, UISenseStyle senseStyle)
+    {
+        Messenger.Broadcast(FWEventType.U2G_CancelCreatGame);
+    }
+
+    public void HandleNotifyWindowEvent(NotifyWindowEvent windowEvent, UIJoinGame joinData)
+    {
+        Messenger.Broadcast<long, JoinGameType, int>(FWEventType.U2G_JoinGame, joinData.gameSessionId, joinData.type, joinData.inviteUserId);
+    }
+
+    /// <summary>
+    /// Sends the answer the way the window's own buttons send it.
+    /// </summary>
+    public void HandleAlertWindowEvent(AlertWindowEvent windowEvent, AlertWindowType windowType)
+    {
+        Messenger.Broadcast<AlertWindowEvent>(FWEventType.U2U_CompleteAlert, windowEvent);
+    }
+
+    private void processHomeMessage(StateMachineMessage msg)
+    {
+        if (panelMainHome_ != null) {
+            panelMainHome_.GetComponent<PanelHome>().processMsg(msg);
+        }
+    }
 }

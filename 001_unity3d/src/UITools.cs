@@ -190,7 +190,7 @@ public class UITools : MonoBehaviour {
 		return GetAnimationData (type, start, endVC, duration, delay, method);
 	}
 
-	public static void playItemCurveAnimation(GameObject targetObject, List<Vector3> path, float animationTime,float delay, GameObject callbackObject, string oncomplete, bool isLocal)
+	public static void playItemCurveAnimation(GameObject targetObject, List<Vector3> path, float animationTime,float delay, GameObject callbackObject, string oncomplete, bool isLocal = false)
 	{		
 		// The moved object is passed back as the oncomplete parameter so one callback can serve
 		// several items.

@@ -337,10 +337,10 @@ public class WarManager : MonoBehaviour
     public FWUISoldierLevel GetSoldierLevel(FWUIFactionColor faction)
     {
         int level = GetBuildingIndexforFaction(faction, BuildType.barracks).Level;
-        return (FWUISoldierLevel)Mathf.Clamp(level, (int)FWUISoldierLevel.SoldierLevel_1, (int)FWUISoldierLevel.SoldierLevel_4);
+        return (FWUISoldierLevel)Math.Max((int)FWUISoldierLevel.SoldierLevel_1, Math.Min(level, (int)FWUISoldierLevel.SoldierLevel_4));
     }
 
-    public float GetSoldierSpeed(FWUIFactionColor faction)
+    public int GetSoldierSpeed(FWUIFactionColor faction)
     {
         return GameScenePropertiesService.GetSoldierSpeedByFaction(faction);
     }
@@ -469,7 +469,7 @@ public class WarManager : MonoBehaviour
         {
             float attack = rowController.GetWarAttack();
             float defense = tower.GetWarDefense();
-            int killed = (attack > 0f && defense > 0f) ? Mathf.CeilToInt(count * attack / defense) : count;
+            int killed = (attack > 0f && defense > 0f) ? (int)Math.Ceiling(count * attack / defense) : count;
             tower.ChangeSoldierCount(-killed, armyInfo.faction, true);
         }
     }
@@ -552,11 +552,7 @@ public class WarManager : MonoBehaviour
         }
         else
         {
-            if (syncTower != null)
-            {
-                Messenger.Broadcast<BasicTower>(FWEventType.U2G_TowerSync, syncTower);
-            }
-            Messenger.Broadcast<int, List<FWUIDispatchInfo>>(FWEventType.U2G_TowerDispatchArmy, towerId, listSend);
+            Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.U2G_TowerDispatchArmy, towerId, listSend, syncTower);
         }
     }
 
@@ -584,11 +580,7 @@ public class WarManager : MonoBehaviour
         }
         else
         {
-            if (syncTower != null)
-            {
-                Messenger.Broadcast<BasicTower>(FWEventType.U2G_TowerSync, syncTower);
-            }
-            Messenger.Broadcast<int, FWUITowerLevel>(FWEventType.U2G_TowerUpgrade, towerId, level);
+            Messenger.Broadcast<int, FWUITowerLevel, BasicTower>(FWEventType.U2G_TowerUpgrade, towerId, level, syncTower);
         }
     }
 
@@ -607,7 +599,7 @@ public class WarManager : MonoBehaviour
     {
         if (GetGameType() == FWUIGameType.PVP)
         {
-            Messenger.Broadcast<int, List<BasicArmy>>(FWEventType.U2G_TowerAttack, towerId, _towersManager.ConvertUIArmytoProto(listArmy));
+            Messenger.Broadcast<int, List<BasicArmy>, BasicTower>(FWEventType.U2G_TowerAttack, towerId, _towersManager.ConvertUIArmytoProto(listArmy), syncTower);
         }
     }
 

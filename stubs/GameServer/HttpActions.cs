@@ -380,7 +380,7 @@ namespace GameServer
             {
                 Dictionary<string, object> pet = Pet(Need(r), r.Str("pet_id"));
                 var unlocked = (Dictionary<string, object>)pet["efficiency_unlocked"];
-                string level = r.Str("efficiency_level");
+                string level = r.Str("efficiency_level").ToLowerInvariant();
                 if (!unlocked.ContainsKey(level)) unlocked[level] = new List<object>();
                 var list = (List<object>)unlocked[level];
                 if (list.Any(e => e.ToString() == r.Str("efficiency"))) throw new ServerError(1903, "already unlocked");
@@ -391,7 +391,7 @@ namespace GameServer
             {
                 Dictionary<string, object> pet = Pet(Need(r), r.Str("pet_id"));
                 var unlocked = (Dictionary<string, object>)pet["efficiency_unlocked"];
-                string level = r.Str("efficiency_level");
+                string level = r.Str("efficiency_level").ToLowerInvariant();
                 if (!unlocked.ContainsKey(level) || !((List<object>)unlocked[level]).Any(e => e.ToString() == r.Str("efficiency"))) throw new ServerError(1904, "efficiency locked");
                 ((Dictionary<string, object>)pet["efficiency_addition"])[level] = r.Str("efficiency");
                 return null;

@@ -17,6 +17,8 @@ public abstract class UITweener : MonoBehaviour
     /// <summary>Object sent the callWhenFinished message, with this tween as its argument, when a run ends.</summary>
     public GameObject eventReceiver;
     public string callWhenFinished;
+    /// <summary>Called after each sample with the eased factor.</summary>
+    public System.Action<float> onUpdateCallback;
 
     [System.NonSerialized] private bool started;
     [System.NonSerialized] private float delayLeft;
@@ -82,7 +84,9 @@ public abstract class UITweener : MonoBehaviour
             case Method.BounceIn: val = 1f - BounceOut(1f - val); break;
             case Method.BounceOut: val = BounceOut(val); break;
         }
-        OnUpdate(animationCurve != null ? animationCurve.Evaluate(val) : val, isFinished);
+        val = animationCurve != null ? animationCurve.Evaluate(val) : val;
+        OnUpdate(val, isFinished);
+        if (onUpdateCallback != null) onUpdateCallback(val);
     }
 
     // A ball dropped on the floor: rises to 1 in four shrinking bounces.
