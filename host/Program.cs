@@ -54,7 +54,7 @@ public static class Program
     }
 
     // The scene roots that no code creates; UI Root first, so that it exists before GameController's Start.
-    private static void BuildScene()
+    public static void BuildScene()
     {
         GameObject uiRoot = new GameObject("UI Root");
         uiRoot.AddComponent<UIRoot>();

@@ -138,8 +138,7 @@ public class FWNetworkManager
 		lock(_netQueueLock){
 			NetWorkStateData data = new NetWorkStateData();
 			
-			if (connectGameThread != null)
-				connectGameThread.Abort();
+			// The connect thread ends by itself once Connect returns (.NET has no Thread.Abort).
 			connectGameThread = null;
 			this.netState = NetWorkState.DisConnect;
 			data.serverID = ServerID.Gate;

@@ -135,6 +135,11 @@ namespace GameServer
                         request.User = state.Find(request.Int("uid"));
                         if (request.User == null) throw new ServerError(1001, "no such user");
                     }
+                    else if (request.Params.ContainsKey("openid"))
+                    {
+                        // The QQ coin actions name the player by the QQ identity alone.
+                        request.User = state.FindByOpenId(request.Str("openid"));
+                    }
                     Dictionary<string, object> reply = handler(request) ?? new Dictionary<string, object>();
                     reply["code"] = 0;
                     reply["msg"] = "";
