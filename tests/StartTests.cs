@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using com.xd.FieldWarsEnterprise.msdk.unity3d;
@@ -11,7 +13,6 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-// The stand-in servers listen on the ports of StreamingAssets/DynamicConfigure.json: don't run these tests while the host runs.
 [Collection("Engine")]
 public class StartTests : IDisposable
 {
@@ -21,29 +22,51 @@ public class StartTests : IDisposable
     private readonly string data;
     private readonly StandInServers servers;
 
+    // The game's data folder and its own StreamingAssets, whose settings name free loopback ports for the stand-in servers.
     public StartTests()
     {
         EngineLoop.Reset();
-        ForgetGameProcess();
         data = Path.Combine(Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(data);
+        string assets = Path.Combine(data, "StreamingAssets");
+        Directory.CreateDirectory(assets);
+        foreach (string file in Directory.GetFiles(Application.streamingAssetsPath, "*", SearchOption.AllDirectories))
+        {
+            string copy = Path.Combine(assets, Path.GetRelativePath(Application.streamingAssetsPath, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
+        int httpPort = FreePort(), gatePort = FreePort();
+        File.WriteAllText(Path.Combine(assets, "DynamicConfigure.json"), "{ \"ENVIRONMENT\": \"TEST\", \"SERVER_HOST\": \"http://127.0.0.1:" + httpPort
+            + "/\", \"SERVER_GATE_HOST\": \"127.0.0.1\", \"SERVER_GATE_PORT\": " + gatePort + ", \"UMENG_APP_KEY\": \"test\", \"CHANNEL_ID\": \"test\" }");
+        Application.streamingAssetsPath = assets;
         Application.persistentDataPath = data;
-        servers = StandInServers.Start(new Uri(DynamicConfigure.Instance.GetServerHost()).Port, DynamicConfigure.Instance.GetServerGatePort());
+        ForgetGameProcess();
+        servers = StandInServers.Start(httpPort, gatePort);
     }
 
     public void Dispose()
     {
         EngineLoop.Reset(); // GameController.OnDestroy closes the gate connection
+        Application.streamingAssetsPath = null;
         ForgetGameProcess();
         StaticConfigure.AI_MODE = 0;
         servers.Dispose();
         try { Directory.Delete(data, true); } catch (IOException) { }
     }
 
+    private static int FreePort()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
     // A fresh process for the game: its per-process singletons and event listeners go.
     private static void ForgetGameProcess()
     {
-        foreach (Type type in new[] { typeof(UIManager), typeof(FWNetworkManager), typeof(FWUserManager), typeof(MSDKHelper), typeof(MissionController), typeof(ConfigurationManager), typeof(SerializeHandler) })
+        foreach (Type type in new[] { typeof(DynamicConfigure), typeof(UIManager), typeof(FWNetworkManager), typeof(FWUserManager), typeof(MSDKHelper), typeof(MissionController), typeof(ConfigurationManager), typeof(SerializeHandler) })
             foreach (FieldInfo field in type.GetFields(BindingFlags.NonPublic | BindingFlags.Static).Where(f => f.FieldType == type))
                 field.SetValue(null, null);
         ((System.Collections.IDictionary)typeof(Messenger).GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
@@ -101,9 +124,9 @@ public class StartTests : IDisposable
         UserRecord user = KnownPlayer();
         StartAndSignIn();
 
-        RunUntil(() => Label(Home + "/PanelMainTop/LabelCoin") == "4321", "the home screen with the server's coins");
+        RunUntil(() => Label(Home + "/PanelMainTop/ButtonCoinTips/LabelCoin") == "4321", "the home screen with the server's coins");
         Assert.Equal("Server Hero", Label(Home + "/PanelMainTop/LabelPlayerName"));
-        Assert.Equal("50", Label(Home + "/PanelMainTop/LabelDiamond"));
+        RunUntil(() => Label(Home + "/PanelMainTop/ButtonDiamondTips/LabelDiamond") == "50", "the diamond balance");
         Assert.Contains(user.Uid, servers.Gate.OnlineUsers);
         RunFor(2); // the login page goes after 1 s; progress 10 keeps the home screen
         Assert.Null(GameObject.Find("UI Root/LoginLogoPanel"));
@@ -133,23 +156,24 @@ public class StartTests : IDisposable
         RunUntil(() => GameObject.Find("UI Root/GameOfflineConfirmwindow") != null, "the offline window");
         RunFor(3.2); // its button stays disabled for 3 s
         UICamera.Click(GameObject.Find("UI Root/GameOfflineConfirmwindow/cancel"));
-        RunUntil(() => GameObject.Find("UI Root/LoginLogoPanel/loginbtn_qq") != null, "the login page again");
-        Assert.Null(GameObject.Find("UI Root/GameOfflineConfirmwindow"));
 
-        UICamera.Click(GameObject.Find("UI Root/LoginLogoPanel/loginbtn_qq"));
-        RunUntil(() => servers.Gate.OnlineUsers.Contains(user.Uid), "the second gate login");
+        // The SDK still holds the sign-in, so OK signs in again at once: a new token and a new gate login.
+        RunUntil(() => servers.Http.ActionsReceived.Count(a => a == "login") == 2 && servers.Gate.OnlineUsers.Contains(user.Uid), "the second sign-in");
         RunUntil(() => GameObject.Find(Home) != null && GameObject.Find("UI Root/LoginLogoPanel") == null, "the home screen again");
+        Assert.Null(GameObject.Find("UI Root/GameOfflineConfirmwindow"));
     }
 
     [Fact]
     public void AnHttpErrorReplyShowsItsTip()
     {
         KnownPlayer();
-        servers.Http.FailNext("get_game_coin_balance", 1203, "coin balance too low");
+        servers.Http.FailNext("get_game_coin_balance", 1203, "no");
         StartAndSignIn();
 
-        RunUntil(() => UnityEngine.Object.FindObjectOfType<TipsLayer>() != null, "the tip");
-        Assert.Contains("Not enough coins", UnityEngine.Object.FindObjectOfType<TipsLayer>().GetComponentInChildren<UILabel>().text);
+        // The tip's text is the error config's description of code 1203, not the reply's msg.
+        Func<string> tip = () => UnityEngine.Object.FindObjectOfType<TipsLayer>() == null ? "" : UnityEngine.Object.FindObjectOfType<TipsLayer>().GetComponentInChildren<UILabel>().text;
+        RunUntil(() => tip() != "", "the tip");
+        Assert.Equal("[FFFF00FF]coin balance too low", tip());
     }
 
     [Fact]

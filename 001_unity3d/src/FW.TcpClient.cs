@@ -110,7 +110,16 @@ public class FWTcpClient
             return;
         }
 
-        int length = client.GetStream().EndRead(ar);
+        int length;
+        try
+        {
+            length = client.GetStream().EndRead(ar);
+        }
+        catch (ObjectDisposedException)
+        {
+            // Close() disposed the stream while this read was pending.
+            return;
+        }
         if (length < 1)
         {
             //网络层发生错误，直接断开连接
