@@ -1,123 +1,13 @@
 // The start chain as the host runs it: sign-in through the SDK stand-in, the HTTP login chain and the gate login to the home screen.
 using System;
-using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Threading;
-using com.xd.FieldWarsEnterprise.msdk.unity3d;
 using GameServer;
 using UnityEngine;
 using Xunit;
 
 [Collection("Engine")]
-public class StartTests : IDisposable
+public class StartTests : GameSession
 {
-    private const string OpenId = "TEST-QQ-0001"; // the QQ test account of StreamingAssets/msdk_test_account.json
-    private const string Home = "UI Root/PanelMainHome";
-
-    private readonly string data;
-    private readonly StandInServers servers;
-
-    // The game's data folder and its own StreamingAssets, whose settings name free loopback ports for the stand-in servers.
-    public StartTests()
-    {
-        EngineLoop.Reset();
-        data = Path.Combine(Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N"));
-        string assets = Path.Combine(data, "StreamingAssets");
-        Directory.CreateDirectory(assets);
-        foreach (string file in Directory.GetFiles(Application.streamingAssetsPath, "*", SearchOption.AllDirectories))
-        {
-            string copy = Path.Combine(assets, Path.GetRelativePath(Application.streamingAssetsPath, file));
-            Directory.CreateDirectory(Path.GetDirectoryName(copy));
-            File.Copy(file, copy);
-        }
-        int httpPort = FreePort(), gatePort = FreePort();
-        File.WriteAllText(Path.Combine(assets, "DynamicConfigure.json"), "{ \"ENVIRONMENT\": \"TEST\", \"SERVER_HOST\": \"http://127.0.0.1:" + httpPort
-            + "/\", \"SERVER_GATE_HOST\": \"127.0.0.1\", \"SERVER_GATE_PORT\": " + gatePort + ", \"UMENG_APP_KEY\": \"test\", \"CHANNEL_ID\": \"test\" }");
-        Application.streamingAssetsPath = assets;
-        Application.persistentDataPath = data;
-        ForgetGameProcess();
-        servers = StandInServers.Start(httpPort, gatePort);
-    }
-
-    public void Dispose()
-    {
-        EngineLoop.Reset(); // GameController.OnDestroy closes the gate connection
-        Application.streamingAssetsPath = null;
-        ForgetGameProcess();
-        StaticConfigure.AI_MODE = 0;
-        servers.Dispose();
-        try { Directory.Delete(data, true); } catch (IOException) { }
-    }
-
-    private static int FreePort()
-    {
-        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return port;
-    }
-
-    // A fresh process for the game: its per-process singletons and event listeners go.
-    private static void ForgetGameProcess()
-    {
-        foreach (Type type in new[] { typeof(DynamicConfigure), typeof(UIManager), typeof(FWNetworkManager), typeof(FWUserManager), typeof(MSDKHelper), typeof(MissionController), typeof(ConfigurationManager), typeof(SerializeHandler) })
-            foreach (FieldInfo field in type.GetFields(BindingFlags.NonPublic | BindingFlags.Static).Where(f => f.FieldType == type))
-                field.SetValue(null, null);
-        ((System.Collections.IDictionary)typeof(Messenger).GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-    }
-
-    // Frames on the real clock (the servers answer on their own threads) until cond holds.
-    private static void RunUntil(Func<bool> cond, string what, double seconds = 20)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!cond())
-        {
-            Assert.True(watch.Elapsed.TotalSeconds < seconds, "timed out waiting for " + what);
-            EngineLoop.RunFrame();
-            Thread.Sleep(5);
-        }
-    }
-
-    private static void RunFor(double seconds)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (watch.Elapsed.TotalSeconds < seconds)
-        {
-            EngineLoop.RunFrame();
-            Thread.Sleep(5);
-        }
-    }
-
-    private static string Label(string path)
-    {
-        GameObject go = GameObject.Find(path);
-        return go == null ? null : go.GetComponent<UILabel>().text;
-    }
-
-    // Starts the game as the host does and signs in with the login page's QQ button.
-    private static void StartAndSignIn()
-    {
-        Program.BuildScene();
-        RunUntil(() => GameObject.Find("UI Root/LoginLogoPanel/loginbtn_qq") != null, "the login page");
-        UICamera.Click(GameObject.Find("UI Root/LoginLogoPanel/loginbtn_qq"));
-    }
-
-    // A returning player the server knows: named, campaign far enough that the game stays on the home screen.
-    private UserRecord KnownPlayer()
-    {
-        UserRecord user = servers.State.CreateUser(OpenId, "Server Hero", 1, false);
-        user.Profile["changed_name"] = 1;
-        user.Profile["pve_progress"] = 10;
-        user.Profile["coin"] = 4321;
-        return user;
-    }
-
     [Fact]
     public void StartingTheGameReachesTheHomeScreenWithTheServersProfile()
     {

@@ -74,8 +74,13 @@ public class WarManager : MonoBehaviour
         // Matching is done by the game gate; the battle has nothing to set up yet.
     }
 
+    /// <summary>
+    /// Readies the battle before the map loads: the armies' path table, the tower manager and the
+    /// tower events.
+    /// </summary>
     public virtual void PreparePlay()
     {
+        FWPathConfig.Init();
         _towersManager.warManager = this;
         RegisterTowerEvents();
     }
