@@ -1,8 +1,10 @@
 // The server configs cached by ConfigurationManager/SerializeHandler (BinaryFormatter files in the
-// data folder). A "restart" drops both singletons, as a new process would.
+// data folder; a "restart" drops both singletons, as a new process would), their downloads at the
+// game's start, the Lua configs and the tables the battle reads from Resources.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -80,5 +82,101 @@ public class ConfigurationTests : IDisposable
         var incoming = new FWConfigsVersion { ConfigsVersionDictionary = new Dictionary<string, int> { { "barracks", 2 }, { "pet", 2 }, { "symbol", 1 } } };
 
         Assert.Equal(new List<string> { "barracks", "symbol" }, ConfigurationManager.Instance.GetConfigsNeedUpdate(incoming));
+    }
+
+    [Fact]
+    public void TheLevelPathAndBuffTablesParseIntoWhatTheBattleReads()
+    {
+        PVELevelsConfig levels = PVELevelsConfig.Instance;
+        Assert.NotEqual(0, levels.GetLevelsCount());
+        for (int id = 1; id <= levels.GetLevelsCount(); id++)
+        {
+            Assert.NotEqual(string.Empty, levels.GetLevelNameByLevelId(id));
+            Assert.Equal(3, levels.GetAchievementsByLevelId(id).Length); // the three stars of the level's result
+        }
+
+        FWPathConfig.Init();
+        Assert.Equal(new List<Vector3> { new Vector3(0, 0, 0) }, FWPathConfig.PathDictionary[1]["path1to2"]);
+
+        var nerve = Assert.IsType<FWBuffAllSelfArmyAttackAddition>(Assert.Single(FWBuffFactory.Instance.CreateBuff(UIPropsType.Nerve)));
+        Assert.Equal(10, nerve.AdditionValue);
+        Assert.Equal(EntityBufferType_Attack.Props, nerve.BuffSource);
+        var stage = new FWBuildIndex { BuildType = BuildType.barracks, Page = 1, StageId = 2, Level = 1 };
+        var produce = Assert.IsType<FWBuffAllSelfTowerProduceSpeedAddition>(Assert.Single(FWBuffFactory.Instance.CreateBuff(stage)));
+        Assert.Equal(EntityBufferType_Produce.Technology, produce.BuffSource);
+    }
+}
+
+// The config downloads and the Lua configs as the program's start runs them.
+[Collection("Engine")]
+public class ConfigurationUpdateTests : GameSession
+{
+    static readonly string[] ConfigActions =
+    {
+        "get_building_all_config", "get_pet_config", "get_achievement_system", "get_symbol_config", "get_team_mode_map", "get_material",
+        "get_avatar_config", "get_error_code_list", "get_invite_friend_award_rule", "get_send_power_award_rule", "get_point_first_award_rule",
+    };
+
+    List<string> ConfigDownloads(int from)
+    {
+        return servers.Http.ActionsReceived.Skip(from).Where(ConfigActions.Contains).OrderBy(a => a).ToList();
+    }
+
+    // GameController asks for the bag once the downloads are done.
+    void RunUntilTheDownloadsEnd(int from)
+    {
+        RunUntil(() => servers.Http.ActionsReceived.Skip(from).Contains("get_bag"), "the end of the config downloads");
+    }
+
+    [Fact]
+    public void AChangedVersionIsDownloadedAtTheNextStartAndUnchangedOnesAreNot()
+    {
+        AtHome();
+        RunUntilTheDownloadsEnd(0);
+        Assert.Equal(ConfigActions.OrderBy(a => a), ConfigDownloads(0));
+
+        // A new process on the same data folder, after the server raised the pet config's version.
+        EngineLoop.Reset();
+        ForgetGameProcess();
+        servers.State.ConfigVersions["pet"] = 2;
+        int mark = servers.Http.ActionsReceived.Count;
+        StartAndSignIn();
+        RunUntilTheDownloadsEnd(mark);
+
+        Assert.Equal(new List<string> { "get_pet_config" }, ConfigDownloads(mark));
+        Assert.Equal(2, ConfigurationManager.Instance.ConfigsVersion.ConfigsVersionDictionary["pet"]);
+        Assert.NotEmpty(ConfigurationManager.Instance.BuildConfig.BuildingConfig); // from the cache of the first start
+    }
+
+    [Fact]
+    public void AnErrorReplyDuringTheDownloadsStoresTheNewVersionsSoTheFailedConfigIsNotFetchedAgain()
+    {
+        KnownPlayer();
+        servers.Http.FailNext("get_pet_config", 1000, "busy");
+        StartAndSignIn();
+        RunUntilTheDownloadsEnd(0);
+
+        // The code's own path: the version list is saved anyway and asked for again, and now nothing differs.
+        Assert.Equal(2, servers.Http.ActionsReceived.Count(a => a == "get_configs_version"));
+        Assert.Equal(1, servers.Http.ActionsReceived.Count(a => a == "get_pet_config"));
+        Assert.Equal(1, ConfigurationManager.Instance.ConfigsVersion.ConfigsVersionDictionary["pet"]);
+        Assert.Null(ConfigurationManager.Instance.GetConfigurationInfo<FWPetConfig>(FWConfigurationType.PetConfig));
+    }
+
+    [Fact]
+    public void TheLuaConfigFilesReachGlobalConfigAsTheProgramStarts()
+    {
+        string lua = Path.Combine(Application.streamingAssetsPath, "LuaRoot");
+        File.WriteAllText(Path.Combine(lua, "config.lua"), "return { AI_MODE = 0, LISTEN_ADDR = \"127.0.0.1\", LISTEN_PORT = 4242, MOVE_SPEED_L1 = 7 }");
+        File.WriteAllText(Path.Combine(lua, "config_equipment.lua"), "return { D_WEAPON_S_1_ATTACK = 1.5 }");
+
+        Program.BuildScene();
+        RunFor(0.1);
+
+        Assert.Equal(4242, GlobalConfig.LISTEN_PORT);
+        Assert.Equal(7, GlobalConfig.MOVE_SPEED_L1);
+        Assert.Equal("127.0.0.1", GlobalConfig.LISTEN_ADDR);
+        Assert.Equal(0, GlobalConfig.HP); // a key the file leaves out
+        Assert.Equal(1.5f, GlobalConfig.D_WEAPON_S_1_ATTACK);
     }
 }

@@ -81,4 +81,30 @@ public class SharedServicesTests
 
         Assert.Equal(200, friend.CalcTotalCombatPower());
     }
+
+    [Fact]
+    public void CampaignProgressStoredByFWPlayerPrefsReadsBackAfterARestart()
+    {
+        string before = Application.persistentDataPath;
+        string saved = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "SharedServicesTests-" + System.Guid.NewGuid().ToString("N"));
+        try
+        {
+            Application.persistentDataPath = saved;
+            FWUserManager.GetInstance().SelfData = new FWUIUserData { pveLevelProgress = 3 };
+            PVELevelsData.InitLevelsData();
+
+            Application.persistentDataPath = saved + "-other"; // a restart: PlayerPrefs is read again from the data folder
+            Application.persistentDataPath = saved;
+
+            Assert.Equal(3, PVELevelsData.GetLevelsCountWon());
+            Assert.Equal(4, PVELevelsData.GetUnlockedLevelsCount());
+            Assert.Equal(FWPVELevelLockedStatus.Locked, FWPlayerPrefs.GetLevelLockedStatus(5));
+        }
+        finally
+        {
+            Application.persistentDataPath = before;
+            FWUserManager.GetInstance().SelfData = null;
+            System.IO.Directory.Delete(saved, true);
+        }
+    }
 }

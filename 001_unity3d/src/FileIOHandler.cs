@@ -47,11 +47,19 @@ public partial class FileIOHandler
     }
 }
 
-// Map loading (battle): a map ships as Resources/Map/<name>.bytes, the protocol's
-// FWProtoPackage.Map in protobuf form, the same encoding the game gate uses for maps.
+// Map loading (battle). A map ships as Resources/Map/<name>.json ("PVE_Level_001", "PVP_0001"): one JSON
+// object read into the protocol's FWProtoPackage.Map by member name, enums by name. Keys: "id", "width", "height",
+// "type" (PVE|PVP|NVE, required), "factionCount", "mode", "towerDatas": [{ "id", "type" (ProducationTower|AttackTower|
+// TechnologyTower), "level" (TowerLevel_1..), "state" (Normal, required), "faction" (Colourless|Red|Blue|Green|Yellow),
+// "soldierCount", "initSoldierCount", "position": {"x","y","z"} (the map's own units, 0..width / 0..height), "mode",
+// "bHome" }], "colliders": [] (obstacles, optional). Example: Resources/Map/PVE_Level_001.json.
 public partial class FileIOHandler
 {
-    private static readonly SockSerializer MapSerializer = new SockSerializer();
+    private static readonly System.Text.Json.JsonSerializerOptions MapJson = new System.Text.Json.JsonSerializerOptions
+    {
+        PreferredObjectCreationHandling = System.Text.Json.Serialization.JsonObjectCreationHandling.Populate,
+        Converters = { new System.Text.Json.Serialization.JsonStringEnumConverter() }
+    };
 
     /// <summary>
     /// Reads the map named mapName ("PVE_Level_001", "PVP_0001") and hands it to loadCompleted;
@@ -65,11 +73,7 @@ public partial class FileIOHandler
             Logs.LogError("LoadMapInfo: no map file " + mapName);
             return;
         }
-        FWProtoPackage.Map mapInfo;
-        using (MemoryStream stream = new MemoryStream(mapFile.bytes))
-        {
-            mapInfo = (FWProtoPackage.Map)MapSerializer.Deserialize(stream, null, typeof(FWProtoPackage.Map));
-        }
+        FWProtoPackage.Map mapInfo = System.Text.Json.JsonSerializer.Deserialize<FWProtoPackage.Map>(mapFile.text, MapJson);
         if (loadCompleted != null)
         {
             loadCompleted(mapInfo);

@@ -116,6 +116,7 @@ namespace GameServer
                 if (r.Int("type") == 1) Add(user.Buffs, r.Int("goods_id"), count);
                 else if (goods.ContainsKey("coin")) user.Profile["coin"] = Num(user, "coin") + Convert.ToInt32(goods["coin"]) * count;
                 else if (goods.ContainsKey("power")) user.Profile["power"] = Num(user, "power") + Convert.ToInt32(goods["power"]) * count;
+                else if (goods.ContainsKey("full_power")) user.Profile["power"] = Math.Max(Num(user, "power"), Num(user, "grow_power_caps"));
                 else Add(user.Bag, r.Int("goods_id"), count);
                 return null;
             };
@@ -332,11 +333,17 @@ namespace GameServer
                 }
                 bool upgrade = false;
                 Dictionary<string, object> levels = PetConfigPart("experience2level");
-                string nextLevel = "l" + (Convert.ToInt32(pet["level"]) + 1);
-                if (levels.ContainsKey(nextLevel) && Convert.ToInt32(pet["experience"]) >= Convert.ToInt32(levels[nextLevel]))
+                // experience2level "l<n>" is the experience a pet of level n needs to go up (the feeding view reads it so); the rest carries over.
+                string level = "l" + pet["level"];
+                while (levels.ContainsKey(level) && Convert.ToInt32(pet["experience"]) >= Convert.ToInt32(levels[level]))
                 {
+                    pet["experience"] = Convert.ToInt32(pet["experience"]) - Convert.ToInt32(levels[level]);
                     pet["level"] = Convert.ToInt32(pet["level"]) + 1;
+                    level = "l" + pet["level"];
                     upgrade = true;
+                    // The pet takes on the newest fight and explore skills its level reaches.
+                    pet["fight_form"] = ReachedSkill(PetConfigPart("fight_skill"), r.Str("pet_id"), Convert.ToInt32(pet["level"])) ?? pet["fight_form"];
+                    pet["explore_form"] = ReachedSkill(PetConfigPart("explore_skill"), r.Str("pet_id"), Convert.ToInt32(pet["level"])) ?? pet["explore_form"];
                 }
                 return new Dictionary<string, object> { { "pet_id", r.Str("pet_id") }, { "upgrade", upgrade ? "True" : "False" }, { "server_time", ServerState.Now() }, { "pet_info", pet } };
             };
@@ -344,6 +351,7 @@ namespace GameServer
             {
                 Dictionary<string, object> pet = Pet(Need(r), r.Str("pet_id"));
                 if (!PetConfigPart("explore_map").ContainsKey(r.Str("location"))) throw new ServerError(1902, "no such map");
+                PayCosts(r.User, (List<object>)((Dictionary<string, object>)PetConfigPart("explore_map")[r.Str("location")])["explore_consume"]);
                 pet["explore_location"] = r.Str("location");
                 pet["explore_begin_time"] = ServerState.Now();
                 r.User.Profile["last_explore_time"] = ServerState.Now();
@@ -361,12 +369,14 @@ namespace GameServer
                     var map = (Dictionary<string, object>)maps[location];
                     bool done = ServerState.Now() - Convert.ToInt64(pet["explore_begin_time"]) >= Convert.ToInt64(map["cycle_time"]);
                     var award = done ? (List<object>)map["basic_award"] : new List<object>();
+                    // Each fall treasure drops with its probability in percent.
+                    var treasure = done ? ((List<object>)map["fall_treasure"]).Cast<Dictionary<string, object>>().Where(t => new Random().Next(100) < Convert.ToInt32(t["probability"])).Cast<object>().ToList() : new List<object>();
                     if (done)
                     {
-                        foreach (Dictionary<string, object> item in award.Cast<Dictionary<string, object>>()) Give(r.User, Convert.ToInt32(item["goods_id"]), Convert.ToInt32(item["count"]));
+                        foreach (Dictionary<string, object> item in award.Concat(treasure).Cast<Dictionary<string, object>>()) Give(r.User, Convert.ToInt32(item["goods_id"]), Convert.ToInt32(item["count"]));
                         pet["explore_location"] = "";
                     }
-                    list[entry.Key] = new Dictionary<string, object> { { "explore_state", done ? 1 : 0 }, { "award", new Dictionary<string, object> { { "base_award", award } } } };
+                    list[entry.Key] = new Dictionary<string, object> { { "explore_state", done ? 1 : 0 }, { "award", new Dictionary<string, object> { { "base_award", award }, { "direct_award", new List<object>() }, { "fall_treasure_award", treasure } } } };
                 }
                 return new Dictionary<string, object> { { "list", list } };
             };
@@ -384,6 +394,9 @@ namespace GameServer
                 if (!unlocked.ContainsKey(level)) unlocked[level] = new List<object>();
                 var list = (List<object>)unlocked[level];
                 if (list.Any(e => e.ToString() == r.Str("efficiency"))) throw new ServerError(1903, "already unlocked");
+                var tier = PetConfigPart("efficiency_addition").ContainsKey(level) ? (Dictionary<string, object>)PetConfigPart("efficiency_addition")[level] : new Dictionary<string, object>();
+                if (!tier.ContainsKey(r.Str("efficiency"))) throw new ServerError(1905, "no such efficiency");
+                PayCosts(r.User, (List<object>)((Dictionary<string, object>)tier[r.Str("efficiency")])["unlock_consume"]);
                 list.Add(r.Str("efficiency"));
                 return null;
             };
@@ -624,6 +637,24 @@ namespace GameServer
         {
             if (!user.Pets.ContainsKey(petId)) throw new ServerError(1901, "no such pet");
             return (Dictionary<string, object>)user.Pets[petId];
+        }
+
+        /// <summary>Goods id -2 is coins (as the explore preview reads it); any other id comes from the bag.</summary>
+        private static void PayCosts(UserRecord user, List<object> costs)
+        {
+            foreach (Dictionary<string, object> cost in costs.Cast<Dictionary<string, object>>())
+            {
+                if (Convert.ToInt32(cost["goods_id"]) == -2) Pay(user, "coin", Convert.ToInt32(cost["count"]));
+                else Take(user, Convert.ToInt32(cost["goods_id"]), Convert.ToInt32(cost["count"]));
+            }
+        }
+
+        /// <summary>The last skill of the pet whose level condition the level reaches, or null.</summary>
+        private static string ReachedSkill(Dictionary<string, object> skills, string petId, int level)
+        {
+            if (!skills.ContainsKey(petId)) return null;
+            return ((Dictionary<string, object>)skills[petId]).Where(s => ((List<object>)((Dictionary<string, object>)s.Value)["unlock_need"]).Cast<Dictionary<string, object>>()
+                .All(c => c["type"].ToString() != "level" || Convert.ToInt32(c["threshold"]) <= level)).Select(s => s.Key).LastOrDefault();
         }
 
         private Dictionary<string, object> PetConfigPart(string key)
