@@ -1,33 +1,32 @@
-// A campaign level played through the war manager. The level's map is a fixture written beside links
-// to the shipped views; the player's dispatch goes out as a tower action, comes back from the PVE
-// server as the army, and the army takes the enemy tower.
+// A campaign level played through the war manager on its shipped map (Resources/Map/PVE_Level_001.json);
+// the player's dispatch goes out as a tower action, comes back from the PVE server as the army, and the
+// army takes the enemy tower.
 using System.Collections.Generic;
-using System.IO;
+using System.Diagnostics;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 [Collection("Engine")]
 public class BattleTests
 {
+    // The battle's process singletons; a new game process starts without the last test's towers, views and states.
+    internal static void ForgetTowers()
+    {
+        foreach (System.Type type in new[] { typeof(TowersManager), typeof(PVEUIManager), typeof(PVEManager_StateBigMap), typeof(PVEManager_StateGameScene), typeof(FWNewbieGuideManager) })
+            foreach (FieldInfo field in type.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+                if (field.FieldType == type) field.SetValue(null, null);
+        PrefabObjectPool.ClearAll();
+    }
+
+    public BattleTests()
+    {
+        ForgetTowers();
+    }
+
     [Fact]
     public void PlayersDispatchSendsAnArmyFromHisTower()
     {
-        string shipped = Resources.root ?? Path.Combine(Application.streamingAssetsPath, "..", "Resources");
-        string root = Path.Combine(Path.GetTempPath(), "battle-res-" + System.Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(Path.Combine(root, "Map"));
-        foreach (string dir in Directory.GetDirectories(shipped))
-        {
-            Directory.CreateSymbolicLink(Path.Combine(root, Path.GetFileName(dir)), dir);
-        }
-        FWProtoPackage.Map map = new FWProtoPackage.Map { id = 1, width = 480, height = 320, type = FWProtoPackage.MapType.PVE, factionCount = 2 };
-        map.towerDatas.Add(Tower(1, FWProtoPackage.FactionColor.Blue, 20, 200));
-        map.towerDatas.Add(Tower(2, FWProtoPackage.FactionColor.Red, 5, 700));
-        using (FileStream file = File.Create(Path.Combine(root, "Map", "PVE_Level_001.bytes")))
-        {
-            new SockSerializer().Serialize(file, map);
-        }
-        string savedRoot = Resources.root;
-        Resources.root = root;
         EngineLoop.Reset();
         try
         {
@@ -43,32 +42,108 @@ public class BattleTests
             TowerEntity blue = towers.GetTowerById(1).GetComponent<TowerEntity>();
             Assert.Equal(FWUIGameState.Playing, pve.GetGameState());
 
-            towers.SendTowerDispatchArmy(1, new List<FWUIDispatchInfo> { new FWUIDispatchInfo { fromTowerId = 1, targetTowerId = 2, dispatchCount = 10 } });
+            towers.SendTowerDispatchArmy(1, new List<FWUIDispatchInfo> { new FWUIDispatchInfo { fromTowerId = 1, targetTowerId = 2, dispatchCount = 20 } });
             EngineLoop.RunFor(1f);
 
             List<GameObject> armies = pve.GetArmysManager().GetArmysforFaction(FWProtoPackage.FactionColor.Blue);
             Assert.Single(armies);
             Assert.True(blue.towerInfo.soldierCount < 20);
 
-            // The army marches to the red tower and its 10 soldiers take it from the 5 defenders.
+            // The army marches to the red tower and its 20 soldiers take it from the 10 defenders.
             TowerEntity red = towers.GetTowerById(2).GetComponent<TowerEntity>();
             Assert.True(EngineLoop.RunUntil(() => red.towerInfo.faction == FWProtoPackage.FactionColor.Blue, 30f));
         }
         finally
         {
-            Resources.root = savedRoot;
             FWUserManager.GetInstance().ClearMyUserInfoCache();
-            Directory.Delete(root, true);
         }
     }
+}
 
-    private static FWProtoPackage.TowerData Tower(int id, FWProtoPackage.FactionColor faction, int soldiers, float x)
+// The campaign as the player meets it: from the home screen's PVE button to the big map, a level's
+// detail and its battle, played by taps on the towers (a tap on his tower selects it, a tap on
+// another tower sends its army there, a second tap on the selected tower upgrades it).
+[Collection("Engine")]
+public class PveCampaignTests : GameSession
+{
+    public PveCampaignTests()
     {
-        return new FWProtoPackage.TowerData
+        BattleTests.ForgetTowers();
+    }
+
+    private static void EnterLevel(string flag)
+    {
+        Click(Home + "/PanelBattleEntrance/ButtonPVE");
+        RunUntil(() => GameObject.Find("UI Root/BigMap/Levels/" + flag) != null, "the big map");
+        Click("UI Root/BigMap/Levels/" + flag);
+        RunUntil(() => GameObject.Find("UI Root/PVELevelDetail/ButtonBattle") != null, "the level detail");
+        Click("UI Root/PVELevelDetail/ButtonBattle");
+        RunUntil(() => PVEManager.Instance.GetGameState() == FWUIGameState.Playing && GameObject.Find("Tower1") != null, "the battle");
+    }
+
+    private static void Dispatch(int from, int to)
+    {
+        Click("Tower" + from);
+        Click("Tower" + to);
+    }
+
+    private static TowerEntity Tower(int id)
+    {
+        return TowersManager.GetInstance().GetTowerById(id).GetComponent<TowerEntity>();
+    }
+
+    [Fact]
+    public void LevelOneIsWonByTapsAfterTheGuideWaitsForTheFirstDispatch()
+    {
+        KnownPlayer().Buffs[(int)UIPropsType.Volition] = 1;
+        StartAndSignIn();
+        RunUntil(() => GameObject.Find(Home) != null, "the home screen");
+        RunFor(1.5);
+        EnterLevel("Level01");
+
+        // The Volition potion he brings (BuffConfig/PotionBuffConfig) adds 10 % to his towers' defense, not to the enemy's.
+        Assert.Equal(Tower(2).warData.Defense_props + 10, Tower(1).warData.Defense_props);
+
+        // The general talks a line per tap until his finger shows the drag the player must make.
+        Stopwatch tapping = Stopwatch.StartNew();
+        RunUntil(() =>
         {
-            id = id, type = FWProtoPackage.TowerType.ProducationTower, level = FWProtoPackage.TowerLevel.TowerLevel_1,
-            state = FWProtoPackage.TowerState.Normal, faction = faction, soldierCount = soldiers, initSoldierCount = soldiers,
-            position = new FWProtoPackage.Vector3D { x = x, y = 300, z = 0 }
-        };
+            if (tapping.Elapsed.TotalSeconds > 1.2) { Click("UI Root/NPC_UI"); tapping.Restart(); }
+            return GameObject.Find("Finger") != null;
+        }, "the guide's dispatch demo", 30);
+        Assert.False(FWPlayerPrefs.GetNewbieGuideofDispatchStatus());
+
+        Dispatch(1, 2);
+        RunUntil(() => FWPlayerPrefs.GetNewbieGuideofDispatchStatus(), "the guide to step on after the dispatch");
+        Dispatch(3, 2);
+        Dispatch(4, 2);
+
+        RunUntil(() => GameObject.Find("UI Root/PVEGameResultWinView") != null, "the win view", 60);
+        Assert.Equal(FWProtoPackage.FactionColor.Blue, Tower(2).towerInfo.faction);
+        Assert.True(PVELevelsData.GetLevelWon(1));
+        Assert.True(GameObject.Find("UI Root/PVEGameResultWinView/Achievement/Achieve1").transform.FindChild("StarLight").gameObject.activeSelf); // "win the level" completed
+
+        Click("UI Root/PVEGameResultWinView/ButtonBack");
+        RunUntil(() => GameObject.Find("UI Root/BigMap") != null && GameObject.Find("UI Root/BigMap").activeInHierarchy, "the big map again");
+    }
+
+    [Fact]
+    public void LevelSixIsLostWhenTheLevelsAiTakesThePlayersTowers()
+    {
+        AtHome();
+        EnterLevel("Level06");
+        TowerEntity aiTower = Tower(1);
+        Dispatch(2, 1);
+
+        // The level's AI upgrades its tower and sends its armies against towers 2 and 6.
+        RunUntil(() => aiTower.towerInfo.level > FWProtoPackage.TowerLevel.TowerLevel_1, "the AI's upgrade");
+        RunUntil(() => PVEManager.Instance.GetArmysManager().GetFactionSoldierCount(FWProtoPackage.FactionColor.Red) > 0, "the AI's army");
+        RunUntil(() => GameObject.Find("UI Root/PVEGameResultLoseView") != null, "the lose view", 60);
+        Assert.Equal(FWProtoPackage.FactionColor.Red, Tower(2).towerInfo.faction);
+        Assert.False(GameObject.Find("UI Root/PVEGameResultLoseView/Achievement/Achieve1").transform.FindChild("StarLight").gameObject.activeSelf); // "win the level" failed
+        Assert.Equal(1, FWPlayerPrefs.GetPveLevelFailedTimes(6));
+
+        Click("UI Root/PVEGameResultLoseView/ButtonBack");
+        RunUntil(() => GameObject.Find("UI Root/BigMap") != null && GameObject.Find("UI Root/BigMap").activeInHierarchy, "the big map again");
     }
 }

@@ -95,8 +95,26 @@ public class ConfigurationTests : IDisposable
             Assert.Equal(3, levels.GetAchievementsByLevelId(id).Length); // the three stars of the level's result
         }
 
-        FWPathConfig.Init();
-        Assert.Equal(new List<Vector3> { new Vector3(0, 0, 0) }, FWPathConfig.PathDictionary[1]["path1to2"]);
+        // The shipped path table may be empty; a table of the same form, keyed by level, then by the towers joined.
+        string root = Path.Combine(dataPath, "Resources");
+        Directory.CreateDirectory(Path.Combine(root, "PathConfig"));
+        File.WriteAllText(Path.Combine(root, "PathConfig", "PathConfig.json"), "{\"3\": {\"path2to5\": [{\"x\": 10, \"y\": -20}, {\"x\": 7}, {\"x\": 30, \"y\": 40}]}}");
+        string shipped = Resources.root;
+        Resources.root = root;
+        EngineLoop.Reset();
+        FWPathConfig.PathDictionary = null;
+        try
+        {
+            FWPathConfig.Init();
+            // A point without y is left out.
+            Assert.Equal(new List<Vector3> { new Vector3(10, -20, 0), new Vector3(30, 40, 0) }, FWPathConfig.PathDictionary[3]["path2to5"]);
+        }
+        finally
+        {
+            Resources.root = shipped;
+            EngineLoop.Reset();
+            FWPathConfig.PathDictionary = null;
+        }
 
         var nerve = Assert.IsType<FWBuffAllSelfArmyAttackAddition>(Assert.Single(FWBuffFactory.Instance.CreateBuff(UIPropsType.Nerve)));
         Assert.Equal(10, nerve.AdditionValue);

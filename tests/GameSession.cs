@@ -38,7 +38,7 @@ public abstract class GameSession : IDisposable
         }
         int httpPort = FreePort(), gatePort = FreePort();
         File.WriteAllText(Path.Combine(assets, "DynamicConfigure.json"), "{ \"ENVIRONMENT\": \"TEST\", \"SERVER_HOST\": \"http://127.0.0.1:" + httpPort
-            + "/\", \"SERVER_GATE_HOST\": \"127.0.0.1\", \"SERVER_GATE_PORT\": " + gatePort + ", \"UMENG_APP_KEY\": \"test\", \"CHANNEL_ID\": \"test\" }");
+            + "/\", \"CONFIG_HOST\": \"http://127.0.0.1:" + httpPort + "/\", \"SERVER_GATE_HOST\": \"127.0.0.1\", \"SERVER_GATE_PORT\": " + gatePort + ", \"UMENG_APP_KEY\": \"test\", \"CHANNEL_ID\": \"test\" }");
         Application.streamingAssetsPath = assets;
         Application.persistentDataPath = data;
         ForgetGameProcess();

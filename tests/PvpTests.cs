@@ -1,10 +1,13 @@
 // PVP: the panel, queueing over the gate, invitations, a match to its result, surrender, robot mode.
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
 using GameServer;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 [Collection("Engine")]
 public class PvpTests : GameSession
@@ -12,12 +15,307 @@ public class PvpTests : GameSession
     private const string PvpButton = Home + "/PanelBattleEntrance/ButtonPVP";
     private const string Panel = Home + "/PanelMainPVP";
 
-    [Fact]
-    public void Scratch()
+    private readonly List<Opponent> opponents = new List<Opponent>();
+
+    // The battle's plain singletons go with the game process as well (ForgetGameProcess leaves them).
+    public PvpTests()
+    {
+        foreach (Type type in new[] { typeof(TowersManager), typeof(CollidersManager), typeof(LevelManager) })
+            foreach (System.Reflection.FieldInfo field in type.GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Where(f => f.FieldType == type))
+                field.SetValue(null, null);
+    }
+
+    public override void Dispose()
+    {
+        foreach (Opponent o in opponents) o.Close();
+        base.Dispose();
+    }
+
+    // A second player on the gate: a plain protocol client (FWPackage frames, SockSerializer bodies) that keeps what it hears.
+    private sealed class Opponent
+    {
+        public readonly UserRecord User;
+        private readonly TcpClient client;
+        private readonly List<FWPackage.LogicPackage> heard = new List<FWPackage.LogicPackage>();
+
+        public Opponent(StandInServers servers, string data, string name)
+        {
+            User = servers.State.CreateUser("OPPONENT-" + name, name, 1, false);
+            User.Token = "token-" + name;
+            string settings = File.ReadAllText(Path.Combine(data, "StreamingAssets", "DynamicConfigure.json"));
+            int port = int.Parse(settings.Split("\"SERVER_GATE_PORT\":")[1].Split(',')[0].Trim());
+            client = new TcpClient("127.0.0.1", port);
+            new Thread(Read) { IsBackground = true }.Start();
+            Send(FWProtocol.FW_PLAYER_LOGIN, new Login.LoginServer { UserID = User.Uid, Token = User.Token });
+        }
+
+        public void Send<T>(uint id, T message)
+        {
+            byte[] frame = FWPackage.Package(id, message);
+            client.GetStream().Write(frame, 0, frame.Length);
+        }
+
+        public List<T> All<T>(uint id)
+        {
+            lock (heard) return heard.Where(p => p.ProtocolID == id).Select(p => FWPackage.UnPackage<T>(p.byteContent)).ToList();
+        }
+
+        public T Last<T>(uint id) where T : class
+        {
+            return All<T>(id).LastOrDefault();
+        }
+
+        private void Read()
+        {
+            byte[] pending = new byte[0], buffer = new byte[4096];
+            try
+            {
+                int read;
+                while ((read = client.GetStream().Read(buffer, 0, buffer.Length)) > 0)
+                {
+                    pending = pending.Concat(buffer.Take(read)).ToArray();
+                    int index = 0;
+                    while (true)
+                    {
+                        FWPackage.LogicPackage package = FWPackage.SplitLogicPackage(pending, index);
+                        if (package.ProtocolID == 0) break;
+                        index += FWPackage.PROTOCOL_HEADER_LENGTH + package.byteContent.Length;
+                        lock (heard) heard.Add(package);
+                    }
+                    pending = pending.Skip(index).ToArray();
+                }
+            }
+            catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is SocketException) { }
+        }
+
+        public void Close()
+        {
+            client.Close();
+        }
+    }
+
+    private Opponent NewOpponent(string name)
+    {
+        var o = new Opponent(servers, data, name);
+        opponents.Add(o);
+        RunUntil(() => servers.Gate.OnlineUsers.Contains(o.User.Uid), "the opponent on the gate");
+        return o;
+    }
+
+    private const string Result = "UI Root/Panel_PVP_Result(Clone)";
+    private const string PauseButton = "UI Root/PVP_PausePanel/PVP_PauseButton";
+
+    // The player on the PVP panel, with a second player on the gate.
+    private (UserRecord user, Opponent rival) AtPvpPanel()
     {
         UserRecord user = AtHome();
+        Opponent rival = NewOpponent("Rival");
         Click(PvpButton);
-        RunFor(3);
-        Console.WriteLine(Program.Dump(Home));
+        RunUntil(() => GameObject.Find(Panel) != null && Label(Panel + "/PanelRanking/WorldContentPanel/LeftContainer/SelfRankingItem/LabelScore") == "1000", "the PVP panel with the ladder");
+        Assert.Equal(2, GameObject.Find(Panel + "/PanelRanking/WorldContentPanel/LeftContainer/ScrollViewRank/GridRank").transform.childCount);
+        return (user, rival);
+    }
+
+    // From the panel: 1v1, start; the rival queues too and the gate starts the game; the map, the players' icons and the countdown.
+    private void QueueAndPlay(UserRecord user, Opponent rival)
+    {
+        Click(Panel + "/Button1v1");
+        RunFor(0.5);
+        Assert.Equal(2, GameObject.Find(Panel + "/PanelPrepare/ScrollViewShop/GridShop").transform.childCount); // the buff shop's goods
+        Click(Panel + "/PanelPrepare/ButtonStart");
+        RunUntil(() => servers.Gate.QueuedUsers.Contains(user.Uid), "the player in the 1v1 queue");
+        rival.Send(FWProtocol.FW_CS_CREATE_GAME, new Login.CreateGame { UserID = rival.User.Uid, GameTeamMode = Login.TeamMode.TM1V1, Mode = Login.GameMode.Normal });
+        RunUntil(() => Label("UI Root/FW_Players_Icon_Panel(Clone)/LowerLeft/name_bg/name_label") == "[0281e2]Server Hero[-]", "the match and its players");
+        Assert.Null(GameObject.Find(Panel));
+        Assert.Equal(9, TowersManager.GetInstance().GetDicTowers().Count);
+        Assert.Equal("[e63217]Rival[-]", Label("UI Root/FW_Players_Icon_Panel(Clone)/UpperRight/name_bg/name_label"));
+        RunUntil(() => GameObject.Find("UI Root/CountDownPanel(Clone)") == null, "the end of the countdown");
+    }
+
+    private void RivalSurrenders(UserRecord user, Opponent rival)
+    {
+        rival.Send(FWProtocol.FW_P_GAME_EVENT, new FWProtoPackage.GameEvent { userId = rival.User.Uid, eventType = FWProtoPackage.GameEventType.UserSurrender, gameSessionID = servers.Gate.GameSessionOf(user.Uid) });
+    }
+
+    [Fact]
+    public void OneOnOneMatchFromThePanelToItsResult()
+    {
+        var (user, rival) = AtPvpPanel();
+        QueueAndPlay(user, rival);
+
+        // The player's dispatch goes to the gate and comes back to both players: an army leaves his home tower.
+        GameObject home = TowersManager.GetInstance().GetTowerById(1), neutral = TowersManager.GetInstance().GetTowerById(5);
+        Messenger.Broadcast<List<GameObject>, GameObject>(FWEventType.UserAction_Dispatch, new List<GameObject> { home }, neutral);
+        Func<FWProtoPackage.TowerEvent> relayed = () => rival.All<FWProtoPackage.TowerEvent>(FWProtocol.FW_P_TOWER_EVENT).FirstOrDefault(e => e.dispatchInfos.Count > 0);
+        RunUntil(() => relayed() != null, "the dispatch relayed to the rival");
+        FWProtoPackage.TowerEvent.DispatchTowerInfo dispatch = relayed().dispatchInfos.Single();
+        Assert.Equal((1, 5, FWProtoPackage.FactionColor.Blue), (dispatch.fromTowerId, dispatch.targetTowerId, dispatch.armyFaction));
+        RunUntil(() => GameObject.Find("PVPManager").GetComponent<PVPManager>().GetArmysManager().GetSoldierTotalCount() > 0, "the army on the field");
+
+        // A rune (the rival's relayed rune events stand for the server's): it shows on the rune tower, then the player picks it up.
+        rival.Send(FWProtocol.FW_P_RUNE_EVENT, new FWProtoPackage.RuneEvent { userId = rival.User.Uid, eventType = FWProtoPackage.RuneEventType.ProductionRune, runeType = (int)RuneType.Attack, gameSessionID = servers.Gate.GameSessionOf(user.Uid) });
+        RunUntil(() => TowersManager.GetInstance().GetTowerById(9).transform.Find("rune") != null, "the rune on the rune tower");
+        rival.Send(FWProtocol.FW_P_RUNE_EVENT, new FWProtoPackage.RuneEvent { userId = rival.User.Uid, eventType = FWProtoPackage.RuneEventType.GetRune, runeType = (int)RuneType.Attack, targetUserId = user.Uid, countDown = 30000, gameSessionID = servers.Gate.GameSessionOf(user.Uid) });
+        RunUntil(() => GameObject.Find("UI Root/FW_Players_Icon_Panel(Clone)/LowerLeft/buff/rune").GetComponent<UISprite>().spriteName == "RuneBuffIcon_Attack", "the rune buff on the player's icon");
+        Assert.Null(TowersManager.GetInstance().GetTowerById(9).transform.Find("rune"));
+
+        // The pet skill: a tap on his icon's fury bar; the gate tells both players it is released.
+        Click("UI Root/FW_Players_Icon_Panel(Clone)/LowerLeft/petFuryBar");
+        RunUntil(() => rival.Last<FWProtoPackage.PetEvent>(FWProtocol.FW_P_PETS_EVENT)?.eventType == FWProtoPackage.PETEventType.ReleaseSkill, "the pet skill at the rival");
+        Assert.Equal(user.Uid, rival.Last<FWProtoPackage.PetEvent>(FWProtocol.FW_P_PETS_EVENT).skillResult.skillOwnerUserId);
+        RunUntil(() => GameObject.Find("spineobj(Clone)") != null, "the skill played on the player's field");
+
+        RivalSurrenders(user, rival);
+        RunUntil(() => GameObject.Find(Result) != null, "the result window");
+        Assert.Equal("sprite_result_win_bg", GameObject.Find(Result + "/SpriteBg_winOrlose").GetComponent<UISprite>().spriteName);
+        Assert.Equal("1000[00FF00]+10", Label(Result + "/ScrollViewRank/GridRank/resultItem1/scoreLabel"));
+        Assert.Equal(1010, Convert.ToInt32(user.Profile["score"]));
+
+        Click(Result + "/Button_OK");
+        RunUntil(() => GameObject.Find(Panel) != null, "back on the PVP panel");
+        Assert.Null(GameObject.Find("PVPManager"));
+    }
+
+    [Fact]
+    public void ACancelledQueueLeavesTheGateQueue()
+    {
+        var (user, rival) = AtPvpPanel();
+        Click(Panel + "/Button1v1");
+        RunFor(0.5);
+        Click(Panel + "/PanelPrepare/ButtonStart");
+        RunUntil(() => servers.Gate.QueuedUsers.Contains(user.Uid), "the player in the 1v1 queue");
+        Assert.Null(GameObject.Find(Panel + "/PanelPrepare/ButtonStart"));
+
+        Click(Panel + "/PanelPrepare/ButtonStartAnimation");
+        RunUntil(() => GameObject.Find(Panel + "/PanelPrepare/ButtonStart") != null, "the start button again");
+        Assert.DoesNotContain(user.Uid, servers.Gate.QueuedUsers);
+
+        // A rival queueing now finds nobody to play.
+        rival.Send(FWProtocol.FW_CS_CREATE_GAME, new Login.CreateGame { UserID = rival.User.Uid, GameTeamMode = Login.TeamMode.TM1V1, Mode = Login.GameMode.Normal });
+        RunFor(1);
+        Assert.Equal(0, servers.Gate.GameSessionOf(user.Uid));
+        Assert.Null(GameObject.Find("PVPManager"));
+    }
+
+    [Fact]
+    public void AFriendsInvitationAcceptedAndOneRefused()
+    {
+        Opponent friend = NewOpponent("Friend");
+        UserRecord user = KnownPlayer();
+        user.Friends.Add(friend.User.Uid);
+        friend.User.Friends.Add(user.Uid);
+        StartAndSignIn();
+        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
+        RunFor(1.5);
+        const string Invitation = "InviteRequestHandler/InviteConfirmLayer(Clone)";
+
+        // Refused: the friend hears REFUSE and the player stays on the home screen.
+        friend.Send(FWProtocol.FW_CS_INVITE_GAME, new Login.InviteGame { UserID = friend.User.Uid, GameTeamMode = Login.TeamMode.TM2V2, Mode = Login.GameMode.Normal, FriendIDs = { user.Uid } });
+        RunUntil(() => GameObject.Find(Invitation) != null, "the invitation");
+        RunFor(0.2);
+        Click(Invitation + "/ButtonCancel");
+        RunUntil(() => friend.Last<Login.NotifyUserInviteState>(FWProtocol.FW_SC_NOTIFY_JOIN_GAME)?.Type == Login.NotifyUserInviteState.NotifyType.REFUSE, "the refusal at the friend");
+        RunFor(0.5);
+        Assert.Null(GameObject.Find(Invitation));
+        Assert.Null(GameObject.Find(Panel));
+
+        // Accepted: the player joins the friend's team and his PVP panel opens as a team member.
+        friend.Send(FWProtocol.FW_CS_INVITE_GAME, new Login.InviteGame { UserID = friend.User.Uid, GameTeamMode = Login.TeamMode.TM2V2, Mode = Login.GameMode.Normal, FriendIDs = { user.Uid } });
+        RunUntil(() => GameObject.Find(Invitation) != null, "the second invitation");
+        RunFor(0.2);
+        Click(Invitation + "/ButtonConfirm");
+        RunUntil(() => friend.Last<Login.NotifyUserInviteState>(FWProtocol.FW_SC_NOTIFY_JOIN_GAME)?.Type == Login.NotifyUserInviteState.NotifyType.JOIN, "the join at the friend");
+        RunUntil(() => GameObject.Find(Panel) != null, "the PVP panel of the team member");
+        RunFor(1);
+        Assert.True(GameObject.Find(Panel + "/PanelPrepare/Widget2v2").activeInHierarchy);
+        Assert.Contains("Friend", Label(Panel + "/PanelPrepare/Widget2v2/LabelFriendName"));
+    }
+
+    [Fact]
+    public void APlayerInvitesAFriendToHisTeamAndQueuesWithHim()
+    {
+        Opponent friend = NewOpponent("Friend");
+        UserRecord user = KnownPlayer();
+        user.Friends.Add(friend.User.Uid);
+        friend.User.Friends.Add(user.Uid);
+        StartAndSignIn();
+        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
+        RunFor(1.5);
+        Click(PvpButton);
+        RunUntil(() => GameObject.Find(Panel) != null, "the PVP panel");
+        RunFor(0.5);
+
+        Click(Panel + "/Button2v2");
+        RunFor(0.5);
+        Click(Panel + "/PanelPrepare/Widget2v2/ButtonChooseFriend");
+        RunUntil(() => GameObject.Find(Panel + "/PanelPrepare/ScrollViewFriend/GridFriend/PvPFriendListCell0/buttonInvite") != null, "the friend list");
+        RunFor(0.2);
+        Assert.Equal("Friend", Label(Panel + "/PanelPrepare/ScrollViewFriend/GridFriend/PvPFriendListCell0/labelName"));
+        Click(Panel + "/PanelPrepare/ScrollViewFriend/GridFriend/PvPFriendListCell0/buttonInvite");
+        RunUntil(() => friend.Last<Login.NotifyUserInviteState>(FWProtocol.FW_SC_NOTIFY_JOIN_GAME)?.Type == Login.NotifyUserInviteState.NotifyType.INVITE, "the invitation at the friend");
+
+        Login.NotifyUserInviteState invite = friend.Last<Login.NotifyUserInviteState>(FWProtocol.FW_SC_NOTIFY_JOIN_GAME);
+        Assert.Equal(user.Uid, invite.CreateUserID);
+        friend.Send(FWProtocol.FW_CS_JOIN_GAME, new Login.JoinGame { UserID = friend.User.Uid, GameSessionID = invite.GameSessionID, Type = Login.JoinGame.JoinType.JOIN, InviteUserID = user.Uid });
+        RunUntil(() => Label(Panel + "/PanelPrepare/Widget2v2/LabelFriendName")?.Contains("Friend") == true, "the friend in the team");
+
+        Click(Panel + "/PanelPrepare/ButtonStart");
+        RunUntil(() => servers.Gate.QueuedUsers.Contains(user.Uid) && servers.Gate.QueuedUsers.Contains(friend.User.Uid), "the team in the 2v2 queue");
+        RunUntil(() => friend.Last<Login.NotifyUserInviteState>(FWProtocol.FW_SC_NOTIFY_JOIN_GAME)?.Type == Login.NotifyUserInviteState.NotifyType.START, "the start at the friend");
+    }
+
+    [Fact]
+    public void WithoutStaminaTheStartOffersStaminaInsteadOfAMatch()
+    {
+        UserRecord user = KnownPlayer();
+        user.Profile["power"] = 0;
+        StartAndSignIn();
+        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
+        RunFor(1.5);
+        Click(PvpButton);
+        RunUntil(() => GameObject.Find(Panel) != null, "the PVP panel");
+        RunFor(0.5);
+
+        Click(Panel + "/Button1v1");
+        RunFor(0.5);
+        Click(Panel + "/PanelPrepare/ButtonStart");
+        RunUntil(() => GameObject.Find(Panel + "/PowerLackPage(Clone)") != null, "the stamina page");
+        RunFor(1);
+        Assert.DoesNotContain(user.Uid, servers.Gate.QueuedUsers);
+    }
+
+    [Fact]
+    public void SurrenderingEndsTheMatchAsLost()
+    {
+        var (user, rival) = AtPvpPanel();
+        QueueAndPlay(user, rival);
+        RunUntil(() => GameObject.Find(PauseButton) != null, "the pause button", 15);
+
+        Click(PauseButton);
+        RunUntil(() => GameObject.Find("UI Root/GamePauseConfirmwindow(Clone)") != null, "the surrender window");
+        Click("UI Root/GamePauseConfirmwindow(Clone)/confirm");
+        RunUntil(() => GameObject.Find(Result) != null, "the result window");
+        Assert.Equal("sprite_result_lose_bg", GameObject.Find(Result + "/SpriteBg_winOrlose").GetComponent<UISprite>().spriteName);
+        Assert.Equal(1000, Convert.ToInt32(user.Profile["score"]));
+        Assert.Equal(1010, Convert.ToInt32(rival.User.Profile["score"]));
+        Assert.Equal(FWProtoPackage.GameEventType.GameOver, rival.Last<FWProtoPackage.GameEvent>(FWProtocol.FW_P_GAME_EVENT).eventType);
+    }
+
+    [Fact]
+    public void RobotModePlaysAMatchUnattendedAndQueuesAgain()
+    {
+        StaticConfigure.AI_MODE = 1;
+        UserRecord user = KnownPlayer();
+        Opponent rival = NewOpponent("Rival");
+        StartAndSignIn();
+        RunUntil(() => servers.Gate.QueuedUsers.Contains(user.Uid), "the robot in the 1v1 queue", 30);
+
+        rival.Send(FWProtocol.FW_CS_CREATE_GAME, new Login.CreateGame { UserID = rival.User.Uid, GameTeamMode = Login.TeamMode.TM1V1, Mode = Login.GameMode.Normal });
+        RunUntil(() => GameObject.Find("PVPAIController") != null, "the robot's match");
+        RunUntil(() => rival.Last<FWProtoPackage.TowerEvent>(FWProtocol.FW_P_TOWER_EVENT) != null, "the robot's first move at the rival", 30);
+
+        RivalSurrenders(user, rival);
+        RunUntil(() => GameObject.Find(Result) != null, "the result window");
+        RunUntil(() => GameObject.Find(Result) == null && servers.Gate.QueuedUsers.Contains(user.Uid), "the robot queued again", 15);
     }
 }

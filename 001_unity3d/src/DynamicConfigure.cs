@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Settings of the installed game, read once from StreamingAssets/DynamicConfigure.json: the game
-/// server's HTTP address, the gate's host and port, the analytics app key and channel, and the
+/// server's HTTP address, the Lua configs' download address, the gate's host and port, the analytics app key and channel, and the
 /// environment name. A missing file or key reads as an empty value (port 0) and is logged.
 /// </summary>
 public class DynamicConfigure
@@ -50,6 +50,12 @@ public class DynamicConfigure
     public string GetServerHost()
     {
         return GetString("SERVER_HOST");
+    }
+
+    // Where the Lua config files are downloaded from (config.lua, config_equipment.lua).
+    public string GetConfigHost()
+    {
+        return GetString("CONFIG_HOST");
     }
 
     public string GetServerGateHost()

@@ -115,9 +115,9 @@ public class FWTcpClient
         {
             length = client.GetStream().EndRead(ar);
         }
-        catch (ObjectDisposedException)
+        catch (Exception e) when (e is ObjectDisposedException || e is InvalidOperationException)
         {
-            // Close() disposed the stream while this read was pending.
+            // Close() disposed the stream or closed the client while this read was pending.
             return;
         }
         if (length < 1)

@@ -129,12 +129,12 @@ public class FWHttpController : MonoBehaviour
                 }
             case FWHTTPRequestType.GlobalConfig:
                 {
-                    StartCoroutine(HttpRequest("https://maps.game.example/config.lua", requestType, callback, requestMethod, formData, taskId, header, timeout));
+                    StartCoroutine(HttpRequest(DynamicConfigure.Instance.GetConfigHost() + "config.lua", requestType, callback, requestMethod, formData, taskId, header, timeout));
                     break;
                 }
             case FWHTTPRequestType.EquipmentConfig:
                 {
-                    StartCoroutine(HttpRequest("https://maps.game.example/config_equipment.lua", requestType, callback, requestMethod, formData, taskId, header, timeout));
+                    StartCoroutine(HttpRequest(DynamicConfigure.Instance.GetConfigHost() + "config_equipment.lua", requestType, callback, requestMethod, formData, taskId, header, timeout));
                     break;
                 }
             case FWHTTPRequestType.PVEFriendsRank:

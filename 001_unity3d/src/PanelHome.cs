@@ -192,7 +192,7 @@ public class PanelHome : StateMachine
         Messenger.AddListener(FWEventType.U2U_RemovePackagePage, onMiddlePanelClose);
         Messenger.AddListener(FWEventType.U2U_RemoveActivePanel, onMiddlePanelClose);
         Messenger.AddListener<int, string>(FWEventType.U2U_JoinGame, joinGame);
-        Messenger.AddListener(FWEventType.U2U_RemovePlayerInfoPanel, onMiddlePanelClose);
+        Messenger.AddListener(FWEventType.U2U_RemoveAvatarPanel, onMiddlePanelClose);
         Messenger.AddListener(FWEventType.U2U_RemoveLadderLevelInfoPanel, onMiddlePanelClose);
         Messenger.AddListener(FWEventType.U2U_RemoveFightStrengthInfoPanel, onMiddlePanelClose);
         Messenger.AddListener(FWEventType.U2U_RemoveFriendPanel, onMiddlePanelClose);
@@ -234,7 +234,7 @@ public class PanelHome : StateMachine
         Messenger.RemoveListener(FWEventType.U2U_RemovePackagePage, onMiddlePanelClose);
         Messenger.RemoveListener(FWEventType.U2U_RemoveActivePanel, onMiddlePanelClose);
         Messenger.RemoveListener<int, string>(FWEventType.U2U_JoinGame, joinGame);
-        Messenger.RemoveListener(FWEventType.U2U_RemovePlayerInfoPanel, onMiddlePanelClose);
+        Messenger.RemoveListener(FWEventType.U2U_RemoveAvatarPanel, onMiddlePanelClose);
         Messenger.RemoveListener(FWEventType.U2U_RemoveLadderLevelInfoPanel, onMiddlePanelClose);
         Messenger.RemoveListener(FWEventType.U2U_RemoveFightStrengthInfoPanel, onMiddlePanelClose);
         Messenger.RemoveListener(FWEventType.U2U_RemoveFriendPanel, onMiddlePanelClose);

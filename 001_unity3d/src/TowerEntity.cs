@@ -129,7 +129,8 @@ public class TowerEntity : FWBaseGameEntity
             // 这是永久的数值--加成buff--从开始到结束
             if (buff != null)
             {
-                if (buff.BuffCategory == FWBuffCategory.BuffAffectedSelf)
+                // The potions' buffs (FWBuffAllSelf*) are PersistentBuffAffectedOthers; Apply gives the tower's own buff.
+                if (buff.BuffCategory == FWBuffCategory.PersistentBuffAffectedOthers)
                 {
                     if (buff.TargetType == FWEntityType.Tower)
                         BuffManager.AddBuff(buff.Apply());

@@ -21,6 +21,7 @@ public class WarManager : MonoBehaviour
     protected TowersManager _towersManager;
     protected GameObject _armyManager;
     protected GameObject _resultWindowObj;
+    private GameObject _fingerAction;
     protected FWUIGameState gameState = FWUIGameState.End;
     protected List<FWUserData_War_Dynamic> listUsers;
 
@@ -75,14 +76,19 @@ public class WarManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Readies the battle before the map loads: the armies' path table, the tower manager and the
-    /// tower events.
+    /// Readies the battle before the map loads: the armies' path table, the tower manager, the
+    /// tower events and the player's finger actions.
     /// </summary>
     public virtual void PreparePlay()
     {
         FWPathConfig.Init();
         _towersManager.warManager = this;
         RegisterTowerEvents();
+        if (_fingerAction == null)
+        {
+            _fingerAction = new GameObject("FingerAction");
+            _fingerAction.AddComponent<FingerActionController>();
+        }
     }
 
     public virtual void StartPlaying()
@@ -96,7 +102,7 @@ public class WarManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Removes the armies, towers and obstacles of the match and leaves the game unpaused.
+    /// Removes the armies, towers, obstacles and finger actions of the match and leaves the game unpaused.
     /// </summary>
     public virtual void EndGame()
     {
@@ -108,6 +114,8 @@ public class WarManager : MonoBehaviour
         }
         _towersManager.DestroyAllTowers();
         CollidersManager.GetInstance().ClearColliders();
+        Destroy(_fingerAction);
+        _fingerAction = null;
         PauseGame(false);
     }
 
@@ -131,9 +139,13 @@ public class WarManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Stops the clock of a campaign level; a PVP match goes on with the other players, so its
+    /// clock runs on (its countdown and result window wait on it while "paused").
+    /// </summary>
     public void PauseGame(bool pause)
     {
-        Time.timeScale = pause ? 0f : 1f;
+        Time.timeScale = pause && GetGameType() != FWUIGameType.PVP ? 0f : 1f;
     }
 
     /// <summary>
@@ -499,6 +511,11 @@ public class WarManager : MonoBehaviour
         Messenger.AddListener<int, int, FWUITowerType, TowerChangeTypeAnimationState>(FWEventType.G2U_TowerChangeType, OnTowerChangeType);
         Messenger.AddListener<int, int, List<BasicArmy>>(FWEventType.G2U_TowerAttack, OnTowerAttack);
         Messenger.AddListener<int, int, FWUITowerType, FWUITowerLevel, FWUIFactionColor, int>(FWEventType.G2U_TowerSync, OnTowerSync);
+
+        Messenger.AddListener<List<GameObject>, GameObject>(FWEventType.UserAction_Dispatch, OnUserActionDispatch);
+        Messenger.AddListener<List<FWUIDispatchInfo>>(FWEventType.UserAction_DispatchInfo, OnUserActionDispatchInfo);
+        Messenger.AddListener<GameObject>(FWEventType.UserAction_Upgrade, OnUserActionUpgrade);
+        Messenger.AddListener<GameObject, FWUITowerType>(FWEventType.UserAction_ChangeType, OnUserActionChangeType);
     }
 
     private void UnRegisterTowerEvents()
@@ -519,6 +536,66 @@ public class WarManager : MonoBehaviour
         Messenger.RemoveListener<int, int, FWUITowerType, TowerChangeTypeAnimationState>(FWEventType.G2U_TowerChangeType, OnTowerChangeType);
         Messenger.RemoveListener<int, int, List<BasicArmy>>(FWEventType.G2U_TowerAttack, OnTowerAttack);
         Messenger.RemoveListener<int, int, FWUITowerType, FWUITowerLevel, FWUIFactionColor, int>(FWEventType.G2U_TowerSync, OnTowerSync);
+
+        Messenger.RemoveListener<List<GameObject>, GameObject>(FWEventType.UserAction_Dispatch, OnUserActionDispatch);
+        Messenger.RemoveListener<List<FWUIDispatchInfo>>(FWEventType.UserAction_DispatchInfo, OnUserActionDispatchInfo);
+        Messenger.RemoveListener<GameObject>(FWEventType.UserAction_Upgrade, OnUserActionUpgrade);
+        Messenger.RemoveListener<GameObject, FWUITowerType>(FWEventType.UserAction_ChangeType, OnUserActionChangeType);
+    }
+
+    /// <summary>
+    /// The player's dispatch (his finger, or the robot playing for him): each source tower sends
+    /// the dispatch share of its soldiers to the target.
+    /// </summary>
+    private void OnUserActionDispatch(List<GameObject> fromTowers, GameObject toTower)
+    {
+        if (!CanOperation(OperationLevel.Dispatch) || toTower == null)
+        {
+            return;
+        }
+        int targetTowerId = toTower.GetComponent<TowerEntity>().towerInfo.id;
+        List<FWUIDispatchInfo> listDispatchInfo = new List<FWUIDispatchInfo>();
+        foreach (GameObject fromTower in fromTowers)
+        {
+            FWTower_Dynamic towerInfo = fromTower.GetComponent<TowerEntity>().towerInfo;
+            if (towerInfo.id != targetTowerId)
+            {
+                listDispatchInfo.Add(new FWUIDispatchInfo { fromTowerId = towerInfo.id, targetTowerId = targetTowerId, dispatchCount = (int)(towerInfo.soldierCount * dispatchPercent) });
+            }
+        }
+        OnUserActionDispatchInfo(listDispatchInfo);
+    }
+
+    private void OnUserActionDispatchInfo(List<FWUIDispatchInfo> listDispatchInfo)
+    {
+        Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.TowerAction_Dispatch, 0, listDispatchInfo, null);
+    }
+
+    private void OnUserActionUpgrade(GameObject tower)
+    {
+        if (CanOperation(OperationLevel.Upgrade) && _towersManager.CanUpgrade(tower))
+        {
+            FWTower_Dynamic towerInfo = tower.GetComponent<TowerEntity>().towerInfo;
+            TowerUpgradeAnimationState state = GetGameType() == FWUIGameType.PVE ? TowerUpgradeAnimationState.PVE : TowerUpgradeAnimationState.PVP_Start;
+            Messenger.Broadcast<int, FWUITowerLevel, BasicTower, TowerUpgradeAnimationState>(FWEventType.TowerAction_Upgrade, towerInfo.id, towerInfo.level + 1, towerInfo.GetBasicTower(), state);
+        }
+    }
+
+    private void OnUserActionChangeType(GameObject tower, FWUITowerType type)
+    {
+        if (gameState != FWUIGameState.Playing || !CanOperation(OperationLevel.TowerChangeType) || !_towersManager.CanChangeType(tower))
+        {
+            return;
+        }
+        FWTower_Dynamic towerInfo = tower.GetComponent<TowerEntity>().towerInfo;
+        if (GetGameType() == FWUIGameType.PVE)
+        {
+            PVEServer.GetInstance().TowerChangeType(towerInfo.id, type);
+        }
+        else
+        {
+            Messenger.Broadcast<int, FWUITowerType, BasicTower>(FWEventType.U2G_TowerChangeType, towerInfo.id, type, towerInfo.GetBasicTower());
+        }
     }
 
     /// <summary>
@@ -557,7 +634,8 @@ public class WarManager : MonoBehaviour
         }
         else
         {
-            Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.U2G_TowerDispatchArmy, towerId, listSend, syncTower);
+            // The gate's players drop a tower event without a tower: one the caller leaves unnamed (0) goes under its first source tower.
+            Messenger.Broadcast<int, List<FWUIDispatchInfo>, BasicTower>(FWEventType.U2G_TowerDispatchArmy, towerId > 0 ? towerId : listSend[0].fromTowerId, listSend, syncTower);
         }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for FingerGestures: the static finger events the game listens to (no touch input reaches them here).
+// Stand-in for FingerGestures: the static finger events the game listens to; a tap comes from the host's click (UICamera.Click).
 using UnityEngine;
 
 public class FingerGestures
@@ -10,4 +10,10 @@ public class FingerGestures
     public static event FingerDragMoveEventHandler OnFingerDragMove;
 
     public static event FingerTapEventHandler OnFingerTap;
+
+    /// <summary>A single tap of the first finger at fingerPos.</summary>
+    public static void Tap(Vector2 fingerPos)
+    {
+        if (OnFingerTap != null) OnFingerTap(0, fingerPos, 1);
+    }
 }

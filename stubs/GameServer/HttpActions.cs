@@ -88,7 +88,7 @@ namespace GameServer
                 var counts = new Dictionary<string, object>();
                 foreach (UserRecord u in state.Users.Values)
                 {
-                    string key = "f" + Num(u, "fragment");
+                    string key = Num(u, "fragment").ToString();
                     counts[key] = (counts.ContainsKey(key) ? (int)counts[key] : 0) + 1;
                 }
                 return new Dictionary<string, object> { { "list", counts } };
@@ -131,7 +131,8 @@ namespace GameServer
             a["use_in_bag"] = r =>
             {
                 Take(Need(r), r.Int("sid"), r.Int("count"));
-                return null;
+                Dictionary<string, object> item = ItemConfig(r.Int("sid"));
+                return new Dictionary<string, object> { { "msg", (item == null ? "item" : item["name"]) + " used" } };
             };
 
             // Buildings.
@@ -255,6 +256,10 @@ namespace GameServer
             a["get_activity"] = r =>
             {
                 UserRecord user = Need(r);
+                foreach (Dictionary<string, object> activity in ((List<object>)Activities(user)["activity"]).Cast<Dictionary<string, object>>())
+                {
+                    ((Dictionary<string, object>)activity["schedule"])["server_time"] = ServerState.Now();
+                }
                 return new Dictionary<string, object>
                 {
                     { "is_first_open_main", Opened(user, "main") ? 0 : 1 }, { "is_first_open_activity", Opened(user, "7d_activity") ? 0 : 1 },
@@ -269,11 +274,30 @@ namespace GameServer
                     .FirstOrDefault(x => Convert.ToInt32(x["id"]) == r.Int("aid"));
                 if (activity == null) throw new ServerError(1601, "no such activity");
                 var schedule = (Dictionary<string, object>)activity["schedule"];
-                if (Convert.ToInt32(schedule["state"]) != 1) throw new ServerError(1602, "nothing to receive");
-                schedule["state"] = 2;
-                schedule["day"] = Convert.ToInt32(schedule["day"]) + 1;
                 var log = (List<object>)Activities(user)["a4_receive_log"];
-                if (r.Int("amount") > 0) log.Add(r.Int("amount"));
+                var content = (Dictionary<string, object>)activity["content"];
+                var awards = content.ContainsKey("award") ? (Dictionary<string, object>)content["award"] : new Dictionary<string, object>();
+                string key;
+                if (r.Int("amount") > 0)
+                {
+                    // A war-machine milestone: reached and not yet received.
+                    if (Convert.ToInt32(schedule["wcnt"]) < r.Int("amount") || log.Any(x => Convert.ToInt32(x) == r.Int("amount"))) throw new ServerError(1602, "nothing to receive");
+                    log.Add(r.Int("amount"));
+                    key = r.Int("amount").ToString();
+                }
+                else
+                {
+                    // Today's login reward or supply, once.
+                    if (Convert.ToInt32(schedule["state"]) == 2) throw new ServerError(1602, "nothing to receive");
+                    schedule["state"] = 2;
+                    schedule["day"] = Convert.ToInt32(schedule["day"]) + 1;
+                    key = schedule["day"].ToString();
+                }
+                if (awards.ContainsKey(key))
+                {
+                    foreach (Dictionary<string, object> award in ((List<object>)awards[key]).Cast<Dictionary<string, object>>()) Give(user, Convert.ToInt32(award["goods_id"]), Convert.ToInt32(award["count"]));
+                }
+                if (Convert.ToInt32(activity["id"]) == 2) user.Profile["power"] = Num(user, "grow_power_caps");
                 return new Dictionary<string, object> { { "aid", r.Int("aid") }, { "a4_receive_log", log } };
             };
             a["get_achievement_pve"] = r => new Dictionary<string, object> { { "list", Need(r).Profile.ContainsKey("pve_stars") ? r.User.Profile["pve_stars"] : new Dictionary<string, object>() } };

@@ -142,7 +142,7 @@ namespace GameServer
                     }
                     Dictionary<string, object> reply = handler(request) ?? new Dictionary<string, object>();
                     reply["code"] = 0;
-                    reply["msg"] = "";
+                    if (!reply.ContainsKey("msg")) reply["msg"] = "";
                     return reply;
                 }
             }

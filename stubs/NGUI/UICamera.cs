@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UICamera: delivers touches to UI objects. Click(go) is what a tap on go does: OnPress(true),
-// OnPress(false) and OnClick sent to the object's scripts (UIEventListener, UIButton, UIToggle, the game's own).
+// OnPress(false) and OnClick sent to the object's scripts (UIEventListener, UIButton, UIToggle, the game's own),
+// then a FingerGestures tap at the object's world point (a battle object's world point is its screen point).
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -20,6 +21,7 @@ public class UICamera : MonoBehaviour
         go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
         if (!CanBeHit(go)) return;
         go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+        FingerGestures.Tap(lastWorldPosition);
     }
 
     private static bool CanBeHit(GameObject go)

@@ -1,0 +1,211 @@
+// The home screen's pages as a player opens them from its buttons: market, stamina shop, bag, avatar, fighting strength, buildings.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+[Collection("Engine")]
+public class HomePagesTests : GameSession
+{
+    private const string Top = Home + "/PanelMainTop";
+    private const string Market = Home + "/New_MarketPage";
+    private const string Bag = Home + "/PackagePage";
+    private const string Build = Home + "/BuildPage";
+    private const string Barracks = Build + "/BuildView/ScrollView/GridPage/barracks_Page_1";
+
+    private static string Tip(string page)
+    {
+        TipsLayer tips = GameObject.Find(page) == null ? null : GameObject.Find(page).GetComponentsInChildren<TipsLayer>().LastOrDefault();
+        return tips == null ? "" : tips.GetComponentInChildren<UILabel>().text;
+    }
+
+    private static Dictionary<string, object> BarracksPage(UserRecord user)
+    {
+        return (Dictionary<string, object>)((Dictionary<string, object>)user.Buildings["barracks"])["P1"];
+    }
+
+    private static void ClickWhenThere(string path, string what)
+    {
+        RunUntil(() => GameObject.Find(path) != null && GameObject.Find(path).activeInHierarchy, what);
+        RunFor(0.5); // its Start wires it on the next frames
+        Click(path);
+    }
+
+    [Fact]
+    public void TheMarketSellsForCoinsAndDiamondsAndRefreshesCoinsDiamondsAndBag()
+    {
+        UserRecord user = AtHome();
+        Click(Home + "/PanelMainBottom/ButtonShop");
+        RunFor(1.5);
+
+        ClickWhenThere(Market + "/MaterialGoodsList/Panel/item1/BuyButton", "the market's goods");
+        Assert.Equal("Iron", Label(Market + "/MaterialGoodsList/Panel/item1/NameLabel"));
+        ClickWhenThere(Market + "/ConfirmLayer(Clone)/ButtonConfirm", "the purchase confirmation");
+        RunUntil(() => Label(Top + "/ButtonCoinTips/LabelCoin") == "4271", "the coins after buying iron");
+        Assert.Equal(6, user.Bag[1001]);
+
+        // The coin tab: 800 coins for 10 diamonds; the diamond balance is read again after the purchase.
+        Click(Market + "/CoinGoodsBtn");
+        ClickWhenThere(Market + "/CoinGoodsList/Panel/item1/BuyButton", "the coin goods");
+        ClickWhenThere(Market + "/ConfirmLayer(Clone)/ButtonConfirm", "the purchase confirmation");
+        RunUntil(() => Label(Top + "/ButtonDiamondTips/LabelDiamond") == "40", "the diamond balance after the purchase");
+        RunUntil(() => Label(Top + "/ButtonCoinTips/LabelCoin") == "5071", "the coins of the coin pack");
+        Assert.Equal("[7FFF00FF]购买成功", Tip(Market));
+    }
+
+    [Fact]
+    public void BuyingShortOfCoinsShowsTheErrorConfigsTipAndTakesNothing()
+    {
+        UserRecord user = KnownPlayer();
+        user.Profile["coin"] = 30;
+        StartAndSignIn();
+        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
+        RunFor(1.5);
+        Click(Home + "/PanelMainBottom/ButtonShop");
+        RunFor(1.5);
+
+        ClickWhenThere(Market + "/MaterialGoodsList/Panel/item1/BuyButton", "the market's goods");
+        ClickWhenThere(Market + "/ConfirmLayer(Clone)/ButtonConfirm", "the purchase confirmation");
+        RunUntil(() => Tip(Market) != "", "the tip");
+        Assert.Equal("[FFFF00FF]coin balance too low", Tip(Market));
+        Assert.Equal(5, user.Bag[1001]);
+        Assert.Equal(30, user.Profile["coin"]);
+    }
+
+    [Fact]
+    public void ThePlusStaminaButtonSellsStaminaForDiamonds()
+    {
+        UserRecord user = AtHome();
+        Click(Top + "/ButtonAddStrength");
+        RunFor(1.5);
+
+        string shop = Home + "/PanelPowerPurchase";
+        ClickWhenThere(shop + "/ScrollView/Grid/PowerPurchaseCell2/ButtonBuy", "the stamina goods");
+        Assert.Equal("10 stamina", Label(shop + "/ScrollView/Grid/PowerPurchaseCell2/LabelName"));
+        ClickWhenThere(shop + "/ConfirmLayer(Clone)/ButtonConfirm", "the purchase confirmation");
+        RunUntil(() => Label(Top + "/ButtonStrengthTips/LabelStrength") == "40/30", "the stamina after the purchase");
+        Assert.Equal(40, user.Profile["diamond"]);
+        Assert.Contains("update_user_shadow_info", servers.Http.ActionsReceived);
+    }
+
+    [Fact]
+    public void TheBagSellsMaterialsAndUsesConsumables()
+    {
+        UserRecord user = KnownPlayer();
+        user.Bag[2001] = 2;
+        StartAndSignIn();
+        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
+        RunFor(1.5);
+        Click(Home + "/PanelMainBottom/ButtonPack");
+        RunFor(1.5);
+
+        // The first material is shown at once; selling two of it pays their sell price.
+        RunUntil(() => Label(Bag + "/BagItemWindow/ItemNameLabel") == "Iron", "the bag's first item");
+        Click(Bag + "/BagItemWindow/SellButton");
+        ClickWhenThere(Bag + "/PackageItemSellWindow2(Clone)/AddButton", "the sell window");
+        Assert.Equal("2/5", Label(Bag + "/PackageItemSellWindow2(Clone)/MaxPercentLabel"));
+        Click(Bag + "/PackageItemSellWindow2(Clone)/SellButton");
+        RunUntil(() => Label(Bag + "/BagItemWindow/ItemCountLabel") == "3", "the bag after the sale");
+        RunUntil(() => Label(Top + "/ButtonCoinTips/LabelCoin") == "4331", "the coins of the sale");
+
+        // A usable consumable shows Use instead of Sell.
+        Click(Bag + "/Tabs/ConsumablesButton");
+        ClickWhenThere(Bag + "/ScrollView/UIGrid/01/item1", "the consumables");
+        ClickWhenThere(Bag + "/BagItemWindow/UseButton", "the use button");
+        ClickWhenThere(Bag + "/PackageItemUseWindow(Clone)/UseButton", "the use window");
+        RunUntil(() => Label(Bag + "/BagItemWindow/ItemCountLabel") == "1", "the bag after the use");
+        Assert.Equal(1, user.Bag[2001]);
+    }
+
+    [Fact]
+    public void ChoosingAnAvatarChangesTheHomeAvatarAndClosesThePage()
+    {
+        UserRecord user = AtHome();
+        Click(Top + "/ButtonAvatar");
+        RunFor(1.5);
+
+        string page = Home + "/PanelPlayerInfo";
+        ClickWhenThere(page + "/ScrollView/GridAvatar/avatarCell1/ButtonAvatar", "the avatars");
+        Click(page + "/ButtonConfirm");
+        RunUntil(() => GameObject.Find(page) == null, "the avatar page to close");
+        RunUntil(() => GameObject.Find(Top + "/ButtonAvatar/SpriteAvatar").GetComponent<UISprite>().spriteName == "avatar_2", "the new home avatar");
+        Assert.Equal(2, user.Profile["avatar_id"]);
+    }
+
+    [Fact]
+    public void TheFightStrengthPageShowsTheCombatPowerOfBuildingsAndPets()
+    {
+        AtHome();
+        Click(Home + "/PanelBattleEntrance/SpriteFightStrength");
+        RunFor(1.5);
+
+        string page = Home + "/FightingStrengthPage/PageBkg/ContentBkg";
+        RunUntil(() => GameObject.Find(page) != null, "the fighting strength page");
+        Assert.Equal("30", Label(page + "/Top/FightingStrengthLabel"));
+        Assert.Equal("+10", Label(page + "/Bottom/MilitaryCamp/AddLabel"));
+        Assert.Equal("+10", Label(page + "/Bottom/Pet/AddLabel"));
+        Assert.Equal("300", Label(page + "/Middle/Normal/Camp/PowerAddBkg/PowerAddLabel"));
+    }
+
+    [Fact]
+    public void UpgradingABuildingRaisesItsLevelForItsCoinsAndIron()
+    {
+        UserRecord user = AtHome();
+        Click(Home + "/PanelMainBottom/ButtonCamp");
+        RunFor(1.5);
+
+        RunUntil(() => Label(Barracks + "/barracks_1_1/Level/LevelLabel") == "LV 1/3", "the barracks");
+        Assert.Equal("200", Label(Build + "/LevelupPage/FuncButton/CountLabel"));
+        Click(Build + "/LevelupPage/FuncButton");
+        RunUntil(() => Label(Barracks + "/barracks_1_1/Level/LevelLabel") == "LV 2/3", "the barracks at level 2", 30);
+        RunUntil(() => Label(Top + "/ButtonCoinTips/LabelCoin") == "4121", "the coins after the upgrade");
+        Assert.Equal(2, BarracksPage(user)["S1"]);
+        Assert.Equal(4, user.Bag[1001]);
+    }
+
+    [Fact]
+    public void AnUpgradeShortOfCoinsOpensTheShortfallWindowWhoseButtonOpensTheCoinShop()
+    {
+        UserRecord user = KnownPlayer();
+        user.Profile["coin"] = 120;
+        StartAndSignIn();
+        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
+        RunFor(1.5);
+        Click(Home + "/PanelMainBottom/ButtonCamp");
+        RunFor(1.5);
+
+        ClickWhenThere(Build + "/LevelupPage/FuncButton", "the level-up button");
+        string window = Build + "/BuildActionLess_window";
+        RunUntil(() => GameObject.Find(window) != null, "the shortfall window");
+        Assert.Equal("200", Label(window + "/condition/Label"));
+        Assert.Equal("120", Label(window + "/current/Label"));
+        Click(window + "/funcbutton");
+        RunUntil(() => GameObject.Find(Market) != null, "the coin shop");
+        Assert.DoesNotContain("growing_to", servers.Http.ActionsReceived);
+    }
+
+    [Fact]
+    public void AnUpgradeShortOfIronOpensTheShortfallWindowWhoseJumpOpensItsPvpMode()
+    {
+        UserRecord user = KnownPlayer();
+        user.Bag.Remove(1001);
+        StartAndSignIn();
+        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
+        RunFor(1.5);
+        Click(Home + "/PanelMainBottom/ButtonCamp");
+        RunFor(1.5);
+
+        ClickWhenThere(Build + "/LevelupPage/FuncButton", "the level-up button");
+        string window = Build + "/BuildActionLess_window";
+        RunUntil(() => GameObject.Find(window) != null, "the shortfall window");
+        GameObject row = GameObject.Find(window).GetComponentsInChildren<Transform>(true).First(t => t.name == "common").parent.gameObject;
+        Assert.Equal("[ff2a3b]0[-]/1", row.transform.Find("common/count").GetComponent<UILabel>().text);
+        Assert.Equal("来源: 1v1 match", row.transform.Find("from").GetComponent<UILabel>().text);
+
+        // The jump button is named after the material's drop entrance: 1 is the 1v1 match.
+        UICamera.Click(row.transform.Find("common/1").gameObject);
+        RunUntil(() => GameObject.Find(Build) == null && UnityEngine.Object.FindObjectOfType<PanelPvP>() != null, "the PVP page");
+    }
+}
