@@ -157,8 +157,8 @@ public class HomePagesTests : GameSession
         RunFor(1.5);
 
         RunUntil(() => Label(Barracks + "/barracks_1_1/Level/LevelLabel") == "LV 1/3", "the barracks");
-        Assert.Equal("200", Label(Build + "/LevelupPage/FuncButton/CountLabel"));
-        Click(Build + "/LevelupPage/FuncButton");
+        Assert.Equal("200", Label(Build + "/LevelupPage/funButton/CountLabel"));
+        Click(Build + "/LevelupPage/funButton");
         RunUntil(() => Label(Barracks + "/barracks_1_1/Level/LevelLabel") == "LV 2/3", "the barracks at level 2", 30);
         RunUntil(() => Label(Top + "/ButtonCoinTips/LabelCoin") == "4121", "the coins after the upgrade");
         Assert.Equal(2, BarracksPage(user)["S1"]);
@@ -176,7 +176,7 @@ public class HomePagesTests : GameSession
         Click(Home + "/PanelMainBottom/ButtonCamp");
         RunFor(1.5);
 
-        ClickWhenThere(Build + "/LevelupPage/FuncButton", "the level-up button");
+        ClickWhenThere(Build + "/LevelupPage/funButton", "the level-up button");
         string window = Build + "/BuildActionLess_window";
         RunUntil(() => GameObject.Find(window) != null, "the shortfall window");
         Assert.Equal("200", Label(window + "/condition/Label"));
@@ -197,7 +197,7 @@ public class HomePagesTests : GameSession
         Click(Home + "/PanelMainBottom/ButtonCamp");
         RunFor(1.5);
 
-        ClickWhenThere(Build + "/LevelupPage/FuncButton", "the level-up button");
+        ClickWhenThere(Build + "/LevelupPage/funButton", "the level-up button");
         string window = Build + "/BuildActionLess_window";
         RunUntil(() => GameObject.Find(window) != null, "the shortfall window");
         GameObject row = GameObject.Find(window).GetComponentsInChildren<Transform>(true).First(t => t.name == "common").parent.gameObject;

@@ -127,7 +127,7 @@ public class PvpTests : GameSession
         rival.Send(FWProtocol.FW_CS_CREATE_GAME, new Login.CreateGame { UserID = rival.User.Uid, GameTeamMode = Login.TeamMode.TM1V1, Mode = Login.GameMode.Normal });
         RunUntil(() => Label("UI Root/FW_Players_Icon_Panel(Clone)/LowerLeft/name_bg/name_label") == "[0281e2]Server Hero[-]", "the match and its players");
         Assert.Null(GameObject.Find(Panel));
-        Assert.Equal(9, TowersManager.GetInstance().GetDicTowers().Count);
+        Assert.Equal(9, TowersManager.GetInstance().GetDicTowers().Count); // PVP_0001: four homes, four neutral towers, a rune tower
         Assert.Equal("[e63217]Rival[-]", Label("UI Root/FW_Players_Icon_Panel(Clone)/UpperRight/name_bg/name_label"));
         RunUntil(() => GameObject.Find("UI Root/CountDownPanel(Clone)") == null, "the end of the countdown");
     }
