@@ -1,9 +1,11 @@
 // A campaign level played through the war manager on its shipped map (Resources/Map/PVE_Level_001.json);
 // the player's dispatch goes out as a tower action, comes back from the PVE server as the army, and the
 // army takes the enemy tower.
+using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reflection;
+using GameServer;
 using UnityEngine;
 using Xunit;
 
@@ -92,14 +94,17 @@ public class PveCampaignTests : GameSession
         return TowersManager.GetInstance().GetTowerById(id).GetComponent<TowerEntity>();
     }
 
+    // A new player is sent straight into level 1; its first win goes to the server ("game_finish"), which
+    // keeps his campaign progress: after he leaves the map and comes back, level 1 is still won.
     [Fact]
-    public void LevelOneIsWonByTapsAfterTheGuideWaitsForTheFirstDispatch()
+    public void LevelOneIsANewPlayersFirstWinAfterTheGuideWaitsForTheFirstDispatch()
     {
-        KnownPlayer().Buffs[(int)UIPropsType.Volition] = 1;
+        UserRecord user = KnownPlayer();
+        user.Profile["pve_progress"] = 0;
+        user.Buffs[(int)UIPropsType.Volition] = 1;
+        int material = user.Bag[1001];
         StartAndSignIn();
-        RunUntil(() => GameObject.Find(Home) != null, "the home screen");
-        RunFor(1.5);
-        EnterLevel("Level01");
+        RunUntil(() => !PVEManager.IsNull() && PVEManager.Instance.GetGameState() == FWUIGameState.Playing && GameObject.Find("Tower1") != null, "level 1", 30);
 
         // The Volition potion he brings (BuffConfig/PotionBuffConfig) adds 10 % to his towers' defense, not to the enemy's.
         Assert.Equal(Tower(2).warData.Defense_props + 10, Tower(1).warData.Defense_props);
@@ -115,16 +120,28 @@ public class PveCampaignTests : GameSession
 
         Dispatch(1, 2);
         RunUntil(() => FWPlayerPrefs.GetNewbieGuideofDispatchStatus(), "the guide to step on after the dispatch");
+
+        // His production towers train soldiers (their barracks' TowerProduce buff, BuffConfig/BuildingSystemBuffConfig).
+        RunUntil(() => Tower(3).towerInfo.soldierCount > 20, "tower 3 to train a soldier", 5);
         Dispatch(3, 2);
         Dispatch(4, 2);
 
         RunUntil(() => GameObject.Find("UI Root/PVEGameResultWinView") != null, "the win view", 60);
         Assert.Equal(FWProtoPackage.FactionColor.Blue, Tower(2).towerInfo.faction);
-        Assert.True(PVELevelsData.GetLevelWon(1));
         Assert.True(GameObject.Find("UI Root/PVEGameResultWinView/Achievement/Achieve1").transform.FindChild("StarLight").gameObject.activeSelf); // "win the level" completed
+        RunUntil(() => Convert.ToInt32(user.Profile["pve_progress"]) == 1, "the server to record the first win");
+        Assert.Equal(material + 2, user.Bag[1001]); // level 1's first-win drop (get_point_first_award_rule)
 
         Click("UI Root/PVEGameResultWinView/ButtonBack");
         RunUntil(() => GameObject.Find("UI Root/BigMap") != null && GameObject.Find("UI Root/BigMap").activeInHierarchy, "the big map again");
+
+        // He leaves the map for the home screen, which asks the server for his data again, and comes back.
+        Click("UI Root/PVEBigMapBackButton");
+        RunUntil(() => PVEManager.IsNull() && GameObject.Find(Home) != null && FWUserManager.GetInstance().SelfData.pveLevelProgress == 1, "the home screen with his progress");
+        Click(Home + "/PanelBattleEntrance/ButtonPVE");
+        RunUntil(() => GameObject.Find("UI Root/BigMap/Levels/Level02") != null, "the big map");
+        Assert.True(PVELevelsData.GetLevelWon(1));
+        Assert.Equal(FWPVELevelLockedStatus.UnLocked, FWPlayerPrefs.GetLevelLockedStatus(2));
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 // The home screen's pages as a player opens them from its buttons: market, stamina shop, bag, avatar, fighting strength, buildings.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using GameServer;
 using UnityEngine;
@@ -31,6 +32,30 @@ public class HomePagesTests : GameSession
         RunUntil(() => GameObject.Find(path) != null && GameObject.Find(path).activeInHierarchy, what);
         RunFor(0.5); // its Start wires it on the next frames
         Click(path);
+    }
+
+    // Taps the guide's NPC, a line per tap, until cond holds.
+    private static void TapGuideUntil(Func<bool> cond, string what)
+    {
+        Stopwatch tapping = Stopwatch.StartNew();
+        RunUntil(() =>
+        {
+            if (tapping.Elapsed.TotalSeconds > 1.2) { Click("UI Root/NPC_UI"); tapping.Restart(); }
+            return cond();
+        }, what, 40);
+    }
+
+    // A player whose first barracks stage is at its top level 3 and whose second is at stage2 (0: locked), on the building page.
+    private UserRecord AtHomeWithBarracks(int stage2)
+    {
+        UserRecord user = KnownPlayer();
+        BarracksPage(user)["S1"] = 3;
+        BarracksPage(user)["S2"] = stage2;
+        StartAndSignIn();
+        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
+        RunFor(1.5);
+        Click(Home + "/PanelMainBottom/ButtonCamp");
+        return user;
     }
 
     [Fact]
@@ -207,5 +232,37 @@ public class HomePagesTests : GameSession
         // The jump button is named after the material's drop entrance: 1 is the 1v1 match.
         UICamera.Click(row.transform.Find("common/1").gameObject);
         RunUntil(() => GameObject.Find(Build) == null && UnityEngine.Object.FindObjectOfType<PanelPvP>() != null, "the PVP page");
+    }
+
+    [Fact]
+    public void TheUnlockGuideLeadsToTheSecondBarracksWhoseUnlockSelectsIt()
+    {
+        UserRecord user = AtHomeWithBarracks(0);
+
+        // Stage 2 can be unlocked, so the guide's NPC talks and leaves only its tile, then only the unlock button, clickable.
+        TapGuideUntil(() => GameObject.Find(Barracks + "/barracks_1_2/Arrow") != null, "the guide's arrow on the second barracks");
+        Click(Barracks + "/barracks_1_2");
+        Assert.Equal("可解锁", Label(Build + "/LevelupPage/ContentLabel"));
+        TapGuideUntil(() => GameObject.Find(Build + "/LevelupPage/funButton").GetComponent<Collider>().enabled, "the unlock button");
+        Click(Build + "/LevelupPage/funButton");
+        TapGuideUntil(() => GameObject.Find("FWNewbieGuideEventType.buildUnclok") == null, "the guide's end");
+
+        RunUntil(() => Label(Barracks + "/barracks_1_2/Level/LevelLabel") == "LV 1/3", "the second barracks unlocked");
+        RunUntil(() => GameObject.Find(Barracks + "/barracks_1_2/UsedSprite") != null, "the second barracks in use");
+        Assert.Equal(1, BarracksPage(user)["S2"]);
+        Assert.Equal(2, BarracksPage(user)["select_stage"]);
+        Assert.True(GameObject.Find(Barracks + "/barracks_1_1").GetComponent<Collider>().enabled); // the guide gave the taps back
+    }
+
+    [Fact]
+    public void TheReplaceButtonOfAnUnlockedBarracksPutsItInUse()
+    {
+        UserRecord user = AtHomeWithBarracks(1);
+
+        ClickWhenThere(Barracks + "/barracks_1_2", "the second barracks");
+        Click(Barracks + "/barracks_1_2/ReplaceButton");
+        RunUntil(() => GameObject.Find(Barracks + "/barracks_1_2/UsedSprite") != null, "the second barracks in use");
+        Assert.Null(GameObject.Find(Barracks + "/barracks_1_1/UsedSprite"));
+        Assert.Equal(2, BarracksPage(user)["select_stage"]);
     }
 }

@@ -17,8 +17,13 @@ public class PvpTests : GameSession
 
     private readonly List<Opponent> opponents = new List<Opponent>();
 
-    // The battle's plain singletons go with the game process as well (ForgetGameProcess leaves them).
     public PvpTests()
+    {
+        ForgetBattle();
+    }
+
+    // The battle's plain singletons go with the game process as well (ForgetGameProcess leaves them), before and after a match.
+    private static void ForgetBattle()
     {
         foreach (Type type in new[] { typeof(TowersManager), typeof(CollidersManager), typeof(LevelManager) })
             foreach (System.Reflection.FieldInfo field in type.GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Where(f => f.FieldType == type))
@@ -29,6 +34,7 @@ public class PvpTests : GameSession
     {
         foreach (Opponent o in opponents) o.Close();
         base.Dispose();
+        ForgetBattle();
     }
 
     // A second player on the gate: a plain protocol client (FWPackage frames, SockSerializer bodies) that keeps what it hears.

@@ -229,6 +229,15 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
             DataStatistics.LevelInfo.EndTime = DateTime.Now;
             DataStatistics.LevelInfo.PassedTime = (DataStatistics.LevelInfo.EndTime - DataStatistics.LevelInfo.StartTime).TotalSeconds;
             DataStatistics.LevelInfo.GameResult = win ? 1 : 0;
+
+            // The level's end goes to the server (FWHTTPRequestType.PVEStatistics, "game_finish"): a
+            // first win raises the campaign progress get_my_info hands back and gives the level's drops.
+            Dictionary<string, object> param = new Dictionary<string, object>();
+            param.Add("uid", DataStatistics.UserId);
+            param.Add("point", levelId);
+            param.Add("result", DataStatistics.LevelInfo.GameResult);
+            param.Add("passed_time", (int)DataStatistics.LevelInfo.PassedTime);
+            FWHttpController.Instance.SendRequest(FWHTTPRequestType.PVEStatistics, null, FWHTTPRequestMethod.Post, param, RandomStringGenerator.GetRandomString(9));
         }
         entityType.HandleAchievementEvent(win ? PVEAchievementEventType.Win : PVEAchievementEventType.Fail, null);
 

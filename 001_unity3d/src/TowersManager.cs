@@ -655,11 +655,11 @@ public class TowersManager
 		int maxCount = 0;
 		TowerEntity towerCtrl = null;
 
-		// Only attack towers add to the garrison capacity. Technology and other types count for
-		// nothing.
+		// Only production towers add to the garrison capacity (only barracks have a soldier cap).
+		// Attack, technology and other types count for nothing.
 		towers.ForEach (delegate(GameObject tower) {
 			towerCtrl = tower.GetComponent<TowerEntity>();
-			if(towerCtrl.towerInfo.type == FWUITowerType.AttackTower)
+			if(towerCtrl.towerInfo.type == FWUITowerType.ProducationTower)
 			{
 				//可最大驻扎数量
 				maxCount+=_warManager.GetMaxSoldierCount(towerCtrl.towerInfo);

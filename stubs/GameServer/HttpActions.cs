@@ -335,6 +335,21 @@ namespace GameServer
             a["cancel_pay_game_coin"] = r => { Need(r); return null; };
             a["present_game_coin"] = r => { Need(r); return null; };
             a["game_start"] = r => { Need(r); return null; };
+            // The end of a campaign level: a first win raises pve_progress and gives the level's first-win drops (goods id -2 is coins).
+            a["game_finish"] = r =>
+            {
+                UserRecord user = Need(r);
+                int point = r.Int("point");
+                if (r.Int("result") != 1 || point <= Num(user, "pve_progress")) return null;
+                user.Profile["pve_progress"] = point;
+                var drops = (Dictionary<string, object>)state.LoadData("get_point_first_award_rule")["list"];
+                foreach (Dictionary<string, object> drop in (drops.ContainsKey("l" + point) ? (List<object>)drops["l" + point] : new List<object>()).Cast<Dictionary<string, object>>())
+                {
+                    if (Convert.ToInt32(drop["goods_id"]) == -2) user.Profile["coin"] = Num(user, "coin") + Convert.ToInt32(drop["count"]);
+                    else Give(user, Convert.ToInt32(drop["goods_id"]), Convert.ToInt32(drop["count"]));
+                }
+                return null;
+            };
 
             // Pets.
             a["get_pet_info"] = r => new Dictionary<string, object> { { "server_time", ServerState.Now() }, { "list", Need(r).Pets } };
