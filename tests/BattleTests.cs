@@ -134,14 +134,24 @@ public class PveCampaignTests : GameSession
 
         Click("UI Root/PVEGameResultWinView/ButtonBack");
         RunUntil(() => GameObject.Find("UI Root/BigMap") != null && GameObject.Find("UI Root/BigMap").activeInHierarchy, "the big map again");
+        RunFor(1); // the home screen under the map starts
 
         // He leaves the map for the home screen, which asks the server for his data again, and comes back.
         Click("UI Root/PVEBigMapBackButton");
-        RunUntil(() => PVEManager.IsNull() && GameObject.Find(Home) != null && FWUserManager.GetInstance().SelfData.pveLevelProgress == 1, "the home screen with his progress");
+        RunUntil(() => PVEManager.IsNull() && GameObject.Find(Home + "/PanelBattleEntrance/ButtonPVE") != null && FWUserManager.GetInstance().SelfData.pveLevelProgress == 1, "the home screen with his progress");
         Click(Home + "/PanelBattleEntrance/ButtonPVE");
         RunUntil(() => GameObject.Find("UI Root/BigMap/Levels/Level02") != null, "the big map");
         Assert.True(PVELevelsData.GetLevelWon(1));
         Assert.Equal(FWPVELevelLockedStatus.UnLocked, FWPlayerPrefs.GetLevelLockedStatus(2));
+
+        // Level 1's ranking (the detail's rank tab, get_ranking_by_pve) lists him with his winning time.
+        Click("UI Root/BigMap/Levels/Level01");
+        RunUntil(() => GameObject.Find("UI Root/PVELevelDetail/ButtonRank") != null, "the level detail");
+        Click("UI Root/PVELevelDetail/ButtonRank");
+        Transform global = GameObject.Find("UI Root/PVELevelDetail/RankView/GlobalRank/Panel").transform;
+        RunUntil(() => global.childCount == 1, "his row in the level's ranking");
+        Assert.Equal("Server Hero", global.GetChild(0).FindChild("NameLabel").GetComponent<UILabel>().text);
+        Assert.Matches(@"^00 : [0-5]\d \. \d{3}$", global.GetChild(0).FindChild("TimeLabel").GetComponent<UILabel>().text);
     }
 
     [Fact]

@@ -236,7 +236,7 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
             param.Add("uid", DataStatistics.UserId);
             param.Add("point", levelId);
             param.Add("result", DataStatistics.LevelInfo.GameResult);
-            param.Add("passed_time", (int)DataStatistics.LevelInfo.PassedTime);
+            param.Add("passed_time", DataStatistics.LevelInfo.PassedTime);
             FWHttpController.Instance.SendRequest(FWHTTPRequestType.PVEStatistics, null, FWHTTPRequestMethod.Post, param, RandomStringGenerator.GetRandomString(9));
         }
         entityType.HandleAchievementEvent(win ? PVEAchievementEventType.Win : PVEAchievementEventType.Fail, null);

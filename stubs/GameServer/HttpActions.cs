@@ -82,7 +82,17 @@ namespace GameServer
                     }).ToList() },
             };
             a["get_ranking"] = r => Ranking(Need(r), r.Str("type"), u => Num(u, "score"));
-            a["get_ranking_by_pve"] = r => Ranking(Need(r), r.Str("type"), u => Num(u, "pve_progress"));
+            a["get_ranking_by_pve"] = r =>
+            {
+                // A level's ranking: the players who have won it, fastest first; the score is the winning time in seconds.
+                int point = r.Int("point");
+                IEnumerable<UserRecord> users = r.Str("type") == "friend" ? Need(r).Friends.Select(state.Find).Where(u => u != null).Concat(new[] { r.User }) : state.Users.Values;
+                var table = users.Where(u => u.PveTimes.ContainsKey(point)).OrderBy(u => u.PveTimes[point]).ThenBy(u => u.Uid).Select((u, i) => (object)new Dictionary<string, object>
+                {
+                    { "uid", u.Uid }, { "name", u.Profile["name"] }, { "score", u.PveTimes[point] }, { "ranking", i + 1 }, { "avatar_id", Num(u, "avatar_id") },
+                }).ToList();
+                return new Dictionary<string, object> { { "type", r.Str("type") }, { "table", table } };
+            };
             a["get_fragment_count"] = r =>
             {
                 var counts = new Dictionary<string, object>();
@@ -335,11 +345,14 @@ namespace GameServer
             a["cancel_pay_game_coin"] = r => { Need(r); return null; };
             a["present_game_coin"] = r => { Need(r); return null; };
             a["game_start"] = r => { Need(r); return null; };
-            // The end of a campaign level: a first win raises pve_progress and gives the level's first-win drops (goods id -2 is coins).
+            // The end of a campaign level: a win keeps his fastest time for the level's ranking; a first win raises pve_progress and gives the level's first-win drops (goods id -2 is coins).
             a["game_finish"] = r =>
             {
                 UserRecord user = Need(r);
                 int point = r.Int("point");
+                double time;
+                if (r.Int("result") == 1 && double.TryParse(r.Str("passed_time"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out time)
+                    && (!user.PveTimes.ContainsKey(point) || time < user.PveTimes[point])) user.PveTimes[point] = time;
                 if (r.Int("result") != 1 || point <= Num(user, "pve_progress")) return null;
                 user.Profile["pve_progress"] = point;
                 var drops = (Dictionary<string, object>)state.LoadData("get_point_first_award_rule")["list"];

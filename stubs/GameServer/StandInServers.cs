@@ -46,6 +46,8 @@ namespace GameServer
         public Dictionary<string, object> Profile;
         public Dictionary<int, int> Bag = new Dictionary<int, int>();
         public Dictionary<int, int> Buffs = new Dictionary<int, int>();
+        /// <summary>Campaign level id -> his fastest winning time in seconds.</summary>
+        public Dictionary<int, double> PveTimes = new Dictionary<int, double>();
         /// <summary>type name ("barracks", "turret", "smithery") -> select_page and per page "P1" -> {S1.., select_stage, highest_stage}.</summary>
         public Dictionary<string, object> Buildings;
         public Dictionary<string, object> Pets;
