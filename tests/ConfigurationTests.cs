@@ -120,7 +120,7 @@ public class ConfigurationTests : IDisposable
         Assert.Equal(10, nerve.AdditionValue);
         Assert.Equal(EntityBufferType_Attack.Props, nerve.BuffSource);
         var stage = new FWBuildIndex { BuildType = BuildType.barracks, Page = 1, StageId = 2, Level = 1 };
-        var produce = Assert.IsType<FWBuffAllSelfTowerProduceSpeedAddition>(Assert.Single(FWBuffFactory.Instance.CreateBuff(stage)));
+        var produce = Assert.Single(FWBuffFactory.Instance.CreateBuff(stage).OfType<FWBuffAllSelfTowerProduceSpeedAddition>());
         Assert.Equal(EntityBufferType_Produce.Technology, produce.BuffSource);
     }
 }

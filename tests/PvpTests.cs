@@ -165,12 +165,6 @@ public class PvpTests : GameSession
         RunUntil(() => GameObject.Find("UI Root/FW_Players_Icon_Panel(Clone)/LowerLeft/buff/rune").GetComponent<UISprite>().spriteName == "RuneBuffIcon_Attack", "the rune buff on the player's icon");
         Assert.Null(TowersManager.GetInstance().GetTowerById(9).transform.Find("rune"));
 
-        // The pet skill: a tap on his icon's fury bar; the gate tells both players it is released.
-        Click("UI Root/FW_Players_Icon_Panel(Clone)/LowerLeft/petFuryBar");
-        RunUntil(() => rival.Last<FWProtoPackage.PetEvent>(FWProtocol.FW_P_PETS_EVENT)?.eventType == FWProtoPackage.PETEventType.ReleaseSkill, "the pet skill at the rival");
-        Assert.Equal(user.Uid, rival.Last<FWProtoPackage.PetEvent>(FWProtocol.FW_P_PETS_EVENT).skillResult.skillOwnerUserId);
-        RunUntil(() => GameObject.Find("spineobj(Clone)") != null, "the skill played on the player's field");
-
         RivalSurrenders(user, rival);
         RunUntil(() => GameObject.Find(Result) != null, "the result window");
         Assert.Equal("sprite_result_win_bg", GameObject.Find(Result + "/SpriteBg_winOrlose").GetComponent<UISprite>().spriteName);
@@ -180,6 +174,28 @@ public class PvpTests : GameSession
         Click(Result + "/Button_OK");
         RunUntil(() => GameObject.Find(Panel) != null, "back on the PVP panel");
         Assert.Null(GameObject.Find("PVPManager"));
+    }
+
+    [Fact]
+    public void ThePetsFuryFillsAndATapOnItsIconReleasesItsSkill()
+    {
+        var (user, rival) = AtPvpPanel();
+        servers.Gate.FuryPerSecond = 25;
+        QueueAndPlay(user, rival);
+        const string Fury = "UI Root/FW_Players_Icon_Panel(Clone)/LowerLeft/petFuryBar";
+
+        // The gate's fury fills the player's bar (the left half of the sprite, 0.5 to 0.85) and lights it when full.
+        RunUntil(() => GameObject.Find(Fury + "/FxAni") != null, "the full fury bar");
+        Assert.Equal(0.85f, GameObject.Find(Fury + "/base/bar").GetComponent<UISprite>().fillAmount, 3);
+
+        // A tap on it: the gate tells both players the skill is released, the pet plays on the field and the bar empties.
+        Click(Fury);
+        Func<FWProtoPackage.PetEvent> release = () => rival.All<FWProtoPackage.PetEvent>(FWProtocol.FW_P_PETS_EVENT).LastOrDefault(e => e.eventType == FWProtoPackage.PETEventType.ReleaseSkill);
+        RunUntil(() => release() != null, "the pet skill at the rival");
+        Assert.Equal(user.Uid, release().skillResult.skillOwnerUserId);
+        RunUntil(() => GameObject.Find("spineobj(Clone)") != null, "the skill played on the player's field");
+        Assert.Null(GameObject.Find(Fury + "/FxAni"));
+        Assert.True(GameObject.Find(Fury + "/base/bar").GetComponent<UISprite>().fillAmount < 0.85f);
     }
 
     [Fact]

@@ -26,6 +26,9 @@ namespace GameServer
         public int AILevel = 1;
         /// <summary>A 1vN queue starts at four players, or with two or three once its first player has waited this long.</summary>
         public TimeSpan MatchWait = TimeSpan.FromSeconds(10);
+        /// <summary>Fury a playing pet gains each second, up to FullFury (the value at which the client counts it full); a skill is released only at full fury.</summary>
+        public int FuryPerSecond = 5;
+        public const int FullFury = 100;
 
         private static readonly FactionColor[] Colours = { FactionColor.Blue, FactionColor.Red, FactionColor.Green, FactionColor.Yellow };
         private readonly object sessions = new object();
@@ -284,7 +287,7 @@ namespace GameServer
             return info;
         }
 
-        /// <summary>Relays an in-match event to every player still in the game, the sender included; tower syncs record who holds a tower, and a pet skill request is answered with its release.</summary>
+        /// <summary>Relays an in-match event to every player still in the game, the sender included; tower syncs record who holds a tower, and a pet skill request at full fury is answered with its release (its fury back to 0).</summary>
         private void Relay(int uid, FWPackage.LogicPackage package)
         {
             Game game = GameOf(uid);
@@ -299,7 +302,11 @@ namespace GameServer
                 PetEvent request = Decode<PetEvent>(package.byteContent);
                 if (request.eventType == PETEventType.RequestReleaseSkill)
                 {
+                    Player owner = game.Players.Find(p => p.UserId == uid);
+                    if (owner.Fury < FullFury) return;
+                    owner.Fury = 0;
                     var release = new PetEvent { userId = uid, eventType = PETEventType.ReleaseSkill, gameSessionID = game.Id, skillId = request.skillId, skillResult = new PetEvent.SkillResult { skillOwnerUserId = uid, skillId = request.skillId } };
+                    release.listFury.Add(new PetEvent.Fury { userId = uid, value = 0 });
                     foreach (Player p in game.Players.Where(p => !p.Gone)) SendTo(p.UserId, FWProtocol.FW_P_PETS_EVENT, release);
                     return;
                 }
@@ -308,6 +315,28 @@ namespace GameServer
             foreach (Player p in game.Players.Where(p => !p.Gone))
             {
                 foreach (GateConnection c in ConnectionsOf(p.UserId)) c.SendFrame(frame);
+            }
+        }
+
+        /// <summary>Each second: the pets of the players still playing gain FuryPerSecond, and everyone watching hears their fury (UpdateFury).</summary>
+        private void FuryTick()
+        {
+            lock (sessions)
+            {
+                foreach (Game game in games)
+                {
+                    var update = new PetEvent { eventType = PETEventType.UpdateFury, gameSessionID = game.Id };
+                    foreach (Player p in game.Players.Where(p => p.Out == 0))
+                    {
+                        p.Fury = Math.Min(FullFury, p.Fury + FuryPerSecond);
+                        update.listFury.Add(new PetEvent.Fury { userId = p.UserId, value = p.Fury });
+                    }
+                    foreach (Player p in game.Players.Where(p => !p.Gone))
+                    {
+                        update.userId = p.UserId;
+                        SendTo(p.UserId, FWProtocol.FW_P_PETS_EVENT, update);
+                    }
+                }
             }
         }
 
@@ -443,10 +472,10 @@ namespace GameServer
             public readonly Dictionary<int, FactionColor> Towers = new Dictionary<int, FactionColor>();
         }
 
-        /// <summary>Out: 0 while playing, else the order in which he surrendered/left; Gone: exited or disconnected (hears nothing more).</summary>
+        /// <summary>Out: 0 while playing, else the order in which he surrendered/left; Gone: exited or disconnected (hears nothing more); Fury: his pet's, 0 to FullFury.</summary>
         private sealed class Player
         {
-            public int UserId, Group, Out;
+            public int UserId, Group, Out, Fury;
             public FactionColor Faction;
             public bool Gone;
         }

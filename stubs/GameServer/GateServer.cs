@@ -16,7 +16,7 @@ namespace GameServer
         private readonly ServerState state;
         private readonly TcpListener listener;
         private readonly List<GateConnection> connections = new List<GateConnection>();
-        private readonly Timer pingTimer;
+        private readonly Timer pingTimer, furyTimer;
         private readonly SockSerializer serializer = new SockSerializer();
 
         /// <summary>When set, the next login is answered with this errorNo (e.g. 5 or 12) instead of being checked.</summary>
@@ -29,6 +29,7 @@ namespace GameServer
             listener.Start();
             new Thread(Accept) { IsBackground = true, Name = "StandIn gate" }.Start();
             pingTimer = new Timer(_ => { PingAll(); MatchWaiting(); }, null, 5000, 5000);
+            furyTimer = new Timer(_ => FuryTick(), null, 1000, 1000);
         }
 
         /// <summary>The user ids logged in on the gate now.</summary>
@@ -66,6 +67,7 @@ namespace GameServer
         public void Stop()
         {
             pingTimer.Dispose();
+            furyTimer.Dispose();
             listener.Stop();
             List<GateConnection> all;
             lock (connections) all = new List<GateConnection>(connections);
