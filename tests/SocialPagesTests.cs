@@ -160,8 +160,8 @@ public class SocialPagesTests : GameSession
 
         Click(Home + "/PanelMainBottom/ButtonFriend");
         RunUntil(() => GameObject.Find(Home + "/PanelFriend") != null, "the friend page");
-        RunFor(0.2);
-        FriendListCell[] rows = GameObject.Find(Home + "/PanelFriend/ScrollView/Grid").GetComponentsInChildren<FriendListCell>();
+        FriendListCell[] rows = null;
+        RunUntil(() => (rows = GameObject.Find(Home + "/PanelFriend/ScrollView/Grid").GetComponentsInChildren<FriendListCell>()).Length == 2, "the friend rows");
         Assert.Equal(new[] { "High", "Low" }, rows.Select(r => r.labelName_.GetComponent<UILabel>().text));
         Assert.Equal("sprite_friend_rank_2", rows[1].spriteRank_.GetComponent<UISprite>().spriteName);
 
