@@ -131,9 +131,15 @@ public abstract class GameSession : IDisposable
     protected UserRecord AtHome()
     {
         UserRecord user = KnownPlayer();
+        SignInToHome(user);
+        return user;
+    }
+
+    // Starts the game, signs the server's user in and waits for the home screen.
+    protected void SignInToHome(UserRecord user)
+    {
         StartAndSignIn();
         RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
         RunFor(1.5); // the login page goes after 1 s
-        return user;
     }
 }

@@ -51,9 +51,7 @@ public class HomePagesTests : GameSession
         UserRecord user = KnownPlayer();
         BarracksPage(user)["S1"] = 3;
         BarracksPage(user)["S2"] = stage2;
-        StartAndSignIn();
-        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
-        RunFor(1.5);
+        SignInToHome(user);
         Click(Home + "/PanelMainBottom/ButtonCamp");
         return user;
     }
@@ -85,9 +83,7 @@ public class HomePagesTests : GameSession
     {
         UserRecord user = KnownPlayer();
         user.Profile["coin"] = 30;
-        StartAndSignIn();
-        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
-        RunFor(1.5);
+        SignInToHome(user);
         Click(Home + "/PanelMainBottom/ButtonShop");
         RunFor(1.5);
 
@@ -120,9 +116,7 @@ public class HomePagesTests : GameSession
     {
         UserRecord user = KnownPlayer();
         user.Bag[2001] = 2;
-        StartAndSignIn();
-        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
-        RunFor(1.5);
+        SignInToHome(user);
         Click(Home + "/PanelMainBottom/ButtonPack");
         RunFor(1.5);
 
@@ -195,9 +189,7 @@ public class HomePagesTests : GameSession
     {
         UserRecord user = KnownPlayer();
         user.Profile["coin"] = 120;
-        StartAndSignIn();
-        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
-        RunFor(1.5);
+        SignInToHome(user);
         Click(Home + "/PanelMainBottom/ButtonCamp");
         RunFor(1.5);
 
@@ -216,9 +208,7 @@ public class HomePagesTests : GameSession
     {
         UserRecord user = KnownPlayer();
         user.Bag.Remove(1001);
-        StartAndSignIn();
-        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
-        RunFor(1.5);
+        SignInToHome(user);
         Click(Home + "/PanelMainBottom/ButtonCamp");
         RunFor(1.5);
 

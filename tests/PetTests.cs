@@ -28,9 +28,7 @@ public class PetTests : GameSession
         UserRecord user = KnownPlayer();
         user.Profile["ctime"] = ServerState.Now() - 86400 - 60;
         if (setUp != null) setUp(user);
-        StartAndSignIn();
-        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
-        RunFor(1.5);
+        SignInToHome(user);
         Click(PetButton);
         RunUntil(() => Label(Page + "/PetInfoPage/LevelLabel") == "Lv." + ServerPet(user)["level"], "the pet page with the pet");
         return user;

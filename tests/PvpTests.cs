@@ -226,9 +226,7 @@ public class PvpTests : GameSession
         UserRecord user = KnownPlayer();
         user.Friends.Add(friend.User.Uid);
         friend.User.Friends.Add(user.Uid);
-        StartAndSignIn();
-        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
-        RunFor(1.5);
+        SignInToHome(user);
         const string Invitation = "InviteRequestHandler/InviteConfirmLayer(Clone)";
 
         // Refused: the friend hears REFUSE and the player stays on the home screen.
@@ -260,9 +258,7 @@ public class PvpTests : GameSession
         UserRecord user = KnownPlayer();
         user.Friends.Add(friend.User.Uid);
         friend.User.Friends.Add(user.Uid);
-        StartAndSignIn();
-        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
-        RunFor(1.5);
+        SignInToHome(user);
         Click(PvpButton);
         RunUntil(() => GameObject.Find(Panel) != null, "the PVP panel");
         RunFor(0.5);
@@ -291,9 +287,7 @@ public class PvpTests : GameSession
     {
         UserRecord user = KnownPlayer();
         user.Profile["power"] = 0;
-        StartAndSignIn();
-        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
-        RunFor(1.5);
+        SignInToHome(user);
         Click(PvpButton);
         RunUntil(() => GameObject.Find(Panel) != null, "the PVP panel");
         RunFor(0.5);

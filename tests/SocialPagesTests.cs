@@ -117,9 +117,7 @@ public class SocialPagesTests : GameSession
         UserRecord user = KnownPlayer();
         servers.State.AddMail(user, new Dictionary<string, object> { { "type", "system" }, { "icon_id", "1" }, { "message", "gift" }, { "expire", ServerState.Now() + 3600 },
             { "from", 0 }, { "to", user.Uid }, { "state", 0 }, { "title", "Welcome" }, { "award", new List<object> { new Dictionary<string, object> { { "type", 1001 }, { "count", 3 } } } } });
-        StartAndSignIn();
-        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
-        RunFor(1.5);
+        SignInToHome(user);
         Click(Home + "/PanelMainBottom/ButtonMail");
         RunUntil(() => GameObject.Find(Home + "/MailPage") != null, "the mail page");
 
@@ -154,9 +152,7 @@ public class SocialPagesTests : GameSession
         high.Profile["score"] = 2000;
         UserRecord user = KnownPlayer();
         user.Friends.AddRange(new[] { low.Uid, high.Uid });
-        StartAndSignIn();
-        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
-        RunFor(1.5);
+        SignInToHome(user);
 
         Click(Home + "/PanelMainBottom/ButtonFriend");
         RunUntil(() => GameObject.Find(Home + "/PanelFriend") != null, "the friend page");
