@@ -35,6 +35,7 @@ public class BattleTests
             new GameObject("UI Root").AddComponent<UIRoot>();
             new GameObject("GameController").AddComponent<GameController>().enabled = false;
             FWUserManager.GetInstance().SelfData = new FWUIUserData { id = 1, name = "me", pveLevelProgress = 0 };
+            PVETools.ShowGuide = false; // level 1's guide would hold the battle until its general has talked
 
             PVETools.CheckPveLevelProcess();
             EngineLoop.RunFor(0.5f);
@@ -57,6 +58,7 @@ public class BattleTests
         }
         finally
         {
+            PVETools.ShowGuide = true;
             FWUserManager.GetInstance().ClearMyUserInfoCache();
         }
     }
@@ -80,7 +82,7 @@ public class PveCampaignTests : GameSession
         Click("UI Root/BigMap/Levels/" + flag);
         RunUntil(() => GameObject.Find("UI Root/PVELevelDetail/ButtonBattle") != null, "the level detail");
         Click("UI Root/PVELevelDetail/ButtonBattle");
-        RunUntil(() => PVEManager.Instance.GetGameState() == FWUIGameState.Playing && GameObject.Find("Tower1") != null, "the battle");
+        RunUntil(() => GameObject.Find("Tower1") != null && (PVEManager.Instance.GetGameState() == FWUIGameState.Playing || FWNewbieGuideManager.Instance.HasGuideShowing()), "the battle");
     }
 
     private static void Dispatch(int from, int to)
@@ -104,7 +106,7 @@ public class PveCampaignTests : GameSession
         user.Buffs[(int)UIPropsType.Volition] = 1;
         int material = user.Bag[1001];
         StartAndSignIn();
-        RunUntil(() => !PVEManager.IsNull() && PVEManager.Instance.GetGameState() == FWUIGameState.Playing && GameObject.Find("Tower1") != null, "level 1", 30);
+        RunUntil(() => !PVEManager.IsNull() && GameObject.Find("Tower1") != null, "level 1", 30);
 
         // The Volition potion he brings (BuffConfig/PotionBuffConfig) adds 10 % to his towers' defense, not to the enemy's.
         Assert.Equal(Tower(2).warData.Defense_props + 10, Tower(1).warData.Defense_props);
@@ -116,6 +118,7 @@ public class PveCampaignTests : GameSession
             if (tapping.Elapsed.TotalSeconds > 1.2) { Click("UI Root/NPC_UI"); tapping.Restart(); }
             return GameObject.Find("Finger") != null;
         }, "the guide's dispatch demo", 30);
+        Assert.Equal(FWUIGameState.Playing, PVEManager.Instance.GetGameState()); // the guide starts the battle as it shows the move
         Assert.False(FWPlayerPrefs.GetNewbieGuideofDispatchStatus());
 
         Dispatch(1, 2);
@@ -152,6 +155,31 @@ public class PveCampaignTests : GameSession
         RunUntil(() => global.childCount == 1, "his row in the level's ranking");
         Assert.Equal("Server Hero", global.GetChild(0).FindChild("NameLabel").GetComponent<UILabel>().text);
         Assert.Matches(@"^00 : [0-5]\d \. \d{3}$", global.GetChild(0).FindChild("TimeLabel").GetComponent<UILabel>().text);
+    }
+
+    // Level 4's guide (FWNewbieGuideOfUpgradeTower) talks, then its finger double-taps tower 4; the player's
+    // double tap upgrades it, and the guide saves its flag and leaves.
+    [Fact]
+    public void LevelFoursGuideEndsWhenThePlayerUpgradesTheTowerItShows()
+    {
+        AtHome();
+        EnterLevel("Level04");
+        Stopwatch tapping = Stopwatch.StartNew();
+        RunUntil(() =>
+        {
+            if (tapping.Elapsed.TotalSeconds > 1.2) { Click("UI Root/NPC_UI"); tapping.Restart(); }
+            return GameObject.Find("Finger") != null;
+        }, "the guide's double-tap demo", 30);
+
+        // The upgrade costs more soldiers than the tower starts with: he double-taps again until it has trained them.
+        RunUntil(() =>
+        {
+            if (tapping.Elapsed.TotalSeconds > 1.5) { Click("Tower4"); Click("Tower4"); tapping.Restart(); }
+            return FWPlayerPrefs.GetNewbieGuideofUpgradeTowerStatus();
+        }, "the guide to end after the upgrade");
+        Assert.Equal(FWProtoPackage.TowerLevel.TowerLevel_2, Tower(4).towerInfo.level);
+        Assert.False(FWNewbieGuideManager.Instance.HasGuideShowing());
+        Assert.Null(GameObject.Find("UI Root/NPC_UI"));
     }
 
     [Fact]

@@ -147,7 +147,6 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
 
     private void StartLevel(PVEManager entityType, int levelId)
     {
-        entityType.StartPlaying();
         entityType.StartMoving = true;
         entityType.UIManager.ShowPauseButton();
 
@@ -172,7 +171,14 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
 
         Dictionary<string, object> param = new Dictionary<string, object>();
         param.Add("LevelId", levelId);
-        FWNewbieGuideManager.Instance.HandleEvent(FWNewbieGuideEventType.PVE_EnterGameScene, param);
+        // A level's guide starts the battle itself once its general has talked (FWNewbieGuideOf*: StartPlaying);
+        // without one the completion comes at once.
+        bool noGuide = false;
+        FWNewbieGuideManager.Instance.HandleEvent(FWNewbieGuideEventType.PVE_EnterGameScene, param, () => noGuide = true);
+        if (noGuide)
+        {
+            entityType.StartPlaying();
+        }
     }
 
     /// <summary>
