@@ -227,6 +227,7 @@ namespace GameServer
                 }
             }
             catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is SocketException) { }
+            catch (Exception e) { Console.WriteLine("StandIn gate: dropped a connection on " + e); }
             Close();
         }
 

@@ -101,7 +101,8 @@ namespace GameServer
                 context.Response.OutputStream.Write(body, 0, body.Length);
                 context.Response.Close();
             }
-            catch (Exception e) when (e is HttpListenerException || e is IOException || e is ObjectDisposedException) { }
+            // The listener was stopped or the client hung up while the reply was written.
+            catch (Exception e) when (e is HttpListenerException || e is IOException || e is ObjectDisposedException || e is InvalidOperationException) { }
         }
 
         /// <summary>Runs the action's handler; a reply always carries "code" (0 on success) and "msg".</summary>
