@@ -36,7 +36,8 @@ public abstract class GameSession : IDisposable
             Directory.CreateDirectory(Path.GetDirectoryName(copy));
             File.Copy(file, copy);
         }
-        int httpPort = FreePort(), gatePort = FreePort();
+        int httpPort = FreePort(), gatePort;
+        do gatePort = FreePort(); while (gatePort == httpPort); // a port just let go may come back at once
         File.WriteAllText(Path.Combine(assets, "DynamicConfigure.json"), "{ \"ENVIRONMENT\": \"TEST\", \"SERVER_HOST\": \"http://127.0.0.1:" + httpPort
             + "/\", \"CONFIG_HOST\": \"http://127.0.0.1:" + httpPort + "/\", \"SERVER_GATE_HOST\": \"127.0.0.1\", \"SERVER_GATE_PORT\": " + gatePort + ", \"UMENG_APP_KEY\": \"test\", \"CHANNEL_ID\": \"test\" }");
         Application.streamingAssetsPath = assets;

@@ -110,6 +110,7 @@ public class PvpTests : GameSession
 
     private const string Result = "UI Root/Panel_PVP_Result(Clone)";
     private const string PauseButton = "UI Root/PVP_PausePanel/PVP_PauseButton";
+    private const string Icons = "UI Root/FW_Players_Icon_Panel(Clone)/";
 
     // The player on the PVP panel, with a second player on the gate.
     private (UserRecord user, Opponent rival) AtPvpPanel()
@@ -147,6 +148,7 @@ public class PvpTests : GameSession
     public void OneOnOneMatchFromThePanelToItsResult()
     {
         var (user, rival) = AtPvpPanel();
+        servers.Gate.FirstRuneAfter = TimeSpan.FromSeconds(5);
         QueueAndPlay(user, rival);
 
         // The player's dispatch goes to the gate and comes back to both players: an army leaves his home tower.
@@ -158,12 +160,12 @@ public class PvpTests : GameSession
         Assert.Equal((1, 5, FWProtoPackage.FactionColor.Blue), (dispatch.fromTowerId, dispatch.targetTowerId, dispatch.armyFaction));
         RunUntil(() => GameObject.Find("PVPManager").GetComponent<PVPManager>().GetArmysManager().GetSoldierTotalCount() > 0, "the army on the field");
 
-        // A rune (the rival's relayed rune events stand for the server's): it shows on the rune tower, then the player picks it up.
-        rival.Send(FWProtocol.FW_P_RUNE_EVENT, new FWProtoPackage.RuneEvent { userId = rival.User.Uid, eventType = FWProtoPackage.RuneEventType.ProductionRune, runeType = (int)RuneType.Attack, gameSessionID = servers.Gate.GameSessionOf(user.Uid) });
-        RunUntil(() => TowersManager.GetInstance().GetTowerById(9).transform.Find("rune") != null, "the rune on the rune tower");
-        rival.Send(FWProtocol.FW_P_RUNE_EVENT, new FWProtoPackage.RuneEvent { userId = rival.User.Uid, eventType = FWProtoPackage.RuneEventType.GetRune, runeType = (int)RuneType.Attack, targetUserId = user.Uid, countDown = 30000, gameSessionID = servers.Gate.GameSessionOf(user.Uid) });
-        RunUntil(() => GameObject.Find("UI Root/FW_Players_Icon_Panel(Clone)/LowerLeft/buff/rune").GetComponent<UISprite>().spriteName == "RuneBuffIcon_Attack", "the rune buff on the player's icon");
-        Assert.Null(TowersManager.GetInstance().GetTowerById(9).transform.Find("rune"));
+        // The gate's first rune shows on the rune tower; the player's army takes the tower, and the rune with it.
+        GameObject runeTower = TowersManager.GetInstance().GetTowerById(9);
+        RunUntil(() => runeTower.transform.Find("rune") != null, "the rune on the rune tower");
+        Messenger.Broadcast<List<GameObject>, GameObject>(FWEventType.UserAction_Dispatch, new List<GameObject> { home }, runeTower);
+        RunUntil(() => GameObject.Find(Icons + "LowerLeft/buff/rune").GetComponent<UISprite>().spriteName == "RuneBuffIcon_Attack", "the rune buff on the player's icon");
+        Assert.Null(runeTower.transform.Find("rune"));
 
         RivalSurrenders(user, rival);
         RunUntil(() => GameObject.Find(Result) != null, "the result window");
@@ -252,7 +254,7 @@ public class PvpTests : GameSession
     }
 
     [Fact]
-    public void APlayerInvitesAFriendToHisTeamAndQueuesWithHim()
+    public void APlayerInvitesAFriendToHisTeamAndTheyWinATwoAgainstTwo()
     {
         Opponent friend = NewOpponent("Friend");
         UserRecord user = KnownPlayer();
@@ -280,6 +282,49 @@ public class PvpTests : GameSession
         Click(Panel + "/PanelPrepare/ButtonStart");
         RunUntil(() => servers.Gate.QueuedUsers.Contains(user.Uid) && servers.Gate.QueuedUsers.Contains(friend.User.Uid), "the team in the 2v2 queue");
         RunUntil(() => friend.Last<Login.NotifyUserInviteState>(FWProtocol.FW_SC_NOTIFY_JOIN_GAME)?.Type == Login.NotifyUserInviteState.NotifyType.START, "the start at the friend");
+
+        // Two players queued alone make the other team: a corner's icon for each of the four, then the other team gives up.
+        Opponent rival = NewOpponent("Rival"), second = NewOpponent("Second");
+        foreach (Opponent o in new[] { rival, second })
+        {
+            o.Send(FWProtocol.FW_CS_CREATE_GAME, new Login.CreateGame { UserID = o.User.Uid, GameTeamMode = Login.TeamMode.TM2V2, Mode = Login.GameMode.Normal });
+            RunUntil(() => servers.Gate.QueuedUsers.Contains(o.User.Uid) || servers.Gate.GameSessionOf(o.User.Uid) != 0, o.User.Uid + " queued");
+        }
+        RunUntil(() => Label(Icons + "UpperLeft/name_bg/name_label") == "[fdd300]Second[-]", "the four players' icons");
+        Assert.Equal(new[] { "[0281e2]Server Hero[-]", "[e63217]Rival[-]", "[06d001]Friend[-]" }, new[] { "LowerLeft", "UpperRight", "LowerRight" }.Select(c => Label(Icons + c + "/name_bg/name_label")));
+        RivalSurrenders(user, rival);
+        RivalSurrenders(user, second);
+        RunUntil(() => GameObject.Find(Result) != null, "the result window");
+        Assert.Equal("sprite_result_win_bg", GameObject.Find(Result + "/SpriteBg_winOrlose").GetComponent<UISprite>().spriteName);
+        Assert.Equal(1010, Convert.ToInt32(friend.User.Profile["score"]));
+    }
+
+    [Fact]
+    public void AOneAgainstManyMatchGoesOnUntilTheLastRivalIsOut()
+    {
+        var (user, rival) = AtPvpPanel();
+        Opponent second = NewOpponent("Second");
+        Click(Panel + "/Button1vN");
+        RunFor(0.5);
+        Click(Panel + "/PanelPrepare/ButtonStart");
+        RunUntil(() => servers.Gate.QueuedUsers.Contains(user.Uid), "the player in the 1vN queue");
+        foreach (Opponent o in new[] { rival, second })
+        {
+            o.Send(FWProtocol.FW_CS_CREATE_GAME, new Login.CreateGame { UserID = o.User.Uid, GameTeamMode = Login.TeamMode.TM1VN, Mode = Login.GameMode.Normal });
+            RunUntil(() => servers.Gate.QueuedUsers.Contains(o.User.Uid), o.User.Uid + " queued");
+        }
+        servers.Gate.MatchWait = TimeSpan.Zero; // the gate's next round starts the match with the three it has
+
+        RunUntil(() => Label(Icons + "LowerRight/name_bg/name_label") == "[06d001]Second[-]", "the third player's icon", 15);
+        Assert.Equal("[e63217]Rival[-]", Label(Icons + "UpperRight/name_bg/name_label"));
+        RunUntil(() => GameObject.Find(Icons + "LowerRight/petFuryBar/base/bar").GetComponent<UISprite>().fillAmount > 0, "the third player's fury (its update passes the empty corner)");
+        RivalSurrenders(user, rival);
+        RunFor(1.5);
+        Assert.Null(GameObject.Find(Result));
+        RivalSurrenders(user, second);
+        RunUntil(() => GameObject.Find(Result) != null, "the result window");
+        Assert.Equal("sprite_result_win_bg", GameObject.Find(Result + "/SpriteBg_winOrlose").GetComponent<UISprite>().spriteName);
+        Assert.Equal(3, GameObject.Find(Result + "/ScrollViewRank/GridRank").transform.childCount);
     }
 
     [Fact]

@@ -93,18 +93,17 @@ public class SocialPagesTests : GameSession
     public void TheAchievementPageOpensOnItsDataAndAnAwardIsReceivedOnce()
     {
         UserRecord user = AtHome();
+        user.Profile["achievement_score"] = 20;
         Click(Home + "/PanelMainRight/ButtonAchievement");
-        RunUntil(() => GameObject.Find(Home + "/AchievementPage") != null, "the achievement page");
+        string cell = Home + "/AchievementPage/ScrollView/Grid/a1/StateView/";
+        RunUntil(() => GameObject.Find(cell + "GetAvailableState") != null, "the claimable achievement");
         Assert.Contains("get_achievement_view", servers.Http.ActionsReceived);
+        EngineLoop.RunFrame(); // the cells wire their buttons in Start
 
-        var codes = new List<int>();
-        Callback<NetWorkHttpError, string> onAward = (e, task) => codes.Add(e.nCode);
-        Messenger.AddListener(FWEventType.G2U_RespondGetAchievementAward, onAward);
-        Messenger.Broadcast<int, GameController.AchievementAwardType, string, string>(FWEventType.U2G_GetAchievementAward, user.Uid, GameController.AchievementAwardType.AchievementAward_PVE, "1", "t");
-        Messenger.Broadcast<int, GameController.AchievementAwardType, string, string>(FWEventType.U2G_GetAchievementAward, user.Uid, GameController.AchievementAwardType.AchievementAward_PVE, "1", "t");
-        RunUntil(() => codes.Count == 2, "both award answers");
-        Messenger.RemoveListener(FWEventType.G2U_RespondGetAchievementAward, onAward);
-        Assert.Equal(new[] { 0, 1701 }, codes.OrderBy(c => c));
+        Click(cell + "GetAvailableState");
+        Click(cell + "GetAvailableState");
+        RunUntil(() => GameObject.Find(cell + "HaseGotState") != null && servers.Http.ActionsReceived.Count(a => a == "get_achievement_award") == 2, "the award");
+        Assert.Equal(new[] { "pandect:a1" }, user.AchievementAwards);
 
         Click(Home + "/AchievementPage/ButtonClose");
         RunUntil(() => GameObject.Find(Home + "/AchievementPage") == null, "the achievement page closing");

@@ -5,8 +5,14 @@ using System.Collections.Generic;
 /// A player of a match as the game server describes them when the match starts: faction, team,
 /// potions, buildings and pets.
 /// </summary>
+[Serializable]
 public class FWUserData_War_Static : FWUserDataBase
 {
+    // The empty player a corner's icon holds until ShowPlayerInfo fills it (id 0).
+    public FWUserData_War_Static()
+    {
+    }
+
     public FWUserData_War_Static(User.UserInformation info)
         : base(info.userID, info.name, info.avatarId)
     {

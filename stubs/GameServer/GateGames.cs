@@ -1,4 +1,4 @@
-// Stand-in game server (TCP gate), game sessions: user states, create/cancel/invite/join, match start, relay of in-match events, game over.
+// Stand-in game server (TCP gate), game sessions: user states, create/cancel/invite/join, match start, relay of in-match events, runes, game over.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,6 +29,8 @@ namespace GameServer
         /// <summary>Fury a playing pet gains each second, up to FullFury (the value at which the client counts it full); a skill is released only at full fury.</summary>
         public int FuryPerSecond = 5;
         public const int FullFury = 100;
+        /// <summary>When a game's rune tower first shows a rune, and how long it counts down after one is taken (Data/get_symbol_config.json, in seconds there).</summary>
+        public TimeSpan FirstRuneAfter, RuneCycle;
 
         private static readonly FactionColor[] Colours = { FactionColor.Blue, FactionColor.Red, FactionColor.Green, FactionColor.Yellow };
         private readonly object sessions = new object();
@@ -295,7 +297,14 @@ namespace GameServer
             if (package.ProtocolID == FWProtocol.FW_P_TOWER_EVENT)
             {
                 TowerEvent tower = Decode<TowerEvent>(package.byteContent);
-                if ((tower.eventType >> 16 & 0xffff) != 0) game.Towers[tower.towerId] = tower.towerFaction;
+                foreach (TowerEvent.DispatchTowerInfo army in tower.dispatchInfos) game.ArmyHeadingTo[army.targetTowerId] = army.armyFaction;
+                if ((tower.eventType >> 16 & 0xffff) != 0)
+                {
+                    game.Towers[tower.towerId] = tower.towerFaction;
+                    // The rune tower stays neutral; its sync when an army reaches it tells the arrival, and the last army sent there is whose.
+                    FactionColor arrived;
+                    if (tower.towerType == TowerType.Rune && game.ArmyHeadingTo.TryGetValue(tower.towerId, out arrived)) RuneTaken(game, arrived);
+                }
             }
             if (package.ProtocolID == FWProtocol.FW_P_PETS_EVENT)
             {
@@ -337,6 +346,47 @@ namespace GameServer
                         SendTo(p.UserId, FWProtocol.FW_P_PETS_EVENT, update);
                     }
                 }
+            }
+        }
+
+        /// <summary>Each second: a new game's rune tower starts counting down, and when the time is up shows a rune, the four types in turn.</summary>
+        private void RuneTick()
+        {
+            lock (sessions)
+            {
+                foreach (Game game in games)
+                {
+                    if (game.RuneAt == DateTime.MinValue) RuneCountDown(game, FirstRuneAfter);
+                    else if (game.Rune == 0 && DateTime.UtcNow >= game.RuneAt) SendRune(game, new RuneEvent { eventType = RuneEventType.ProductionRune, runeType = game.Rune = game.RunesMade++ % 4 + 1 });
+                }
+            }
+        }
+
+        private void RuneCountDown(Game game, TimeSpan wait)
+        {
+            game.RuneAt = DateTime.UtcNow + wait;
+            SendRune(game, new RuneEvent { eventType = RuneEventType.StartRefreshCountDown, countDown = (int)wait.TotalMilliseconds });
+        }
+
+        /// <summary>An army reached the rune tower: while a rune is out, its player gets it for its effect time, and the tower counts down to the next.</summary>
+        private void RuneTaken(Game game, FactionColor faction)
+        {
+            Player taker = game.Players.Find(p => p.Faction == faction && p.Out == 0);
+            if (game.Rune == 0 || taker == null) return;
+            string[] symbols = { "attack_symbol", "defense_symbol", "speed_symbol", "production_symbol" };
+            var config = (state.LoadData("get_symbol_config")?["list"] as Dictionary<string, object>)?[symbols[game.Rune - 1]] as Dictionary<string, object>;
+            SendRune(game, new RuneEvent { eventType = RuneEventType.GetRune, runeType = game.Rune, targetUserId = taker.UserId, countDown = config == null ? 0 : Int(config, "effect_time") });
+            game.Rune = 0;
+            RuneCountDown(game, RuneCycle);
+        }
+
+        private void SendRune(Game game, RuneEvent rune)
+        {
+            rune.gameSessionID = game.Id;
+            foreach (Player p in game.Players.Where(p => !p.Gone))
+            {
+                rune.userId = p.UserId;
+                SendTo(p.UserId, FWProtocol.FW_P_RUNE_EVENT, rune);
             }
         }
 
@@ -470,6 +520,10 @@ namespace GameServer
             public GameMode Mode;
             public readonly List<Player> Players = new List<Player>();
             public readonly Dictionary<int, FactionColor> Towers = new Dictionary<int, FactionColor>();
+            /// <summary>The rune out on the rune tower (a RuneType, 0 when none), how many were made, and when the countdown to the next ends.</summary>
+            public int Rune, RunesMade;
+            public DateTime RuneAt;
+            public readonly Dictionary<int, FactionColor> ArmyHeadingTo = new Dictionary<int, FactionColor>();
         }
 
         /// <summary>Out: 0 while playing, else the order in which he surrendered/left; Gone: exited or disconnected (hears nothing more); Fury: his pet's, 0 to FullFury.</summary>

@@ -29,7 +29,10 @@ namespace GameServer
             listener.Start();
             new Thread(Accept) { IsBackground = true, Name = "StandIn gate" }.Start();
             pingTimer = new Timer(_ => { PingAll(); MatchWaiting(); }, null, 5000, 5000);
-            furyTimer = new Timer(_ => FuryTick(), null, 1000, 1000);
+            furyTimer = new Timer(_ => { FuryTick(); RuneTick(); }, null, 1000, 1000);
+            var runes = state.LoadData("get_symbol_config")?["list"] as Dictionary<string, object>;
+            FirstRuneAfter = TimeSpan.FromSeconds(runes == null ? 0 : Int(runes, "first_refresh_time"));
+            RuneCycle = TimeSpan.FromSeconds(runes == null ? 0 : Int(runes, "refresh_cycle"));
         }
 
         /// <summary>The user ids logged in on the gate now.</summary>

@@ -665,7 +665,7 @@ namespace GameServer
             Func<string, Dictionary<string, object>> part = kind =>
             {
                 var items = list.ContainsKey(kind) ? (Dictionary<string, object>)list[kind] : new Dictionary<string, object>();
-                return new Dictionary<string, object> { { "list", items.Keys.ToDictionary(k => k, k => (object)(user.AchievementAwards.Contains(kind + ":" + k) ? 2 : 0)) } };
+                return new Dictionary<string, object> { { "list", items.ToDictionary(k => k.Key, k => (object)AchievementStatus(user, kind + ":" + k.Key, (Dictionary<string, object>)k.Value)) } };
             };
             Dictionary<string, object> pandect = part("pandect"), pve = part("pve"), pvp = part("pvp");
             pandect["score"] = Num(user, "achievement_score");
@@ -678,6 +678,14 @@ namespace GameServer
             }
             pvp["pvp_achievement"] = pvpAchievement;
             return new Dictionary<string, object> { { "pandect", pandect }, { "pve", pve }, { "pvp", pvp } };
+        }
+
+        /// <summary>The client's AchievementCellItem.State numbers: 1 received, 2 reached (its counter, by type, at the threshold), 3 not reached.</summary>
+        private static int AchievementStatus(UserRecord user, string awardKey, Dictionary<string, object> item)
+        {
+            if (user.AchievementAwards.Contains(awardKey)) return 1;
+            string type = item["type"].ToString();
+            return Num(user, type == "score" ? "achievement_score" : type) >= Convert.ToInt32(item["threshold"]) ? 2 : 3;
         }
 
         private static List<object> AwardLog(UserRecord user, string kind)
