@@ -120,6 +120,12 @@ public class FWTcpClient
             // Close() disposed the stream or closed the client while this read was pending.
             return;
         }
+        catch (System.IO.IOException)
+        {
+            // The connection was reset: a network error, as a zero-length read below.
+            Close();
+            return;
+        }
         if (length < 1)
         {
             //网络层发生错误，直接断开连接
@@ -219,7 +225,15 @@ public class FWTcpClient
     void WriteComplete(IAsyncResult ar)
     {
         TcpClient tClient = (TcpClient)ar.AsyncState;
-        tClient.GetStream().EndWrite(ar);
+        try
+        {
+            tClient.GetStream().EndWrite(ar);
+        }
+        catch (Exception e) when (e is ObjectDisposedException || e is InvalidOperationException || e is System.IO.IOException)
+        {
+            // The connection went while this write was pending; the read side reports a lost connection.
+            Logs.Log(this, e.Message);
+        }
     }
 
     public void Close()
