@@ -61,6 +61,11 @@ public class PvpTests : GameSession
             client.GetStream().Write(frame, 0, frame.Length);
         }
 
+        public void Queue(Login.TeamMode mode)
+        {
+            Send(FWProtocol.FW_CS_CREATE_GAME, new Login.CreateGame { UserID = User.Uid, GameTeamMode = mode, Mode = Login.GameMode.Normal });
+        }
+
         public List<T> All<T>(uint id)
         {
             lock (heard) return heard.Where(p => p.ProtocolID == id).Select(p => FWPackage.UnPackage<T>(p.byteContent)).ToList();
@@ -108,6 +113,17 @@ public class PvpTests : GameSession
         return o;
     }
 
+    // The player on the home screen, with a friend on the gate.
+    private (UserRecord user, Opponent friend) AtHomeWithAFriend()
+    {
+        Opponent friend = NewOpponent("Friend");
+        UserRecord user = KnownPlayer();
+        user.Friends.Add(friend.User.Uid);
+        friend.User.Friends.Add(user.Uid);
+        SignInToHome(user);
+        return (user, friend);
+    }
+
     private const string Result = "UI Root/Panel_PVP_Result(Clone)";
     private const string PauseButton = "UI Root/PVP_PausePanel/PVP_PauseButton";
     private const string Icons = "UI Root/FW_Players_Icon_Panel(Clone)/";
@@ -131,7 +147,7 @@ public class PvpTests : GameSession
         Assert.Equal(2, GameObject.Find(Panel + "/PanelPrepare/ScrollViewShop/GridShop").transform.childCount); // the buff shop's goods
         Click(Panel + "/PanelPrepare/ButtonStart");
         RunUntil(() => servers.Gate.QueuedUsers.Contains(user.Uid), "the player in the 1v1 queue");
-        rival.Send(FWProtocol.FW_CS_CREATE_GAME, new Login.CreateGame { UserID = rival.User.Uid, GameTeamMode = Login.TeamMode.TM1V1, Mode = Login.GameMode.Normal });
+        rival.Queue(Login.TeamMode.TM1V1);
         RunUntil(() => Label("UI Root/FW_Players_Icon_Panel(Clone)/LowerLeft/name_bg/name_label") == "[0281e2]Server Hero[-]", "the match and its players");
         Assert.Null(GameObject.Find(Panel));
         Assert.Equal(9, TowersManager.GetInstance().GetDicTowers().Count); // PVP_0001: four homes, four neutral towers, a rune tower
@@ -215,7 +231,7 @@ public class PvpTests : GameSession
         Assert.DoesNotContain(user.Uid, servers.Gate.QueuedUsers);
 
         // A rival queueing now finds nobody to play.
-        rival.Send(FWProtocol.FW_CS_CREATE_GAME, new Login.CreateGame { UserID = rival.User.Uid, GameTeamMode = Login.TeamMode.TM1V1, Mode = Login.GameMode.Normal });
+        rival.Queue(Login.TeamMode.TM1V1);
         RunFor(1);
         Assert.Equal(0, servers.Gate.GameSessionOf(user.Uid));
         Assert.Null(GameObject.Find("PVPManager"));
@@ -224,11 +240,7 @@ public class PvpTests : GameSession
     [Fact]
     public void AFriendsInvitationAcceptedAndOneRefused()
     {
-        Opponent friend = NewOpponent("Friend");
-        UserRecord user = KnownPlayer();
-        user.Friends.Add(friend.User.Uid);
-        friend.User.Friends.Add(user.Uid);
-        SignInToHome(user);
+        var (user, friend) = AtHomeWithAFriend();
         const string Invitation = "InviteRequestHandler/InviteConfirmLayer(Clone)";
 
         // Refused: the friend hears REFUSE and the player stays on the home screen.
@@ -256,11 +268,7 @@ public class PvpTests : GameSession
     [Fact]
     public void APlayerInvitesAFriendToHisTeamAndTheyWinATwoAgainstTwo()
     {
-        Opponent friend = NewOpponent("Friend");
-        UserRecord user = KnownPlayer();
-        user.Friends.Add(friend.User.Uid);
-        friend.User.Friends.Add(user.Uid);
-        SignInToHome(user);
+        var (user, friend) = AtHomeWithAFriend();
         Click(PvpButton);
         RunUntil(() => GameObject.Find(Panel) != null, "the PVP panel");
         RunFor(0.5);
@@ -287,7 +295,7 @@ public class PvpTests : GameSession
         Opponent rival = NewOpponent("Rival"), second = NewOpponent("Second");
         foreach (Opponent o in new[] { rival, second })
         {
-            o.Send(FWProtocol.FW_CS_CREATE_GAME, new Login.CreateGame { UserID = o.User.Uid, GameTeamMode = Login.TeamMode.TM2V2, Mode = Login.GameMode.Normal });
+            o.Queue(Login.TeamMode.TM2V2);
             RunUntil(() => servers.Gate.QueuedUsers.Contains(o.User.Uid) || servers.Gate.GameSessionOf(o.User.Uid) != 0, o.User.Uid + " queued");
         }
         RunUntil(() => Label(Icons + "UpperLeft/name_bg/name_label") == "[fdd300]Second[-]", "the four players' icons");
@@ -310,7 +318,7 @@ public class PvpTests : GameSession
         RunUntil(() => servers.Gate.QueuedUsers.Contains(user.Uid), "the player in the 1vN queue");
         foreach (Opponent o in new[] { rival, second })
         {
-            o.Send(FWProtocol.FW_CS_CREATE_GAME, new Login.CreateGame { UserID = o.User.Uid, GameTeamMode = Login.TeamMode.TM1VN, Mode = Login.GameMode.Normal });
+            o.Queue(Login.TeamMode.TM1VN);
             RunUntil(() => servers.Gate.QueuedUsers.Contains(o.User.Uid), o.User.Uid + " queued");
         }
         servers.Gate.MatchWait = TimeSpan.Zero; // the gate's next round starts the match with the three it has
@@ -371,7 +379,7 @@ public class PvpTests : GameSession
         StartAndSignIn();
         RunUntil(() => servers.Gate.QueuedUsers.Contains(user.Uid), "the robot in the 1v1 queue", 30);
 
-        rival.Send(FWProtocol.FW_CS_CREATE_GAME, new Login.CreateGame { UserID = rival.User.Uid, GameTeamMode = Login.TeamMode.TM1V1, Mode = Login.GameMode.Normal });
+        rival.Queue(Login.TeamMode.TM1V1);
         RunUntil(() => GameObject.Find("PVPAIController") != null, "the robot's match");
         RunUntil(() => rival.Last<FWProtoPackage.TowerEvent>(FWProtocol.FW_P_TOWER_EVENT) != null, "the robot's first move at the rival", 30);
 

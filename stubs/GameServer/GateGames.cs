@@ -31,6 +31,7 @@ namespace GameServer
         public const int FullFury = 100;
         /// <summary>When a game's rune tower first shows a rune, and how long it counts down after one is taken (Data/get_symbol_config.json, in seconds there).</summary>
         public TimeSpan FirstRuneAfter, RuneCycle;
+        private readonly Dictionary<string, object> runes;
 
         private static readonly FactionColor[] Colours = { FactionColor.Blue, FactionColor.Red, FactionColor.Green, FactionColor.Yellow };
         private readonly object sessions = new object();
@@ -374,8 +375,8 @@ namespace GameServer
             Player taker = game.Players.Find(p => p.Faction == faction && p.Out == 0);
             if (game.Rune == 0 || taker == null) return;
             string[] symbols = { "attack_symbol", "defense_symbol", "speed_symbol", "production_symbol" };
-            var config = (state.LoadData("get_symbol_config")?["list"] as Dictionary<string, object>)?[symbols[game.Rune - 1]] as Dictionary<string, object>;
-            SendRune(game, new RuneEvent { eventType = RuneEventType.GetRune, runeType = game.Rune, targetUserId = taker.UserId, countDown = config == null ? 0 : Int(config, "effect_time") });
+            var effect = runes.ContainsKey(symbols[game.Rune - 1]) ? (Dictionary<string, object>)runes[symbols[game.Rune - 1]] : new Dictionary<string, object>();
+            SendRune(game, new RuneEvent { eventType = RuneEventType.GetRune, runeType = game.Rune, targetUserId = taker.UserId, countDown = Int(effect, "effect_time") });
             game.Rune = 0;
             RuneCountDown(game, RuneCycle);
         }

@@ -30,9 +30,9 @@ namespace GameServer
             new Thread(Accept) { IsBackground = true, Name = "StandIn gate" }.Start();
             pingTimer = new Timer(_ => { PingAll(); MatchWaiting(); }, null, 5000, 5000);
             furyTimer = new Timer(_ => { FuryTick(); RuneTick(); }, null, 1000, 1000);
-            var runes = state.LoadData("get_symbol_config")?["list"] as Dictionary<string, object>;
-            FirstRuneAfter = TimeSpan.FromSeconds(runes == null ? 0 : Int(runes, "first_refresh_time"));
-            RuneCycle = TimeSpan.FromSeconds(runes == null ? 0 : Int(runes, "refresh_cycle"));
+            runes = state.LoadData("get_symbol_config")?["list"] as Dictionary<string, object> ?? new Dictionary<string, object>();
+            FirstRuneAfter = TimeSpan.FromSeconds(Int(runes, "first_refresh_time"));
+            RuneCycle = TimeSpan.FromSeconds(Int(runes, "refresh_cycle"));
         }
 
         /// <summary>The user ids logged in on the gate now.</summary>
@@ -49,12 +49,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>Tells the user's connection it is kicked (FW_SC_REPLY_MESSAGE errorNo 14) and closes it.</summary>
-        public void Kick(int userId)
-        {
-            foreach (GateConnection c in ConnectionsOf(userId)) KickConnection(c);
-        }
-
+        /// <summary>Tells a connection it is kicked (FW_SC_REPLY_MESSAGE errorNo 14) and closes it.</summary>
         private static void KickConnection(GateConnection c)
         {
             c.Send(FWProtocol.FW_SC_REPLY_MESSAGE, new Login.ReplyMessage { UserID = c.UserId, errorNo = Kicked, describeString = "kicked" });

@@ -17,8 +17,6 @@ namespace com.xd.FieldWarsEnterprise.msdk.unity3d
         public const string SettingsFile = "msdk_test_account.json";
 
         private static MSDKHelper instance;
-        private static CallBackStatus purchaseStatus = CallBackStatus.STATUS_FAILED;
-        private static int purchaseSaveNum;
 
         private string objectName;
         private string methodName;
@@ -27,13 +25,6 @@ namespace com.xd.FieldWarsEnterprise.msdk.unity3d
         public static MSDKHelper Instance
         {
             get { return instance ?? (instance = new MSDKHelper()); }
-        }
-
-        /// <summary>For tests only: how the next purchases answer (nothing in the game or host calls this).</summary>
-        public static void AnswerPurchasesForTest(CallBackStatus status, int saveNum)
-        {
-            purchaseStatus = status;
-            purchaseSaveNum = saveNum;
         }
 
         public void setCallbackObjectName(string objectName, string methodName)
@@ -93,13 +84,10 @@ namespace com.xd.FieldWarsEnterprise.msdk.unity3d
             Post(message);
         }
 
-        // Unpaid (STATUS_FAILED, no payResult) unless a test set another answer.
+        // Always unpaid: STATUS_FAILED, no payResult.
         public void purchase(PlatformType platform)
         {
-            Dictionary<string, object> message = Message(PlatformAction.ACTION_PAY, platform, purchaseStatus);
-            if (purchaseStatus == CallBackStatus.STATUS_SUCCESS)
-                message["payResult"] = new Dictionary<string, object> { { "saveNum", purchaseSaveNum }, { "payChannel", 0 }, { "providerState", 0 } };
-            Post(message);
+            Post(Message(PlatformAction.ACTION_PAY, platform, CallBackStatus.STATUS_FAILED));
         }
 
         public string getVersionCode()

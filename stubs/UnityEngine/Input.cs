@@ -13,8 +13,6 @@ namespace UnityEngine
         /// <summary>Called by the player loop at the end of each frame.</summary>
         public static void NextFrame() { lock (pressed) pressed.Clear(); }
 
-        public static bool GetKey(KeyCode key) { lock (pressed) return pressed.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) => GetKey(key);
-        public static bool GetKeyUp(KeyCode key) => GetKey(key);
+        public static bool GetKeyUp(KeyCode key) { lock (pressed) return pressed.Contains(key); }
     }
 }

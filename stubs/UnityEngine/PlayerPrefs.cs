@@ -43,14 +43,7 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0f) { lock (gate) return Current.floats.TryGetValue(key, out float v) ? v : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { lock (gate) return Current.strings.TryGetValue(key, out string v) ? v : defaultValue; }
 
-        public static bool HasKey(string key)
-        {
-            lock (gate) { Store s = Current; return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key); }
-        }
-
         public static void DeleteKey(string key) { lock (gate) { Store s = Current; Clear(s, key); Write(s); } }
-        public static void DeleteAll() { lock (gate) { Current.ints.Clear(); store.floats.Clear(); store.strings.Clear(); Write(store); } }
-        public static void Save() { lock (gate) Write(Current); }
 
         private static void Clear(Store s, string key)
         {
