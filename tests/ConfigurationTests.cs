@@ -182,19 +182,39 @@ public class ConfigurationUpdateTests : GameSession
     }
 
     [Fact]
-    public void TheLuaConfigFilesReachGlobalConfigAsTheProgramStarts()
+    public void TheLuaConfigsAreReadAtOnceThenTheConfigHostsCopiesWhichStayForTheNextStart()
     {
         string lua = Path.Combine(Application.streamingAssetsPath, "LuaRoot");
         File.WriteAllText(Path.Combine(lua, "config.lua"), "return { AI_MODE = 0, LISTEN_ADDR = \"127.0.0.1\", LISTEN_PORT = 4242, MOVE_SPEED_L1 = 7 }");
         File.WriteAllText(Path.Combine(lua, "config_equipment.lua"), "return { D_WEAPON_S_1_ATTACK = 1.5 }");
+        string served = Path.Combine(servers.State.DataDirectory, "config.lua");
+        byte[] servedText = File.ReadAllBytes(served);
+        try
+        {
+            File.WriteAllText(served, "return { LISTEN_PORT = 5151 }");
+            Program.BuildScene();
 
-        Program.BuildScene();
-        RunFor(0.1);
+            Assert.Equal(4242, GlobalConfig.LISTEN_PORT);
+            Assert.Equal(7, GlobalConfig.MOVE_SPEED_L1);
+            Assert.Equal("127.0.0.1", GlobalConfig.LISTEN_ADDR);
+            Assert.Equal(0, GlobalConfig.HP); // a key the file leaves out
+            Assert.Equal(1.5f, GlobalConfig.D_WEAPON_S_1_ATTACK);
+            RunUntil(() => GlobalConfig.LISTEN_PORT == 5151 && GlobalConfig.D_WEAPON_S_1_ATTACK == 1f, "the config host's files");
+            Assert.Equal(0, GlobalConfig.MOVE_SPEED_L1);
 
-        Assert.Equal(4242, GlobalConfig.LISTEN_PORT);
-        Assert.Equal(7, GlobalConfig.MOVE_SPEED_L1);
-        Assert.Equal("127.0.0.1", GlobalConfig.LISTEN_ADDR);
-        Assert.Equal(0, GlobalConfig.HP); // a key the file leaves out
-        Assert.Equal(1.5f, GlobalConfig.D_WEAPON_S_1_ATTACK);
+            // A new process on the same data folder; the config host has no config.lua now.
+            EngineLoop.Reset();
+            ForgetGameProcess();
+            File.Delete(served);
+            Program.BuildScene();
+            Assert.Equal(5151, GlobalConfig.LISTEN_PORT);
+            RunUntil(() => GameObject.Find("EquipmentConfig") == null, "the equipment config's download");
+            RunFor(0.3);
+            Assert.Equal(5151, GlobalConfig.LISTEN_PORT);
+        }
+        finally
+        {
+            File.WriteAllBytes(served, servedText);
+        }
     }
 }

@@ -777,8 +777,6 @@ public class FWHttpController : MonoBehaviour
                 case FWHTTPRequestType.PVEStatistics:
                 case FWHTTPRequestType.PVELevelRank:
                 case FWHTTPRequestType.AppUpgrade:
-                case FWHTTPRequestType.GlobalConfig:
-                case FWHTTPRequestType.EquipmentConfig:
                 case FWHTTPRequestType.PVEFriendsRank:
                 case FWHTTPRequestType.Login:
                 case FWHTTPRequestType.SignUp:
@@ -888,6 +886,13 @@ public class FWHttpController : MonoBehaviour
                         {
                             resultDic.Add("Error", "Get no data!");
                         }
+                        break;
+                    }
+                case FWHTTPRequestType.GlobalConfig:
+                case FWHTTPRequestType.EquipmentConfig:
+                    {
+                        // The Lua file is saved as it comes; FileIOHandler.UpdateConfigFile then moves it into LuaRoot.
+                        FileIOHandler.GetInstance().SaveDownloadedFile(System.IO.Path.GetFileName(url), www.bytes);
                         break;
                     }
                 case FWHTTPRequestType.UploadWeiboAvatar:

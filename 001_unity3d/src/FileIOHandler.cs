@@ -30,6 +30,15 @@ public partial class FileIOHandler
     }
 
     /// <summary>
+    /// Keeps a downloaded config file in the Download folder until UpdateConfigFile moves it.
+    /// </summary>
+    public void SaveDownloadedFile(string fileName, byte[] bytes)
+    {
+        Directory.CreateDirectory(DownloadFolder);
+        File.WriteAllBytes(Path.Combine(DownloadFolder, fileName), bytes);
+    }
+
+    /// <summary>
     /// Moves the downloaded copy of the config file over the stored one. Without a downloaded copy
     /// the stored file stays as it is.
     /// </summary>

@@ -1,4 +1,4 @@
-// Stand-in game server (HTTP): answers the form fields "action" + "json_data" that FWHttpController posts, with JSON replies.
+// Stand-in game server (HTTP): answers the form fields "action" + "json_data" that FWHttpController posts, with JSON replies; as the config host, serves the Lua config files.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -84,6 +84,16 @@ namespace GameServer
 
         private void Answer(HttpListenerContext context)
         {
+            // The config host's Lua files (config.lua, config_equipment.lua): Data/<file> as it stands, else 404.
+            string file = Path.GetFileName(context.Request.Url.AbsolutePath);
+            if (file.EndsWith(".lua", StringComparison.Ordinal))
+            {
+                string path = Path.Combine(state.DataDirectory, file);
+                byte[] text = File.Exists(path) ? File.ReadAllBytes(path) : null;
+                if (text == null) context.Response.StatusCode = 404;
+                Send(context, text ?? new byte[0], "text/plain; charset=utf-8");
+                return;
+            }
             string reply;
             try
             {
@@ -93,10 +103,14 @@ namespace GameServer
             {
                 reply = Json.Serialize(new Dictionary<string, object> { { "code", 500 }, { "msg", e.Message } });
             }
+            Send(context, Encoding.UTF8.GetBytes(reply), "application/json; charset=utf-8");
+        }
+
+        private static void Send(HttpListenerContext context, byte[] body, string contentType)
+        {
             try
             {
-                byte[] body = Encoding.UTF8.GetBytes(reply);
-                context.Response.ContentType = "application/json; charset=utf-8";
+                context.Response.ContentType = contentType;
                 context.Response.ContentLength64 = body.Length;
                 context.Response.OutputStream.Write(body, 0, body.Length);
                 context.Response.Close();

@@ -45,10 +45,11 @@ namespace UniLua
             lua.OpenLibs();
         }
 
-        /// <summary>Runs StreamingAssets/LuaRoot/filename; its results stay on the stack, or the error message on failure.</summary>
+        /// <summary>Runs LuaRoot/filename of the data folder (a downloaded copy) when it exists, else of StreamingAssets; its results stay on the stack, or the error message on failure.</summary>
         public ThreadStatus L_DoFile(string filename)
         {
-            string path = Path.Combine(UnityEngine.Application.streamingAssetsPath, "LuaRoot", filename);
+            string path = Path.Combine(UnityEngine.Application.persistentDataPath, "LuaRoot", filename);
+            if (!File.Exists(path)) path = Path.Combine(UnityEngine.Application.streamingAssetsPath, "LuaRoot", filename);
             if (!File.Exists(path))
             {
                 lua.PushString("cannot open " + filename);
