@@ -150,6 +150,8 @@ public class PveCampaignTests : GameSession
         // Level 1's ranking (the detail's rank tab, get_ranking_by_pve) lists him with his winning time.
         Click("UI Root/BigMap/Levels/Level01");
         RunUntil(() => GameObject.Find("UI Root/PVELevelDetail/ButtonRank") != null, "the level detail");
+        // Its first-win drop (get_point_first_award_rule) in the detail.
+        RunUntil(() => GameObject.Find("UI Root/PVELevelDetail/LevelView/DropItem1").GetComponent<UISprite>().spriteName == "Sprite_material_1001", "level 1's drop");
         Click("UI Root/PVELevelDetail/ButtonRank");
         Transform global = GameObject.Find("UI Root/PVELevelDetail/RankView/GlobalRank/Panel").transform;
         RunUntil(() => global.childCount == 1, "his row in the level's ranking");

@@ -3081,6 +3081,9 @@ public class FWHttpTool
                 SendPowerRewardConfig sendPowerRewardConfig = Convert_GetSendPowerAwardRule(result);
                 bool sendPowerRewardTemp = ConfigurationManager.Instance.SaveConfiguration<SendPowerRewardConfig>(sendPowerRewardConfig);
                 break;
+            case FWHTTPRequestType.GetPointFirstAwardRule:
+                ConfigurationManager.Instance.SaveConfiguration<PVEDropConfig>(Convert_GetPointFirstAwardRule(result));
+                break;
             case FWHTTPRequestType.GetRandomNickName:
                 Messenger.Broadcast<NetWorkHttpError,string>(FWEventType.N2G_RespondRandomNickName,netWorkHttpError,Convert_GetRandomNickName(result));
                 break;

@@ -117,7 +117,7 @@ public class PVEManager : WarManager {
             {
                 var pveAward = FWHttpTool.Convert_GetPointFirstAwardRule(result);
                 ConfigurationManager.Instance.SaveConfiguration<PVEDropConfig>(pveAward);
-            });
+            }, FWHTTPRequestMethod.Post);
         RegisterKeyEvents ();
     }
 	
