@@ -60,7 +60,7 @@ public class ConfigurationTests : IDisposable
     }
 
     [Fact]
-    public void AMissingOrCorruptCacheFileGivesAnEmptyConfig()
+    public void AMissingOrCorruptCacheFileGivesAnEmptyConfigAndIsWrittenOver()
     {
         Assert.Empty(ConfigurationManager.Instance.BuildConfig.BuildingConfig);
 
@@ -70,6 +70,7 @@ public class ConfigurationTests : IDisposable
         Restart();
 
         Assert.Empty(ConfigurationManager.Instance.BuildConfig.BuildingConfig);
+        Assert.True(ConfigurationManager.Instance.SaveConfiguration(new BuildConfig { Version = "2" }));
     }
 
     [Fact]

@@ -68,10 +68,11 @@ public class SerializeHandler
 			try
 			{
 				var serializer = new BinaryFormatter();
-				System.IO.Stream streamDeSerializer = new FileStream(serializePath + "/" + fileName, FileMode.Open,
-					FileAccess.Read, FileShare.Read);
-				serialData = (T)serializer.Deserialize(streamDeSerializer);
-				streamDeSerializer.Close();
+				using (System.IO.Stream streamDeSerializer = new FileStream(serializePath + "/" + fileName, FileMode.Open,
+					FileAccess.Read, FileShare.Read))
+				{
+					serialData = (T)serializer.Deserialize(streamDeSerializer);
+				}
 			}
 			catch (Exception)
 			{
