@@ -116,6 +116,7 @@ public class HomePagesTests : GameSession
     {
         UserRecord user = KnownPlayer();
         user.Bag[2001] = 2;
+        user.Bag[103] = 1;
         SignInToHome(user);
         Click(Home + "/PanelMainBottom/ButtonPack");
         RunFor(1.5);
@@ -129,9 +130,12 @@ public class HomePagesTests : GameSession
         RunUntil(() => Label(Bag + "/BagItemWindow/ItemCountLabel") == "3", "the bag after the sale");
         RunUntil(() => Label(Top + "/ButtonCoinTips/LabelCoin") == "4331", "the coins of the sale");
 
-        // A usable consumable shows Use instead of Sell.
+        // Each cell shows its own item; a usable consumable shows Use instead of Sell.
         Click(Bag + "/Tabs/ConsumablesButton");
-        ClickWhenThere(Bag + "/ScrollView/UIGrid/01/item1", "the consumables");
+        ClickWhenThere(Bag + "/ScrollView/UIGrid/02/item2", "the consumables");
+        Assert.Equal("Nerve", Label(Bag + "/BagItemWindow/ItemNameLabel"));
+        Click(Bag + "/ScrollView/UIGrid/01/item1");
+        Assert.Equal("Stamina potion", Label(Bag + "/BagItemWindow/ItemNameLabel"));
         ClickWhenThere(Bag + "/BagItemWindow/UseButton", "the use button");
         ClickWhenThere(Bag + "/PackageItemUseWindow(Clone)/UseButton", "the use window");
         RunUntil(() => Label(Bag + "/BagItemWindow/ItemCountLabel") == "1", "the bag after the use");

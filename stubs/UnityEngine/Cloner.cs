@@ -118,6 +118,13 @@ namespace UnityEngine
                 foreach (object item in (IList)value) copy.Add(CopyValue(item, map));
                 return copy;
             }
+            if (type.IsClass && type != typeof(string) && type.IsSerializable && Copyable(type))
+            {
+                // A [Serializable] class is stored inline, as Unity does: each copy gets its own instance.
+                object copy = Activator.CreateInstance(type, true);
+                CopyFields(value, copy, type, map);
+                return copy;
+            }
             return value;
         }
 
