@@ -179,9 +179,18 @@ public class PvpTests : GameSession
         // The gate's first rune shows on the rune tower; the player's army takes the tower, and the rune with it.
         GameObject runeTower = TowersManager.GetInstance().GetTowerById(9);
         RunUntil(() => runeTower.transform.Find("rune") != null, "the rune on the rune tower");
+        ConfigurationManager.Instance.RuneConfig.AttackConfig.EffectTime = 1000; // ms, for a short test
         Messenger.Broadcast<List<GameObject>, GameObject>(FWEventType.UserAction_Dispatch, new List<GameObject> { home }, runeTower);
         RunUntil(() => GameObject.Find(Icons + "LowerLeft/buff/rune").GetComponent<UISprite>().spriteName == "RuneBuffIcon_Attack", "the rune buff on the player's icon");
         Assert.Null(runeTower.transform.Find("rune"));
+
+        // The rune runs out; he has no teammate to take it from.
+        PVPManager pvp = GameObject.Find("PVPManager").GetComponent<PVPManager>();
+        TextWriter console = Console.Out, log = new StringWriter();
+        Console.SetOut(log);
+        try { RunUntil(() => pvp.GetUserData_D(user.Uid).ListRune.Count == 0, "the rune's end"); }
+        finally { Console.SetOut(console); }
+        Assert.DoesNotContain("DelayCall_RemoveRuneFromList", log.ToString());
 
         RivalSurrenders(user, rival);
         RunUntil(() => GameObject.Find(Result) != null, "the result window");

@@ -326,10 +326,9 @@ public class PVPManager : WarManager {
             if(currentUserD.ListRune != null && currentUserD.ListRune.Contains(runeType))
             {
                 currentUserD.ListRune.Remove(runeType);
-                // If there is no teammate, this looks up the Colourless faction, and the code that
-                // follows assumes that lookup returns data.
+                // Without a teammate this looks up the Colourless faction, which has no data.
                 FWUserData_War_Dynamic friendUserD = GetUserData_D(GetFriendFaction(currentUser.faction));
-                if(friendUserD.ListRune.Contains(runeType))
+                if(friendUserD != null && friendUserD.ListRune.Contains(runeType))
                 {
                     friendUserD.ListRune.Remove(runeType);
                 }
