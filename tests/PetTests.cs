@@ -107,12 +107,23 @@ public class PetTests : GameSession
         Assert.Equal("Treasure in woods +10%", GameObject.Find(preview + "/ExploreSkillGrid").GetComponentInChildren<ExplorePageSkillItem>().des.text);
         Assert.Equal(2, GameObject.Find(preview + "/BaseRewardGrid").transform.childCount + GameObject.Find(preview + "/ExtraRewardGrid").transform.childCount);
 
+        Transform slots = GameObject.Find(Page + "/ExplorePage/map_1/SlotsGrid").transform;
+        Assert.Equal(1, slots.childCount); // m1's one basic award
+        ConfigurationManager.Instance.PetConfig.Map[1].CircleTime = 5; // m1 takes 60 s; 5 s for the test
+
         Click(preview + "/exploreButton");
         RunUntil(() => Exploring(), "the exploring pet on the map");
         Assert.Equal("m1", ServerPet(user)["explore_location"]);
         Assert.Equal(4311, Convert.ToInt32(user.Profile["coin"]));
         RunFor(1.2);
-        Assert.Matches("^0:0:5[89]$", Label(Page + "/ExplorePage/map_1/TimeLabel"));
+        Assert.Matches("^0:0:[34]$", Label(Page + "/ExplorePage/map_1/TimeLabel"));
+
+        // Back from the trip, the tile shows its award slot again, once.
+        ServerPet(user)["explore_begin_time"] = ServerState.Now() - 60;
+        RunUntil(() => GameObject.Find(Page + "/PetExploreResultPage(Clone)") != null, "the explore result", 10);
+        Click(Page + "/PetExploreResultPage(Clone)/ConfirmButton");
+        RunUntil(() => !Exploring(), "the map free again");
+        Assert.Equal(1, slots.childCount);
     }
 
     [Fact]
