@@ -90,7 +90,7 @@ public class HomePagesTests : GameSession
         ClickWhenThere(Market + "/MaterialGoodsList/Panel/item1/BuyButton", "the market's goods");
         ClickWhenThere(Market + "/ConfirmLayer(Clone)/ButtonConfirm", "the purchase confirmation");
         RunUntil(() => Tip(Market) != "", "the tip");
-        Assert.Equal("[FFFF00FF]coin balance too low", Tip(Market));
+        Assert.Equal("[FFFF00FF]Not enough coins", Tip(Market));
         Assert.Equal(5, user.Bag[1001]);
         Assert.Equal(30, user.Profile["coin"]);
     }

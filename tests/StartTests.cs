@@ -63,7 +63,7 @@ public class StartTests : GameSession
         // The tip's text is the error config's description of code 1203, not the reply's msg.
         Func<string> tip = () => UnityEngine.Object.FindObjectOfType<TipsLayer>() == null ? "" : UnityEngine.Object.FindObjectOfType<TipsLayer>().GetComponentInChildren<UILabel>().text;
         RunUntil(() => tip() != "", "the tip");
-        Assert.Equal("[FFFF00FF]coin balance too low", tip());
+        Assert.Equal("[FFFF00FF]Not enough coins", tip());
     }
 
     [Fact]
