@@ -43,7 +43,18 @@ public abstract class GameSession : IDisposable
         Application.streamingAssetsPath = assets;
         Application.persistentDataPath = data;
         ForgetGameProcess();
-        servers = StandInServers.Start(httpPort, gatePort);
+        string serverData = Path.Combine(data, "ServerData"); // the servers' data files, which a test may change (PrepareNewUser)
+        Directory.CreateDirectory(serverData);
+        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Data"))) File.Copy(file, Path.Combine(serverData, Path.GetFileName(file)));
+        servers = StandInServers.Start(httpPort, gatePort, serverData);
+    }
+
+    // Prepares the players the servers make from now on, as the README's prepared run does: fields of Data/new_user.json's profile.
+    protected void PrepareNewUser(string field, object value)
+    {
+        var template = servers.State.LoadData("new_user");
+        ((System.Collections.Generic.Dictionary<string, object>)template["profile"])[field] = value;
+        File.WriteAllText(Path.Combine(servers.State.DataDirectory, "new_user.json"), MiniJSON.Json.Serialize(template));
     }
 
     public virtual void Dispose()

@@ -112,6 +112,31 @@ public class HomePagesTests : GameSession
     }
 
     [Fact]
+    public void UnlimitedStaminaRunsOutThenAPointComesBackPerRecoverTime()
+    {
+        UserRecord user = KnownPlayer();
+        user.Profile["power"] = 10;
+        user.UnlimitedPowerUntil = ServerState.Now() + 6;
+        user.PowerSince = ServerState.Now() - 300 + 12; // power_recover_time 300: the next point in 12 s
+        SignInToHome(user);
+        string strength = Top + "/ButtonStrengthTips/LabelStrength", countdown = Top + "/LabelStrengthCDBkg/LabelStrengthCD";
+        Assert.Equal("*", Label(strength));
+
+        // The unlimited countdown ends and the server no longer tells of any: the refill countdown runs.
+        RunUntil(() => Label(strength) == "10/30", "the end of unlimited stamina", 10);
+        RunFor(1.5);
+        Assert.Matches("^00:0[4-7]$", Label(countdown));
+
+        // A point comes back, and the server's answer keeps it, the next counting from it.
+        int asked = servers.Http.ActionsReceived.Count(a => a == "get_my_info");
+        RunUntil(() => Label(strength) == "11/30", "the point back", 10);
+        RunUntil(() => servers.Http.ActionsReceived.Count(a => a == "get_my_info") > asked, "the refresh after the point");
+        RunFor(1.5);
+        Assert.Equal("11/30", Label(strength));
+        Assert.Matches("^04:5[0-9]$", Label(countdown));
+    }
+
+    [Fact]
     public void TheBagSellsMaterialsAndUsesConsumables()
     {
         UserRecord user = KnownPlayer();

@@ -37,8 +37,8 @@ public class PetTests : GameSession
     [Fact]
     public void TheEggHatchesADayAfterTheAccountWasMade()
     {
+        PrepareNewUser("ctime", ServerState.Now() - 86400 + 5);
         UserRecord user = KnownPlayer();
-        user.Profile["ctime"] = ServerState.Now() - 86400 + 5;
         PlayerPrefs.SetString("FWNewbieGuideEventType.Guide_Unlock_Pet", "true"); // the newbie guide that starts at hatching is not under test here
         StartAndSignIn();
         RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
@@ -81,6 +81,7 @@ public class PetTests : GameSession
         RunUntil(() => Label(view + "LeftContainer/PetTexturePage/Level/Label") == "Lv.2", "the fed pet at level 2");
         Assert.Equal("3", Label(view + "LeftContainer/PetTexturePage/Attributes/fire/Label"));
         Assert.False(user.Bag.ContainsKey(3001));
+        Assert.Equal(2, FWPetLogic.Instance.GetUnlockedGridCountToFeedPet(1)); // each fruit's 30 s of digestion holds a slot
 
         // The level-up window; closing it plays the evolution into the level-2 skill's form.
         RunUntil(() => GameObject.Find(Page + "/FoodView(Clone)/PetUpgradeWindow(Clone)") != null, "the level-up window");

@@ -128,14 +128,17 @@ public class PvpTests : GameSession
     private const string PauseButton = "UI Root/PVP_PausePanel/PVP_PauseButton";
     private const string Icons = "UI Root/FW_Players_Icon_Panel(Clone)/";
 
-    // The player on the PVP panel, with a second player on the gate.
+    // The player on the PVP panel, with a second player on the gate who signed up first (at equal score he leads the ladder).
     private (UserRecord user, Opponent rival) AtPvpPanel()
     {
-        UserRecord user = AtHome();
         Opponent rival = NewOpponent("Rival");
+        UserRecord user = AtHome();
         Click(PvpButton);
         RunUntil(() => GameObject.Find(Panel) != null && Label(Panel + "/PanelRanking/WorldContentPanel/LeftContainer/SelfRankingItem/LabelScore") == "1000", "the PVP panel with the ladder");
         Assert.Equal(2, GameObject.Find(Panel + "/PanelRanking/WorldContentPanel/LeftContainer/ScrollViewRank/GridRank").transform.childCount);
+        string right = Panel + "/PanelRanking/WorldContentPanel/RightContainer/BkgSprite/";
+        RunUntil(() => Label(right + "BottomContainer/Bkg/ContentContainer/Content/Tip/NumLabel") == "50%", "the share of players he is ahead of");
+        Assert.Equal("2", Label(right + "TopContainer/Middle/RankScoreBkg/ScoreText"));
         return (user, rival);
     }
 
@@ -192,6 +195,12 @@ public class PvpTests : GameSession
         Click(Result + "/Button_OK");
         RunUntil(() => GameObject.Find(Panel) != null, "back on the PVP panel");
         Assert.Null(GameObject.Find("PVPManager"));
+
+        // The match counts as played by both and won by him, in all, in 1v1 and in the normal mode; he now leads the ladder.
+        FWUIUserData mine = null;
+        RunUntil(() => (mine = FWUserManager.GetInstance().GetUserData()).winnerCount == 1, "his counted win");
+        Assert.Equal((1, 1, 1, 1, 1, 0, 1), (mine.totalCount, mine.singledTotalCount, mine.singledWonCount, mine.normalTotalCount, mine.normalWonCount, mine.teamTotalCount, mine.globalRank));
+        Assert.Equal((1, 0), (Convert.ToInt32(rival.User.Profile["total"]), Convert.ToInt32(rival.User.Profile["won"])));
     }
 
     [Fact]

@@ -48,12 +48,15 @@ public class SocialPagesTests : GameSession
     [Fact]
     public void ActiveLogicRunsTheActivityClockOnTheServerTimeAndWaitsForThePetGuideBeforePoppingUp()
     {
-        AtHome(); // the pet guide is not done: no pop-up
+        UserRecord user = KnownPlayer();
+        user.Profile["won"] = 3;
+        SignInToHome(user); // the pet guide is not done: no pop-up
         ActiveLogic logic = null;
         RunUntil(() => (logic = GameObject.FindWithTag("ActiveLogic")?.GetComponent<ActiveLogic>()) != null && logic.ActiveData != null, "the activities");
         RunFor(1.2);
         var war = logic.ActiveData.ActiveItemList.First(i => i.activeType == ActiveType.WarMachine);
         Assert.True(war.CanReceive); // its window is the whole day
+        Assert.Equal(3, war.schedule.wcnt); // his PVP wins
         Assert.Equal(1, war.schedule.state);
         Assert.True(logic.HasLoginReward);
         Assert.Null(GameObject.Find(Home + "/ActivePanel"));
@@ -104,6 +107,20 @@ public class SocialPagesTests : GameSession
         Click(cell + "GetAvailableState");
         RunUntil(() => GameObject.Find(cell + "HaseGotState") != null && servers.Http.ActionsReceived.Count(a => a == "get_achievement_award") == 2, "the award");
         Assert.Equal(new[] { "pandect:a1" }, user.AchievementAwards);
+        Assert.Equal(60, Convert.ToInt32(user.Profile["diamond"])); // 50 + its 10
+
+        // "Win a PVP match" is refused before his first win, and after it gives its Nerve and its 10 achievement points.
+        var codes = new List<int>();
+        Callback<NetWorkHttpError, string> onAward = (e, id) => codes.Add(e.nCode);
+        Messenger.AddListener(FWEventType.G2U_RespondGetAchievementAward, onAward);
+        Messenger.Broadcast(FWEventType.U2G_GetAchievementAward, user.Uid, GameController.AchievementAwardType.AchievementAward_PVP, "a1", "a1");
+        RunUntil(() => codes.Count == 1, "the refusal");
+        user.Profile["won"] = 1;
+        Messenger.Broadcast(FWEventType.U2G_GetAchievementAward, user.Uid, GameController.AchievementAwardType.AchievementAward_PVP, "a1", "a1");
+        RunUntil(() => codes.Count == 2, "the PVP award");
+        Messenger.RemoveListener(FWEventType.G2U_RespondGetAchievementAward, onAward);
+        Assert.Equal(new[] { 1702, 0 }, codes);
+        Assert.Equal((1, 30), (user.Bag[103], Convert.ToInt32(user.Profile["achievement_score"])));
 
         Click(Home + "/AchievementPage/ButtonClose");
         RunUntil(() => GameObject.Find(Home + "/AchievementPage") == null, "the achievement page closing");

@@ -33,6 +33,9 @@ namespace GameServer
         public TimeSpan FirstRuneAfter, RuneCycle;
         private readonly Dictionary<string, object> runes;
 
+        /// <summary>The profile's match counters ("&lt;prefix&gt;total", "&lt;prefix&gt;won") a match adds to besides "total"/"won": its team mode's and its game mode's (Random has none).</summary>
+        private static readonly Dictionary<TeamMode, string> TeamModeCounters = new Dictionary<TeamMode, string> { { TeamMode.TM1V1, "singled_" }, { TeamMode.TM2V2, "team_" }, { TeamMode.TM1VN, "melee_" } };
+        private static readonly Dictionary<GameMode, string> ModeCounters = new Dictionary<GameMode, string> { { GameMode.Normal, "normal_" }, { GameMode.Seize, "seize_" }, { GameMode.Score, "score_" } };
         private static readonly FactionColor[] Colours = { FactionColor.Blue, FactionColor.Red, FactionColor.Green, FactionColor.Yellow };
         private readonly object sessions = new object();
         private readonly List<Party> parties = new List<Party>();
@@ -409,7 +412,8 @@ namespace GameServer
             if (game.Players.Where(p => p.Out == 0).Select(p => p.Group).Distinct().Count() <= 1) Over(game);
         }
 
-        /// <summary>GameOver to everyone still watching. Sides rank by: still playing, towers held (as the syncs told), last to go out; the first side wins (+WinScore, +1 fragment).</summary>
+        /// <summary>GameOver to everyone still watching. Sides rank by: still playing, towers held (as the syncs told), last to go out; the first side wins (+WinScore, +1 fragment).
+        /// Every player's match counters go up by one played, the winners' by one won.</summary>
         private void Over(Game game)
         {
             if (!games.Remove(game)) return;
@@ -431,6 +435,11 @@ namespace GameServer
                     if (user == null) continue;
                     item.score = Int(user.Profile, "score");
                     item.preFragment = item.curFragment = Int(user.Profile, "fragment");
+                    foreach (string counter in new[] { "", TeamModeCounters[game.TeamMode], ModeCounters.ContainsKey(game.Mode) ? ModeCounters[game.Mode] : null }.Where(c => c != null))
+                    {
+                        user.Profile[counter + "total"] = Int(user.Profile, counter + "total") + 1;
+                        if (p.Group == winners) user.Profile[counter + "won"] = Int(user.Profile, counter + "won") + 1;
+                    }
                     if (p.Group == winners)
                     {
                         item.changedScore = WinScore;

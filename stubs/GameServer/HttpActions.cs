@@ -318,7 +318,14 @@ namespace GameServer
                 UserRecord user = Need(r);
                 string key = r.Str("type") + ":" + r.Str("id");
                 if (user.AchievementAwards.Contains(key)) throw new ServerError(1701, "already received");
+                // The achievement of get_achievement_system, once reached: its award and its achievement points.
+                var list = (Dictionary<string, object>)(state.LoadData("get_achievement_system") ?? new Dictionary<string, object> { { "list", new Dictionary<string, object>() } })["list"];
+                var items = list.ContainsKey(r.Str("type")) ? (Dictionary<string, object>)list[r.Str("type")] : new Dictionary<string, object>();
+                var item = items.ContainsKey(r.Str("id")) ? (Dictionary<string, object>)items[r.Str("id")] : null;
+                if (item == null || AchievementStatus(user, key, item) != 2) throw new ServerError(1702, "not reached");
                 user.AchievementAwards.Add(key);
+                foreach (Dictionary<string, object> award in ((List<object>)item["award"]).Cast<Dictionary<string, object>>()) Give(user, Convert.ToInt32(award["goods_id"]), Convert.ToInt32(award["count"]));
+                user.Profile["achievement_score"] = Num(user, "achievement_score") + Convert.ToInt32(item["score"]);
                 return null;
             };
             a["get_achievement_award_receive_log"] = r => new Dictionary<string, object>
@@ -380,8 +387,10 @@ namespace GameServer
                     {
                         pet[key] = Convert.ToInt32(pet[key]) + (config.ContainsKey(key) ? Convert.ToInt32(config[key]) : 0);
                     }
+                    // Each food's digestion time adds to what remains of the digestion under way.
+                    long left = Math.Max(0, Convert.ToInt64(pet["eat_need_time"]) - (ServerState.Now() - Convert.ToInt64(pet["eat_begin_time"])));
                     pet["eat_begin_time"] = ServerState.Now();
-                    pet["eat_need_time"] = config.ContainsKey("eat_need_time") ? config["eat_need_time"] : 0;
+                    pet["eat_need_time"] = left + (config.ContainsKey("eat_need_time") ? Convert.ToInt64(config["eat_need_time"]) : 0);
                 }
                 bool upgrade = false;
                 Dictionary<string, object> levels = PetConfigPart("experience2level");
@@ -537,13 +546,32 @@ namespace GameServer
 
         private Dictionary<string, object> MyInfo(UserRecord user)
         {
+            Refill(user);
             var info = new Dictionary<string, object>(user.Profile);
             info["uid"] = user.Uid;
+            info["global_ranking"] = state.Users.Values.OrderByDescending(u => Num(u, "score")).ThenBy(u => u.Uid).ToList().IndexOf(user) + 1;
             info["server_time"] = ServerState.Now();
             info["unread_mail_count"] = user.Mail.Count(m => Convert.ToInt32(m["state"]) == 0);
             info["buff"] = user.Buffs.Select(b => (object)new Dictionary<string, object> { { "id", b.Key }, { "count", b.Value } }).ToList();
             info["every_page_combat_force"] = CombatForce(user);
             return info;
+        }
+
+        /// <summary>Stamina as of now: a point back for each power_recover_time since PowerSince, up to grow_power_caps (at or above it the clock
+        /// stands at now); power_past_time is the seconds since PowerSince, unlimited_power_expires the seconds of unlimited stamina left.</summary>
+        private static void Refill(UserRecord user)
+        {
+            long now = ServerState.Now();
+            int power = Num(user, "power"), caps = Num(user, "grow_power_caps");
+            if (power < caps)
+            {
+                int points = (int)Math.Min(caps - power, (now - user.PowerSince) / Num(user, "power_recover_time"));
+                user.Profile["power"] = power += points;
+                user.PowerSince += points * Num(user, "power_recover_time");
+            }
+            if (power >= caps) user.PowerSince = now;
+            user.Profile["power_past_time"] = (int)(now - user.PowerSince);
+            user.Profile["unlimited_power_expires"] = (int)Math.Max(0, user.UnlimitedPowerUntil - now);
         }
 
         private static Dictionary<string, object> CombatForce(UserRecord user)
@@ -645,7 +673,7 @@ namespace GameServer
             return task;
         }
 
-        /// <summary>The user's copy of Data/get_activity.json, made on first use.</summary>
+        /// <summary>The user's copy of Data/get_activity.json, made on first use; the war machine (id 3) counts his PVP wins.</summary>
         private Dictionary<string, object> Activities(UserRecord user)
         {
             if (user.Activities == null)
@@ -654,6 +682,10 @@ namespace GameServer
                 if (!data.ContainsKey("activity")) data["activity"] = new List<object>();
                 data["a4_receive_log"] = new List<object>();
                 user.Activities = data;
+            }
+            foreach (Dictionary<string, object> warMachine in ((List<object>)user.Activities["activity"]).Cast<Dictionary<string, object>>().Where(x => Convert.ToInt32(x["id"]) == 3))
+            {
+                ((Dictionary<string, object>)warMachine["schedule"])["wcnt"] = Num(user, "won");
             }
             return user.Activities;
         }

@@ -58,6 +58,8 @@ namespace GameServer
         public List<string> AchievementAwards = new List<string>();
         public HashSet<string> OpenedPages = new HashSet<string>();
         public Dictionary<string, object> Activities;
+        /// <summary>When the stamina point now refilling began, and when unlimited stamina runs out (Unix seconds).</summary>
+        public long PowerSince, UnlimitedPowerUntil;
     }
 
     /// <summary>Users, issued tokens and the data files, shared by the HTTP server and the gate.</summary>
@@ -99,7 +101,8 @@ namespace GameServer
             return Users.TryGetValue(uid, out user) ? user : null;
         }
 
-        /// <summary>A new player from Data/new_user.json: profile, bag, buildings, pets, tasks.</summary>
+        /// <summary>A new player from Data/new_user.json: profile (made now unless it gives its own ctime; its power_past_time and
+        /// unlimited_power_expires count from now), bag, buildings, pets, tasks.</summary>
         public UserRecord CreateUser(string openId, string name, int gender, bool isAi)
         {
             Dictionary<string, object> template = LoadData("new_user") ?? new Dictionary<string, object>();
@@ -109,7 +112,9 @@ namespace GameServer
             user.Profile["gender"] = gender;
             user.Profile["openid"] = openId ?? "";
             user.Profile["is_ai"] = isAi ? 1 : 0;
-            user.Profile["ctime"] = Now();
+            if (!user.Profile.ContainsKey("ctime")) user.Profile["ctime"] = Now();
+            user.PowerSince = Now() - Convert.ToInt64(user.Profile.ContainsKey("power_past_time") ? user.Profile["power_past_time"] : 0);
+            user.UnlimitedPowerUntil = Now() + Convert.ToInt64(user.Profile.ContainsKey("unlimited_power_expires") ? user.Profile["unlimited_power_expires"] : 0);
             if (template.ContainsKey("bag"))
             {
                 foreach (object item in (List<object>)template["bag"])
