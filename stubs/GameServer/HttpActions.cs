@@ -319,7 +319,7 @@ namespace GameServer
                 string key = r.Str("type") + ":" + r.Str("id");
                 if (user.AchievementAwards.Contains(key)) throw new ServerError(1701, "already received");
                 // The achievement of get_achievement_system, once reached: its award and its achievement points.
-                var list = (Dictionary<string, object>)(state.LoadData("get_achievement_system") ?? new Dictionary<string, object> { { "list", new Dictionary<string, object>() } })["list"];
+                var list = (Dictionary<string, object>)state.LoadData("get_achievement_system")["list"];
                 var items = list.ContainsKey(r.Str("type")) ? (Dictionary<string, object>)list[r.Str("type")] : new Dictionary<string, object>();
                 var item = items.ContainsKey(r.Str("id")) ? (Dictionary<string, object>)items[r.Str("id")] : null;
                 if (item == null || AchievementStatus(user, key, item) != 2) throw new ServerError(1702, "not reached");
