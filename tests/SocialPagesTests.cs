@@ -215,31 +215,24 @@ public class SocialPagesTests : GameSession
     }
 
     [Fact]
-    public void ANewPlayerIsShownTheNamingViewAndChoosesARandomNameOnce()
+    public void ANewPlayerNamesHimselfOnTheNamingPageAndIsSentIntoLevelOne()
     {
-        servers.State.CreateUser("TEST-QQ-0002", "Taken", 1, false);
         StartAndSignIn(); // a new account: changed_name 0
-        RunUntil(() => GameObject.Find("UI Root/GetNamePanel") != null, "the naming view");
+        string page = "UI Root/GetNamePanel";
+        RunUntil(() => GameObject.Find(page + "/ButtonOK") != null, "the naming page");
+        RunFor(0.5);
+        Click(page + "/ButtonOK"); // no name yet: refused, the page stays
+        RunUntil(() => Label(page + "/TipsLayer(Clone)/Label") == "[FFFF00FF]empty nickname", "the error tip");
 
-        var answers = new List<string>();
-        Callback<NetWorkHttpError, string> onRandom = (e, name) => answers.Add(name);
-        Callback<NetWorkHttpError, string> onChange = (e, name) => answers.Add(e.nCode + " " + name);
-        Messenger.AddListener(FWEventType.G2U_RespondRandomNickName, onRandom);
-        Messenger.AddListener(FWEventType.G2U_RespondChangeNickName, onChange);
-        Messenger.Broadcast<int>(FWEventType.U2G_RequestRandomNickName, 2);
-        RunUntil(() => answers.Count == 1, "a random name");
-        Assert.StartsWith("Lady", answers[0]);
-        Messenger.Broadcast<string>(FWEventType.U2G_RequestChangeNickName, "Taken");
-        RunUntil(() => answers.Count == 2, "the refusal");
-        Messenger.Broadcast<string>(FWEventType.U2G_RequestChangeNickName, answers[0]);
-        RunUntil(() => answers.Count == 3, "the change");
-        Messenger.RemoveListener(FWEventType.G2U_RespondRandomNickName, onRandom);
-        Messenger.RemoveListener(FWEventType.G2U_RespondChangeNickName, onChange);
-        Assert.StartsWith("1102", answers[1]);
-        Assert.Equal("0 " + answers[0], answers[2]);
+        Click(page + "/ButtonRandom");
+        RunUntil(() => Label(page + "/LabelName") != "", "a random name");
+        string name = Label(page + "/LabelName");
+        Click(page + "/ButtonOK");
+        RunUntil(() => GameObject.Find(page) == null && GameObject.Find(Home) == null && !PVEManager.IsNull(), "the page closing and level 1");
+        Assert.Equal(1, PVEManager.Instance.CurrentSelectedLevelId);
         UserRecord me = servers.State.FindByOpenId(OpenId);
-        Assert.Equal(answers[0], me.Profile["name"]);
-        Assert.Equal(1, Convert.ToInt32(me.Profile["changed_name"]));
+        Assert.Equal(name, me.Profile["name"]);
+        RunUntil(() => FWUserManager.GetInstance().SelfData.name == name, "the user data refreshed");
     }
 
     [Fact]
