@@ -110,37 +110,33 @@ public class SocialPagesTests : GameSession
     }
 
     [Fact]
-    public void MailIsListedReadForItsAwardAndSentToAFriend()
+    public void TheMailPageListsTheMailAndReadingOneReceivesItsAwardAndMailIsSentToAFriend()
     {
         UserRecord friend = servers.State.CreateUser("TEST-QQ-0002", "Friend", 1, false);
-        UserRecord user = KnownPlayer();
-        servers.State.AddMail(user, new Dictionary<string, object> { { "type", "system" }, { "icon_id", "1" }, { "message", "gift" }, { "expire", ServerState.Now() + 3600 },
-            { "from", 0 }, { "to", user.Uid }, { "state", 0 }, { "title", "Welcome" }, { "award", new List<object> { new Dictionary<string, object> { { "type", 1001 }, { "count", 3 } } } } });
+        UserRecord user = KnownPlayer(); // a new player's welcome mail: 3 iron
         SignInToHome(user);
         Click(Home + "/PanelMainBottom/ButtonMail");
-        RunUntil(() => GameObject.Find(Home + "/MailPage") != null, "the mail page");
-
-        List<UIMail> mails = null;
-        Callback<List<UIMail>, int> onMail = (list, now) => mails = list;
-        Messenger.AddListener(FWEventType.G2U_RespondMail, onMail);
-        Messenger.Broadcast<int>(FWEventType.U2G_RequestMail, 0);
-        RunUntil(() => mails != null, "the mail list");
-        Messenger.RemoveListener(FWEventType.G2U_RespondMail, onMail);
-        Assert.Equal("Welcome", mails.Single().title);
+        string row = Home + "/MailPage/ScrollView/Grid/MailItem0";
+        RunUntil(() => Label(row + "/LabelTitle") == "Welcome", "the mail rows");
+        Assert.Equal("3", Label(row + "/Award/LabelCount"));
+        RunFor(0.5);
 
         int bagBefore = user.Bag[1001];
-        bool read = false, sent = false;
-        Callback<NetWorkHttpError> onRead = e => read = e.nCode == 0;
-        Callback onSent = () => sent = true;
-        Messenger.AddListener(FWEventType.G2U_RespondReadMail, onRead);
-        Messenger.AddListener(FWEventType.G2U_RespondSendMail, onSent);
-        Messenger.Broadcast<List<long>>(FWEventType.U2G_ReadMail, new List<long> { mails[0].id });
-        Messenger.Broadcast<UIMail>(FWEventType.U2G_SendMail, new UIMail { type = UIMailType.Friend, from = user.Uid, to = friend.Uid, text = "hello" });
-        RunUntil(() => read && sent, "the read and send answers");
-        Messenger.RemoveListener(FWEventType.G2U_RespondReadMail, onRead);
-        Messenger.RemoveListener(FWEventType.G2U_RespondSendMail, onSent);
+        Click(row + "/ButtonRead");
+        RunUntil(() => !GameObject.Find(row).transform.FindChild("ButtonRead").gameObject.activeSelf, "the mail read");
         Assert.Equal(bagBefore + 3, user.Bag[1001]);
-        Assert.Equal("hello", friend.Mail.Single()["message"]);
+        RunUntil(() => !GameObject.Find(Home + "/PanelMainBottom/ButtonMail").transform.FindChild("SpriteMailNotify").gameObject.activeSelf, "the unread badge gone");
+
+        bool sent = false;
+        Callback onSent = () => sent = true;
+        Messenger.AddListener(FWEventType.G2U_RespondSendMail, onSent);
+        Messenger.Broadcast<UIMail>(FWEventType.U2G_SendMail, new UIMail { type = UIMailType.Friend, from = user.Uid, to = friend.Uid, text = "hello" });
+        RunUntil(() => sent, "the send answer");
+        Messenger.RemoveListener(FWEventType.G2U_RespondSendMail, onSent);
+        Assert.Equal("hello", friend.Mail.Last()["message"]);
+
+        Click(Home + "/MailPage/ButtonClose");
+        RunUntil(() => GameObject.Find(Home + "/MailPage") == null, "the mail page closing");
     }
 
     [Fact]
@@ -236,11 +232,20 @@ public class SocialPagesTests : GameSession
     }
 
     [Fact]
-    public void TheLadderLevelPageOpensFromTheLadderSprite()
+    public void TheLadderLevelPageShowsTheLadderLevelOfTheHomeSpriteAndCloses()
     {
-        AtHome();
+        UserRecord user = KnownPlayer();
+        user.Profile["fragment"] = 7;
+        SignInToHome(user);
         Click(Home + "/PanelBattleEntrance/SpriteLadderLevel");
-        RunUntil(() => GameObject.Find(Home + "/LadderLevelPage") != null, "the ladder level page");
+        string page = Home + "/LadderLevelPage";
+        RunUntil(() => GameObject.Find(page + "/ButtonBack") != null, "the ladder level page");
+        RunFor(0.5);
+        Assert.Equal(GameObject.Find(Home + "/PanelBattleEntrance/SpriteLadderLevel").GetComponent<UISprite>().spriteName, GameObject.Find(page + "/SpriteLadderLevel").GetComponent<UISprite>().spriteName);
+        Assert.Equal("sprite_ladder_level_7", GameObject.Find(page + "/SpriteLadderLevel").GetComponent<UISprite>().spriteName);
+        Assert.Equal(Utils.getPvPLadderLevelNameByLevel(7), Label(page + "/LabelLadderLevel"));
+        Click(page + "/ButtonBack");
+        RunUntil(() => GameObject.Find(page) == null, "the ladder level page closing");
     }
 
     [Fact]

@@ -99,7 +99,7 @@ namespace GameServer
             return Users.TryGetValue(uid, out user) ? user : null;
         }
 
-        /// <summary>A new player from Data/new_user.json: profile, bag, buildings, pets, tasks.</summary>
+        /// <summary>A new player from Data/new_user.json: profile, bag, buildings, pets, tasks, mail.</summary>
         public UserRecord CreateUser(string openId, string name, int gender, bool isAi)
         {
             Dictionary<string, object> template = LoadData("new_user") ?? new Dictionary<string, object>();
@@ -121,6 +121,15 @@ namespace GameServer
             user.Buildings = template.ContainsKey("buildings") ? (Dictionary<string, object>)template["buildings"] : new Dictionary<string, object>();
             user.Pets = template.ContainsKey("pets") ? (Dictionary<string, object>)template["pets"] : new Dictionary<string, object>();
             user.Tasks = template.ContainsKey("task") ? (List<object>)template["task"] : new List<object>();
+            if (template.ContainsKey("mail"))
+            {
+                foreach (object item in (List<object>)template["mail"])
+                {
+                    var mail = (Dictionary<string, object>)item;
+                    mail["to"] = user.Uid;
+                    AddMail(user, mail);
+                }
+            }
             if (template.ContainsKey("avatars"))
             {
                 foreach (object id in (List<object>)template["avatars"]) user.UnlockedAvatars.Add(Convert.ToInt32(id));
