@@ -368,6 +368,7 @@ public class PvpTests : GameSession
         Assert.Equal(1000, Convert.ToInt32(user.Profile["score"]));
         Assert.Equal(1010, Convert.ToInt32(rival.User.Profile["score"]));
         Assert.Equal(FWProtoPackage.GameEventType.GameOver, rival.Last<FWProtoPackage.GameEvent>(FWProtocol.FW_P_GAME_EVENT).eventType);
+        RunUntil(() => Convert.ToInt32(((Dictionary<string, object>)user.Tasks[1])["complete"]) == 1, "the match counted toward the PVP task"); // lost, yet played
     }
 
     [Fact]

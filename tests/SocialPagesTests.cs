@@ -64,29 +64,33 @@ public class SocialPagesTests : GameSession
     }
 
     [Fact]
-    public void DailyTasksAreListedCommittedAndRefreshedOnce()
+    public void TheTaskPageListsTheTasksRefreshesClaimsAFinishedOneAndGoesToPvp()
     {
-        UserRecord user = AtHome();
-        RunUntil(() => Label(TaskBadge + "/countLabel") == "2", "the task badge");
+        UserRecord user = KnownPlayer();
+        ((Dictionary<string, object>)user.Tasks[1])["complete"] = 1; // the PVP match is played
+        SignInToHome(user);
+        RunUntil(() => Label(TaskBadge + "/countLabel") == "1", "the task badge");
         Click(Home + "/PanelMainBottom/ButtonDailyTask");
-        RunUntil(() => GameObject.Find(Home + "/MissionPanel") != null, "the task page");
+        string rows = Home + "/MissionPanel/ScrollView/Grid/";
+        RunUntil(() => Label(rows + "MissionItem0/LabelProgress") == "0/3", "the task rows");
+        RunFor(0.5);
+        Assert.Equal("Play a PVP match", Label(rows + "MissionItem1/LabelText"));
+        Assert.Equal("Sprite_material_103", GameObject.Find(rows + "MissionItem1/Award/SpriteGoods").GetComponent<UISprite>().spriteName);
+        Assert.Null(GameObject.Find(rows + "MissionItem0/ButtonGo"));
 
-        List<MissionData> listed = null;
-        Callback<NetWorkHttpError, List<MissionData>> onTasks = (e, list) => listed = list;
-        Messenger.AddListener(FWEventType.G2U_RespondDT, onTasks);
-        Messenger.Broadcast<List<MissionData>>(FWEventType.U2G_CommitDT, new List<MissionData> { new MissionData { missionID = 1, missionCompleteCount = 3 } });
-        RunUntil(() => Label(TaskBadge + "/countLabel") == "1", "one task left on the badge");
-        Assert.Equal(3, listed.First(m => m.missionID == 1).missionCompleteCount);
+        Click(rows + "MissionItem0/ButtonCommit"); // not finished: a tip, nothing sent
+        RunUntil(() => Label(Home + "/MissionPanel/TipsLayer(Clone)/Label") == "[FFFF00FF]任务还未完成", "the tip");
+        Click(rows + "MissionItem1/ButtonCommit");
+        RunUntil(() => servers.Http.ActionsReceived.Contains("commit_task"), "the claim");
+        Assert.Equal(1, servers.Http.ActionsReceived.Count(a => a == "commit_task"));
 
-        Messenger.Broadcast<int>(FWEventType.U2G_RequestRefreshDT, 1);
-        RunUntil(() => servers.Http.ActionsReceived.Count(a => a == "get_task") >= 3 && Label(TaskBadge + "/countLabel") == "2", "the refreshed task counting again");
-        Messenger.Broadcast<int>(FWEventType.U2G_RequestRefreshDT, 1); // a task refreshes once: refused, the list is asked again
-        RunUntil(() => servers.Http.ActionsReceived.Count(a => a == "get_task") >= 4, "the list after the refusal");
+        Click(rows + "MissionItem0/ButtonRefresh");
+        RunUntil(() => GameObject.Find(rows + "MissionItem0/LabelText") != null && GameObject.Find(rows + "MissionItem0/ButtonRefresh") == null, "the task refreshed once");
         Assert.Equal("False", ((Dictionary<string, object>)user.Tasks[0])["refresh"].ToString());
-        Messenger.RemoveListener(FWEventType.G2U_RespondDT, onTasks);
 
-        Messenger.Broadcast(FWEventType.G2U_KeyEscapeUp);
-        RunUntil(() => GameObject.Find(Home + "/MissionPanel") == null, "the task page closing on the back key");
+        RunFor(0.5);
+        Click(rows + "MissionItem1/ButtonGo");
+        RunUntil(() => GameObject.Find(Home + "/PanelMainPVP") != null && GameObject.Find(Home + "/MissionPanel") == null, "the PVP panel");
     }
 
     [Fact]

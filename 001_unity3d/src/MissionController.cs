@@ -2,7 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Keeps the daily tasks of the last get_task answer (G2U_RespondDT) and tells the home screen's
-/// task badge how many are not yet complete.
+/// task badge how many are not yet complete. A finished PVP match counts toward the PVP task and
+/// is committed to the server.
 /// </summary>
 public class MissionController
 {
@@ -26,6 +27,8 @@ public class MissionController
     {
         Messenger.RemoveListener<NetWorkHttpError, List<MissionData>>(FWEventType.G2U_RespondDT, onRespondDailyTask);
         Messenger.AddListener<NetWorkHttpError, List<MissionData>>(FWEventType.G2U_RespondDT, onRespondDailyTask);
+        Messenger.RemoveListener<DailyTask_EventType_PVPComplete>(FWEventType.U2U_CommitDailyTask_PVPComplete, onPVPComplete);
+        Messenger.AddListener<DailyTask_EventType_PVPComplete>(FWEventType.U2U_CommitDailyTask_PVPComplete, onPVPComplete);
     }
 
     public int GetUnCompleteCount()
@@ -49,5 +52,22 @@ public class MissionController
         }
         missions_ = listTask;
         Messenger.Broadcast<int>(FWEventType.U2U_RefreshMissionUnCompleteCount, GetUnCompleteCount());
+    }
+
+    void onPVPComplete(DailyTask_EventType_PVPComplete info)
+    {
+        List<MissionData> listCommit = new List<MissionData>();
+        foreach (MissionData mission in missions_)
+        {
+            if (mission.dailyTaskType == DailyTaskType.PVPComplete && mission.missionCompleteCount < mission.missionCount)
+            {
+                mission.missionCompleteCount++;
+                listCommit.Add(mission);
+            }
+        }
+        if (listCommit.Count > 0)
+        {
+            Messenger.Broadcast<List<MissionData>>(FWEventType.U2G_CommitDT, listCommit);
+        }
     }
 }

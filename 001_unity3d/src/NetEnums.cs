@@ -164,10 +164,12 @@ public enum ActiveType
 }
 
 /// <summary>
-/// Daily task kind: the mission id cast to the enum.
+/// Daily task kind: the mission id cast to the enum. A finished PVP match counts toward
+/// PVPComplete.
 /// </summary>
 public enum DailyTaskType
 {
+    PVPComplete = 2
 }
 
 /// <summary>
