@@ -67,29 +67,33 @@ public class SocialPagesTests : GameSession
     }
 
     [Fact]
-    public void DailyTasksAreListedCommittedAndRefreshedOnce()
+    public void TheTaskPageListsTheTasksRefreshesClaimsAFinishedOneAndGoesToPvp()
     {
-        UserRecord user = AtHome();
-        RunUntil(() => Label(TaskBadge + "/countLabel") == "2", "the task badge");
+        UserRecord user = KnownPlayer();
+        ((Dictionary<string, object>)user.Tasks[1])["complete"] = 1; // the PVP match is played
+        SignInToHome(user);
+        RunUntil(() => Label(TaskBadge + "/countLabel") == "1", "the task badge");
         Click(Home + "/PanelMainBottom/ButtonDailyTask");
-        RunUntil(() => GameObject.Find(Home + "/MissionPanel") != null, "the task page");
+        string rows = Home + "/MissionPanel/ScrollView/Grid/";
+        RunUntil(() => Label(rows + "MissionItem0/LabelProgress") == "0/3", "the task rows");
+        RunFor(0.5);
+        Assert.Equal("Play a PVP match", Label(rows + "MissionItem1/LabelText"));
+        Assert.Equal("Sprite_material_103", GameObject.Find(rows + "MissionItem1/Award/SpriteGoods").GetComponent<UISprite>().spriteName);
+        Assert.Null(GameObject.Find(rows + "MissionItem0/ButtonGo"));
 
-        List<MissionData> listed = null;
-        Callback<NetWorkHttpError, List<MissionData>> onTasks = (e, list) => listed = list;
-        Messenger.AddListener(FWEventType.G2U_RespondDT, onTasks);
-        Messenger.Broadcast<List<MissionData>>(FWEventType.U2G_CommitDT, new List<MissionData> { new MissionData { missionID = 1, missionCompleteCount = 3 } });
-        RunUntil(() => Label(TaskBadge + "/countLabel") == "1", "one task left on the badge");
-        Assert.Equal(3, listed.First(m => m.missionID == 1).missionCompleteCount);
+        Click(rows + "MissionItem0/ButtonCommit"); // not finished: a tip, nothing sent
+        RunUntil(() => Label(Home + "/MissionPanel/TipsLayer(Clone)/Label") == "[FFFF00FF]任务还未完成", "the tip");
+        Click(rows + "MissionItem1/ButtonCommit");
+        RunUntil(() => servers.Http.ActionsReceived.Contains("commit_task"), "the claim");
+        Assert.Equal(1, servers.Http.ActionsReceived.Count(a => a == "commit_task"));
 
-        Messenger.Broadcast<int>(FWEventType.U2G_RequestRefreshDT, 1);
-        RunUntil(() => servers.Http.ActionsReceived.Count(a => a == "get_task") >= 3 && Label(TaskBadge + "/countLabel") == "2", "the refreshed task counting again");
-        Messenger.Broadcast<int>(FWEventType.U2G_RequestRefreshDT, 1); // a task refreshes once: refused, the list is asked again
-        RunUntil(() => servers.Http.ActionsReceived.Count(a => a == "get_task") >= 4, "the list after the refusal");
+        Click(rows + "MissionItem0/ButtonRefresh");
+        RunUntil(() => GameObject.Find(rows + "MissionItem0/LabelText") != null && GameObject.Find(rows + "MissionItem0/ButtonRefresh") == null, "the task refreshed once");
         Assert.Equal("False", ((Dictionary<string, object>)user.Tasks[0])["refresh"].ToString());
-        Messenger.RemoveListener(FWEventType.G2U_RespondDT, onTasks);
 
-        Messenger.Broadcast(FWEventType.G2U_KeyEscapeUp);
-        RunUntil(() => GameObject.Find(Home + "/MissionPanel") == null, "the task page closing on the back key");
+        RunFor(0.5);
+        Click(rows + "MissionItem1/ButtonGo");
+        RunUntil(() => GameObject.Find(Home + "/PanelMainPVP") != null && GameObject.Find(Home + "/MissionPanel") == null, "the PVP panel");
     }
 
     [Fact]
@@ -127,37 +131,33 @@ public class SocialPagesTests : GameSession
     }
 
     [Fact]
-    public void MailIsListedReadForItsAwardAndSentToAFriend()
+    public void TheMailPageListsTheMailAndReadingOneReceivesItsAwardAndMailIsSentToAFriend()
     {
         UserRecord friend = servers.State.CreateUser("TEST-QQ-0002", "Friend", 1, false);
-        UserRecord user = KnownPlayer();
-        servers.State.AddMail(user, new Dictionary<string, object> { { "type", "system" }, { "icon_id", "1" }, { "message", "gift" }, { "expire", ServerState.Now() + 3600 },
-            { "from", 0 }, { "to", user.Uid }, { "state", 0 }, { "title", "Welcome" }, { "award", new List<object> { new Dictionary<string, object> { { "type", 1001 }, { "count", 3 } } } } });
+        UserRecord user = KnownPlayer(); // a new player's welcome mail: 3 iron
         SignInToHome(user);
         Click(Home + "/PanelMainBottom/ButtonMail");
-        RunUntil(() => GameObject.Find(Home + "/MailPage") != null, "the mail page");
-
-        List<UIMail> mails = null;
-        Callback<List<UIMail>, int> onMail = (list, now) => mails = list;
-        Messenger.AddListener(FWEventType.G2U_RespondMail, onMail);
-        Messenger.Broadcast<int>(FWEventType.U2G_RequestMail, 0);
-        RunUntil(() => mails != null, "the mail list");
-        Messenger.RemoveListener(FWEventType.G2U_RespondMail, onMail);
-        Assert.Equal("Welcome", mails.Single().title);
+        string row = Home + "/MailPage/ScrollView/Grid/MailItem0";
+        RunUntil(() => Label(row + "/LabelTitle") == "Welcome", "the mail rows");
+        Assert.Equal("3", Label(row + "/Award/LabelCount"));
+        RunFor(0.5);
 
         int bagBefore = user.Bag[1001];
-        bool read = false, sent = false;
-        Callback<NetWorkHttpError> onRead = e => read = e.nCode == 0;
-        Callback onSent = () => sent = true;
-        Messenger.AddListener(FWEventType.G2U_RespondReadMail, onRead);
-        Messenger.AddListener(FWEventType.G2U_RespondSendMail, onSent);
-        Messenger.Broadcast<List<long>>(FWEventType.U2G_ReadMail, new List<long> { mails[0].id });
-        Messenger.Broadcast<UIMail>(FWEventType.U2G_SendMail, new UIMail { type = UIMailType.Friend, from = user.Uid, to = friend.Uid, text = "hello" });
-        RunUntil(() => read && sent, "the read and send answers");
-        Messenger.RemoveListener(FWEventType.G2U_RespondReadMail, onRead);
-        Messenger.RemoveListener(FWEventType.G2U_RespondSendMail, onSent);
+        Click(row + "/ButtonRead");
+        RunUntil(() => !GameObject.Find(row).transform.FindChild("ButtonRead").gameObject.activeSelf, "the mail read");
         Assert.Equal(bagBefore + 3, user.Bag[1001]);
-        Assert.Equal("hello", friend.Mail.Single()["message"]);
+        RunUntil(() => !GameObject.Find(Home + "/PanelMainBottom/ButtonMail").transform.FindChild("SpriteMailNotify").gameObject.activeSelf, "the unread badge gone");
+
+        bool sent = false;
+        Callback onSent = () => sent = true;
+        Messenger.AddListener(FWEventType.G2U_RespondSendMail, onSent);
+        Messenger.Broadcast<UIMail>(FWEventType.U2G_SendMail, new UIMail { type = UIMailType.Friend, from = user.Uid, to = friend.Uid, text = "hello" });
+        RunUntil(() => sent, "the send answer");
+        Messenger.RemoveListener(FWEventType.G2U_RespondSendMail, onSent);
+        Assert.Equal("hello", friend.Mail.Last()["message"]);
+
+        Click(Home + "/MailPage/ButtonClose");
+        RunUntil(() => GameObject.Find(Home + "/MailPage") == null, "the mail page closing");
     }
 
     [Fact]
@@ -232,39 +232,41 @@ public class SocialPagesTests : GameSession
     }
 
     [Fact]
-    public void ANewPlayerIsShownTheNamingViewAndChoosesARandomNameOnce()
+    public void ANewPlayerNamesHimselfOnTheNamingPageAndIsSentIntoLevelOne()
     {
-        servers.State.CreateUser("TEST-QQ-0002", "Taken", 1, false);
         StartAndSignIn(); // a new account: changed_name 0
-        RunUntil(() => GameObject.Find("UI Root/GetNamePanel") != null, "the naming view");
+        string page = "UI Root/GetNamePanel";
+        RunUntil(() => GameObject.Find(page + "/ButtonOK") != null, "the naming page");
+        RunFor(0.5);
+        Click(page + "/ButtonOK"); // no name yet: refused, the page stays
+        RunUntil(() => Label(page + "/TipsLayer(Clone)/Label") == "[FFFF00FF]empty nickname", "the error tip");
 
-        var answers = new List<string>();
-        Callback<NetWorkHttpError, string> onRandom = (e, name) => answers.Add(name);
-        Callback<NetWorkHttpError, string> onChange = (e, name) => answers.Add(e.nCode + " " + name);
-        Messenger.AddListener(FWEventType.G2U_RespondRandomNickName, onRandom);
-        Messenger.AddListener(FWEventType.G2U_RespondChangeNickName, onChange);
-        Messenger.Broadcast<int>(FWEventType.U2G_RequestRandomNickName, 2);
-        RunUntil(() => answers.Count == 1, "a random name");
-        Assert.StartsWith("Lady", answers[0]);
-        Messenger.Broadcast<string>(FWEventType.U2G_RequestChangeNickName, "Taken");
-        RunUntil(() => answers.Count == 2, "the refusal");
-        Messenger.Broadcast<string>(FWEventType.U2G_RequestChangeNickName, answers[0]);
-        RunUntil(() => answers.Count == 3, "the change");
-        Messenger.RemoveListener(FWEventType.G2U_RespondRandomNickName, onRandom);
-        Messenger.RemoveListener(FWEventType.G2U_RespondChangeNickName, onChange);
-        Assert.StartsWith("1102", answers[1]);
-        Assert.Equal("0 " + answers[0], answers[2]);
+        Click(page + "/ButtonRandom");
+        RunUntil(() => Label(page + "/LabelName") != "", "a random name");
+        string name = Label(page + "/LabelName");
+        Click(page + "/ButtonOK");
+        RunUntil(() => GameObject.Find(page) == null && GameObject.Find(Home) == null && !PVEManager.IsNull(), "the page closing and level 1");
+        Assert.Equal(1, PVEManager.Instance.CurrentSelectedLevelId);
         UserRecord me = servers.State.FindByOpenId(OpenId);
-        Assert.Equal(answers[0], me.Profile["name"]);
-        Assert.Equal(1, Convert.ToInt32(me.Profile["changed_name"]));
+        Assert.Equal(name, me.Profile["name"]);
+        RunUntil(() => FWUserManager.GetInstance().SelfData.name == name, "the user data refreshed");
     }
 
     [Fact]
-    public void TheLadderLevelPageOpensFromTheLadderSprite()
+    public void TheLadderLevelPageShowsTheLadderLevelOfTheHomeSpriteAndCloses()
     {
-        AtHome();
+        UserRecord user = KnownPlayer();
+        user.Profile["fragment"] = 7;
+        SignInToHome(user);
         Click(Home + "/PanelBattleEntrance/SpriteLadderLevel");
-        RunUntil(() => GameObject.Find(Home + "/LadderLevelPage") != null, "the ladder level page");
+        string page = Home + "/LadderLevelPage";
+        RunUntil(() => GameObject.Find(page + "/ButtonBack") != null, "the ladder level page");
+        RunFor(0.5);
+        Assert.Equal(GameObject.Find(Home + "/PanelBattleEntrance/SpriteLadderLevel").GetComponent<UISprite>().spriteName, GameObject.Find(page + "/SpriteLadderLevel").GetComponent<UISprite>().spriteName);
+        Assert.Equal("sprite_ladder_level_7", GameObject.Find(page + "/SpriteLadderLevel").GetComponent<UISprite>().spriteName);
+        Assert.Equal(Utils.getPvPLadderLevelNameByLevel(7), Label(page + "/LabelLadderLevel"));
+        Click(page + "/ButtonBack");
+        RunUntil(() => GameObject.Find(page) == null, "the ladder level page closing");
     }
 
     [Fact]

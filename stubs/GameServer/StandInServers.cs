@@ -102,7 +102,7 @@ namespace GameServer
         }
 
         /// <summary>A new player from Data/new_user.json: profile (made now unless it gives its own ctime; its power_past_time and
-        /// unlimited_power_expires count from now), bag, buildings, pets, tasks.</summary>
+        /// unlimited_power_expires count from now), bag, buildings, pets, tasks, mail.</summary>
         public UserRecord CreateUser(string openId, string name, int gender, bool isAi)
         {
             Dictionary<string, object> template = LoadData("new_user") ?? new Dictionary<string, object>();
@@ -126,6 +126,15 @@ namespace GameServer
             user.Buildings = template.ContainsKey("buildings") ? (Dictionary<string, object>)template["buildings"] : new Dictionary<string, object>();
             user.Pets = template.ContainsKey("pets") ? (Dictionary<string, object>)template["pets"] : new Dictionary<string, object>();
             user.Tasks = template.ContainsKey("task") ? (List<object>)template["task"] : new List<object>();
+            if (template.ContainsKey("mail"))
+            {
+                foreach (object item in (List<object>)template["mail"])
+                {
+                    var mail = (Dictionary<string, object>)item;
+                    mail["to"] = user.Uid;
+                    AddMail(user, mail);
+                }
+            }
             if (template.ContainsKey("avatars"))
             {
                 foreach (object id in (List<object>)template["avatars"]) user.UnlockedAvatars.Add(Convert.ToInt32(id));
