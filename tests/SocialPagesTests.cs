@@ -251,14 +251,29 @@ public class SocialPagesTests : GameSession
     }
 
     [Fact]
-    public void TheLotteryPageOpensOnTheFreeWishCountdown()
+    public void ALotteryWishIsMadeForDiamondsAndOneWithoutEnoughIsRefused()
     {
-        AtHome();
+        UserRecord user = AtHome();
         Click(Home + "/PanelBattleEntrance/ButtonLottery");
-        RunUntil(() => GameObject.Find(Home + "/Lottery") != null, "the lottery page");
+        string page = Home + "/Lottery";
+        RunUntil(() => Label(page + "/Deluxe/LabelCost") == "50", "the prizes and costs");
         RunFor(1.2);
-        Assert.Equal(string.Empty, Label(Home + "/Lottery/LabelFreeWishTime")); // the free wish is ready now
-        Messenger.Broadcast(FWEventType.G2U_KeyEscapeUp);
-        RunUntil(() => GameObject.Find(Home + "/Lottery") == null, "the lottery page closing on the back key");
+        Assert.Equal(string.Empty, Label(page + "/LabelFreeWishTime")); // the free wish is ready now
+        Assert.Equal("Sprite_material_2001", GameObject.Find(page + "/Deluxe/SpritePrize").GetComponent<UISprite>().spriteName);
+
+        Click(page + "/Intermediate/ButtonWish");
+        RunUntil(() => Label(page + "/LabelResult") == "Nerve x1", "the loot");
+        RunUntil(() => Label(Home + "/PanelMainTop/ButtonDiamondTips/LabelDiamond") == "40", "the balance after the wish");
+        Assert.Equal(1, user.Bag[103]);
+
+        Click(page + "/Deluxe/ButtonWish"); // 50 diamonds, 40 left
+        Func<string> tip = () => GameObject.Find(page).GetComponentInChildren<TipsLayer>()?.GetComponentInChildren<UILabel>().text;
+        RunUntil(() => !string.IsNullOrEmpty(tip()), "the refusal");
+        Assert.Equal("[FFFF00FF]diamond balance too low", tip());
+        Assert.Equal(40, Convert.ToInt32(user.Profile["diamond"]));
+        Assert.False(user.Bag.ContainsKey(2001));
+
+        Click(page + "/ButtonClose");
+        RunUntil(() => GameObject.Find(page) == null, "the lottery page closing");
     }
 }

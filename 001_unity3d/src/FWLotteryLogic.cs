@@ -2,16 +2,22 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The lottery's data (get_present_prize_list: prizes, wish costs, score) and the countdown to the
-/// next free elementary wish, told each second through OnWishKind_1_TimeUpdate (0 = free now).
+/// The lottery's data (get_present_prize_list: prizes, wish costs, score), told through
+/// OnRewardsAndCostsUpdate each time it arrives, and the countdown to the next free elementary
+/// wish, told each second through OnWishKind_1_TimeUpdate (0 = free now). A wish (oab_lottery) or a
+/// refresh (oab_refresh_by_user) that the server grants reads the data again.
 /// </summary>
 public class FWLotteryLogic : MonoBehaviour
 {
     public delegate void WishTimeUpdate(long time);
 
+    private static readonly string[] WishKindNames = { "elementary", "intermediate", "deluxe" };
+
     private static FWLotteryLogic instance;
 
     public event WishTimeUpdate OnWishKind_1_TimeUpdate;
+
+    public event System.Action OnRewardsAndCostsUpdate;
 
     public FWLotteryRespondRewardsAndCostsData RewardsAndCosts { get; private set; }
 
@@ -41,6 +47,36 @@ public class FWLotteryLogic : MonoBehaviour
             RewardsAndCosts = FWHttpTool.Convert_GetLotteryRewardsLists(result);
             freeWishAt_ = Time.realtimeSinceStartup + RewardsAndCosts.freeCoinWaittingTime;
             nextTick_ = 0f;
+            if (OnRewardsAndCostsUpdate != null)
+            {
+                OnRewardsAndCostsUpdate();
+            }
+        }, FWHTTPRequestMethod.Post, new Dictionary<string, object> { { "uid", FWUserManager.GetInstance().SelfData.id } });
+    }
+
+    public void RequestMakeWish(LotteryWishKind kind, System.Action<NetWorkHttpError, FWLotteryMakeWishRespondData> callback)
+    {
+        FWHttpController.Instance.SendRequest(FWHTTPRequestType.LotteryMakeWishes, result =>
+        {
+            NetWorkHttpError error = FWHttpTool.getHttpError(result);
+            if (error.nCode == 0)
+            {
+                RequestRewardsAndCost();
+            }
+            callback(error, FWHttpTool.Convert_MakeWishRespondData(result));
+        }, FWHTTPRequestMethod.Post, new Dictionary<string, object> { { "uid", FWUserManager.GetInstance().SelfData.id }, { "type", WishKindNames[(int)kind] } });
+    }
+
+    public void RequestRefreshRewards(System.Action<NetWorkHttpError, FWLotteryRefreshRewardsRespondData> callback)
+    {
+        FWHttpController.Instance.SendRequest(FWHTTPRequestType.LotteryRefreshRewards, result =>
+        {
+            NetWorkHttpError error = FWHttpTool.getHttpError(result);
+            if (error.nCode == 0)
+            {
+                RequestRewardsAndCost();
+            }
+            callback(error, FWHttpTool.Convert_RefreshRewardsRespond(result));
         }, FWHTTPRequestMethod.Post, new Dictionary<string, object> { { "uid", FWUserManager.GetInstance().SelfData.id } });
     }
 
