@@ -110,6 +110,30 @@ public class SocialPagesTests : GameSession
     }
 
     [Fact]
+    public void TheAchievementTabsSwitchListsAndAPvpAwardIsClaimedAsPvp()
+    {
+        UserRecord user = AtHome();
+        user.Profile["won"] = 1;
+        Click(Home + "/PanelMainRight/ButtonAchievement");
+        string page = Home + "/AchievementPage", cell = page + "/ScrollView/Grid/a1";
+        RunUntil(() => GameObject.Find(cell + "/StateView/UnReachState") != null, "the summary list");
+
+        Click(page + "/ButtonTabPvp");
+        RunFor(0.3); // the new cell wires its button in Start
+        Assert.Equal("Win a PVP match", Label(cell + "/DescriptionLabel"));
+        Assert.Equal(new[] { "1", "1" }, new[] { Label(cell + "/NumLabel1"), Label(cell + "/NumLabel2") });
+        Click(cell + "/StateView/GetAvailableState");
+        RunUntil(() => GameObject.Find(cell + "/StateView/HaseGotState") != null, "the PVP award");
+        Assert.Equal(new[] { "pvp:a1" }, user.AchievementAwards);
+
+        Click(page + "/ButtonTabPve");
+        Assert.Equal("Win 3 campaign levels", Label(cell + "/DescriptionLabel"));
+        Assert.Null(GameObject.Find(cell).GetComponent<AchievementCellItem_PVP>());
+        Click(page + "/ButtonTabPvp");
+        Assert.NotNull(GameObject.Find(cell + "/StateView/HaseGotState")); // the page keeps the claim
+    }
+
+    [Fact]
     public void MailIsListedReadForItsAwardAndSentToAFriend()
     {
         UserRecord friend = servers.State.CreateUser("TEST-QQ-0002", "Friend", 1, false);
