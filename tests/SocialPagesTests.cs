@@ -204,6 +204,36 @@ public class SocialPagesTests : GameSession
     }
 
     [Fact]
+    public void StaminaIsSentToAFriendOnceADay()
+    {
+        UserRecord friend = servers.State.CreateUser("TEST-QQ-0002", "Friend", 1, false);
+        UserRecord user = KnownPlayer();
+        user.Friends.Add(friend.Uid);
+        SignInToHome(user);
+        string page = Home + "/PanelFriend", button = page + "/ScrollView/Grid/FriendListCell(Clone)/ButtonSendPower";
+        Click(Home + "/PanelMainBottom/ButtonFriend");
+        RunUntil(() => GameObject.Find(button) != null, "the send-power button");
+        RunFor(0.3); // the row wires its buttons in Start
+
+        Click(button);
+        RunUntil(() => friend.Mail.Count == 1 && GameObject.Find(button) == null, "the stamina mail and the row marked sent");
+        var award = (Dictionary<string, object>)((List<object>)friend.Mail[0]["award"]).Single();
+        Assert.Equal(new object[] { "friend", 12L, 1L }, new[] { friend.Mail[0]["type"], award["type"], award["count"] });
+
+        // The next day's gift waits: the reopened page leaves the button off, and a second mail today is refused.
+        RunUntil(() => FWUserManager.GetInstance().ListFriends.Single().sendHeartRemainTime > 0, "the friends read again");
+        Click(page + "/ButtonClose");
+        RunUntil(() => GameObject.Find(page) == null, "the friend page closing");
+        Click(Home + "/PanelMainBottom/ButtonFriend");
+        RunUntil(() => GameObject.Find(page + "/ScrollView/Grid/FriendListCell(Clone)") != null, "the friend row");
+        Assert.Null(GameObject.Find(button));
+        Messenger.Broadcast<int>(FWEventType.U2U_SendPower, friend.Uid);
+        RunUntil(() => servers.Http.ActionsReceived.Count(a => a == "send_mail") == 2, "the second mail");
+        RunFor(0.5);
+        Assert.Single(friend.Mail);
+    }
+
+    [Fact]
     public void TheLadderRankingAndItsPlayerCountsComeFromTheServer()
     {
         UserRecord other = servers.State.CreateUser("TEST-QQ-0002", "Top", 1, false);

@@ -77,7 +77,7 @@ namespace GameServer
                 { "friends", Need(r).Friends.Select(state.Find).Where(f => f != null).Select(f => (object)new Dictionary<string, object>
                     {
                         { "uid", f.Uid }, { "name", f.Profile["name"] }, { "avatar_id", Num(f, "avatar_id") }, { "openid", f.OpenId },
-                        { "fragment", Num(f, "fragment") }, { "left_time", 0 }, { "score", Num(f, "score") },
+                        { "fragment", Num(f, "fragment") }, { "left_time", PowerLeftTime(r.User, f.Uid) }, { "score", Num(f, "score") },
                         { "total_combat_force", Num(f, "total_combat_force") }, { "every_page_combat_force", CombatForce(f) }, { "pets_combat_force", new Dictionary<string, object>() },
                     }).ToList() },
             };
@@ -233,6 +233,9 @@ namespace GameServer
             {
                 UserRecord to = state.Find(r.Int("to"));
                 if (to == null) throw new ServerError(1001, "no such user");
+                bool power = r.Str("type") == "friend" && r.Params.ContainsKey("award"); // stamina to a friend: once a day
+                if (power && PowerLeftTime(Need(r), to.Uid) > 0) throw new ServerError(2101, "stamina sent to this friend today");
+                if (power) r.User.PowerSentDay[to.Uid] = ServerState.Now() / 86400;
                 var mail = new Dictionary<string, object>
                 {
                     { "type", r.Str("type") }, { "icon_id", Num(Need(r), "avatar_id").ToString() }, { "message", r.Str("message") },
@@ -493,6 +496,13 @@ namespace GameServer
         {
             if (r.User == null) throw new ServerError(1000, "uid missing");
             return r.User;
+        }
+
+        /// <summary>Seconds until the player may send this friend stamina again: the rest of the (UTC) day he last sent it on, else 0.</summary>
+        private static long PowerLeftTime(UserRecord user, int friendUid)
+        {
+            long day, now = ServerState.Now();
+            return user.PowerSentDay.TryGetValue(friendUid, out day) && day == now / 86400 ? 86400 - now % 86400 : 0;
         }
 
         private static int Num(UserRecord user, string key)

@@ -53,6 +53,7 @@ namespace GameServer
         public Dictionary<string, object> Pets;
         public List<Dictionary<string, object>> Mail = new List<Dictionary<string, object>>();
         public List<int> Friends = new List<int>();
+        public Dictionary<int, long> PowerSentDay = new Dictionary<int, long>(); // friend uid -> the day (UTC) stamina was last sent
         public List<object> Tasks;
         public List<int> UnlockedAvatars = new List<int>();
         public List<string> AchievementAwards = new List<string>();
