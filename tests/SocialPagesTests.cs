@@ -231,6 +231,10 @@ public class SocialPagesTests : GameSession
         RunUntil(() => servers.Http.ActionsReceived.Count(a => a == "send_mail") == 2, "the second mail");
         RunFor(0.5);
         Assert.Single(friend.Mail);
+
+        // A row's challenge (its button is never shown by the row) opens the PVP panel's 2v2 team page.
+        Messenger.Broadcast<int>(FWEventType.U2U_ChallengeFriend, friend.Uid);
+        RunUntil(() => GameObject.Find(Home + "/PanelMainPVP/PanelPrepare/Widget2v2") != null && GameObject.Find(page) == null, "the 2v2 team page");
     }
 
     [Fact]

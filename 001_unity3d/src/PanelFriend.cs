@@ -5,7 +5,8 @@ using UnityEngine;
 /// The friend page: one FriendListCell row per friend of the last get_friends answer, highest
 /// score first, its send-power button on for a friend who can receive stamina from the player now
 /// (no time left before the next gift). A tap on it sends that friend a friend mail carrying the
-/// awards of the send-power rule (SendPowerRewardConfig); the answer marks the row sent. Its close
+/// awards of the send-power rule (SendPowerRewardConfig); the answer marks the row sent. A row's
+/// challenge opens the PVP panel on its 2v2 page, where a friend is invited to the team. Its close
 /// button broadcasts U2U_RemoveFriendPanel, which the home screen closes on.
 /// </summary>
 public class PanelFriend : MonoBehaviour
@@ -21,6 +22,7 @@ public class PanelFriend : MonoBehaviour
         UIEventListener.Get(buttonClose).onClick = onButtonCloseClicked;
         Messenger.AddListener<int>(FWEventType.U2U_SendPower, onSendPower);
         Messenger.AddListener(FWEventType.G2U_RespondSendMail, onRespondSendMail);
+        Messenger.AddListener<int>(FWEventType.U2U_ChallengeFriend, onChallengeFriend);
 
         List<FWUIUserData> friends = new List<FWUIUserData>(FWUserManager.GetInstance().ListFriends);
         friends.Sort((a, b) => b.score.CompareTo(a.score));
@@ -42,6 +44,7 @@ public class PanelFriend : MonoBehaviour
     {
         Messenger.RemoveListener<int>(FWEventType.U2U_SendPower, onSendPower);
         Messenger.RemoveListener(FWEventType.G2U_RespondSendMail, onRespondSendMail);
+        Messenger.RemoveListener<int>(FWEventType.U2U_ChallengeFriend, onChallengeFriend);
     }
 
     void onSendPower(int userId)
@@ -72,6 +75,11 @@ public class PanelFriend : MonoBehaviour
             cells_[sendingTo_].sendPowerSuccess();
         }
         sendingTo_ = 0;
+    }
+
+    void onChallengeFriend(int userId)
+    {
+        Messenger.Broadcast<PvPPanelState>(FWEventType.U2U_LocalShowPVPPanel, PvPPanelState.STATE_2V2_SHOP);
     }
 
     void onButtonCloseClicked(GameObject obj)
