@@ -131,6 +131,30 @@ public class SocialPagesTests : GameSession
     }
 
     [Fact]
+    public void TheAchievementTabsSwitchListsAndAPvpAwardIsClaimedAsPvp()
+    {
+        UserRecord user = AtHome();
+        user.Profile["won"] = 1;
+        Click(Home + "/PanelMainRight/ButtonAchievement");
+        string page = Home + "/AchievementPage", cell = page + "/ScrollView/Grid/a1";
+        RunUntil(() => GameObject.Find(cell + "/StateView/UnReachState") != null, "the summary list");
+
+        Click(page + "/ButtonTabPvp");
+        RunFor(0.3); // the new cell wires its button in Start
+        Assert.Equal("Win a PVP match", Label(cell + "/DescriptionLabel"));
+        Assert.Equal(new[] { "1", "1" }, new[] { Label(cell + "/NumLabel1"), Label(cell + "/NumLabel2") });
+        Click(cell + "/StateView/GetAvailableState");
+        RunUntil(() => GameObject.Find(cell + "/StateView/HaseGotState") != null, "the PVP award");
+        Assert.Equal(new[] { "pvp:a1" }, user.AchievementAwards);
+
+        Click(page + "/ButtonTabPve");
+        Assert.Equal("Win 3 campaign levels", Label(cell + "/DescriptionLabel"));
+        Assert.Null(GameObject.Find(cell).GetComponent<AchievementCellItem_PVP>());
+        Click(page + "/ButtonTabPvp");
+        Assert.NotNull(GameObject.Find(cell + "/StateView/HaseGotState")); // the page keeps the claim
+    }
+
+    [Fact]
     public void TheMailPageListsTheMailAndReadingOneReceivesItsAwardAndMailIsSentToAFriend()
     {
         UserRecord friend = servers.State.CreateUser("TEST-QQ-0002", "Friend", 1, false);
@@ -194,6 +218,41 @@ public class SocialPagesTests : GameSession
 
         Click(Home + "/PanelFriend/ButtonClose");
         RunUntil(() => GameObject.Find(Home + "/PanelFriend") == null, "the friend page closing");
+    }
+
+    [Fact]
+    public void StaminaIsSentToAFriendOnceADay()
+    {
+        UserRecord friend = servers.State.CreateUser("TEST-QQ-0002", "Friend", 1, false);
+        UserRecord user = KnownPlayer();
+        user.Friends.Add(friend.Uid);
+        SignInToHome(user);
+        string page = Home + "/PanelFriend", button = page + "/ScrollView/Grid/FriendListCell(Clone)/ButtonSendPower";
+        Click(Home + "/PanelMainBottom/ButtonFriend");
+        RunUntil(() => GameObject.Find(button) != null, "the send-power button");
+        RunFor(0.3); // the row wires its buttons in Start
+
+        Click(button);
+        int welcome = friend.Mail.Count; // a new player's welcome mail
+        RunUntil(() => friend.Mail.Count == welcome + 1 && GameObject.Find(button) == null, "the stamina mail and the row marked sent");
+        var award = (Dictionary<string, object>)((List<object>)friend.Mail.Last()["award"]).Single();
+        Assert.Equal(new object[] { "friend", 12L, 1L }, new[] { friend.Mail.Last()["type"], award["type"], award["count"] });
+
+        // The next day's gift waits: the reopened page leaves the button off, and a second mail today is refused.
+        RunUntil(() => FWUserManager.GetInstance().ListFriends.Single().sendHeartRemainTime > 0, "the friends read again");
+        Click(page + "/ButtonClose");
+        RunUntil(() => GameObject.Find(page) == null, "the friend page closing");
+        Click(Home + "/PanelMainBottom/ButtonFriend");
+        RunUntil(() => GameObject.Find(page + "/ScrollView/Grid/FriendListCell(Clone)") != null, "the friend row");
+        Assert.Null(GameObject.Find(button));
+        Messenger.Broadcast<int>(FWEventType.U2U_SendPower, friend.Uid);
+        RunUntil(() => servers.Http.ActionsReceived.Count(a => a == "send_mail") == 2, "the second mail");
+        RunFor(0.5);
+        Assert.Equal(welcome + 1, friend.Mail.Count);
+
+        // A row's challenge (its button is never shown by the row) opens the PVP panel's 2v2 team page.
+        Messenger.Broadcast<int>(FWEventType.U2U_ChallengeFriend, friend.Uid);
+        RunUntil(() => GameObject.Find(Home + "/PanelMainPVP/PanelPrepare/Widget2v2") != null && GameObject.Find(page) == null, "the 2v2 team page");
     }
 
     [Fact]
@@ -270,14 +329,29 @@ public class SocialPagesTests : GameSession
     }
 
     [Fact]
-    public void TheLotteryPageOpensOnTheFreeWishCountdown()
+    public void ALotteryWishIsMadeForDiamondsAndOneWithoutEnoughIsRefused()
     {
-        AtHome();
+        UserRecord user = AtHome();
         Click(Home + "/PanelBattleEntrance/ButtonLottery");
-        RunUntil(() => GameObject.Find(Home + "/Lottery") != null, "the lottery page");
+        string page = Home + "/Lottery";
+        RunUntil(() => Label(page + "/Deluxe/LabelCost") == "50", "the prizes and costs");
         RunFor(1.2);
-        Assert.Equal(string.Empty, Label(Home + "/Lottery/LabelFreeWishTime")); // the free wish is ready now
-        Messenger.Broadcast(FWEventType.G2U_KeyEscapeUp);
-        RunUntil(() => GameObject.Find(Home + "/Lottery") == null, "the lottery page closing on the back key");
+        Assert.Equal(string.Empty, Label(page + "/LabelFreeWishTime")); // the free wish is ready now
+        Assert.Equal("Sprite_material_2001", GameObject.Find(page + "/Deluxe/SpritePrize").GetComponent<UISprite>().spriteName);
+
+        Click(page + "/Intermediate/ButtonWish");
+        RunUntil(() => Label(page + "/LabelResult") == "Nerve x1", "the loot");
+        RunUntil(() => Label(Home + "/PanelMainTop/ButtonDiamondTips/LabelDiamond") == "40", "the balance after the wish");
+        Assert.Equal(1, user.Bag[103]);
+
+        Click(page + "/Deluxe/ButtonWish"); // 50 diamonds, 40 left
+        Func<string> tip = () => GameObject.Find(page).GetComponentInChildren<TipsLayer>()?.GetComponentInChildren<UILabel>().text;
+        RunUntil(() => !string.IsNullOrEmpty(tip()), "the refusal");
+        Assert.Equal("[FFFF00FF]diamond balance too low", tip());
+        Assert.Equal(40, Convert.ToInt32(user.Profile["diamond"]));
+        Assert.False(user.Bag.ContainsKey(2001));
+
+        Click(page + "/ButtonClose");
+        RunUntil(() => GameObject.Find(page) == null, "the lottery page closing");
     }
 }
