@@ -232,8 +232,8 @@ public class SocialPagesTests : GameSession
         RunUntil(() => GameObject.Find(button) != null, "the send-power button");
         RunFor(0.3); // the row wires its buttons in Start
 
-        Click(button);
         int welcome = friend.Mail.Count; // a new player's welcome mail
+        Click(button);
         RunUntil(() => friend.Mail.Count == welcome + 1 && GameObject.Find(button) == null, "the stamina mail and the row marked sent");
         var award = (Dictionary<string, object>)((List<object>)friend.Mail.Last()["award"]).Single();
         Assert.Equal(new object[] { "friend", 12L, 1L }, new[] { friend.Mail.Last()["type"], award["type"], award["count"] });
