@@ -298,7 +298,7 @@ public class SocialPagesTests : GameSession
         RunUntil(() => GameObject.Find(page + "/ButtonOK") != null, "the naming page");
         RunFor(0.5);
         Click(page + "/ButtonOK"); // no name yet: refused, the page stays
-        RunUntil(() => Label(page + "/TipsLayer(Clone)/Label") == "[FFFF00FF]empty nickname", "the error tip");
+        RunUntil(() => Label(page + "/TipsLayer(Clone)/Label") == "[FFFF00FF]Please enter a name", "the error tip");
 
         Click(page + "/ButtonRandom");
         RunUntil(() => Label(page + "/LabelName") != "", "a random name");
@@ -347,7 +347,7 @@ public class SocialPagesTests : GameSession
         Click(page + "/Deluxe/ButtonWish"); // 50 diamonds, 40 left
         Func<string> tip = () => GameObject.Find(page).GetComponentInChildren<TipsLayer>()?.GetComponentInChildren<UILabel>().text;
         RunUntil(() => !string.IsNullOrEmpty(tip()), "the refusal");
-        Assert.Equal("[FFFF00FF]diamond balance too low", tip());
+        Assert.Equal("[FFFF00FF]Not enough diamonds", tip());
         Assert.Equal(40, Convert.ToInt32(user.Profile["diamond"]));
         Assert.False(user.Bag.ContainsKey(2001));
 
