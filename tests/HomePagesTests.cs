@@ -79,6 +79,27 @@ public class HomePagesTests : GameSession
     }
 
     [Fact]
+    public void WithTheMarketOpenATapOnTheBagButtonUnderItsMaskOpensNothing()
+    {
+        AtHome();
+        Click(Home + "/PanelMainBottom/ButtonShop");
+        RunUntil(() => GameObject.Find(Market) != null, "the market");
+        Click(Home + "/PanelMainBottom/ButtonPack");
+        RunFor(1);
+        Assert.Null(GameObject.Find(Bag));
+        Assert.NotNull(GameObject.Find(Market));
+    }
+
+    [Fact]
+    public void AnHourAndAHalfOfUnlimitedStaminaCountsDownInHoursAndMinutes()
+    {
+        UserRecord user = KnownPlayer();
+        user.Profile["unlimited_power_expires"] = 5400;
+        StartAndSignIn();
+        RunUntil(() => Label(Top + "/LabelStrengthCDBkg/LabelStrengthCD") == "01:30", "the countdown");
+    }
+
+    [Fact]
     public void BuyingShortOfCoinsShowsTheErrorConfigsTipAndTakesNothing()
     {
         UserRecord user = KnownPlayer();

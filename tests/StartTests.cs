@@ -1,6 +1,8 @@
 // The start chain as the host runs it: sign-in through the SDK stand-in, the HTTP login chain and the gate login to the home screen.
 using System;
+using System.IO;
 using System.Linq;
+using com.xd.FieldWarsEnterprise.msdk.unity3d;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -21,6 +23,39 @@ public class StartTests : GameSession
         RunFor(2); // the login page goes after 1 s; progress 10 keeps the home screen
         Assert.Null(GameObject.Find("UI Root/LoginLogoPanel"));
         Assert.NotNull(GameObject.Find(Home));
+    }
+
+    [Fact]
+    public void ASecondStartReachesHomeWithNoTapUntilLogout()
+    {
+        UserRecord user = AtHome();
+        EngineLoop.Reset(); // the program ends and starts again on the same data folder
+        ForgetGameProcess();
+        Program.BuildScene();
+        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen with no tap");
+
+        Messenger.Broadcast(FWEventType.U2G_Logout, PlatformType.TencentQQ);
+        EngineLoop.Reset();
+        ForgetGameProcess();
+        Program.BuildScene();
+        RunUntil(() => GameObject.Find("UI Root/LoginLogoPanel/loginbtn_qq") != null, "the login page");
+        RunFor(1);
+        Assert.Null(GameObject.Find(Home));
+    }
+
+    [Fact]
+    public void ASignInTheSdkRefusesCanBeTriedAgain()
+    {
+        UserRecord user = KnownPlayer();
+        string settings = Path.Combine(Application.streamingAssetsPath, MSDKHelper.SettingsFile);
+        string accounts = File.ReadAllText(settings);
+        File.WriteAllText(settings, "{}");
+        StartAndSignIn();
+        RunUntil(() => !GameObject.Find("UI Root/LoginLogoPanel").transform.Find("loading").gameObject.activeSelf, "the login page again");
+
+        File.WriteAllText(settings, accounts);
+        Click("UI Root/LoginLogoPanel/loginbtn_qq");
+        RunUntil(() => GameObject.Find(Home) != null && servers.Gate.OnlineUsers.Contains(user.Uid), "the home screen");
     }
 
     [Fact]

@@ -23,7 +23,38 @@ public class FWUserManager
 
     public FWUIBindType bindType { get; set; }
 
-    public PersonInfo personInfo { get; set; }
+    private const string KEY_PERSON_INFO = "PersonInfo";
+
+    /// <summary>
+    /// The SDK's profile of the signed-in account, cached in PlayerPrefs for a later start on which
+    /// the SDK still holds the sign-in; null when none is cached.
+    /// </summary>
+    public PersonInfo personInfo
+    {
+        get
+        {
+            Dictionary<string, object> cached = MiniJSON.Json.Deserialize(PlayerPrefs.GetString(KEY_PERSON_INFO)) as Dictionary<string, object>;
+            if (cached == null)
+            {
+                return null;
+            }
+            PersonInfo info = new PersonInfo();
+            info.openID = cached["openID"] as string;
+            info.nicName = cached["nicName"] as string;
+            info.gender = cached["gender"] as string;
+            return info;
+        }
+        set
+        {
+            if (value == null)
+            {
+                PlayerPrefs.DeleteKey(KEY_PERSON_INFO);
+                return;
+            }
+            PlayerPrefs.SetString(KEY_PERSON_INFO, MiniJSON.Json.Serialize(new Dictionary<string, object> {
+                { "openID", value.openID }, { "nicName", value.nicName }, { "gender", value.gender } }));
+        }
+    }
 
     public QQExtendData QExtendData { get; set; }
 

@@ -27,6 +27,8 @@ public class LoginLogo : MonoBehaviour
 			loading.gameObject.SetActive(false);
 			btnbg.spriteName = "Sprite_Login_QQ";
 			btnbg_wx.spriteName = "Sprite_Login_Weixin";
+			startGame.collider.enabled = true;
+			startGame_wx.collider.enabled = true;
 			
 			UIEventListener.Get(startGame.gameObject).onClick=delegate(GameObject go)
 			{

@@ -606,7 +606,7 @@ public class PanelHome : StateMachine
 
         if (remainSeconds >= rctHeightestPosition)
         {
-            int seconds = remainSeconds % rctHeightestPosition;
+            int seconds = (remainSeconds % rctHeightestPosition) / 60;
             int minutes = remainSeconds / rctHeightestPosition;
             string rct = string.Format("{0:D2}:{1:D2}", minutes, seconds);
             UILabel strengthCDLabel = labelStrengthCD_.GetComponent<UILabel>();

@@ -1,4 +1,5 @@
-// Stand-in for the MSDK bridge's MSDKHelper: signs in the test account of StreamingAssets/msdk_test_account.json; purchases answer unpaid.
+// Stand-in for the MSDK bridge's MSDKHelper: signs in the test account of StreamingAssets/msdk_test_account.json and remembers the
+// sign-in in the data folder until logout, as the SDK does on a phone; purchases answer unpaid.
 using System.Collections.Generic;
 using System.IO;
 using MiniJSON;
@@ -20,7 +21,14 @@ namespace com.xd.FieldWarsEnterprise.msdk.unity3d
 
         private string objectName;
         private string methodName;
-        private PlatformType signedIn; // 0 when no account is signed in
+        private const string SignedInKey = "MSDK stand-in signed in"; // the platform signed in, kept in PlayerPrefs until logout
+
+        // 0 when no account is signed in
+        private PlatformType signedIn
+        {
+            get { return (PlatformType)PlayerPrefs.GetInt(SignedInKey); }
+            set { if (value == 0) PlayerPrefs.DeleteKey(SignedInKey); else PlayerPrefs.SetInt(SignedInKey, (int)value); }
+        }
 
         public static MSDKHelper Instance
         {
