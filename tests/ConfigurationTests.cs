@@ -158,7 +158,7 @@ public class ConfigurationUpdateTests : GameSession
         ForgetGameProcess();
         servers.State.ConfigVersions["pet"] = 2;
         int mark = servers.Http.ActionsReceived.Count;
-        StartAndSignIn();
+        Program.BuildScene(); // the SDK remembers the sign-in: no login page
         RunUntilTheDownloadsEnd(mark);
 
         Assert.Equal(new List<string> { "get_pet_config" }, ConfigDownloads(mark));
