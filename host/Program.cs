@@ -36,12 +36,13 @@ public static class Program
         catch (Exception e) { Console.Error.WriteLine("[host] cannot start the stand-in servers: " + e.Message); return 1; }
         BuildScene();
         Run(tailSeconds);
-        servers.Dispose();
+        if (servers != null) servers.Dispose();
         Environment.Exit(0); // also ends the game's own socket threads
         return 0;
     }
 
-    // The stand-in servers on loopback, at the ports of the settings the game reads (StreamingAssets/DynamicConfigure.json).
+    // The stand-in servers on loopback, at the ports of the settings the game reads (StreamingAssets/DynamicConfigure.json);
+    // null when both ports are served already (by another host, whose servers this one then uses).
     private static IDisposable StartServers()
     {
         Uri http;
@@ -49,8 +50,23 @@ public static class Program
         int httpPort = http == null ? 0 : http.Port;
         int gatePort = DynamicConfigure.Instance.GetServerGatePort();
         if (httpPort <= 0 || gatePort <= 0) throw new InvalidOperationException("no server ports in StreamingAssets/DynamicConfigure.json");
+        if (Served(http.Host, httpPort) && Served(DynamicConfigure.Instance.GetServerGateHost(), gatePort))
+        {
+            Console.WriteLine("[host] stand-in servers: HTTP port " + httpPort + " and gate port " + gatePort + " are served already (another host); using those");
+            return null;
+        }
         Console.WriteLine("[host] stand-in servers: HTTP port " + httpPort + ", gate port " + gatePort);
         return GameServer.StandInServers.Start(httpPort, gatePort);
+    }
+
+    private static bool Served(string host, int port)
+    {
+        try
+        {
+            using (System.Net.Sockets.TcpClient client = new System.Net.Sockets.TcpClient()) client.Connect(host, port);
+            return true;
+        }
+        catch (System.Net.Sockets.SocketException) { return false; }
     }
 
     // The scene roots that no code creates; UI Root first, so that it exists before GameController's Start.
@@ -127,7 +143,9 @@ public static class Program
     private static void Click(string path)
     {
         GameObject go = path == null ? null : Resolve(path);
+        Collider cover = go == null ? null : UICamera.CoveredBy(go);
         if (go == null) Console.WriteLine("[host] click: no object at " + path);
+        else if (cover != null) Console.WriteLine("[host] click: " + path + " is covered by " + cover.name + ", the tap is refused");
         else UICamera.Click(go);
     }
 
