@@ -68,6 +68,8 @@ public class ArmyController : FWBaseGameEntity
 		// before a path exists.
 		pathReady = false;
 		_entiyManager = IxleMexEntityManager.Instance;
+		// Listens from here: InitBuff, which the tower calls before Start, sends the potions' speed.
+		RegisterBuffEvent();
 	}
 
 	// Update is called once per frame
@@ -79,8 +81,6 @@ public class ArmyController : FWBaseGameEntity
 	public override void Start ()
 	{
 		base.Start();
-
-		RegisterBuffEvent();
 	}
 
 	/// <summary>
@@ -99,10 +99,10 @@ public class ArmyController : FWBaseGameEntity
 			}
 
 			//只能影响当前Army对象
-			if (buff.BuffCategory == FWBuffCategory.BuffAffectSelf && buff.TargetType == FWEntityType.Army)
+			if (buff.BuffCategory == FWBuffCategory.PersistentBuffAffectedOthers && buff.TargetType == FWEntityType.Army)
 			{
-				// Potion buffs are applied via Apply(), while pet and tower buffs are cloned so
-				// the source entity keeps its own instance.
+				// The potions' buffs (FWBuffAllSelf*) are PersistentBuffAffectedOthers; they are applied via
+				// Apply(), while pet and tower buffs are cloned so the source entity keeps its own instance.
 				BuffManager.AddBuff(buff.Apply());
 			}
 		}

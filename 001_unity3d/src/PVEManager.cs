@@ -127,6 +127,8 @@ public class PVEManager : WarManager {
         // into the new game.
         PauseGame(false);
         base.StartPlaying();
+        // The level's goals start here, the "win within N seconds" one its clock.
+        HandleAchievementEvent(PVEAchievementEventType.LoadLevel);
     }
 
     public void DestroySelf()

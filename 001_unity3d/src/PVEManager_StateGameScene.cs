@@ -94,6 +94,12 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
             GameObject.Destroy(amountBarObj);
             amountBarObj = null;
         }
+        // The result view's guide (FWNewbieGuideOfPVEResultViewNoAction) goes with the level; the big map starts its idle arrow only when no guide object is left.
+        GameObject resultGuideObj = GameObject.Find(typeof(FWNewbieGuideOfPVEResultViewNoAction).Name);
+        if (resultGuideObj != null)
+        {
+            GameObject.DestroyImmediate(resultGuideObj);
+        }
         entityType.AchievementController = null;
         entityType.StartMoving = false;
         DataStatistics = null;
@@ -218,8 +224,9 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
     }
 
     /// <summary>
-    /// Ends the level: a win records the level as won and unlocks the next one before the win view
-    /// opens; a loss opens the lose view.
+    /// Ends the level: its goals are judged and each one reached is kept (PVETools.CompletePVEAchievement)
+    /// and reported with the level's end; a win records the level as won and unlocks the next one before
+    /// the win view opens; a loss opens the lose view.
     /// </summary>
     public void ShowResultView(bool win)
     {
@@ -230,6 +237,19 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
         {
             aiObj.GetComponent<PVEAIController>().CancelInvoke();
         }
+        entityType.HandleAchievementEvent(win ? PVEAchievementEventType.Win : PVEAchievementEventType.Fail, null);
+        List<object> achievements = new List<object>();
+        if (entityType.AchievementController != null)
+        {
+            foreach (KeyValuePair<int, FWAchievementBase> pair in entityType.AchievementController.AchievementDic)
+            {
+                if (pair.Value.Succeed)
+                {
+                    PVETools.CompletePVEAchievement(levelId, pair.Key);
+                    achievements.Add(pair.Key);
+                }
+            }
+        }
         if (DataStatistics != null)
         {
             DataStatistics.LevelInfo.EndTime = DateTime.Now;
@@ -237,15 +257,16 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
             DataStatistics.LevelInfo.GameResult = win ? 1 : 0;
 
             // The level's end goes to the server (FWHTTPRequestType.PVEStatistics, "game_finish"): a
-            // first win raises the campaign progress get_my_info hands back and gives the level's drops.
+            // first win raises the campaign progress get_my_info hands back and gives the level's drops;
+            // the goals reached ("achievement", slots 1 to 3) become the level's stars get_achievement_pve hands back.
             Dictionary<string, object> param = new Dictionary<string, object>();
             param.Add("uid", DataStatistics.UserId);
             param.Add("point", levelId);
             param.Add("result", DataStatistics.LevelInfo.GameResult);
             param.Add("passed_time", DataStatistics.LevelInfo.PassedTime);
+            param.Add("achievement", achievements);
             FWHttpController.Instance.SendRequest(FWHTTPRequestType.PVEStatistics, null, FWHTTPRequestMethod.Post, param, RandomStringGenerator.GetRandomString(9));
         }
-        entityType.HandleAchievementEvent(win ? PVEAchievementEventType.Win : PVEAchievementEventType.Fail, null);
 
         if (win)
         {
@@ -261,5 +282,8 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
         {
             entityType.UIManager.ShowLoseView();
         }
+        Dictionary<string, object> guideParam = new Dictionary<string, object>();
+        guideParam.Add("win", win);
+        FWNewbieGuideManager.Instance.HandleEvent(FWNewbieGuideEventType.PVE_ShowGameResultView, guideParam);
     }
 }

@@ -310,7 +310,8 @@ namespace GameServer
                 if (Convert.ToInt32(activity["id"]) == 2) user.Profile["power"] = Num(user, "grow_power_caps");
                 return new Dictionary<string, object> { { "aid", r.Int("aid") }, { "a4_receive_log", log } };
             };
-            a["get_achievement_pve"] = r => new Dictionary<string, object> { { "list", Need(r).Profile.ContainsKey("pve_stars") ? r.User.Profile["pve_stars"] : new Dictionary<string, object>() } };
+            // Every level open to him ("l<id>"), so the client can mark the goals he reaches in any of them.
+            a["get_achievement_pve"] = r => new Dictionary<string, object> { { "list", Enumerable.Range(1, Num(Need(r), "pve_progress") + 1).ToDictionary(id => "l" + id, id => (object)(r.User.PveStars.ContainsKey(id) ? r.User.PveStars[id] : 0)) } };
             a["get_achievement_score"] = r => new Dictionary<string, object> { { "score", Num(Need(r), "achievement_score") } };
             a["get_achievement_view"] = r => AchievementView(Need(r));
             a["get_achievement_award"] = r =>
@@ -345,11 +346,15 @@ namespace GameServer
             a["cancel_pay_game_coin"] = r => { Need(r); return null; };
             a["present_game_coin"] = r => { Need(r); return null; };
             a["game_start"] = r => { Need(r); return null; };
-            // The end of a campaign level: a win keeps his fastest time for the level's ranking; a first win raises pve_progress and gives the level's first-win drops (goods id -2 is coins).
+            // The end of a campaign level: the goals reached (slots 1 to 3) are kept as the level's stars; a win keeps his fastest time for the level's ranking; a first win raises pve_progress and gives the level's first-win drops (goods id -2 is coins).
             a["game_finish"] = r =>
             {
                 UserRecord user = Need(r);
                 int point = r.Int("point");
+                foreach (object slot in (r.Params.ContainsKey("achievement") ? r.Params["achievement"] as List<object> : null) ?? new List<object>())
+                {
+                    user.PveStars[point] = (user.PveStars.ContainsKey(point) ? user.PveStars[point] : 0) | 1 << (3 - Convert.ToInt32(slot));
+                }
                 double time;
                 if (r.Int("result") == 1 && double.TryParse(r.Str("passed_time"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out time)
                     && (!user.PveTimes.ContainsKey(point) || time < user.PveTimes[point])) user.PveTimes[point] = time;
@@ -658,6 +663,7 @@ namespace GameServer
             return user.Activities;
         }
 
+        /// <summary>Each achievement's state; the summary's total_score is what all achievements give, the PVE part's stars the campaign goals he has reached.</summary>
         private Dictionary<string, object> AchievementView(UserRecord user)
         {
             Dictionary<string, object> config = state.LoadData("get_achievement_system") ?? new Dictionary<string, object>();
@@ -669,8 +675,8 @@ namespace GameServer
             };
             Dictionary<string, object> pandect = part("pandect"), pve = part("pve"), pvp = part("pvp");
             pandect["score"] = Num(user, "achievement_score");
-            pandect["total_score"] = 0;
-            pve["stars"] = 0;
+            pandect["total_score"] = list.Values.Cast<Dictionary<string, object>>().SelectMany(items => items.Values.Cast<Dictionary<string, object>>()).Sum(item => Convert.ToInt32(item["score"]));
+            pve["stars"] = user.PveStars.Values.Sum(stars => (stars & 4) / 4 + (stars & 2) / 2 + (stars & 1));
             var pvpAchievement = new Dictionary<string, object>();
             foreach (string name in new[] { "total", "melee_total", "normal_total", "won", "melee_won", "normal_won", "singled_total", "seize_total", "score_total", "singled_won", "score_won", "seize_won", "team_total", "team_won", "score" })
             {
@@ -680,12 +686,12 @@ namespace GameServer
             return new Dictionary<string, object> { { "pandect", pandect }, { "pve", pve }, { "pvp", pvp } };
         }
 
-        /// <summary>The client's AchievementCellItem.State numbers: 1 received, 2 reached (its counter, by type, at the threshold), 3 not reached.</summary>
+        /// <summary>The client's AchievementCellItem.State numbers: 1 received, 2 reached (its counter, by type, at the threshold; "pve" counts the campaign levels he has won), 3 not reached.</summary>
         private static int AchievementStatus(UserRecord user, string awardKey, Dictionary<string, object> item)
         {
             if (user.AchievementAwards.Contains(awardKey)) return 1;
             string type = item["type"].ToString();
-            return Num(user, type == "score" ? "achievement_score" : type) >= Convert.ToInt32(item["threshold"]) ? 2 : 3;
+            return Num(user, type == "score" ? "achievement_score" : type == "pve" ? "pve_progress" : type) >= Convert.ToInt32(item["threshold"]) ? 2 : 3;
         }
 
         private static List<object> AwardLog(UserRecord user, string kind)

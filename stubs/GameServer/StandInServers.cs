@@ -48,6 +48,8 @@ namespace GameServer
         public Dictionary<int, int> Buffs = new Dictionary<int, int>();
         /// <summary>Campaign level id -> his fastest winning time in seconds.</summary>
         public Dictionary<int, double> PveTimes = new Dictionary<int, double>();
+        /// <summary>Campaign level id -> the goals he has reached there, as get_achievement_pve hands them back (goal 1 is 4, goal 2 is 2, goal 3 is 1).</summary>
+        public Dictionary<int, int> PveStars = new Dictionary<int, int>();
         /// <summary>type name ("barracks", "turret", "smithery") -> select_page and per page "P1" -> {S1.., select_stage, highest_stage}.</summary>
         public Dictionary<string, object> Buildings;
         public Dictionary<string, object> Pets;
