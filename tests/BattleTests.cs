@@ -182,17 +182,29 @@ public class PveCampaignTests : GameSession
         Assert.Null(GameObject.Find("UI Root/NPC_UI"));
     }
 
+    private static float ArmySpeed(FWProtoPackage.FactionColor faction)
+    {
+        List<GameObject> armies = PVEManager.Instance.GetArmysManager().GetArmysforFaction(faction);
+        return armies.Count == 0 ? 0 : armies[0].GetComponent<ArmyController>().armyInfo.speed;
+    }
+
     [Fact]
     public void LevelSixIsLostWhenTheLevelsAiTakesThePlayersTowers()
     {
-        AtHome();
+        UserRecord user = KnownPlayer();
+        user.Buffs[(int)UIPropsType.Nerve] = 1;
+        SignInToHome(user);
         EnterLevel("Level06");
         TowerEntity aiTower = Tower(1);
         Dispatch(2, 1);
+        RunUntil(() => ArmySpeed(FWProtoPackage.FactionColor.Blue) > 0, "his army");
+        float speed = ArmySpeed(FWProtoPackage.FactionColor.Blue);
 
         // The level's AI upgrades its tower and sends its armies against towers 2 and 6.
         RunUntil(() => aiTower.towerInfo.level > FWProtoPackage.TowerLevel.TowerLevel_1, "the AI's upgrade");
         RunUntil(() => PVEManager.Instance.GetArmysManager().GetFactionSoldierCount(FWProtoPackage.FactionColor.Red) > 0, "the AI's army");
+        // The Nerve potion he brings (BuffConfig/PotionBuffConfig) makes his armies march 10 % faster than the enemy's.
+        Assert.Equal(1.1, speed / ArmySpeed(FWProtoPackage.FactionColor.Red), 2);
         RunUntil(() => GameObject.Find("UI Root/PVEGameResultLoseView") != null, "the lose view", 60);
         Assert.Equal(FWProtoPackage.FactionColor.Red, Tower(2).towerInfo.faction);
         Assert.False(GameObject.Find("UI Root/PVEGameResultLoseView/Achievement/Achieve1").transform.FindChild("StarLight").gameObject.activeSelf); // "win the level" failed
@@ -200,5 +212,67 @@ public class PveCampaignTests : GameSession
 
         Click("UI Root/PVEGameResultLoseView/ButtonBack");
         RunUntil(() => GameObject.Find("UI Root/BigMap") != null && GameObject.Find("UI Root/BigMap").activeInHierarchy, "the big map again");
+    }
+
+    private static bool StarLit(string view, int goal)
+    {
+        return GameObject.Find(view + "/Achieve" + goal).transform.FindChild("StarLight").gameObject.activeSelf;
+    }
+
+    // Level 2 won in time with no enemy left lights its three goals; they go to the server with the level's
+    // end and come back after he leaves the map and returns. The result view's guide points at its button
+    // and goes with it, so the map's idle arrow starts again.
+    [Fact]
+    public void LevelTwosThreeGoalsAreKeptAsStars()
+    {
+        UserRecord user = AtHome();
+        EnterLevel("Level02");
+        Stopwatch tapping = Stopwatch.StartNew();
+        RunUntil(() =>
+        {
+            if (tapping.Elapsed.TotalSeconds > 1) { Dispatch(2, 1); Dispatch(4, 1); Dispatch(4, 3); tapping.Restart(); }
+            return GameObject.Find("UI Root/PVEGameResultWinView") != null;
+        }, "the win view", 60);
+        Assert.True(StarLit("UI Root/PVEGameResultWinView/Achievement", 1) && StarLit("UI Root/PVEGameResultWinView/Achievement", 2) && StarLit("UI Root/PVEGameResultWinView/Achievement", 3));
+        RunUntil(() => user.PveStars.ContainsKey(2), "the server to keep the stars");
+        Assert.Equal(7, user.PveStars[2]);
+        RunUntil(() => GameObject.Find("UI Root/PVEGameResultWinView/Arrow") != null, "the result view's guide arrow");
+
+        Click("UI Root/PVEGameResultWinView/ButtonConfirm");
+        RunUntil(() => Label("UI Root/PVEBigMapStarAndLevelCountView/StarCount/Label") == "3 / 90", "the map's star count");
+        Assert.Equal("Sprite_War_Checkpoint_passed", GameObject.Find("UI Root/BigMap/Levels/Level02/Flag").GetComponent<UISprite>().spriteName);
+        RunUntil(() => GameObject.Find("UI Root/BigMap/Arrow") != null, "the map's idle arrow");
+
+        Click("UI Root/PVEBigMapBackButton");
+        RunUntil(() => PVEManager.IsNull() && GameObject.Find(Home + "/PanelBattleEntrance/ButtonPVE") != null, "the home screen");
+        Click(Home + "/PanelBattleEntrance/ButtonPVE");
+        RunUntil(() => Label("UI Root/PVEBigMapStarAndLevelCountView/StarCount/Label") == "3 / 90", "the map's star count from the server");
+        Click("UI Root/BigMap/Levels/Level11");
+        RunUntil(() => GameObject.Find("UI Root/PVELevelDetail/ButtonBattle") != null, "the detail of the level he has not played");
+        Assert.False(StarLit("UI Root/PVELevelDetail/LevelView/AchieveAndTip", 1) || StarLit("UI Root/PVELevelDetail/LevelView/AchieveAndTip", 2) || StarLit("UI Root/PVELevelDetail/LevelView/AchieveAndTip", 3));
+
+        // The star count opens the PVE achievements: "Win 3 campaign levels" is reached by his ten won levels.
+        Click("UI Root/PVELevelDetail/ButtonClose");
+        Click("UI Root/PVEBigMapStarAndLevelCountView/StarCount");
+        RunUntil(() => GameObject.Find(Home + "/AchievementPage/ScrollView/Grid/a1/StateView/GetAvailableState") != null, "the reached PVE achievement");
+    }
+
+    // The level's clock starts with its play (level 1's AI waits): past its 180 seconds the pause menu shows
+    // the timed goal lost and the win goal still open.
+    [Fact]
+    public void TheTimedGoalIsLostPastTheLevelsTime()
+    {
+        AtHome();
+        EnterLevel("Level01");
+        RunUntil(() =>
+        {
+            if (GameObject.Find("UI Root/NPC_UI") != null) Click("UI Root/NPC_UI");
+            return PVEManager.Instance.GetGameState() == FWUIGameState.Playing;
+        }, "the guide to start the battle", 30);
+        EngineLoop.RunFor(181, 0.1f);
+        Click("UI Root/PVEPauseButton");
+        RunUntil(() => GameObject.Find("UI Root/PVEGamePauseMenu") != null, "the pause menu");
+        Assert.True(GameObject.Find("UI Root/PVEGamePauseMenu/Achievement/Achieve2").transform.FindChild("StarLock").gameObject.activeSelf);
+        Assert.False(GameObject.Find("UI Root/PVEGamePauseMenu/Achievement/Achieve1").transform.FindChild("StarLock").gameObject.activeSelf);
     }
 }
