@@ -94,7 +94,7 @@ public class HomePagesTests : GameSession
     public void AnHourAndAHalfOfUnlimitedStaminaCountsDownInHoursAndMinutes()
     {
         UserRecord user = KnownPlayer();
-        user.Profile["unlimited_power_expires"] = 5400;
+        user.UnlimitedPowerUntil = ServerState.Now() + 5420; // an hour and a half and the time the sign-in takes
         StartAndSignIn();
         RunUntil(() => Label(Top + "/LabelStrengthCDBkg/LabelStrengthCD") == "01:30", "the countdown");
     }

@@ -242,6 +242,7 @@ public class SocialPagesTests : GameSession
         RunUntil(() => FWUserManager.GetInstance().ListFriends.Single().sendHeartRemainTime > 0, "the friends read again");
         Click(page + "/ButtonClose");
         RunUntil(() => GameObject.Find(page) == null, "the friend page closing");
+        RunFor(0.2); // the home mask goes at the frame's end
         Click(Home + "/PanelMainBottom/ButtonFriend");
         RunUntil(() => GameObject.Find(page + "/ScrollView/Grid/FriendListCell(Clone)") != null, "the friend row");
         Assert.Null(GameObject.Find(button));
