@@ -52,14 +52,15 @@ public class PetTests : GameSession
         Assert.Matches(@"^\[b\]神秘的龙蛋\[/b\]\n0:0:[1-5]后孵化$", remark.transform.Find("Label").GetComponent<UILabel>().text);
         Assert.Null(GameObject.Find(Page));
 
-        // After: the login reward that pops up over the home screen meanwhile is taken and its page closed (else it
-        // pops up again), and the same button opens the page.
+        // After: the login reward that pops up over the home screen meanwhile is taken and its page closed (as often as
+        // it pops up), and the same button opens the page.
         string rewards = Home + "/ActivePanel/Background";
         RunUntil(() => GameObject.Find(rewards + "/ContentBg/LoginRewardView/Monday/SelectedMark") != null, "the login reward popping up");
         Click(rewards + "/ContentBg/LoginRewardView/Monday");
         RunUntil(() => GameObject.Find(rewards + "/ContentBg/LoginRewardView/Monday/CompleteMark") != null, "the reward received");
-        Click(rewards + "/CloseButton");
         RunFor(4);
+        RunUntil(() => { if (GameObject.Find(rewards) != null) Click(rewards + "/CloseButton"); return GameObject.Find(rewards) == null; }, "the activity page closed");
+        RunFor(0.2); // its mask goes at the end of the frame
         Click(PetButton);
         RunUntil(() => GameObject.Find(Page) != null, "the pet page");
         Assert.Contains("get_pet_info", servers.Http.ActionsReceived);
