@@ -116,9 +116,9 @@ public class ConfigurationTests : IDisposable
             FWPathConfig.PathDictionary = null;
         }
 
-        var nerve = Assert.IsType<FWBuffAllSelfArmyAttackAddition>(Assert.Single(FWBuffFactory.Instance.CreateBuff(UIPropsType.Nerve)));
+        var nerve = Assert.IsType<FWBuffAllSelfArmySpeedAddition>(Assert.Single(FWBuffFactory.Instance.CreateBuff(UIPropsType.Nerve)));
         Assert.Equal(10, nerve.AdditionValue);
-        Assert.Equal(EntityBufferType_Attack.Props, nerve.BuffSource);
+        Assert.Equal(EntityBufferType_MoveSpeed.Props, nerve.BuffSource);
         var stage = new FWBuildIndex { BuildType = BuildType.barracks, Page = 1, StageId = 2, Level = 1 };
         var produce = Assert.Single(FWBuffFactory.Instance.CreateBuff(stage).OfType<FWBuffAllSelfTowerProduceSpeedAddition>());
         Assert.Equal(EntityBufferType_Produce.Technology, produce.BuffSource);

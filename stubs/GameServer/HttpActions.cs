@@ -8,6 +8,7 @@ namespace GameServer
     public sealed partial class HttpGameServer
     {
         private static readonly string[] BuildingTypes = { "barracks", "turret", "smithery" };
+        private const int CampaignLevels = 30; // the levels of the client's Resources/PVELevelConfig
         private static readonly string[] ConfigActions =
         {
             "get_building_all_config", "get_pet_config", "get_achievement_system", "get_symbol_config",
@@ -310,8 +311,12 @@ namespace GameServer
                 if (Convert.ToInt32(activity["id"]) == 2) user.Profile["power"] = Num(user, "grow_power_caps");
                 return new Dictionary<string, object> { { "aid", r.Int("aid") }, { "a4_receive_log", log } };
             };
-            // Every level open to him ("l<id>"), so the client can mark the goals he reaches in any of them.
-            a["get_achievement_pve"] = r => new Dictionary<string, object> { { "list", Enumerable.Range(1, Num(Need(r), "pve_progress") + 1).ToDictionary(id => "l" + id, id => (object)(r.User.PveStars.ContainsKey(id) ? r.User.PveStars[id] : 0)) } };
+            // Every level of the campaign ("l<id>"): the client marks the goals he reaches only in a level it has (PVETools.CompletePVEAchievement).
+            a["get_achievement_pve"] = r =>
+            {
+                UserRecord user = Need(r);
+                return new Dictionary<string, object> { { "list", Enumerable.Range(1, CampaignLevels).ToDictionary(id => "l" + id, id => (object)(user.PveStars.ContainsKey(id) ? user.PveStars[id] : 0)) } };
+            };
             a["get_achievement_score"] = r => new Dictionary<string, object> { { "score", Num(Need(r), "achievement_score") } };
             a["get_achievement_view"] = r => AchievementView(Need(r));
             a["get_achievement_award"] = r =>
