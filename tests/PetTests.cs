@@ -52,17 +52,25 @@ public class PetTests : GameSession
         Assert.Matches(@"^\[b\]神秘的龙蛋\[/b\]\n0:0:[1-5]后孵化$", remark.transform.Find("Label").GetComponent<UILabel>().text);
         Assert.Null(GameObject.Find(Page));
 
-        // After: the login reward that pops up over the home screen meanwhile is taken and its page closed (as often as
-        // it pops up), and the same button opens the page.
+        // After: the login reward that pops up over the home screen meanwhile is taken. Then, as a player does, its page
+        // is closed whenever it shows (a late get_activity reply still holding the reward pops it up again), and the same
+        // button is tapped again while no pet page has opened and nothing covers it, until the page opens.
         string rewards = Home + "/ActivePanel/Background";
         RunUntil(() => GameObject.Find(rewards + "/ContentBg/LoginRewardView/Monday/SelectedMark") != null, "the login reward popping up");
         Click(rewards + "/ContentBg/LoginRewardView/Monday");
         RunUntil(() => GameObject.Find(rewards + "/ContentBg/LoginRewardView/Monday/CompleteMark") != null, "the reward received");
-        RunFor(4);
-        RunUntil(() => { if (GameObject.Find(rewards) != null) Click(rewards + "/CloseButton"); return GameObject.Find(rewards) == null; }, "the activity page closed");
-        RunFor(0.2); // its mask goes at the end of the frame
-        Click(PetButton);
-        RunUntil(() => GameObject.Find(Page) != null, "the pet page");
+        System.Diagnostics.Stopwatch sinceTap = null;
+        RunUntil(() =>
+        {
+            if (GameObject.Find(Page) != null) return true;
+            if (GameObject.Find(rewards) != null) Click(rewards + "/CloseButton");
+            else if ((sinceTap == null || sinceTap.Elapsed.TotalSeconds > 1) && UICamera.CoveredBy(GameObject.Find(PetButton)) == null)
+            {
+                Click(PetButton);
+                sinceTap = System.Diagnostics.Stopwatch.StartNew();
+            }
+            return false;
+        }, "the pet page", 30);
         Assert.Contains("get_pet_info", servers.Http.ActionsReceived);
     }
 
