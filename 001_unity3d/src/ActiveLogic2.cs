@@ -30,6 +30,8 @@ public class ActiveLogic2 : MonoBehaviour {
 	void OnEnable()
     {
 		InitListener();
+        if (_activeList != null)
+            InitTimerWith(_activeList);
     }
 
     void OnDisable()
@@ -50,10 +52,12 @@ public class ActiveLogic2 : MonoBehaviour {
     {
 		Messenger.RemoveListener<NetWorkHttpError, ActiveData>(FWEventType.G2U_RespondGetActive, RespondNetWork);
 
-        // Stops the Timer only; the one-second ticks come from InvokeRepeating, which
-        // StopAllCoroutines does not cancel.
+        // The one-second ticks come from InvokeRepeating, which StopAllCoroutines does not
+        // cancel, so they are cancelled here as well.
         if (timer != null)
             timer.Stop();
+
+        CancelInvoke("DoTimerHandler");
 
         StopAllCoroutines();
     }
@@ -68,9 +72,9 @@ public class ActiveLogic2 : MonoBehaviour {
             {
                 _activeList = activeData.ActiveItemList;
                 _supplyDateTime = new DateTime(1970, 1, 1, 0, 0, 0);
-                // Index 1 is read, so the list needs at least two items, while the check above
-                // only ensures one. Server seconds since 1970 are converted to local time.
-                _supplyDateTime = _supplyDateTime.AddSeconds(activeData.ActiveItemList[1].schedule.serverTime).ToLocalTime();
+                // Index 1 is read when present, otherwise index 0. Server seconds since 1970 are
+                // converted to local time.
+                _supplyDateTime = _supplyDateTime.AddSeconds(activeData.ActiveItemList[activeData.ActiveItemList.Count > 1 ? 1 : 0].schedule.serverTime).ToLocalTime();
                 // The first pass, with false, only sets each item's schedule state; later ticks
                 // update the countdown labels.
                 CalculateServerTime(false);
@@ -86,6 +90,7 @@ public class ActiveLogic2 : MonoBehaviour {
 
     void InitTimerWith(List<ActiveItem> activeList)
     {
+        CancelInvoke("DoTimerHandler");
         InvokeRepeating("DoTimerHandler", 1, 1);
     }
 
