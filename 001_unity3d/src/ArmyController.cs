@@ -426,6 +426,7 @@ public class ArmyController : FWBaseGameEntity
 		if (dispatchTime > 0 && dispatchTime < travelTime)
 		{
 			travelTime -= dispatchTime; 
+			occurrenceTime = 0;
 		}
 		
 		//重新设置当前Army的速度
