@@ -322,17 +322,27 @@ public class BuildLevelUpPage : MonoBehaviour
             remark.Title = temp.strItemName;
             if (temp.drop != "0")
             {
+                string dropText = temp.drop;
+                List<string> marks = new List<string>();
+                List<string> links = new List<string>();
                 foreach (KeyValuePair<string, TeamModeConfig.TeamMode> item in ConfigurationManager.Instance.TeamModeConfig.config)
                 {
-                    if (temp.drop.Contains(item.Key))
+                    if (dropText.Contains(item.Key))
                     {
-                        // This writes into the shared ItemInfo from config, so the replaced link
-                        // text stays for every later use of that item.
-                        temp.drop = temp.drop.Replace(item.Key, "[url=" + item.Value.Entrance + "][u]" + item.Value.Description + "[/u][/url]");
+                        // Keys are first swapped for placeholders in a local copy, so the shared
+                        // ItemInfo from config keeps its text and inserted links are not matched again.
+                        string mark = "\u0001" + new string('\u0003', marks.Count + 1) + "\u0002";
+                        dropText = dropText.Replace(item.Key, mark);
+                        marks.Add(mark);
+                        links.Add("[url=" + item.Value.Entrance + "][u]" + item.Value.Description + "[/u][/url]");
                     }
                 }
+                for (int m = 0; m < marks.Count; m++)
+                {
+                    dropText = dropText.Replace(marks[m], links[m]);
+                }
                 remark.Content = "来源";
-                remark.value = temp.drop;
+                remark.value = dropText;
                 remark.showCallBack += (GameObject go) =>
                 {
                     UILabel content = go.transform.FindChild("Label").gameObject.GetComponent<UILabel>();
