@@ -20,7 +20,7 @@ public class CameraFade : MonoBehaviour
     private float targetAmount = 0; // 执行渐变的透明度最终数值
     private float fromAmount = 0;
     /// <summary>
-    /// Alpha is InverseLerp(from, to, elapsed/time). With from 1, to 0 and time 2 s, alpha is 0.75
+    /// Alpha is Lerp(from, to, elapsed/time). With from 1, to 0 and time 2 s, alpha is 0.75
     /// at 0.5 s. The fade ends once alpha is within 0.01 of this value.
     /// </summary>
     private float toAmount = 0;
@@ -59,7 +59,7 @@ public class CameraFade : MonoBehaviour
         if (fading && fadeType != FadeType.Normal && fadeTexture != null && time > 0)
         {
             // 把色彩的透明度值设置在当前时间与总时间的比值上
-            m_Color.a = Mathf.InverseLerp(fromAmount, toAmount, timeCounter/time);
+            m_Color.a = Mathf.Lerp(fromAmount, toAmount, timeCounter/time);
 
             // 累计计数器时间
             timeCounter += Time.deltaTime;
@@ -136,6 +136,7 @@ public class CameraFade : MonoBehaviour
         time = fadeLength;
         timeCounter = 0;
         m_Color = Color.white;  // 颜色为白色
+        this.fadeTexture = fadeTexture;
         this._params = _params;
     }
 
