@@ -169,6 +169,7 @@ public class DailyRewardItemUI : MonoBehaviour {
 				if(info.itemInfo != null)
 				{
 					Logs.Log("item info sprite icon name is " + info.itemInfo.strSpriteIcon);
+					(rewardType.transform).GetComponent<UISprite>().spriteName = info.itemInfo.strSpriteIcon;
 				}
 			}
 			
