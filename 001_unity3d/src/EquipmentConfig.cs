@@ -92,18 +92,18 @@ public class EquipmentConfig : MonoBehaviour {
 		GlobalConfig.C_ACCESSORIES_S_2_SURGE_CYCLE = GetFieldValue_Float ("C_ACCESSORIES_S_2_SURGE_CYCLE");
 		GlobalConfig.C_ACCESSORIES_S_3_SURGE_CYCLE = GetFieldValue_Float ("C_ACCESSORIES_S_3_SURGE_CYCLE");
 
-		GlobalConfig.B_WEAPON_S_1_ATTACK = GetFieldValue_Float ("A_WEAPON_S_1_ATTACK");
-		GlobalConfig.B_WEAPON_S_2_ATTACK = GetFieldValue_Float ("A_WEAPON_S_2_ATTACK");
-		GlobalConfig.B_WEAPON_S_3_ATTACK = GetFieldValue_Float ("A_WEAPON_S_3_ATTACK");
-		GlobalConfig.B_ARMOR_S_1_DEFENSE = GetFieldValue_Float ("A_ARMOR_S_1_DEFENSE");
-		GlobalConfig.B_ARMOR_S_2_DEFENSE = GetFieldValue_Float ("A_ARMOR_S_2_DEFENSE");
-		GlobalConfig.B_ARMOR_S_3_DEFENSE = GetFieldValue_Float ("A_ARMOR_S_3_DEFENSE");
-		GlobalConfig.B_SHOES_S_1_SPEED = GetFieldValue_Float ("A_SHOES_S_1_SPEED");
-		GlobalConfig.B_SHOES_S_2_SPEED = GetFieldValue_Float ("A_SHOES_S_2_SPEED");
-		GlobalConfig.B_SHOES_S_3_SPEED = GetFieldValue_Float ("A_SHOES_S_3_SPEED");
-		GlobalConfig.B_ACCESSORIES_S_1_SURGE_CYCLE = GetFieldValue_Float ("A_ACCESSORIES_S_1_SURGE_CYCLE");
-		GlobalConfig.B_ACCESSORIES_S_2_SURGE_CYCLE = GetFieldValue_Float ("A_ACCESSORIES_S_2_SURGE_CYCLE");
-		GlobalConfig.B_ACCESSORIES_S_3_SURGE_CYCLE = GetFieldValue_Float ("A_ACCESSORIES_S_3_SURGE_CYCLE");
+		GlobalConfig.B_WEAPON_S_1_ATTACK = GetFieldValue_Float ("B_WEAPON_S_1_ATTACK");
+		GlobalConfig.B_WEAPON_S_2_ATTACK = GetFieldValue_Float ("B_WEAPON_S_2_ATTACK");
+		GlobalConfig.B_WEAPON_S_3_ATTACK = GetFieldValue_Float ("B_WEAPON_S_3_ATTACK");
+		GlobalConfig.B_ARMOR_S_1_DEFENSE = GetFieldValue_Float ("B_ARMOR_S_1_DEFENSE");
+		GlobalConfig.B_ARMOR_S_2_DEFENSE = GetFieldValue_Float ("B_ARMOR_S_2_DEFENSE");
+		GlobalConfig.B_ARMOR_S_3_DEFENSE = GetFieldValue_Float ("B_ARMOR_S_3_DEFENSE");
+		GlobalConfig.B_SHOES_S_1_SPEED = GetFieldValue_Float ("B_SHOES_S_1_SPEED");
+		GlobalConfig.B_SHOES_S_2_SPEED = GetFieldValue_Float ("B_SHOES_S_2_SPEED");
+		GlobalConfig.B_SHOES_S_3_SPEED = GetFieldValue_Float ("B_SHOES_S_3_SPEED");
+		GlobalConfig.B_ACCESSORIES_S_1_SURGE_CYCLE = GetFieldValue_Float ("B_ACCESSORIES_S_1_SURGE_CYCLE");
+		GlobalConfig.B_ACCESSORIES_S_2_SURGE_CYCLE = GetFieldValue_Float ("B_ACCESSORIES_S_2_SURGE_CYCLE");
+		GlobalConfig.B_ACCESSORIES_S_3_SURGE_CYCLE = GetFieldValue_Float ("B_ACCESSORIES_S_3_SURGE_CYCLE");
 
 		GlobalConfig.A_WEAPON_S_1_ATTACK = GetFieldValue_Float ("A_WEAPON_S_1_ATTACK");
 		GlobalConfig.A_WEAPON_S_2_ATTACK = GetFieldValue_Float ("A_WEAPON_S_2_ATTACK");

@@ -1,4 +1,4 @@
--- Read by EquipmentConfig into GlobalConfig (B_* take the A_* values).
+-- Read by EquipmentConfig into GlobalConfig.
 return {
     D_WEAPON_S_1_ATTACK = 1,
     D_WEAPON_S_2_ATTACK = 2,
@@ -24,6 +24,18 @@ return {
     C_ACCESSORIES_S_1_SURGE_CYCLE = 2,
     C_ACCESSORIES_S_2_SURGE_CYCLE = 4,
     C_ACCESSORIES_S_3_SURGE_CYCLE = 6,
+    B_WEAPON_S_1_ATTACK = 2.5,
+    B_WEAPON_S_2_ATTACK = 5,
+    B_WEAPON_S_3_ATTACK = 7.5,
+    B_ARMOR_S_1_DEFENSE = 2.5,
+    B_ARMOR_S_2_DEFENSE = 5,
+    B_ARMOR_S_3_DEFENSE = 7.5,
+    B_SHOES_S_1_SPEED = 2.5,
+    B_SHOES_S_2_SPEED = 5,
+    B_SHOES_S_3_SPEED = 7.5,
+    B_ACCESSORIES_S_1_SURGE_CYCLE = 2.5,
+    B_ACCESSORIES_S_2_SURGE_CYCLE = 5,
+    B_ACCESSORIES_S_3_SURGE_CYCLE = 7.5,
     A_WEAPON_S_1_ATTACK = 3,
     A_WEAPON_S_2_ATTACK = 6,
     A_WEAPON_S_3_ATTACK = 9,
