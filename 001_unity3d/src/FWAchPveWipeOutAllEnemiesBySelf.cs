@@ -8,8 +8,7 @@ using UnityEngine;
 public class FWAchPveWipeOutAllEnemiesBySelf : FWAchievementBase
 {
     /// <summary>
-    /// Factions with no towers but surviving soldiers. Add throws on a duplicate key, so each
-    /// faction should be recorded only once.
+    /// Factions with no towers but surviving soldiers; a faction marked again stays marked.
     /// </summary>
     private readonly Dictionary<FWUIFactionColor, bool> mayFailedDic = new Dictionary<FWUIFactionColor, bool>();
 
@@ -69,7 +68,7 @@ public class FWAchPveWipeOutAllEnemiesBySelf : FWAchievementBase
                         }
                         else
                         {
-                            mayFailedDic.Add(entity.towerInfo.preFaction, true);
+                            mayFailedDic[entity.towerInfo.preFaction] = true;
                         }
                     }
                 }
