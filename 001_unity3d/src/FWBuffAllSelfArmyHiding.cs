@@ -1,6 +1,5 @@
 /// <summary>
-/// Tower-held buff that, when applied, hands out a hiding buff aimed at armies; the holder itself
-/// is never hidden.
+/// Persistent aura aimed at armies whose Apply yields an army hiding buff.
 /// </summary>
 public class FWBuffAllSelfArmyHiding : FWBuffBase
 {
@@ -9,7 +8,7 @@ public class FWBuffAllSelfArmyHiding : FWBuffBase
     public FWBuffAllSelfArmyHiding()
     {
         BuffCategory = FWBuffCategory.PersistentBuffAffectedOthers;
-        TargetType = FWEntityType.Tower;
+        TargetType = FWEntityType.Army;
     }
 
     public override System.Collections.Generic.List<FWBuffBase> Apply()
