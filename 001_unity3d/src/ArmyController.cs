@@ -387,7 +387,8 @@ public class ArmyController : FWBaseGameEntity
 			break;
 		case EntityBufferType_MoveSpeed.Building:
 			//筑塔
-			if (speedData.MoveSpeed_building == 1)
+			// One slow at a time: a slow applies only when none is on, a restore only when one is.
+			if ((value < 0) == (speedData.MoveSpeed_building == 1))
 			{
 				speedData.MoveSpeed_building += value;
 			}

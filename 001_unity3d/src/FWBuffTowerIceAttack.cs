@@ -210,10 +210,21 @@ public class FWBuffTowerIceAttack : FWBuffBase {
                 }
             }
 
-            // An army entry emptied of soldiers here is dropped without a matching speed-restore
+            // An army entry emptied of soldiers here is dropped with a matching speed-restore
             // broadcast.
             if (dicRows.Count == 0) {
                 _soldiersInAttackScope.Remove(dicRows);
+
+                foreach (var armyId in armyIdList) {
+                    var moveSpeedBuff = new FWBuffArmySpeedAddition {
+                        AdditionValue = Percentage,
+                        TotalTime = 0,
+                        BuffSource = EntityBufferType_MoveSpeed.Building
+                    };
+                    var buffList = new List<FWBuffBase> {moveSpeedBuff};
+
+                    Messenger.Broadcast(FWEventType.BufferEvent_Tower_IceAttack, BuffManager.GetEntityId(), armyId, buffList);
+                }
             }
 
             if (attackingArmyList.Count > 0) {
