@@ -120,9 +120,6 @@ public class FWBuffTowerMultiShotAttack : FWBuffBase {
             // With TimesInOneCircle 3 and TargetCount 4, attacks 1 to 3 hit one soldier and attack
             // 4 hits up to four, after which the count restarts.
             var isShootingAtSingle = _attackTimes < TimesInOneCircle;
-            if (!isShootingAtSingle) {
-                _attackTimes = 0;
-            }
 
             var targetCount = isShootingAtSingle ? 1 : TargetCount;
 
@@ -177,7 +174,7 @@ public class FWBuffTowerMultiShotAttack : FWBuffBase {
             if (attackingArmyList.Count > 0) {
                 Messenger.Broadcast(FWEventType.BufferEvent_Tower_Attack, BuffManager.GetEntityId(), attackingArmyList, TowerAttack_Type.Basic);
                 // Only a shot that found a target counts toward the cycle.
-                _attackTimes++;
+                _attackTimes = isShootingAtSingle ? _attackTimes + 1 : 0;
             }
         }
     }
