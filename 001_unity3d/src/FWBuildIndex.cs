@@ -7,12 +7,12 @@ using UnityEngine;
 [Serializable]
 public struct FWBuildIndex
 {
-    [SerializeField]
+    [field: SerializeField]
     public BuildType BuildType { get; set; }
-    [SerializeField]
+    [field: SerializeField]
     public int Page { get; set; }
-    [SerializeField]
+    [field: SerializeField]
     public int StageId { get; set; }
-    [SerializeField]
+    [field: SerializeField]
     public int Level { get; set; }
 }
