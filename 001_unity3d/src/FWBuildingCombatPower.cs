@@ -7,7 +7,8 @@ using UnityEngine;
 [Serializable]
 public struct FWBuildingCombatPower
 {
-    [SerializeField]
+    [field: SerializeField]
     public BuildType BuildType { get; set; }
+    [field: SerializeField]
     public int CombatPower { get; set; }
 }
