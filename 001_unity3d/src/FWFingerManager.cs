@@ -122,9 +122,9 @@ public class FWFingerManager : MonoBehaviour
 
     public void FingerDrag(Vector3 fromPos, Vector3 targetPos, bool isLocal, float dragSpeed, Action tapCompleted = null, Action dragCompleted = null)
     {
-        // With world input, the points are converted through the finger's own transform.
-        Vector3 fromPosLocal = isLocal ? fromPos : mTransform.InverseTransformPoint(fromPos);
-        Vector3 targetPosLocal = isLocal ? targetPos : mTransform.InverseTransformPoint(targetPos);
+        // With world input, the points are converted through the parent's transform.
+        Vector3 fromPosLocal = isLocal ? fromPos : mTransform.parent.InverseTransformPoint(fromPos);
+        Vector3 targetPosLocal = isLocal ? targetPos : mTransform.parent.InverseTransformPoint(targetPos);
         mTransform.localPosition = fromPosLocal;
         mSprite.alpha = 1;
 
@@ -161,8 +161,8 @@ public class FWFingerManager : MonoBehaviour
 
     public void FingerDragWithCursorArrow(Vector3 fromPos, Vector3 targetPos, bool isLocal, float dragSpeed, Action tapCompleted = null, Action dragCompleted = null)
     {
-        Vector3 fromPosLocal = isLocal ? fromPos : mTransform.InverseTransformPoint(fromPos);
-        Vector3 targetPosLocal = isLocal ? targetPos : mTransform.InverseTransformPoint(targetPos);
+        Vector3 fromPosLocal = isLocal ? fromPos : mTransform.parent.InverseTransformPoint(fromPos);
+        Vector3 targetPosLocal = isLocal ? targetPos : mTransform.parent.InverseTransformPoint(targetPos);
         mTransform.localPosition = fromPosLocal;
         mSprite.alpha = 1;
 
@@ -202,8 +202,8 @@ public class FWFingerManager : MonoBehaviour
 
             // The cursor lives in 2D Toolkit space, so both end points are converted from NGUI
             // world positions.
-            Vector3 tkFromPos = PVETools.NGUIPosToTk2dPos(isLocal ? mTransform.TransformPoint(fromPos) : fromPos);
-            Vector3 tkTargetPos = PVETools.NGUIPosToTk2dPos(isLocal ? mTransform.TransformPoint(targetPos) : targetPos);
+            Vector3 tkFromPos = PVETools.NGUIPosToTk2dPos(isLocal ? mTransform.parent.TransformPoint(fromPos) : fromPos);
+            Vector3 tkTargetPos = PVETools.NGUIPosToTk2dPos(isLocal ? mTransform.parent.TransformPoint(targetPos) : targetPos);
             Vector3 direction = (tkTargetPos - tkFromPos).normalized;
             totalLength = Vector3.Distance(tkFromPos, tkTargetPos);
             tweenPostion.onUpdateCallback = delegate(float factor)
