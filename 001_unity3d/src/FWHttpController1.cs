@@ -30,10 +30,10 @@ public class FWHttpController1 : MonoBehaviour {
                 StartCoroutine (Post ("https://game-api.example/version_file.dat", HttpPost, requestType, taskId, header));
                 break;
             case FWHTTPRequestType.GlobalConfig:
-                StartCoroutine (Get ("http://maps.example/config.lua", requestType, taskId));
+                StartCoroutine (Get ("https://maps.example/config.lua", requestType, taskId));
                 break;
 			case FWHTTPRequestType.EquipmentConfig:
-                StartCoroutine (Get ("http://maps.example/config_equipment.lua", requestType, taskId));
+                StartCoroutine (Get ("https://maps.example/config_equipment.lua", requestType, taskId));
                 break;
             case FWHTTPRequestType.PVEFriendsRank:
                 HttpPost.Add ("how", "get_my_friends_the_point_rank");
@@ -67,7 +67,7 @@ public class FWHttpController1 : MonoBehaviour {
 
     IEnumerator Post (string url, Dictionary<string, object> post, FWHTTPRequestType requestType, string taskId, Hashtable header = null) {
         WWWForm form = new WWWForm();
-        if( post != null ){
+        if( post != null && post.Count > 0 ){
             foreach (KeyValuePair<string, object> kv in post) {
                 if( kv.Value != null ){
                     if(kv.Value is byte[] ){
@@ -101,6 +101,11 @@ public class FWHttpController1 : MonoBehaviour {
         if (www.error != null) {
             Logs.Log ("HttpRequest Error!" + requestType + " Error is " + www.error, LogLevel.NORMAL);
 			switch (requestType) {
+			case FWHTTPRequestType.PVELevelRank:
+				if (onRequestLevelRankCompleted != null) {
+					onRequestLevelRankCompleted (taskId, "HttpRequestError");
+				}
+				break;
 			case FWHTTPRequestType.PVEStatistics:
 				if (onRequestPVEStatisticsCompleted != null) {
 					onRequestPVEStatisticsCompleted (taskId, "HttpRequestError");
@@ -230,6 +235,11 @@ public class FWHttpController1 : MonoBehaviour {
                 case FWHTTPRequestType.AppUpgrade:
                     if (onRequestAppUpgradeCompleted != null) {
                         onRequestAppUpgradeCompleted ("HttpRequestError");
+                    }
+                    break;
+                case FWHTTPRequestType.GlobalConfig:
+                    if (onRequestGlobalConfigCompleted != null) {
+                        onRequestGlobalConfigCompleted (string.Empty);
                     }
                     break;
                 case FWHTTPRequestType.EquipmentConfig:
