@@ -62,11 +62,10 @@ public class FWHttpHandler
             HttpWebRequest webRequest = WebRequest.Create(URL) as HttpWebRequest;
             if (requestMethod == FWHTTPRequestMethod.Post)
             {
+                webRequest.Method = "POST";
                 if (formData != null && formData.Keys.Count > 0)
                 {
-                    Stream writer = new MemoryStream();
-                    byte[] endBoundaryBytes = Encoding.ASCII.GetBytes("?");
-                    writer.Write(endBoundaryBytes, 0, endBoundaryBytes.Length);
+                    MemoryStream writer = new MemoryStream();
                     byte[] andBytes = Encoding.ASCII.GetBytes("&");
 
                     foreach (var kv in formData)
@@ -74,12 +73,21 @@ public class FWHttpHandler
 
                         if (kv.Value != null)
                         {
-                            if (kv.Value is byte[])
+                            if (writer.Length > 0)
                             {
                                 writer.Write(andBytes, 0, andBytes.Length);
-                                
                             }
+                            string value = kv.Value is byte[] ? Encoding.UTF8.GetString((byte[])kv.Value) : kv.Value.ToString();
+                            byte[] fieldBytes = Encoding.ASCII.GetBytes(Uri.EscapeDataString(kv.Key) + "=" + Uri.EscapeDataString(value));
+                            writer.Write(fieldBytes, 0, fieldBytes.Length);
                         }
+                    }
+                    byte[] body = writer.ToArray();
+                    webRequest.ContentType = "application/x-www-form-urlencoded";
+                    webRequest.ContentLength = body.Length;
+                    using (Stream requestStream = webRequest.GetRequestStream())
+                    {
+                        requestStream.Write(body, 0, body.Length);
                     }
                 }
             }
