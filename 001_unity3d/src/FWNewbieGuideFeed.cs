@@ -17,6 +17,7 @@ public class FWNewbieGuideFeed : FWNewbieGuideBase, FoodView.IFoodViewGuide
 	{
 		IFWNpc guideNpc = FWNewbieGuideBase.guideNpc;
 		guideNpc.DestroySelf();
+		FWNewbieGuideBase.guideNpc = null;
 	}
 	
 	/// <summary>
