@@ -254,12 +254,15 @@ public class FWNewbieGuideManager
 					GameObject busilveupGO = new GameObject(){name="FWNewbieGuideEventType.buildUnclok"};
 					busilveupGO.tag = "NewbieGuideObject";					
 					FWNewbieGuideOfBuildUnlock busClock = busilveupGO.AddComponent<FWNewbieGuideOfBuildUnlock>();
-					// When the caller passes eventCompleted, the fallback that destroys the guide
-					// object is not used, so the object stays tagged until something else removes
-					// it.
-					busClock.StartGuide(eventCompleted ?? (() =>{
+					// The guide object is destroyed on completion, then the caller's eventCompleted
+					// fires if given.
+					busClock.StartGuide(() =>{
 						GameObject.Destroy(busilveupGO);
-					}));
+						if (eventCompleted != null)
+						{
+							eventCompleted();
+						}
+					});
 				}
 				break;
 			
@@ -270,9 +273,13 @@ public class FWNewbieGuideManager
 					GameObject busilveupGO = new GameObject(){name="FWNewbieGuideEventType.guideToPvp"};
 					busilveupGO.tag = "NewbieGuideObject";
 					FWNewbieGuideOfGoToPvp busilveup = busilveupGO.AddComponent<FWNewbieGuideOfGoToPvp>();
-					busilveup.JudgeResult(eventCompleted ?? (() =>{
+					busilveup.JudgeResult(() =>{
 						GameObject.Destroy(busilveupGO);
-					}));
+						if (eventCompleted != null)
+						{
+							eventCompleted();
+						}
+					});
 				}
 				break;
 			
@@ -287,9 +294,13 @@ public class FWNewbieGuideManager
 						targetObj.GetComponent <FoodView>().foodViewGuideCallback = busilveup;
 					}
 					
-					busilveup.StartGuide (eventCompleted ?? (() => {
+					busilveup.StartGuide (() => {
 						GameObject.Destroy (busilveupGO);
-					}));
+						if (eventCompleted != null)
+						{
+							eventCompleted();
+						}
+					});
 				}
 				break;
 			
@@ -307,9 +318,13 @@ public class FWNewbieGuideManager
 						GameObject guideGO = new GameObject(){name="FWNewbieGuideEventType.Guide_pet_explore",tag = "NewbieGuideObject"};
 						var guideComponent = guideGO.AddComponent<FWNewbieGuideOfPetExplore>();
 						if(guideComponent!=null)                           
-						guideComponent.StartGuide(eventCompleted ?? (() =>{
+						guideComponent.StartGuide(() =>{
 							GameObject.Destroy(guideGO);
-						}));
+							if (eventCompleted != null)
+							{
+								eventCompleted();
+							}
+						});
 					}
 				}
 				break;
@@ -326,9 +341,13 @@ public class FWNewbieGuideManager
 					GameObject busilveupGO = new GameObject(){name="FWNewbieGuideEventType.Guide_Unlock_Pet", tag = "NewbieGuideObject"};
 					FWNewbieGuideOfPetUnlock busilveup = busilveupGO.AddComponent<FWNewbieGuideOfPetUnlock>();
 					if(busilveup!=null)
-					busilveup.StartGuide(eventCompleted ?? (() =>{
+					busilveup.StartGuide(() =>{
 						GameObject.Destroy(busilveupGO);
-					}));
+						if (eventCompleted != null)
+						{
+							eventCompleted();
+						}
+					});
 				}
 				break;
         }
