@@ -72,9 +72,8 @@ public class FWNewbieGuideOfBuildLevelup : FWNewbieGuideBase
 	
 	IEnumerator StartGuide (Action guideCompleted)
 	{
-		// Polls once per frame until the big map state is active and its events are on. If
-		// BigMapObj is null the loop spins without yielding, so that object must exist by the time
-		// this state is entered.
+		// Polls once per frame until the big map state is active and its events are on. It also
+		// keeps waiting while BigMapObj has not been created yet.
 		while (true) {
 			var fsm = PVEManager.Instance.GetFsm ();
 			var state = fsm.CurrentState ();
@@ -87,8 +86,8 @@ public class FWNewbieGuideOfBuildLevelup : FWNewbieGuideBase
 					if (bigMapScript.IsEventsEnabled ()) {
 						break;
 					}
-                    yield return null;
 				}
+				yield return null;
 			}
 		}
 		GameObject obj = PVEUIManager.Instance.BigMapObj;
@@ -114,19 +113,26 @@ public class FWNewbieGuideOfBuildLevelup : FWNewbieGuideBase
 					obj1.transform.FindChild ("Background").GetComponent<UISprite> ().spriteName = obj1.GetComponent<UIButton> ().normalSprite;
 					FWArrowManager.Instance.DestroySelf ();
 					FWArrowManager.Instance.ShowArrow (new Vector3 (0f, 40f, 0), 30, FWArrowDirection.Down, true, obj1);
-					UIEventListener.Get (obj1).onClick += delegate {
+					UIEventListener.VoidDelegate onBackClick = null;
+					onBackClick = delegate {
+						// The back button's own handler has usually destroyed it already.
+						if (obj1 != null) {
+							UIEventListener.Get (obj1).onClick -= onBackClick;
+						}
 						npcManager.NpcTalk ("[000000]让我们来看看这个。[-]", true, delegate {
 							GameObject obj2 = GameObject.Find ("ButtonCamp");
 							if (obj2 != null) {
 								SetOthersCanNotClick (obj2);
 								FWArrowManager.Instance.HideArrow ();
 								FWArrowManager.Instance.ShowArrow (new Vector3 (0f, 60), 30, FWArrowDirection.Down, true, obj2);
-								UIEventListener.Get (obj2).onClick += delegate(GameObject go) {
+								UIEventListener.VoidDelegate onCampClick = null;
+								onCampClick = delegate(GameObject go) {
 									// Clicks while no guide arrow is under the camp button are
 									// ignored, so only the click the guide asked for moves it on.
 									if (go.transform.FindChild ("Arrow") == null) {
 										return;
 									}
+									UIEventListener.Get (obj2).onClick -= onCampClick;
 									SetOthersCanNotClick (null);
 									npcManager.NpcTalk ("[000000]点击升级。[-]", true, delegate {
 										GameObject levelObj = GameObject.Find ("funButton");
@@ -134,7 +140,9 @@ public class FWNewbieGuideOfBuildLevelup : FWNewbieGuideBase
 											SetOthersCanNotClick (levelObj);
 											FWArrowManager.Instance.DestroySelf ();
 											FWArrowManager.Instance.ShowArrow (new Vector3 (0f, 30), 30, FWArrowDirection.Down, true, levelObj);
-											UIEventListener.Get (levelObj).onClick += delegate {
+											UIEventListener.VoidDelegate onUpgradeClick = null;
+											onUpgradeClick = delegate {
+												UIEventListener.Get (levelObj).onClick -= onUpgradeClick;
 												// Writes the string "false" under this key, marking
 												// the result guide as done.
 												PlayerPrefs.SetString ("FWNewbieGuideEventType.PVE_ResultGuide", "false");
@@ -161,12 +169,15 @@ public class FWNewbieGuideOfBuildLevelup : FWNewbieGuideBase
 													});
 												}));
 											};
+											UIEventListener.Get (levelObj).onClick += onUpgradeClick;
 										}
 									});
 								};
+								UIEventListener.Get (obj2).onClick += onCampClick;
 							}
 						});
 					};
+					UIEventListener.Get (obj1).onClick += onBackClick;
 				}
 			});
 		});
