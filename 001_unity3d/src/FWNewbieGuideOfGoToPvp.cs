@@ -92,6 +92,10 @@ public class FWNewbieGuideOfGoToPvp : FWNewbieGuideBase
                         yield return null;
                     }
                 }
+                else
+                {
+                    yield return null;
+                }
             }
             else
             {
