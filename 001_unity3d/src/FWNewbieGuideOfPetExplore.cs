@@ -15,9 +15,11 @@ public class FWNewbieGuideOfPetExplore : MonoBehaviour
             FWArrowManager.Instance.ShowArrow(new Vector3(0, 60, 0), 30, FWArrowDirection.Down, true, btnTagExplore);
             SetOtherCanNotClick(btnTagExplore);
 
+            UIEventListener.VoidDelegate onTabClick = null;
             UIEventListener.Get(btnTagExplore).onClick 
-                += delegate(GameObject go) 
+                += onTabClick = delegate(GameObject go) 
                     {
+                        UIEventListener.Get(btnTagExplore).onClick -= onTabClick;
                         FWArrowManager.Instance.DestroySelf();
                         GameObject btnFirstLevel = GameObject.Find("map_1");
                         if (btnFirstLevel != null)
@@ -25,9 +27,11 @@ public class FWNewbieGuideOfPetExplore : MonoBehaviour
                             FWArrowManager.Instance.ShowArrow(new Vector3(0, 60, 0), 30, FWArrowDirection.Down, true, btnFirstLevel);
                             SetOtherCanNotClick(btnFirstLevel);
 
+                            UIEventListener.VoidDelegate onMapClick = null;
                             UIEventListener.Get(btnFirstLevel).onClick 
-                                += delegate(GameObject go1) 
+                                += onMapClick = delegate(GameObject go1) 
                                     {
+                                        UIEventListener.Get(btnFirstLevel).onClick -= onMapClick;
                                         FWArrowManager.Instance.DestroySelf();
                                         GameObject btnTekoki = GameObject.Find("exploreButton");
                                         if (btnTekoki != null)
