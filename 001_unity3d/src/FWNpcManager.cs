@@ -95,6 +95,9 @@ public class FWNpcManager : MonoBehaviour, IFWNpc
 
     public void NpcSmile(System.Action smileCompleted = null)
     {
+        var wasIdle = IsInvoking("DoSwordShieldHitAnimation");
+        EndSwordShieldHitAnimation();
+
         mSpriteAnimation.framesPerSecond = 12;
         mSpriteAnimation.loopTimes = 1;
         mSpriteAnimation.SpriteNames = new System.Collections.Generic.List<string>
@@ -108,6 +111,11 @@ public class FWNpcManager : MonoBehaviour, IFWNpc
         mSpriteAnimation.AnimationCompleted = () =>
             {
                 SetDefaultSpriteOfNpc();
+
+                if (wasIdle)
+                {
+                    StartSwordShieldHitAnimation();
+                }
 
                 if (smileCompleted != null)
                 {
@@ -193,6 +201,9 @@ public class FWNpcManager : MonoBehaviour, IFWNpc
      */
     public void ShowNpc(System.Action showNpcCompleted = null)
     {
+        var wasIdle = IsInvoking("DoSwordShieldHitAnimation");
+        EndSwordShieldHitAnimation();
+
         TweenPosition.Begin(gameObject, 0.5f, endPos);
 
         mSpriteAnimation.framesPerSecond = 12;
@@ -209,6 +220,11 @@ public class FWNpcManager : MonoBehaviour, IFWNpc
         mSpriteAnimation.Play();
         mSpriteAnimation.AnimationCompleted = () =>
             {
+                if (wasIdle && showNpcCompleted == null)
+                {
+                    StartSwordShieldHitAnimation();
+                }
+
                 // Z stays 1 so the bubble scales from a point without a flat z scale.
                 messagePopObj.transform.localScale = new Vector3(0, 0, 1);
                 messagePopObj.SetActive(true);
