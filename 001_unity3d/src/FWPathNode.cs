@@ -229,10 +229,10 @@ public class FWPathNode
                 if (!rightHasObstacle)
                 {
                     Vector3 rightDir = Vector3.Cross(obstacleCenter - centerAtStartPoint, new Vector3(0, 0, 1)).normalized;
-                    int soldierCount = (int) ((leftRightLength/2 + data.shiftDistance)/(split_width + split_interval_width) + 0.5f);
-                    // The right side takes whatever the left side leaves of 8 soldiers;
-                    // soldierCount here only sets the width.
+                    // The right side takes whatever the left side leaves of 8 soldiers, and its
+                    // width is sized for that many.
                     data.rightSoldierCount = 8 - data.leftSoldierCount;
+                    int soldierCount = Mathf.Max(data.rightSoldierCount, 0);
                     for (i = 0; i < 21; i++)
                     {
                         FWSplitingInfo splitingInfo = new FWSplitingInfo();
