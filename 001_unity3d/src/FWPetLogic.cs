@@ -12,9 +12,9 @@ public class FWPetLogic : MonoBehaviour {
 	private static readonly object lockObj = new object();
 
 	/// <summary>
-	/// Lazily finds or creates the GameObject tagged "PetLogic". The instance is assigned only when
-	/// a new object is created here. Awake runs during AddComponent, so it fires a state request
-	/// immediately.
+	/// Lazily finds or creates the GameObject tagged "PetLogic". The instance is taken from the
+	/// found object, or added when a new object is created here. Awake runs during AddComponent,
+	/// so it fires a state request immediately.
 	/// </summary>
 	public static FWPetLogic Instance
 	{
@@ -30,6 +30,10 @@ public class FWPetLogic : MonoBehaviour {
 						petLogicGO = new GameObject("PetLogic");
 						petLogicGO.tag = "PetLogic";
 						instance = petLogicGO.AddComponent<FWPetLogic>();
+					}
+					else
+					{
+						instance = petLogicGO.GetComponent<FWPetLogic>();
 					}
 				}
 			}
@@ -709,9 +713,9 @@ public class FWPetLogic : MonoBehaviour {
 		baseAdditionValue = 0;
 		proAdditionValue = 0;
 		int petId = FWUserManager.GetInstance().SelfData.petInfo.FightingPetId;
-		// This throws if the state dictionary has not been fetched yet, because it is still null.
-		// The same applies to the two methods below.
-		if( PetCurrentStateDic.ContainsKey( petId ) )
+		// This returns false if the state dictionary has not been fetched yet, because it is still
+		// null. The two methods below throw in that case.
+		if( PetCurrentStateDic != null && PetCurrentStateDic.ContainsKey( petId ) )
 		{
 			FWPetCurrentState currentState = PetCurrentStateDic[petId];
 			switch(skillLevel)
