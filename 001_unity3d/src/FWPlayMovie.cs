@@ -29,7 +29,8 @@ public class FWPlayMovie : MonoBehaviour
     IEnumerator PlayHandledPlantform()
     {
         Handheld.PlayFullScreenMovie("StoryMovie/StoryMovie.mp4", Color.black, FullScreenMovieControlMode.Hidden, FullScreenMovieScalingMode.AspectFit);
-        skipButton.gameObject.SetActive(false);
+        if(skipButton != null)
+            skipButton.gameObject.SetActive(false);
         yield return new WaitForSeconds(1.5f);
         OnComplete();
     }
