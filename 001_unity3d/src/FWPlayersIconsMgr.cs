@@ -312,9 +312,9 @@ public class FWPlayersIconsMgr : MonoBehaviour {
     public void UpdateFury(Dictionary<int,float> data) {
         foreach (KeyValuePair<TextAnchor,PVPPlayerIcon> pair in icoDic)
         {
-            // This reads thisUserData.id, so every icon in the dictionary must have had
-            // ShowPlayerInfo called first, or this throws.
-            if(data.ContainsKey(pair.Value.thisUserData.id) ) {
+            // This reads thisUserData.id, so icons that never had ShowPlayerInfo called are
+            // skipped.
+            if(pair.Value.thisUserData != null && data.ContainsKey(pair.Value.thisUserData.id) ) {
                 pair.Value.UpdateFuryValue(data[pair.Value.thisUserData.id]);
             }
         }
@@ -371,7 +371,7 @@ public class FWPlayersIconsMgr : MonoBehaviour {
             {
                 // Returns the corner for the first icon whose user id matches. An unknown id, or
                 // an icon with no user, falls back to LowerLeft.
-                if(pair.Value.thisUserData.id == id)
+                if(pair.Value.thisUserData != null && pair.Value.thisUserData.id == id)
                 {
                     return  pair.Key;
                 }
