@@ -106,9 +106,9 @@ public class InviteConfirmLayer : MonoBehaviour
 		void updateCountDown(){
 			countDown_ --;
 			// The timeout fires when the count passes below zero, after "0" was on screen for a
-			// second. The repeat is not stopped, so onCancel runs again on every later tick until
-			// the object goes away.
+			// second. The repeat stops there, so onCancel runs only once.
 			if(countDown_ < 0){
+				CancelInvoke("updateCountDown");
 				if(onCancel != null){
 					onCancel(gameObject);
 				}
@@ -129,6 +129,7 @@ public class InviteConfirmLayer : MonoBehaviour
 		void onButtonCancelClicked(GameObject obj)
 		{
 			if(onCancel != null){
+				CancelInvoke("updateCountDown");
 				onCancel(gameObject);
 			}
 		}
