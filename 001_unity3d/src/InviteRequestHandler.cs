@@ -72,6 +72,11 @@ public class InviteRequestHandler : MonoBehaviour
             {
                 teamMateName_ = friendData.name;
                 List<UIPropsItem> listProps = info.listBuffs;
+                if (confirmLayer_ != null)
+                {
+                    NGUITools.Destroy(confirmLayer_);
+                    confirmLayer_ = null;
+                }
                 confirmLayer_ = InviteConfirmLayer.show(gameObject, teamMateName_, listProps, onConfirm, onCancel, 89);
             }
         }
