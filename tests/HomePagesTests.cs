@@ -79,6 +79,20 @@ public class HomePagesTests : GameSession
     }
 
     [Fact]
+    public void AnErrorReplyForTheGoodsShowsTheMarketEmptyAndItCloses()
+    {
+        AtHome();
+        servers.Http.FailNext("get_market", 1000, "busy");
+        int mark = servers.Http.ActionsReceived.Count;
+        Click(Home + "/PanelMainBottom/ButtonShop");
+        RunUntil(() => servers.Http.ActionsReceived.Skip(mark).Contains("get_market"), "the goods request");
+        RunUntil(() => GameObject.Find(Market).GetComponent<UIPanel>().alpha == 1f, "the market shown");
+        RunFor(0.5);
+        Click(Market + "/CloseButton");
+        RunUntil(() => GameObject.Find(Market) == null, "the market closing");
+    }
+
+    [Fact]
     public void WithTheMarketOpenATapOnTheBagButtonUnderItsMaskOpensNothing()
     {
         AtHome();

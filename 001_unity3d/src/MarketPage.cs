@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Shop page with two tabs. It asks for the goods list on Start and stays invisible until a
-/// non-empty reply arrives.
+/// Shop page with two tabs. It asks for the goods list on Start and stays invisible until the
+/// reply arrives.
 /// </summary>
 public class MarketPage : UIPageBase
 {
@@ -189,8 +189,8 @@ public class MarketPage : UIPageBase
 
 	private void HandleeventReplyGoods(NetWorkHttpError Error, List<MarketGoods> listGoods, FWMarketType Type, List<MarketGoodsTitleData> listTitle)
 	{
-		// An empty goods list or title list leaves the page hidden and the waiting layer still
-		// shown.
+		// An empty goods list or title list shows the page without rows and removes the waiting
+		// layer.
 		if (listGoods != null && listGoods.Count > 0 && listTitle != null && listTitle.Count > 0)
 		{
 			base.gameObject.GetComponent<UIPanel>().alpha = 1f;
@@ -251,6 +251,11 @@ public class MarketPage : UIPageBase
 			// Rows are appended and never cleared first, so a second reply would add duplicate
 			// rows.
 			this.UIInitAllGoods();
+		}
+		else
+		{
+			base.gameObject.GetComponent<UIPanel>().alpha = 1f;
+			Messenger.Broadcast(FWEventType.G2U_RemoveWaitingLayer);
 		}
 	}
 
