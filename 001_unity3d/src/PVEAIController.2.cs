@@ -113,15 +113,14 @@ public partial class PVEAIController : MonoBehaviour {
             return b.GetComponent<TowerEntity>().towerInfo.soldierCount.CompareTo(a.GetComponent<TowerEntity>().towerInfo.soldierCount);
         }), new FWUIFactionColor[] { FWUIFactionColor.Red });
 
-        // This list also holds Red towers sorted by most soldiers, so its first entry matches the
-        // first source.
+        // Blue targets sorted by most soldiers.
         List<GameObject> towerInCommon0 = General_GetSortedTowers(new Comparison<GameObject>((GameObject a, GameObject b) =>
         {
             return b.GetComponent<TowerEntity>().towerInfo.soldierCount.CompareTo(a.GetComponent<TowerEntity>().towerInfo.soldierCount);
-        }), new FWUIFactionColor[] { FWUIFactionColor.Red });
+        }), new FWUIFactionColor[] { FWUIFactionColor.Blue });
 
         int toTowerId = -1;
-        // With no Red towers toTowerId stays -1, and the dispatch coroutine finds no tower for it
+        // With no Blue towers toTowerId stays -1, and the dispatch coroutine finds no tower for it
         // and sends nothing.
         if (towerInCommon0.Count > 0 && towerInCommon0.Count > 0)
         {
