@@ -321,10 +321,11 @@ public partial class PVEAIController : MonoBehaviour {
 								info.dispatchCount = Mathf.RoundToInt(towerCtrl.towerInfo.soldierCount * 0.5f);
 								info.armyId = towerCtrl.CreateArmyId(info.targetTowerId);
 								if (info.armyId == -1) {
-									// Here yield break ends the whole coroutine, so this AI stops
-									// attacking for the rest of the level, unlike the delegate
+									// Clearing the list and leaving the loop skips this round's
+									// attack only; the coroutine keeps running, unlike the delegate
 									// return in the branch above which only skips one castle.
-									yield break;
+									dispatchList.Clear();
+									break;
 								}
 								info.armyFaction = towerCtrl.towerInfo.faction;
 								dispatchList.Add (info);
