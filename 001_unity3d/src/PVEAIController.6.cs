@@ -465,8 +465,8 @@ public partial class PVEAIController : MonoBehaviour
 		{
 				if (pveManager != null && pveManager.GetTowersManager () != null) {
 						List<GameObject> fromTowers = new List<GameObject> (pveManager.GetTowersManager ().GetTowersforFaction (FWUIFactionColor.Red));
-						// At least two Red outposts are required, so index 1 exists after the
-						// sort.
+						// At least two Red outposts are required, so one remains after the
+						// sender is taken out.
 						if (fromTowers.Count >1) {
 								int tempCount = 0;
 								GameObject fromTower = null;
@@ -483,6 +483,7 @@ public partial class PVEAIController : MonoBehaviour
 								});
 								if (fromTower != null) {
 										fromCtrl = fromTower.GetComponent<TowerEntity> ();
+										fromTowers.Remove (fromTower);
 
 										fromTowers.Sort (delegate(GameObject tower1, GameObject tower2) {
 												float distance1 = (fromTower.transform.position - tower1.transform.position).sqrMagnitude;
@@ -491,9 +492,9 @@ public partial class PVEAIController : MonoBehaviour
 												return distance1.CompareTo (distance2);
 										});
 
-										// The int Range(0,2) returns 0 or 1, which gives an even
-										// choice between the two indexes.
-										GameObject toTower = UnityEngine.Random.Range(0,2) == 0 ? fromTowers[0] : fromTowers[1];
+										// The int Range returns 0 or 1, which gives an even
+										// choice between the two indexes when two remain.
+										GameObject toTower = fromTowers[UnityEngine.Random.Range(0, Mathf.Min(2, fromTowers.Count))];
 										if(toTower != null){
 
 												TowerEntity toCtrl = toTower.GetComponent<TowerEntity> ();
