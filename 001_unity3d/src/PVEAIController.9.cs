@@ -547,7 +547,7 @@ public partial class PVEAIController : MonoBehaviour
                                 info.dispatchCount = Mathf.RoundToInt(towerCtrl.towerInfo.soldierCount * 0.5f);
                                 info.armyId = towerCtrl.CreateArmyId(info.targetTowerId);
                                 if (info.armyId == -1)
-                                    yield break;
+                                    continue;
 
                                 info.armyFaction = towerCtrl.towerInfo.faction;
                                 dispatchList.Add(info);
