@@ -514,11 +514,10 @@ public partial class PVEAIController : MonoBehaviour {
 		List<float> distances = new List<float>();
 		foreach (GameObject ctrlTower in ctrlTowers) {
 			// Each tower's key is the sum of its distances to every target tower. With no targets
-			// every sum is 0, so only the first two towers can be stored.
+			// every sum is 0, so each later tower is nudged past the keys already stored.
 			float distance = targetTowers.Sum(tower=>Vector3.Distance(ctrlTower.transform.position, tower.transform.position));
-			// Only a single 0.01 nudge is applied. A second collision at the nudged value makes
-			// Add throw.
-			if (dic.ContainsKey(distance)) {
+			// The key is nudged by 0.01 repeatedly until it is unique.
+			while (dic.ContainsKey(distance)) {
 				distance += 0.01f;
 			}
 			dic.Add(distance, ctrlTower);
