@@ -307,7 +307,7 @@ public partial class PVEAIController {
 		StartCoroutine (TowersAutoUpgrade (8, 2, null, null, 0, 4, 1));
 		InvokeRepeating ("AI1ForLevel21", 5, 9);
 		InvokeRepeating ("AI2ForLevel21", 0.5f, 5);
-		InvokeRepeating ("AI2ForLevel21", 0.5f, 15);
+		InvokeRepeating ("AI3ForLevel21", 0.5f, 15);
 	}
 
 	private void StartAIOfLevel22 () {
@@ -473,9 +473,10 @@ public partial class PVEAIController {
 									info.armyFaction = fromCtrl.towerInfo.faction;
 									info.armyId = fromCtrl.CreateArmyId(info.targetTowerId);
 									if (-1 == info.armyId) {
-										// yield break ends the coroutine itself, so after one
-										// failed army id this level never dispatches again.
-										yield break;
+										// A failed army id skips this round; the loop waits
+										// and tries again.
+										yield return new WaitForSeconds (45);
+										continue;
 									}
 									// RoundToInt rounds halves to even. A tower with 7 soldiers
 									// sends 4, while one with 5 sends 2.
