@@ -625,6 +625,10 @@ public class PVEBigMap : MonoBehaviour
 		{
 			this.flagArray = new GameObject[PVELevelsConfig.Instance.GetLevelsCount()];
 		}
+		if (this.pathPointArray == null)
+		{
+			this.pathPointArray = new GameObject[PVEPathPointConfig.PosArray.Length];
+		}
 		Vector3 targetPos = Vector3.zero;
 		// 加载所有解锁的关卡按钮
 		for (int i = 1; i <= unlockedLevelsCount; i++)
