@@ -37,15 +37,18 @@ public class PVELevelsData
                 FWPlayerPrefs.ResetPVELevelEntered(levelId);
 
             }
-            // The PVELevel snapshot is taken before the next level below is unlocked, so its
-            // TotalLevels entry still holds Locked.
+            // The PVELevel snapshot is taken before the next level below is unlocked; its
+            // TotalLevels entry is refreshed after the loop.
             PVELevel newLevel = new PVELevel(levelId, FWPlayerPrefs.GetLevelLockedStatus(levelId));
             TotalLevels.Add(levelId, newLevel);
         }
 
         // Opens the first uncleared level; with progress 3 of 10, level 4 becomes playable.
         if(unlockCount < _maxLevels)
+        {
             FWPlayerPrefs.SetLevelLockedStatus(unlockCount+1, FWPVELevelLockedStatus.UnLocked);
+            TotalLevels[unlockCount+1] = new PVELevel(unlockCount+1, FWPVELevelLockedStatus.UnLocked);
+        }
     }
 
     /// <summary>
