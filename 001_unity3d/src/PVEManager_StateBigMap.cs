@@ -148,6 +148,10 @@ public class PVEManager_StateBigMap : PVEState<PVEManager>,AchievementPage.IAchi
             pageObj.GetComponent<AchievementPage>().delegateObj = this;
             pageObj.GetComponent<AchievementPage>().initData(data, AchievementPage.State.STATE_PVE);
         }
+        else
+        {
+            EnableBigMapEvents();
+        }
     }
 
     /// <summary>
