@@ -98,7 +98,7 @@ public class PVEUIManager
             // Looks up the NGUI root by its exact object name "UI Root" once and caches it. Every
             // Show method parents its view under this object, so a scene without it cannot show
             // any of them.
-            return _uiRoot ?? (_uiRoot = GameObject.Find("UI Root"));
+            return _uiRoot != null ? _uiRoot : (_uiRoot = GameObject.Find("UI Root"));
         }
     }
 
@@ -170,7 +170,7 @@ public class PVEUIManager
 
     public void DestroyStarAndLevelCountView(bool now)
     {
-        EventManager.UnRegister(_starAndLevelCountViewObj, false);
+        EventManager.UnRegister(_starAndLevelCountViewObj, true);
         if (now)
             GameObject.DestroyImmediate(_starAndLevelCountViewObj);
         else
@@ -399,7 +399,11 @@ public class PVEUIManager
         _levelDetailObj.transform.localPosition = new Vector3(0, 0, 0);
         _levelDetailObj.transform.localScale = new Vector3(1, 1, 1);
 
-        // Each call adds a PVELevelDetail component and sets the level it shows.
+        // Each call replaces the PVELevelDetail component, so the new one's Start builds the view
+        // for this level.
+        var oldDetail = _levelDetailObj.GetComponent<PVELevelDetail>();
+        if (oldDetail != null)
+            GameObject.DestroyImmediate(oldDetail);
         var pveLevelDetail = _levelDetailObj.AddComponent<PVELevelDetail>();
         pveLevelDetail.LevelId = levelId;
      
