@@ -6,8 +6,12 @@ public class PVPLoseGuide : MonoBehaviour {
     public PVPManager pvpmanager;
     void Start () {
         UIAnimation.SetActive(false);
-        // The listener is added in Start but removed in OnDisable, so a disable and re-enable
-        // leaves it unregistered.
+    }
+
+    void OnEnable()
+    {
+        // The listener is added in OnEnable and removed in OnDisable, so a disable and re-enable
+        // leaves it registered.
         Messenger.AddListener<bool>(FWEventType.U2U_ShowPVPLoseGuide, ShowAni);
     }
 
