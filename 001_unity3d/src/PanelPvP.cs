@@ -3224,6 +3224,7 @@ public class PanelPvP : StateMachine
             {
                 // Success is deferred to the team-leader state, which fills in the teammate name
                 // using teamMateData_ set before this message.
+                panelPvP_.handleCancelInvitingState();
                 panelPvP_.deferMessage( msg );
                 panelPvP_.transitionTo( panelPvP_.pvpState2v2FriendPreparedTeamLeader_ );
                 return false;
@@ -3254,6 +3255,7 @@ public class PanelPvP : StateMachine
             }
             else if( msg.message.Equals( PanelPvPMessage.Msg_JoinGameFailed ))
             {
+                panelPvP_.handleCancelInvitingState();
                 panelPvP_.transitionTo( panelPvP_.pvpState2v2FriendNoTeam_ );
                 return false;
             }
