@@ -87,12 +87,12 @@ public class PathPointTest : MonoBehaviour {
 		this.transform.localPosition = Vector3.MoveTowards(this.transform.localPosition, nextPos, Time.deltaTime * speed);
 		// MoveTowards can land exactly on nextPos, so the 0.1 tolerance only has to absorb float
 		// error before moving on to the next point.
-		if (Vector3.Distance(this.transform.localPosition, nextPos) <= 0.1f)
+		if (Vector3.Distance(this.transform.localPosition, nextPos) <= 0.1f && count < posArray.Length - 1)
 		{
 						count++;
 						prePos = nextPos;
-						// count is never checked against posArray.Length, so after the last point
-						// (index 39) is reached this index runs past the end of the array.
+						// count stops at the last index of posArray, so once the last point
+						// is reached the walker stays there.
 						nextPos = posArray[count];
 		}
 	   
