@@ -130,6 +130,11 @@ public class PetTests : GameSession
         Click(preview + "/exploreButton");
         RunUntil(() => Exploring(), "the exploring pet on the map");
         Assert.Equal("m1", ServerPet(user)["explore_location"]);
+        // The exploring tile no longer opens the send preview.
+        RunFor(0.2);
+        Click(Page + "/ExplorePage/map_1");
+        RunFor(0.5);
+        Assert.Null(GameObject.Find(preview));
         Assert.Equal(4311, Convert.ToInt32(user.Profile["coin"]));
         RunFor(1.2);
         Assert.Matches("^0:0:[34]$", Label(Page + "/ExplorePage/map_1/TimeLabel"));

@@ -22,6 +22,9 @@ public class PetExplorePageMapItem : MonoBehaviour
 
     public GameObject slotsGrid;
 
+    private int exploreShowVersion;
+    private UIEventListener.VoidDelegate previewClick;
+
     public enum MapItemStatus{
         locked, // 锁定
         canExplore,
@@ -34,6 +37,15 @@ public class PetExplorePageMapItem : MonoBehaviour
     /// </summary>
     public void ShowContent(PetPage petpage,int mapID,FWPetCurrentState pet = null,PetPage parentPage = null)
     {
+        exploreShowVersion++;
+        // Only this tile's preview handler is taken off; RemarkLayerLisenter's hint handler on the
+        // same onClick is added once, in its Start, and must stay.
+        if (previewClick != null)
+        {
+            UIEventListener.Get(gameObject).onClick -= previewClick;
+            previewClick = null;
+        }
+
         if (petIcon!= null)
         {
             petIcon.gameObject.SetActive(false);
@@ -139,11 +151,12 @@ public class PetExplorePageMapItem : MonoBehaviour
             }
             if (petpage != null)
 			{
-				// This handler is added with += on every inExplore call and never removed, so
-				// showing the same tile again stacks handlers that all fire on each tick.
+				// This handler is added with += on every inExplore call and never removed; a
+				// handler from an earlier call does nothing once the tile is shown again.
+				int version = exploreShowVersion;
 				petpage.dataObverser.UpdateTimeCallBack += (states)=>
 				{
-					if (pet != null )
+					if (pet != null && version == exploreShowVersion)
                 	{
                     	if (timeLabel != null && timeScrollBar != null && states.ContainsKey(pet.PetId))
                     	{
@@ -176,7 +189,7 @@ public class PetExplorePageMapItem : MonoBehaviour
             ShowSlots(mapData);
 
             // onClick is assigned with =, so it replaces any earlier click handler on this tile.
-            UIEventListener.Get(gameObject).onClick = (GameObject go)=>
+            UIEventListener.Get(gameObject).onClick = previewClick = (GameObject go)=>
             {
                 if (parentPage!= null){
                     parentPage.OnExtraViewOpen();
