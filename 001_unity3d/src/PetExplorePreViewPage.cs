@@ -281,8 +281,8 @@ public class PetExplorePreViewPage : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Items are added to exploreSkillGrid without clearing the old ones, so switching pets appends
-	/// the new pet's skills to those already shown.
+	/// Old items in exploreSkillGrid are removed before the new pet's skills are added, so only the
+	/// current pet's skills are shown.
 	/// </summary>
 	void ShowPetInfo(FWPetCurrentState pet)
 	{
@@ -304,6 +304,16 @@ public class PetExplorePreViewPage : MonoBehaviour
 				UIPetSpineRender.Instance.LoadDataAsset(Resources.Load<SkeletonDataAsset>("spine/skeletonSource/FireDragon/skeleton_SkeletonData_ID_"+pet.PetId+"_Level_"+pet.ActivedCombatSkillId));
 				UIPetSpineRender.Instance.SetDefaultAnimation("stand");
 				petTexture.mainTexture = UIPetSpineRender.Instance.CameraRenderTexture;
+			}
+
+			if (exploreSkillGrid != null)
+			{
+				for (int i = exploreSkillGrid.transform.childCount - 1; i >= 0; i--)
+				{
+					Transform child = exploreSkillGrid.transform.GetChild(i);
+					child.parent = null;
+					Destroy(child.gameObject);
+				}
 			}
 
 			if (exploreSkillGrid != null && ConfigurationManager.Instance.PetConfig.ExploreSkill.ContainsKey(pet.PetId))
