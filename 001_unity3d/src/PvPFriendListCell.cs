@@ -115,7 +115,7 @@ public class PvPFriendListCell : MonoBehaviour {
         switch(nextStatus)
         {
             case CellStatus.STATUS_NORMAL:
-                if (status == CellStatus.STATUS_INVITING || status == CellStatus.STATUS_NONE || status == CellStatus.STATUS_INVITED)
+                if (status == CellStatus.STATUS_INVITING || status == CellStatus.STATUS_NONE || status == CellStatus.STATUS_INVITED || status == CellStatus.STATUS_CANT_INVITE)
                 {
                     UIButton bt = buttonInvite_.GetComponent<UIButton>();
                     bt.normalSprite = "Button_MarketGoods_Buy";
