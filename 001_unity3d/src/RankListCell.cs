@@ -14,6 +14,8 @@ public class RankListCell : MonoBehaviour {
     public GameObject spriteRankChangeBkg_;
     public GameObject spriteRankChangeLabel_;
 
+    private string defaultRankBkgSpriteName_ = null;
+
 
 	// Use this for initialization
 	void Start () {
@@ -49,12 +51,22 @@ public class RankListCell : MonoBehaviour {
                 break;
         }
 
+        if (defaultRankBkgSpriteName_ == null)
+        {
+            defaultRankBkgSpriteName_ = spriteRankBkg_.GetComponent<UISprite>().spriteName;
+        }
+
         if (rankBkgSpriteName.Length > 0)
         {
-            // Cells are never re-enabled for other ranks, so a reused cell keeps the label hidden
-            // and the old medal sprite.
+            // Top ranks hide the number label and show the medal sprite.
             labelRank_.SetActive(false);
             spriteRankBkg_.GetComponent<UISprite>().spriteName = rankBkgSpriteName;
+        }
+        else
+        {
+            // Other ranks show the number label and the cell's original background.
+            labelRank_.SetActive(true);
+            spriteRankBkg_.GetComponent<UISprite>().spriteName = defaultRankBkgSpriteName_;
         }
 
         if (isShowRankChange)
