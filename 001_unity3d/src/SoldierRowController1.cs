@@ -173,7 +173,7 @@ public class SoldierRowController1 : MonoBehaviour
         }
         else 
         {
-            if (currentSplitData == null)  
+            if (currentSplitData == null || walkState.split >= walkState.current.splits.Count)  
             {
                 return;
             }
