@@ -158,21 +158,29 @@ public class StateMachine : MonoBehaviour
     }
 
     /// <summary>
-    ///处理消息，状态返回true时向上一层状态传递，然后处理一条延迟消息
+    ///处理消息，状态返回true时向上一层状态传递，然后处理已有的延迟消息
     /// </summary>
     public void processMsg(StateMachineMessage msg)
+    {
+        dispatchMsg(msg);
+
+        if (deferredMessageList.Count > 0)
+        {
+            List<StateMachineMessage> tempMsgList = new List<StateMachineMessage>(deferredMessageList);
+            deferredMessageList.Clear();
+            for (int i = 0; i < tempMsgList.Count; ++i)
+            {
+                dispatchMsg(tempMsgList[i]);
+            }
+        }
+    }
+
+    private void dispatchMsg(StateMachineMessage msg)
     {
         StateInfo curState = stateStack_[stateStack_.Count - 1];
         while (curState != null && curState.state.processMessage(msg))
         {
             curState = curState.parentStateInfo;
-        }
-
-        if (deferredMessageList.Count > 0)
-        {
-            StateMachineMessage tempNextMsg = deferredMessageList[0];
-            deferredMessageList.RemoveAt(0);
-            processMsg(tempNextMsg);  
         }
     }
 
