@@ -55,12 +55,12 @@ public class TestSplitPackage : MonoBehaviour
             {
                 Logs.Log("first- Content:" + BitConverter.ToString(bytePool));
 
-                // Frames are split with FWPackage's 12-byte header rules, while this loop advances
-                // by 8 header bytes per frame.
+                // Frames are split with FWPackage's 12-byte header rules, so this loop advances
+                // by 12 header bytes per frame.
                 FWPackage.LogicPackage logicPackage = FWPackage.SplitLogicPackage(bytePool, i);
                 if (logicPackage.ProtocolID > 0)
                 {
-                    i += 8 + logicPackage.byteContent.Length;
+                    i += 12 + logicPackage.byteContent.Length;
 
                     Logs.Log("ProtocolID:" + logicPackage.ProtocolID + " Content:" + BitConverter.ToString(logicPackage.byteContent));
                 }
