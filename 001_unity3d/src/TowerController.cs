@@ -1643,8 +1643,8 @@ public class TowerController : MonoBehaviour
 	public void Fighting(FWUIFactionColor armyFaction, int rowCount)
 	{
 		// In this overload a non-negative rowCount means reinforcement and reduces the losses. A
-		// negative rowCount counts as an attack, so adding it makes _fightLostSoldierCount
-		// negative.
+		// negative rowCount counts as an attack, and its magnitude is added to
+		// _fightLostSoldierCount.
 		if (rowCount >= 0)
 		{
 			this._fightLostSoldierCount -= rowCount;
@@ -1661,7 +1661,7 @@ public class TowerController : MonoBehaviour
 				this._towerInfo.state |= FWUITowerState.Fighting;
 				this._fightStartSoldierCount = this._towerInfo.soldierCount;
 			}
-			this._fightLostSoldierCount += rowCount;
+			this._fightLostSoldierCount -= rowCount;
 			// Dead-soldier bursts scale with losses/4, at least 1, and PlaySoldierDeadAnimation
 			// caps each burst at 4.
 			base.StartCoroutine(this.PlaySoldierDeadAnimation(Mathf.Max(1, this._fightLostSoldierCount / 4)));
