@@ -441,13 +441,13 @@ public class TowerEntity : FWBaseGameEntity
 
         FWBuffTowerDefenseAddition BuffDefenseAddition = new FWBuffTowerDefenseAddition
         {
-            AdditionValue = defense,
+            AdditionValue = -defense,
             TotalTime = 0,
             BuffSource = EntityBufferType_Defense.Technology
         };
         FWBuffArmyAttackAddition BuffAttackAddition = new FWBuffArmyAttackAddition
         {
-            AdditionValue = attack,
+            AdditionValue = -attack,
             TotalTime = 0,
             BuffSource = EntityBufferType_Attack.Technology_War,
             Decrease = false
