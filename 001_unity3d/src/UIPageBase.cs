@@ -6,6 +6,7 @@ public class UIPageBase : MonoBehaviour
 	public String callBackMethod = "";
 	public object callBackValue = null;
 	AnimationModel _tempAnimationData = null;
+	int _tweenStarts = 0;
      //动画播放器
      TweenScale _animationScale;
      TweenPosition _animationPostion;
@@ -108,6 +109,7 @@ public class UIPageBase : MonoBehaviour
     }
 	
 	public void AddTweenPosition(Vector3 startPos,Vector3 endPos,UITweener.Method method = UITweener.Method.Linear,float duration = 0.3f, float delay = 0f,CurveOrderType curveOrderType = CurveOrderType.ASC) {
+		_tweenStarts++;
 		// The tween component is added on demand and reused, so a new call overwrites any tween
 		// still running on this page.
 		if(gameObject.GetComponent<TweenPosition>() == null)
@@ -136,6 +138,7 @@ public class UIPageBase : MonoBehaviour
     /// not erased. A null value sends the message with no argument.
     /// </summary>
     void CallBack(){
+        int starts = _tweenStarts;
         if (eventReceiver != null && !string.IsNullOrEmpty(callBackMethod)) {
             GameObject target = eventReceiver;
             object value = callBackValue;
@@ -149,8 +152,11 @@ public class UIPageBase : MonoBehaviour
                 target.SendMessage(message);
             }
         }
-        // Runs even without a callback, so every finished tween removes all tween components.
-        AnimationComplete ();
+        // Runs even without a callback, so every finished tween removes all tween components,
+        // unless the handler set a new callback or started a new tween.
+        if (eventReceiver == null && starts == _tweenStarts) {
+            AnimationComplete ();
+        }
     }
 	
 	public void ClearTweenPosition()
@@ -159,6 +165,7 @@ public class UIPageBase : MonoBehaviour
 	}
 	
 	public void AddTweenScale(Vector3 startScale,Vector3 endScale, UITweener.Method method = UITweener.Method.Linear,float duration = 0.3f, float delay = 0f,CurveOrderType curveOrderType = CurveOrderType.ASC) {
+		_tweenStarts++;
 		if(gameObject.GetComponent<TweenScale>() == null)
 		{
 			gameObject.AddComponent<TweenScale>();	
@@ -185,6 +192,7 @@ public class UIPageBase : MonoBehaviour
 	}
 	
 	public void AddTweenAlpha(Vector3 startAlpha,Vector3 endAlpha, UITweener.Method method = UITweener.Method.Linear, float duration = 0.3f, float delay = 0f,CurveOrderType curveOrderType = CurveOrderType.ASC) {
+		_tweenStarts++;
 		if(gameObject.GetComponent<TweenAlpha>() == null)
 		{
 			gameObject.AddComponent<TweenAlpha>();	
