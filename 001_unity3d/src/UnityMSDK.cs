@@ -63,9 +63,9 @@ public class UnityMSDK : MonoBehaviour {
 		CallBackData data = ParsePlatformData(jsonObjects);
 
 
-		// Every non-authorization action carries a List<PersonInfo> in data, so this cast throws
-		// for those actions instead of yielding null.
-		QQExtendData gameFriendList = data.data == null ? null : (QQExtendData)data.data;
+		// Every non-authorization action carries a List<PersonInfo> in data, so this conversion
+		// yields null for those actions.
+		QQExtendData gameFriendList = data.data as QQExtendData;
 
 
 		return gameFriendList;
