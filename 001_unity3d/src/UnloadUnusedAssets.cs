@@ -4,12 +4,18 @@ using UnityEngine;
 
 public class UnloadUnusedAssets : MonoBehaviour
 {
+	private static UnloadUnusedAssets instance;
+
 	public static UnloadUnusedAssets Instance
 	{
 		get
 		{
-			var go = new GameObject("UnloadUnusedAssets");
-			return go.AddComponent<UnloadUnusedAssets>();
+			if (instance == null)
+			{
+				var go = new GameObject("UnloadUnusedAssets");
+				instance = go.AddComponent<UnloadUnusedAssets>();
+			}
+			return instance;
 		}
 	}
 
