@@ -27,6 +27,9 @@ public class tk2dTweenColor : MonoBehaviour
 	void SetColorAlpha(float alpha)
 	{
         if (thisSprite != null)
-            thisSprite.color = new Color(255, 255, 255, alpha);
+        {
+            Color c = thisSprite.color;
+            thisSprite.color = new Color(c.r, c.g, c.b, alpha);
+        }
 	}
 }
