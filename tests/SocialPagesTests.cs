@@ -107,23 +107,25 @@ public class SocialPagesTests : GameSession
         Assert.Contains("get_achievement_view", servers.Http.ActionsReceived);
         EngineLoop.RunFrame(); // the cells wire their buttons in Start
 
+        // The second tap is answered "already received" (1701).
+        var codes = new List<int>();
+        Callback<NetWorkHttpError, string> onAward = (e, id) => codes.Add(e.nCode);
+        Messenger.AddListener(FWEventType.G2U_RespondGetAchievementAward, onAward);
         Click(cell + "GetAvailableState");
         Click(cell + "GetAvailableState");
-        RunUntil(() => GameObject.Find(cell + "HaseGotState") != null && servers.Http.ActionsReceived.Count(a => a == "get_achievement_award") == 2, "the award");
+        RunUntil(() => GameObject.Find(cell + "HaseGotState") != null && codes.Count == 2, "the award");
+        Assert.Equal(new[] { 0, 1701 }, codes.OrderBy(c => c));
         Assert.Equal(new[] { "pandect:a1" }, user.AchievementAwards);
         Assert.Equal(60, Convert.ToInt32(user.Profile["diamond"])); // 50 + its 10
 
         // "Win a PVP match" is refused before his first win, and after it gives its Nerve and its 10 achievement points.
-        var codes = new List<int>();
-        Callback<NetWorkHttpError, string> onAward = (e, id) => codes.Add(e.nCode);
-        Messenger.AddListener(FWEventType.G2U_RespondGetAchievementAward, onAward);
         Messenger.Broadcast(FWEventType.U2G_GetAchievementAward, user.Uid, GameController.AchievementAwardType.AchievementAward_PVP, "a1", "a1");
-        RunUntil(() => codes.Count == 1, "the refusal");
+        RunUntil(() => codes.Count == 3, "the refusal");
         user.Profile["won"] = 1;
         Messenger.Broadcast(FWEventType.U2G_GetAchievementAward, user.Uid, GameController.AchievementAwardType.AchievementAward_PVP, "a1", "a1");
-        RunUntil(() => codes.Count == 2, "the PVP award");
+        RunUntil(() => codes.Count == 4, "the PVP award");
         Messenger.RemoveListener(FWEventType.G2U_RespondGetAchievementAward, onAward);
-        Assert.Equal(new[] { 1702, 0 }, codes);
+        Assert.Equal(new[] { 1702, 0 }, codes.Skip(2));
         Assert.Equal((1, 30), (user.Bag[103], Convert.ToInt32(user.Profile["achievement_score"])));
 
         Click(Home + "/AchievementPage/ButtonClose");
