@@ -9,9 +9,9 @@ namespace UnityEngine
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
-        private Vector3 localPos = new Vector3(0f, 0f, 0f);
-        private Quaternion localRot = new Quaternion(0f, 0f, 0f, 1f);
-        private Vector3 localScl = new Vector3(1f, 1f, 1f);
+        private Vector3 localPos = Vector3.zero;
+        private Quaternion localRot = Quaternion.identity;
+        private Vector3 localScl = Vector3.one;
 
         internal Transform() { }
 
@@ -134,7 +134,7 @@ namespace UnityEngine
             Vector3 p = position;
             Vector3 dir = new Vector3(worldPosition.x - p.x, worldPosition.y - p.y, worldPosition.z - p.z);
             if (dir.x == 0f && dir.y == 0f && dir.z == 0f) return;
-            rotation = Quaternion.LookRotation(dir, new Vector3(0f, 1f, 0f));
+            rotation = Quaternion.LookRotation(dir, Vector3.up);
         }
 
         private static Vector3 Add(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
