@@ -105,21 +105,21 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 p)
         {
-            Vector3 v = Add(localPos, localRot * Mul(localScl, p));
+            Vector3 v = localPos + localRot * Mul(localScl, p);
             return (object)parentTransform == null ? v : parentTransform.TransformPoint(v);
         }
 
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 v = (object)parentTransform == null ? p : parentTransform.InverseTransformPoint(p);
-            return Div(Quaternion.Inverse(localRot) * new Vector3(v.x - localPos.x, v.y - localPos.y, v.z - localPos.z), localScl);
+            return Div(Quaternion.Inverse(localRot) * (v - localPos), localScl);
         }
 
         public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 
         public void Translate(Vector3 translation, Space relativeTo)
         {
-            position = Add(position, relativeTo == Space.World ? translation : rotation * translation);
+            position += relativeTo == Space.World ? translation : rotation * translation;
         }
 
         public void Rotate(float xAngle, float yAngle, float zAngle)
@@ -131,13 +131,11 @@ namespace UnityEngine
 
         public void LookAt(Vector3 worldPosition)
         {
-            Vector3 p = position;
-            Vector3 dir = new Vector3(worldPosition.x - p.x, worldPosition.y - p.y, worldPosition.z - p.z);
+            Vector3 dir = worldPosition - position;
             if (dir.x == 0f && dir.y == 0f && dir.z == 0f) return;
             rotation = Quaternion.LookRotation(dir, Vector3.up);
         }
 
-        private static Vector3 Add(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         private static Vector3 Mul(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
         private static float Div(float a, float b) { return b == 0f ? a : a / b; }
         private static Vector3 Div(Vector3 a, Vector3 b) { return new Vector3(Div(a.x, b.x), Div(a.y, b.y), Div(a.z, b.z)); }
