@@ -14,7 +14,7 @@ namespace UnityEngine
         public static Vector2 one => new Vector2(1f, 1f);
 
         public float sqrMagnitude => x * x + y * y;
-        public float magnitude => (float)Math.Sqrt(sqrMagnitude);
+        public float magnitude => Mathf.Sqrt(sqrMagnitude);
 
         public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 

@@ -17,7 +17,7 @@ namespace UnityEngine
         public static Vector3 up => new Vector3(0f, 1f, 0f);
 
         public float sqrMagnitude => x * x + y * y + z * z;
-        public float magnitude => (float)Math.Sqrt(sqrMagnitude);
+        public float magnitude => Mathf.Sqrt(sqrMagnitude);
 
         public Vector3 normalized
         {
