@@ -21,8 +21,7 @@ namespace GameServer
             var a = new Dictionary<string, Func<HttpRequestData, Dictionary<string, object>>>();
             foreach (string config in ConfigActions)
             {
-                string name = config;
-                a[name] = r => state.LoadData(name) ?? throw new ServerError(404, "no data for " + name);
+                a[config] = r => state.LoadData(config) ?? throw new ServerError(404, "no data for " + config);
             }
             a["get_configs_version"] = r => new Dictionary<string, object> { { "list", new Dictionary<string, object>(state.ConfigVersions) } };
 

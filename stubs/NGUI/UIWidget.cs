@@ -60,8 +60,7 @@ public class UIWidget : UIRect
     /// <summary>Places the widget (pivot at its centre) over the rectangle whose lower left corner is x, y in the parent's space.</summary>
     public void SetRect(float x, float y, float w, float h)
     {
-        Vector3 pos = transform.localPosition;
-        transform.localPosition = new Vector3(Mathf.RoundToInt(x + w * 0.5f), Mathf.RoundToInt(y + h * 0.5f), pos.z);
+        transform.localPosition = new Vector3(Mathf.RoundToInt(x + w * 0.5f), Mathf.RoundToInt(y + h * 0.5f), transform.localPosition.z);
         SetDimensions(Mathf.RoundToInt(w), Mathf.RoundToInt(h));
     }
 

@@ -19,32 +19,31 @@ namespace UnityEngine
 
         public static Object Load(string path, Type systemTypeInstance)
         {
-            Type type = systemTypeInstance;
-            string key = type.FullName + "|" + path.ToLowerInvariant();
+            string key = systemTypeInstance.FullName + "|" + path.ToLowerInvariant();
             if (cache.TryGetValue(key, out Object cached) && !cached.destroyed) return cached;
             Object result = null;
-            bool any = type == typeof(Object);
-            if (any || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            bool any = systemTypeInstance == typeof(Object);
+            if (any || systemTypeInstance == typeof(GameObject) || typeof(Component).IsAssignableFrom(systemTypeInstance))
             {
                 string view = FindFile(path + ".prefab.json");
                 if (view != null)
                 {
                     GameObject template = ViewFile.Load(view);
-                    result = type == typeof(GameObject) || any ? template : template.GetComponent(type);
+                    result = systemTypeInstance == typeof(GameObject) || any ? template : template.GetComponent(systemTypeInstance);
                 }
             }
-            else if (type.IsAssignableFrom(typeof(TextAsset)))
+            else if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
                 result = LoadText(path);
             else
             {
                 // Art is not shipped: a blank placeholder of the asked type.
-                result = (Object)Activator.CreateInstance(type, true);
+                result = (Object)Activator.CreateInstance(systemTypeInstance, true);
                 result.name = Path.GetFileName(path);
             }
             if ((object)result == null && any) result = LoadText(path);
             if ((object)result == null)
             {
-                Debug.Log("Resources.Load: nothing at '" + path + "' (" + type.Name + ")");
+                Debug.Log("Resources.Load: nothing at '" + path + "' (" + systemTypeInstance.Name + ")");
                 return null;
             }
             cache[key] = result;
