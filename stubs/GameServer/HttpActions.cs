@@ -18,28 +18,28 @@ namespace GameServer
 
         private Dictionary<string, Func<HttpRequestData, Dictionary<string, object>>> BuildActions()
         {
-            var a = new Dictionary<string, Func<HttpRequestData, Dictionary<string, object>>>();
+            var actions = new Dictionary<string, Func<HttpRequestData, Dictionary<string, object>>>();
             foreach (string config in ConfigActions)
             {
-                a[config] = r => state.LoadData(config) ?? throw new ServerError(404, "no data for " + config);
+                actions[config] = r => state.LoadData(config) ?? throw new ServerError(404, "no data for " + config);
             }
-            a["get_configs_version"] = r => new Dictionary<string, object> { { "list", new Dictionary<string, object>(state.ConfigVersions) } };
+            actions["get_configs_version"] = r => new Dictionary<string, object> { { "list", new Dictionary<string, object>(state.ConfigVersions) } };
 
             // Account and profile.
-            a["sign_up"] = r =>
+            actions["sign_up"] = r =>
             {
                 if (r.Str("openid").Length == 0) throw new ServerError(1002, "openid missing");
                 UserRecord user = state.FindByOpenId(r.Str("openid")) ?? state.CreateUser(r.Str("openid"), r.Str("name"), r.Int("gender"), r.Int("is_ai") == 1);
                 return new Dictionary<string, object> { { "uid", user.Uid } };
             };
-            a["login"] = r =>
+            actions["login"] = r =>
             {
                 Need(r).Token = Guid.NewGuid().ToString("N");
                 return new Dictionary<string, object> { { "token", r.User.Token } };
             };
-            a["get_my_info"] = r => MyInfo(Need(r));
-            a["get_random_nickname"] = r => new Dictionary<string, object> { { "nickname", (r.Int("gender") == 2 ? "Lady" : "Knight") + new Random().Next(1000, 9999) } };
-            a["change_nickname"] = r =>
+            actions["get_my_info"] = r => MyInfo(Need(r));
+            actions["get_random_nickname"] = r => new Dictionary<string, object> { { "nickname", (r.Int("gender") == 2 ? "Lady" : "Knight") + new Random().Next(1000, 9999) } };
+            actions["change_nickname"] = r =>
             {
                 string name = r.Str("nickname").Trim();
                 if (name.Length == 0) throw new ServerError(1101, "empty nickname");
@@ -48,19 +48,19 @@ namespace GameServer
                 r.User.Profile["changed_name"] = 1;
                 return new Dictionary<string, object> { { "nickname", name } };
             };
-            a["update_user_shadow_info"] = r => { Need(r); return null; };
-            a["tell_open_the_page"] = r =>
+            actions["update_user_shadow_info"] = r => { Need(r); return null; };
+            actions["tell_open_the_page"] = r =>
             {
                 Need(r).OpenedPages.Add(r.Str("the_page"));
                 return null;
             };
-            a["get_game_coin_balance"] = r => new Dictionary<string, object>
+            actions["get_game_coin_balance"] = r => new Dictionary<string, object>
             {
                 { "tx_rets", new Dictionary<string, object> { { "ret", 0 }, { "msg", "" }, { "balance", Num(Need(r), "diamond") }, { "first_save", 0 }, { "gen_balance", 0 }, { "save_amt", 0 } } },
             };
 
             // Friends and rankings.
-            a["update_friends"] = r =>
+            actions["update_friends"] = r =>
             {
                 UserRecord self = Need(r);
                 foreach (object openId in r.Params.ContainsKey("friends") ? (r.Params["friends"] as List<object> ?? new List<object>()) : new List<object>())
@@ -72,7 +72,7 @@ namespace GameServer
                 }
                 return null;
             };
-            a["get_friends"] = r => new Dictionary<string, object>
+            actions["get_friends"] = r => new Dictionary<string, object>
             {
                 { "friends", Need(r).Friends.Select(state.Find).Where(f => f != null).Select(f => (object)new Dictionary<string, object>
                     {
@@ -81,8 +81,8 @@ namespace GameServer
                         { "total_combat_force", Num(f, "total_combat_force") }, { "every_page_combat_force", CombatForce(f) }, { "pets_combat_force", new Dictionary<string, object>() },
                     }).ToList() },
             };
-            a["get_ranking"] = r => Ranking(Need(r), r.Str("type"), u => Num(u, "score"));
-            a["get_ranking_by_pve"] = r =>
+            actions["get_ranking"] = r => Ranking(Need(r), r.Str("type"), u => Num(u, "score"));
+            actions["get_ranking_by_pve"] = r =>
             {
                 // A level's ranking: the players who have won it, fastest first; the score is the winning time in seconds.
                 int point = r.Int("point");
@@ -93,7 +93,7 @@ namespace GameServer
                 }).ToList();
                 return new Dictionary<string, object> { { "type", r.Str("type") }, { "table", table } };
             };
-            a["get_fragment_count"] = r =>
+            actions["get_fragment_count"] = r =>
             {
                 var counts = new Dictionary<string, object>();
                 foreach (UserRecord u in state.Users.Values)
@@ -105,14 +105,14 @@ namespace GameServer
             };
 
             // Bag and market.
-            a["get_bag"] = r => new Dictionary<string, object> { { "bag", Bag(Need(r)) } };
-            a["get_market"] = r =>
+            actions["get_bag"] = r => new Dictionary<string, object> { { "bag", Bag(Need(r)) } };
+            actions["get_market"] = r =>
             {
                 Dictionary<string, object> market = MarketOf(r.Int("type"));
                 market["type"] = r.Int("type");
                 return market;
             };
-            a["purchase"] = r =>
+            actions["purchase"] = r =>
             {
                 UserRecord user = Need(r);
                 int count = Math.Max(1, r.Int("count"));
@@ -130,7 +130,7 @@ namespace GameServer
                 else Add(user.Bag, r.Int("goods_id"), count);
                 return null;
             };
-            a["sell_in_bag"] = r =>
+            actions["sell_in_bag"] = r =>
             {
                 UserRecord user = Need(r);
                 Take(user, r.Int("sid"), r.Int("count"));
@@ -138,7 +138,7 @@ namespace GameServer
                 user.Profile["coin"] = Num(user, "coin") + (item != null && item.ContainsKey("sell_price") ? Convert.ToInt32(item["sell_price"]) : 0) * r.Int("count");
                 return null;
             };
-            a["use_in_bag"] = r =>
+            actions["use_in_bag"] = r =>
             {
                 Take(Need(r), r.Int("sid"), r.Int("count"));
                 Dictionary<string, object> item = ItemConfig(r.Int("sid"));
@@ -146,11 +146,11 @@ namespace GameServer
             };
 
             // Buildings.
-            a["get_growth_status"] = r => new Dictionary<string, object>
+            actions["get_growth_status"] = r => new Dictionary<string, object>
             {
                 { "growth_system", BuildingTypes.Where(t => Need(r).Buildings.ContainsKey(t)).Select(t => (object)new Dictionary<string, object> { { "name", t }, { "info", r.User.Buildings[t] } }).ToList() },
             };
-            a["growing_to"] = r =>
+            actions["growing_to"] = r =>
             {
                 UserRecord user = Need(r);
                 Dictionary<string, object> page = BuildingPage(user, r.Str("stage_type"), r.Int("page"));
@@ -179,7 +179,7 @@ namespace GameServer
                 page[stageKey] = level + 1;
                 return null;
             };
-            a["unlock_stage"] = r =>
+            actions["unlock_stage"] = r =>
             {
                 Dictionary<string, object> page = BuildingPage(Need(r), r.Str("stage_type"), r.Int("page"));
                 int stage = r.Int("next_stage_id");
@@ -189,7 +189,7 @@ namespace GameServer
                 page["highest_stage"] = Math.Max(stage, page.ContainsKey("highest_stage") ? Convert.ToInt32(page["highest_stage"]) : 0);
                 return null;
             };
-            a["select_stage"] = r =>
+            actions["select_stage"] = r =>
             {
                 UserRecord user = Need(r);
                 Dictionary<string, object> page = BuildingPage(user, r.Str("stage_type"), r.Int("page"));
@@ -201,11 +201,11 @@ namespace GameServer
             };
 
             // Avatars.
-            a["get_lock_avatar"] = r => new Dictionary<string, object>
+            actions["get_lock_avatar"] = r => new Dictionary<string, object>
             {
                 { "avatar", new Dictionary<string, object> { { "lock", Need(r).UnlockedAvatars.Cast<object>().ToList() }, { "select_id", Num(r.User, "avatar_id") } } },
             };
-            a["select_avatar"] = r =>
+            actions["select_avatar"] = r =>
             {
                 if (!Need(r).UnlockedAvatars.Contains(r.Int("aid"))) throw new ServerError(1401, "avatar locked");
                 r.User.Profile["avatar_id"] = r.Int("aid");
@@ -213,8 +213,8 @@ namespace GameServer
             };
 
             // Mail.
-            a["get_mail"] = r => new Dictionary<string, object> { { "now", ServerState.Now() }, { "email", Need(r).Mail.Cast<object>().ToList() } };
-            a["read_mail"] = r =>
+            actions["get_mail"] = r => new Dictionary<string, object> { { "now", ServerState.Now() }, { "email", Need(r).Mail.Cast<object>().ToList() } };
+            actions["read_mail"] = r =>
             {
                 UserRecord user = Need(r);
                 var mids = (r.Params.ContainsKey("mids") ? r.Params["mids"] as List<object> : null) ?? new List<object>();
@@ -229,7 +229,7 @@ namespace GameServer
                 }
                 return null;
             };
-            a["send_mail"] = r =>
+            actions["send_mail"] = r =>
             {
                 UserRecord to = state.Find(r.Int("to"));
                 if (to == null) throw new ServerError(1001, "no such user");
@@ -247,8 +247,8 @@ namespace GameServer
             };
 
             // Tasks, activities, achievements.
-            a["get_task"] = r => new Dictionary<string, object> { { "task", Need(r).Tasks } };
-            a["refresh_task"] = r =>
+            actions["get_task"] = r => new Dictionary<string, object> { { "task", Need(r).Tasks } };
+            actions["refresh_task"] = r =>
             {
                 Dictionary<string, object> task = Task(Need(r), r.Int("tid"));
                 if (task["refresh"].ToString() != "True") throw new ServerError(1501, "task cannot be refreshed");
@@ -256,7 +256,7 @@ namespace GameServer
                 task["complete"] = 0;
                 return null;
             };
-            a["commit_task"] = r =>
+            actions["commit_task"] = r =>
             {
                 UserRecord user = Need(r);
                 foreach (Dictionary<string, object> done in ((r.Params.ContainsKey("task") ? r.Params["task"] as List<object> : null) ?? new List<object>()).Cast<Dictionary<string, object>>())
@@ -266,7 +266,7 @@ namespace GameServer
                 }
                 return null;
             };
-            a["get_activity"] = r =>
+            actions["get_activity"] = r =>
             {
                 UserRecord user = Need(r);
                 foreach (Dictionary<string, object> activity in ((List<object>)Activities(user)["activity"]).Cast<Dictionary<string, object>>())
@@ -280,7 +280,7 @@ namespace GameServer
                     { "a4_receive_log", Activities(user)["a4_receive_log"] }, { "activity", Activities(user)["activity"] },
                 };
             };
-            a["activity_award"] = r =>
+            actions["activity_award"] = r =>
             {
                 UserRecord user = Need(r);
                 Dictionary<string, object> activity = ((List<object>)Activities(user)["activity"]).Cast<Dictionary<string, object>>()
@@ -314,14 +314,14 @@ namespace GameServer
                 return new Dictionary<string, object> { { "aid", r.Int("aid") }, { "a4_receive_log", log } };
             };
             // Every level of the campaign ("l<id>"): the client marks the goals he reaches only in a level it has (PVETools.CompletePVEAchievement).
-            a["get_achievement_pve"] = r =>
+            actions["get_achievement_pve"] = r =>
             {
                 UserRecord user = Need(r);
                 return new Dictionary<string, object> { { "list", Enumerable.Range(1, CampaignLevels).ToDictionary(id => "l" + id, id => (object)(user.PveStars.ContainsKey(id) ? user.PveStars[id] : 0)) } };
             };
-            a["get_achievement_score"] = r => new Dictionary<string, object> { { "score", Num(Need(r), "achievement_score") } };
-            a["get_achievement_view"] = r => AchievementView(Need(r));
-            a["get_achievement_award"] = r =>
+            actions["get_achievement_score"] = r => new Dictionary<string, object> { { "score", Num(Need(r), "achievement_score") } };
+            actions["get_achievement_view"] = r => AchievementView(Need(r));
+            actions["get_achievement_award"] = r =>
             {
                 UserRecord user = Need(r);
                 string key = r.Str("type") + ":" + r.Str("id");
@@ -336,32 +336,32 @@ namespace GameServer
                 user.Profile["achievement_score"] = Num(user, "achievement_score") + Convert.ToInt32(item["score"]);
                 return null;
             };
-            a["get_achievement_award_receive_log"] = r => new Dictionary<string, object>
+            actions["get_achievement_award_receive_log"] = r => new Dictionary<string, object>
             {
                 { "Pandect", AwardLog(Need(r), "pandect") }, { "PVE", AwardLog(r.User, "pve") }, { "PVP", AwardLog(r.User, "pvp") },
             };
 
             // QQ invitations and game coins (no real money moves here).
-            a["report_of_invite_from_friend"] = r =>
+            actions["report_of_invite_from_friend"] = r =>
             {
                 Need(r).Profile["invite_amount"] = Num(r.User, "invite_amount") + r.Int("count");
                 return new Dictionary<string, object> { { "count", r.User.Profile["invite_amount"] } };
             };
-            a["receive_invite_amount_award"] = r =>
+            actions["receive_invite_amount_award"] = r =>
             {
                 if (Num(Need(r), "invite_amount") < r.Int("amount")) throw new ServerError(1801, "not enough invitations");
                 return new Dictionary<string, object> { { "received", r.Int("amount") } };
             };
-            a["deduct_game_coin"] = r =>
+            actions["deduct_game_coin"] = r =>
             {
                 Pay(Need(r), "diamond", r.Int("amount"));
                 return new Dictionary<string, object> { { "tx_rets", new Dictionary<string, object> { { "ret", 0 }, { "msg", "" }, { "billno", Guid.NewGuid().ToString("N") }, { "balance", Num(r.User, "diamond") } } } };
             };
-            a["cancel_pay_game_coin"] = r => { Need(r); return null; };
-            a["present_game_coin"] = r => { Need(r); return null; };
-            a["game_start"] = r => { Need(r); return null; };
+            actions["cancel_pay_game_coin"] = r => { Need(r); return null; };
+            actions["present_game_coin"] = r => { Need(r); return null; };
+            actions["game_start"] = r => { Need(r); return null; };
             // The end of a campaign level: the goals reached (slots 1 to 3) are kept as the level's stars; a win keeps his fastest time for the level's ranking; a first win raises pve_progress and gives the level's first-win drops (goods id -2 is coins).
-            a["game_finish"] = r =>
+            actions["game_finish"] = r =>
             {
                 UserRecord user = Need(r);
                 int point = r.Int("point");
@@ -384,8 +384,8 @@ namespace GameServer
             };
 
             // Pets.
-            a["get_pet_info"] = r => new Dictionary<string, object> { { "server_time", ServerState.Now() }, { "list", Need(r).Pets } };
-            a["feed_the_pet"] = r =>
+            actions["get_pet_info"] = r => new Dictionary<string, object> { { "server_time", ServerState.Now() }, { "list", Need(r).Pets } };
+            actions["feed_the_pet"] = r =>
             {
                 UserRecord user = Need(r);
                 Dictionary<string, object> pet = Pet(user, r.Str("pet_id"));
@@ -420,7 +420,7 @@ namespace GameServer
                 }
                 return new Dictionary<string, object> { { "pet_id", r.Str("pet_id") }, { "upgrade", upgrade ? "True" : "False" }, { "server_time", ServerState.Now() }, { "pet_info", pet } };
             };
-            a["pet_go_explore"] = r =>
+            actions["pet_go_explore"] = r =>
             {
                 Dictionary<string, object> pet = Pet(Need(r), r.Str("pet_id"));
                 if (!PetConfigPart("explore_map").ContainsKey(r.Str("location"))) throw new ServerError(1902, "no such map");
@@ -430,7 +430,7 @@ namespace GameServer
                 r.User.Profile["last_explore_time"] = ServerState.Now();
                 return null;
             };
-            a["get_pet_explore_result"] = r =>
+            actions["get_pet_explore_result"] = r =>
             {
                 var list = new Dictionary<string, object>();
                 foreach (KeyValuePair<string, object> entry in Need(r).Pets)
@@ -453,13 +453,13 @@ namespace GameServer
                 }
                 return new Dictionary<string, object> { { "list", list } };
             };
-            a["pet_go_fight_select"] = r =>
+            actions["pet_go_fight_select"] = r =>
             {
                 Pet(Need(r), r.Str("pet_id"));
                 ((Dictionary<string, object>)r.User.Profile["pets"])["fighted"] = r.Str("pet_id");
                 return null;
             };
-            a["unlock_pet_efficiency"] = r =>
+            actions["unlock_pet_efficiency"] = r =>
             {
                 Dictionary<string, object> pet = Pet(Need(r), r.Str("pet_id"));
                 var unlocked = (Dictionary<string, object>)pet["efficiency_unlocked"];
@@ -473,7 +473,7 @@ namespace GameServer
                 list.Add(r.Str("efficiency"));
                 return null;
             };
-            a["change_pet_efficiency"] = r =>
+            actions["change_pet_efficiency"] = r =>
             {
                 Dictionary<string, object> pet = Pet(Need(r), r.Str("pet_id"));
                 var unlocked = (Dictionary<string, object>)pet["efficiency_unlocked"];
@@ -484,8 +484,8 @@ namespace GameServer
             };
 
             // Lottery.
-            a["get_present_prize_list"] = r => new Dictionary<string, object> { { "list", Lottery(Need(r)) } };
-            a["oab_lottery"] = r =>
+            actions["get_present_prize_list"] = r => new Dictionary<string, object> { { "list", Lottery(Need(r)) } };
+            actions["oab_lottery"] = r =>
             {
                 UserRecord user = Need(r);
                 Dictionary<string, object> lottery = Lottery(user);
@@ -500,14 +500,14 @@ namespace GameServer
                 Give(user, Convert.ToInt32(prize["goods_id"]), Convert.ToInt32(prize["count"]));
                 return new Dictionary<string, object> { { "list", new List<object> { prize } } };
             };
-            a["oab_refresh_by_user"] = r =>
+            actions["oab_refresh_by_user"] = r =>
             {
                 UserRecord user = Need(r);
                 var need = (Dictionary<string, object>)Lottery(user)["refresh_need"];
                 Pay(user, "diamond", Convert.ToInt32(need["count"]));
                 return null;
             };
-            return a;
+            return actions;
         }
 
         private static UserRecord Need(HttpRequestData r)
