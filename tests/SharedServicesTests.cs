@@ -1,6 +1,6 @@
-// The game's shared services and the user-profile rules, through the game code in the build that
+// The game's shared services and the user-profile rules, through the game code that
 // uses them (ExpBarController) or as their callers use them (PanelHome, PanelPvP, FWPetLogic,
-// FWHttpController and FWNetworkManager are not in the build yet).
+// FWHttpController and FWNetworkManager).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Home screen pages of issue 10: activities and login rewards, daily tasks, achievements, mail, friends, rankings, notice, nickname, ladder level, lottery.
+// Home screen pages: activities and login rewards, daily tasks, achievements, mail, friends, rankings, notice, nickname, ladder level, lottery.
 using System;
 using System.Collections.Generic;
 using System.Linq;
