@@ -151,10 +151,10 @@ public class PvpTests : GameSession
         Click(Panel + "/PanelPrepare/ButtonStart");
         RunUntil(() => servers.Gate.QueuedUsers.Contains(user.Uid), "the player in the 1v1 queue");
         rival.Queue(Login.TeamMode.TM1V1);
-        RunUntil(() => Label("UI Root/FW_Players_Icon_Panel(Clone)/LowerLeft/name_bg/name_label") == "[0281e2]Server Hero[-]", "the match and its players");
+        RunUntil(() => Label(Icons + "LowerLeft/name_bg/name_label") == "[0281e2]Server Hero[-]", "the match and its players");
         Assert.Null(GameObject.Find(Panel));
         Assert.Equal(9, TowersManager.GetInstance().GetDicTowers().Count); // PVP_0001: four homes, four neutral towers, a rune tower
-        Assert.Equal("[e63217]Rival[-]", Label("UI Root/FW_Players_Icon_Panel(Clone)/UpperRight/name_bg/name_label"));
+        Assert.Equal("[e63217]Rival[-]", Label(Icons + "UpperRight/name_bg/name_label"));
         RunUntil(() => GameObject.Find("UI Root/CountDownPanel(Clone)") == null, "the end of the countdown");
     }
 
@@ -218,7 +218,7 @@ public class PvpTests : GameSession
         var (user, rival) = AtPvpPanel();
         servers.Gate.FuryPerSecond = 25;
         QueueAndPlay(user, rival);
-        const string Fury = "UI Root/FW_Players_Icon_Panel(Clone)/LowerLeft/petFuryBar";
+        const string Fury = Icons + "LowerLeft/petFuryBar";
 
         // The gate's fury fills the player's bar (the left half of the sprite, 0.5 to 0.85) and lights it when full.
         RunUntil(() => GameObject.Find(Fury + "/FxAni") != null, "the full fury bar");
