@@ -4,7 +4,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -13,7 +12,6 @@ public static class Program
 {
     private const string Usage = "usage: Host [--data DIR] [--seconds N]   (commands on stdin: click <path> | key <name> | wait <seconds> | dump [path] | quit)";
 
-    private static readonly Assembly game = typeof(DynamicConfigure).Assembly;
     private static readonly Stopwatch clock = Stopwatch.StartNew();
 
     public static int Main(string[] args)
@@ -79,19 +77,11 @@ public static class Program
         uiCamera.AddComponent<Camera>();
         uiCamera.AddComponent<UICamera>();
         new GameObject("tk2dCamera").AddComponent<Camera>();
-        foreach (string[] root in new[] {
-            new[] { "LoadConfigOfLua", "LoadConfigOfLua" }, new[] { "EquipmentConfig", "EquipmentConfig" },
-            new[] { "MSDKContainer", "UnityMSDK" }, new[] { "GameController", "GameController" },
-            new[] { "FWKeyEventsListener", "FWKeyEventsListener" }, new[] { "InviteRequestHandler", "InviteRequestHandler" } })
-        {
-            Type type = game.GetType(root[1]);
-            if (type == null || !typeof(Component).IsAssignableFrom(type))
-            {
-                Console.WriteLine("[host] " + root[1] + " is not in the build yet: \"" + root[0] + "\" not placed");
-                continue;
-            }
-            new GameObject(root[0]).AddComponent(type);
-        }
+        foreach ((string name, Type type) in new[] {
+            ("LoadConfigOfLua", typeof(LoadConfigOfLua)), ("EquipmentConfig", typeof(EquipmentConfig)),
+            ("MSDKContainer", typeof(UnityMSDK)), ("GameController", typeof(GameController)),
+            ("FWKeyEventsListener", typeof(FWKeyEventsListener)), ("InviteRequestHandler", typeof(InviteRequestHandler)) })
+            new GameObject(name).AddComponent(type);
     }
 
     // Frames on the real clock; between frames, one command from standard input (unless a wait runs).
