@@ -11,7 +11,6 @@ public class BuyDiamondPage : UIPageBase
     private GameObject bag3Button;
     private GameObject closeButton;
 
-    private static Dictionary<string, int> akn;
     private Transform myTransform;
 
     void Awake()

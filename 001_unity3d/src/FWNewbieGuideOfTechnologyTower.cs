@@ -13,9 +13,6 @@ public class FWNewbieGuideOfTechnologyTower : FWNewbieGuideBase
     private Vector3 pos2;
     private float dragSpeed;
 
-    private static System.Action agq;
-    private static System.Action agr;
-
     public void StartGuide(System.Action guideCompleted)
     {
         IFWNpc npcManager = FWNewbieGuideBase.guideNpc;
