@@ -33,12 +33,12 @@ public class FWNewbieGuideOfPetExplore : MonoBehaviour
                                     {
                                         UIEventListener.Get(btnFirstLevel).onClick -= onMapClick;
                                         FWArrowManager.Instance.DestroySelf();
-                                        GameObject btnTekoki = GameObject.Find("exploreButton");
-                                        if (btnTekoki != null)
+                                        GameObject exploreButton = GameObject.Find("exploreButton");
+                                        if (exploreButton != null)
                                         {
-                                            FWArrowManager.Instance.ShowArrow(new Vector3(0, -60, 0), 30, FWArrowDirection.Up, true, btnTekoki);
-                                            SetOtherCanNotClick(btnTekoki);
-                                            UIEventListener.Get(btnTekoki).onClick += delegate(GameObject go2) 
+                                            FWArrowManager.Instance.ShowArrow(new Vector3(0, -60, 0), 30, FWArrowDirection.Up, true, exploreButton);
+                                            SetOtherCanNotClick(exploreButton);
+                                            UIEventListener.Get(exploreButton).onClick += delegate(GameObject go2) 
                                                 {
                                                     FWArrowManager.Instance.DestroySelf();
 
