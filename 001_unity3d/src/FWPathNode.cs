@@ -191,30 +191,30 @@ public class FWPathNode
                         float addongLength = i*interval;
                         float distanceToCircleBound =
                             Mathf.Sqrt(Mathf.Max(Mathf.Pow(dis, 2) - Mathf.Pow(dis - addongLength, 2), 0));
-                        float splitWorms = (soldierCount == 0
+                        float columnsWidth = (soldierCount == 0
                             ? 0
                             : soldierCount*split_width + (soldierCount - 1)*split_interval_width);
 
                         Vector3 point = centerAtStartPoint + dir*addongLength;
                         point = new Vector3(point.x, point.y, 0);
-                        float worms = distanceToCircleBound + splitWorms;
-                        if (worms > 0)
+                        float rayLength = distanceToCircleBound + columnsWidth;
+                        if (rayLength > 0)
                         {
                             // Soldiers on this side are shortened wherever another collider is
                             // closer than the full column width.
-                            RaycastHit[] hits2 = Physics.RaycastAll(point, leftDir, worms);
+                            RaycastHit[] hits2 = Physics.RaycastAll(point, leftDir, rayLength);
                             foreach (var oneHit in hits2)
                             {
                                 if (oneHit.collider != null && oneHit.collider.gameObject != hit.collider.gameObject)
                                 {
-                                    splitWorms = Mathf.Min(
+                                    columnsWidth = Mathf.Min(
                                         Mathf.Max(Vector3.Distance(oneHit.point, point) - distanceToCircleBound, 0),
-                                        splitWorms);
+                                        columnsWidth);
                                 }
                             }
                         }
 
-                        splitingInfo.Length = splitWorms;
+                        splitingInfo.Length = columnsWidth;
                         splitingInfo.distanceToCircleBound = distanceToCircleBound;
                         leftSplitList.Add(splitingInfo);
                     }
@@ -239,28 +239,28 @@ public class FWPathNode
                         float addongLength = i*interval;
                         float distanceToCircleBound =
                             Mathf.Sqrt(Mathf.Max(Mathf.Pow(dis, 2) - Mathf.Pow(dis - addongLength, 2), 0));
-                        float splitWorms = (soldierCount == 0
+                        float columnsWidth = (soldierCount == 0
                             ? 0
                             : soldierCount*split_width + (soldierCount - 1)*split_interval_width);
 
                         Vector3 point = centerAtStartPoint + dir*addongLength;
                         point = new Vector3(point.x, point.y, 0);
-                        float worms = distanceToCircleBound + splitWorms;
-                        if (worms > 0)
+                        float rayLength = distanceToCircleBound + columnsWidth;
+                        if (rayLength > 0)
                         {
-                            RaycastHit[] hits2 = Physics.RaycastAll(point, rightDir, worms);
+                            RaycastHit[] hits2 = Physics.RaycastAll(point, rightDir, rayLength);
                             foreach (var oneHit in hits2)
                             {
                                 if (oneHit.collider != null && oneHit.collider.gameObject != hit.collider.gameObject)
                                 {
-                                    splitWorms = Mathf.Min(
+                                    columnsWidth = Mathf.Min(
                                         Mathf.Max(Vector3.Distance(oneHit.point, point) - distanceToCircleBound, 0),
-                                        splitWorms);
+                                        columnsWidth);
                                 }
                             }
                         }
 
-                        splitingInfo.Length = splitWorms;
+                        splitingInfo.Length = columnsWidth;
                         splitingInfo.distanceToCircleBound = distanceToCircleBound;
                         rightList.Add(splitingInfo);
                     }
