@@ -91,14 +91,14 @@ public partial class PVEAIController:MonoBehaviour
 			else
 			{
 				int index;
-				GameObject tiliptower = null;
+				GameObject fromTower = null;
 				TowerEntity tempCtrl = null;
 				for(int i = 0; i < fromCount; ++i)
 				{
 					index = UnityEngine.Random.Range(0, towerList.Count);
 					info = new FWUIDispatchInfo();
-					tiliptower = towerList[index];
-					tempCtrl = tiliptower.GetComponent<TowerEntity>();
+					fromTower = towerList[index];
+					tempCtrl = fromTower.GetComponent<TowerEntity>();
 					info.fromTowerId = tempCtrl.towerInfo.id;
 					info.targetTowerId = toTower.GetComponent<TowerEntity>().towerInfo.id;
 					info.armyFaction = tempCtrl.towerInfo.faction;
@@ -115,7 +115,7 @@ public partial class PVEAIController:MonoBehaviour
 					// Removing the chosen tower stops a later random pick from sending from it
 					// twice. Indices always stay within the shrinking list because Range's upper
 					// bound is exclusive.
-					towerList.Remove(tiliptower);
+					towerList.Remove(fromTower);
 				}
 			}
 			int sendCount = 0;
@@ -198,14 +198,14 @@ public partial class PVEAIController:MonoBehaviour
 						return distance1.CompareTo(distance2);
 					});
 					//由距离最近的两个塔出兵
-					GameObject tiliptower = null;
+					GameObject fromTower = null;
 					// This branch is only reached with three or more remaining towers, so indices
 					// 0 and 1 always exist.
 					for(int index = 0; index < 2; ++index)
 					{
 						info = new FWUIDispatchInfo();
-						tiliptower = towerList[index];
-						towerCtrl = tiliptower.GetComponent<TowerEntity>();
+						fromTower = towerList[index];
+						towerCtrl = fromTower.GetComponent<TowerEntity>();
 						info.fromTowerId = towerCtrl.towerInfo.id;
 						info.targetTowerId = toTower.GetComponent<TowerEntity>().towerInfo.id;
 						info.dispatchCount = Mathf.RoundToInt(towerCtrl.towerInfo.soldierCount * 0.5f);
@@ -432,12 +432,12 @@ public partial class PVEAIController:MonoBehaviour
 						return distance1.CompareTo(distance2);
 					});
 					//由距离最近的两个塔出兵
-					GameObject tiliptower = null;
+					GameObject fromTower = null;
 					for(int index = 0; index < 2; ++index)
 					{
 						info = new FWUIDispatchInfo();
-						tiliptower = towerList[index];
-						towerCtrl = tiliptower.GetComponent<TowerEntity>();
+						fromTower = towerList[index];
+						towerCtrl = fromTower.GetComponent<TowerEntity>();
 						info.fromTowerId = towerCtrl.towerInfo.id;
 						info.targetTowerId = toTower.GetComponent<TowerEntity>().towerInfo.id;
 						// In this variant the two nearest towers send 75% each, while the ≤2
@@ -857,8 +857,8 @@ public partial class PVEAIController:MonoBehaviour
 						for(int index = 0; index < 2; ++index)
 						{
 							info = new FWUIDispatchInfo();
-							GameObject tiliptower = towerList[index];
-							TowerEntity towerCtrl = tiliptower.GetComponent<TowerEntity>();
+							GameObject fromTower = towerList[index];
+							TowerEntity towerCtrl = fromTower.GetComponent<TowerEntity>();
 							info.fromTowerId = towerCtrl.towerInfo.id;
 							info.targetTowerId = toTower.GetComponent<TowerEntity>().towerInfo.id;
 							info.dispatchCount = Mathf.RoundToInt(towerCtrl.towerInfo.soldierCount * 0.75f);
