@@ -13,25 +13,25 @@ public partial class PVEAIController : MonoBehaviour
             return;
         }
 
-        List<GameObject> renlianTowers = this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red);
-        if (renlianTowers == null || renlianTowers.Count == 0)
+        List<GameObject> redTowers = this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red);
+        if (redTowers == null || redTowers.Count == 0)
         {
             return;
         }
 
         // Unity's integer Random.Range excludes its upper bound, so this picks 2 or 3 senders. The
         // Min keeps the count no larger than the towers owned.
-        int fromCount = Mathf.Min(UnityEngine.Random.Range(2, 4), renlianTowers.Count);
+        int fromCount = Mathf.Min(UnityEngine.Random.Range(2, 4), redTowers.Count);
         List<GameObject> fromTowers = null;
         int tempCount = fromCount;
-        if (renlianTowers.Count <= tempCount)
+        if (redTowers.Count <= tempCount)
         {
-            fromTowers = renlianTowers;
+            fromTowers = redTowers;
         }
         else
         {
             fromTowers = new List<GameObject>();
-            int total = renlianTowers.Count;
+            int total = redTowers.Count;
             // Selection sampling. Walking from the last tower down, each one is taken with
             // probability (still needed)/(still left). When the two are equal the chance is 1, so
             // exactly tempCount towers are always picked, and each subset is equally likely.
@@ -42,7 +42,7 @@ public partial class PVEAIController : MonoBehaviour
                 if (UnityEngine.Random.value <= choice)
                 {
                     tempCount--;
-                    fromTowers.Add(renlianTowers[i - 1]);
+                    fromTowers.Add(redTowers[i - 1]);
                     if (tempCount == 0)
                     {
                         break;
@@ -63,12 +63,12 @@ public partial class PVEAIController : MonoBehaviour
         // If the player has none at that point, nothing is sent this tick.
         if (targetTowerCandidates.Count < 3)
         {
-            List<GameObject> lanlianTowerCandidates = this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Blue);
-            if (lanlianTowerCandidates == null || lanlianTowerCandidates.Count == 0)
+            List<GameObject> blueTowerCandidates = this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Blue);
+            if (blueTowerCandidates == null || blueTowerCandidates.Count == 0)
             {
                 return;
             }
-            targetTowerCandidates.AddRange(lanlianTowerCandidates);
+            targetTowerCandidates.AddRange(blueTowerCandidates);
         }
 
         TowerEntity towerCtrl1 = null;
@@ -145,22 +145,22 @@ public partial class PVEAIController : MonoBehaviour
             return;
         }
 
-        List<GameObject> renlianTowers = new List<GameObject>(this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red));
-        if (renlianTowers != null && renlianTowers.Count > 1)
+        List<GameObject> redTowers = new List<GameObject>(this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red));
+        if (redTowers != null && redTowers.Count > 1)
         {
             GameObject toTower = null;
             TowerEntity towerCtrl = null;
             // Picks the first owned tower that is under attack and holding less than half its
             // maximum. It is removed from the copy so it never sends troops to itself. The break
             // ends the loop before the modified list is enumerated again.
-            foreach (GameObject matchTower in renlianTowers)
+            foreach (GameObject matchTower in redTowers)
             {
                 towerCtrl = matchTower.GetComponent<TowerEntity>();
                 if ((towerCtrl.towerInfo.state & FWUITowerState.Fighting) != 0
                     && (towerCtrl.towerInfo.soldierCount * 2) < pveManager.GetMaxSoldierCount(towerCtrl.towerInfo))
                 {
                     toTower = matchTower;
-                    renlianTowers.Remove(matchTower);
+                    redTowers.Remove(matchTower);
                     break;
                 }
             }
@@ -170,9 +170,9 @@ public partial class PVEAIController : MonoBehaviour
                 FWUIDispatchInfo info;
                 List<FWUIDispatchInfo> dispatchList = new List<FWUIDispatchInfo>();
                 //起飞的次数小于等于2，则全部起飞
-                if (renlianTowers.Count <= 2)
+                if (redTowers.Count <= 2)
                 {
-                    renlianTowers.ForEach(delegate(GameObject tower)
+                    redTowers.ForEach(delegate(GameObject tower)
                     {
                         info = new FWUIDispatchInfo();
                         towerCtrl = tower.GetComponent<TowerEntity>();
@@ -195,7 +195,7 @@ public partial class PVEAIController : MonoBehaviour
                     float distance2 = 0f;
                     // Squared distance is enough to rank nearest towers and avoids a square root.
                     // Only indices 0 and 1 are used, which the Count > 2 branch guarantees exist.
-                    renlianTowers.Sort(delegate (GameObject tower1, GameObject tower2)
+                    redTowers.Sort(delegate (GameObject tower1, GameObject tower2)
                     {
                         distance1 = (tower1.transform.position - toTower.transform.position).sqrMagnitude;
                         distance2 = (tower2.transform.position - toTower.transform.position).sqrMagnitude;
@@ -206,7 +206,7 @@ public partial class PVEAIController : MonoBehaviour
                     for (int i = 0; i < 2; i++)
                     {
                         info = new FWUIDispatchInfo();
-                        GameObject tower = renlianTowers[i];
+                        GameObject tower = redTowers[i];
                         towerCtrl = tower.GetComponent<TowerEntity>();
                         info.fromTowerId = towerCtrl.towerInfo.id;
                         info.targetTowerId = toTower.GetComponent<TowerEntity>().towerInfo.id;
@@ -239,15 +239,15 @@ public partial class PVEAIController : MonoBehaviour
             return;
         }
 
-        List<GameObject> renlianTowers = this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red);
-        if (renlianTowers == null || renlianTowers.Count == 0)
+        List<GameObject> redTowers = this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red);
+        if (redTowers == null || redTowers.Count == 0)
         {
             return;
         }
 
         TowerEntity towerCtrl = null;
         int needCount = 0;
-        renlianTowers.ForEach(delegate(GameObject tower)
+        redTowers.ForEach(delegate(GameObject tower)
         {
             towerCtrl = tower.GetComponent<TowerEntity>();
             needCount = pveManager.GetTowerUpgradeNeedSoldierCount(towerCtrl.towerInfo);
@@ -278,32 +278,32 @@ public partial class PVEAIController : MonoBehaviour
             return;
         }
 
-        List<GameObject> lanlianTowers = new List<GameObject>(this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Blue));
-        List<GameObject> renlianTowers = new List<GameObject>(this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red));
-        if (lanlianTowers == null || lanlianTowers.Count == 0 || renlianTowers == null || renlianTowers.Count == 0)
+        List<GameObject> blueTowers = new List<GameObject>(this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Blue));
+        List<GameObject> redTowers = new List<GameObject>(this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red));
+        if (blueTowers == null || blueTowers.Count == 0 || redTowers == null || redTowers.Count == 0)
         {
             return;
         }
 
         // Range(2, 3) always returns 2, so at most two towers send on this level.
-        int fromCount = Mathf.Min(UnityEngine.Random.Range(2, 3), renlianTowers.Count);
+        int fromCount = Mathf.Min(UnityEngine.Random.Range(2, 3), redTowers.Count);
         int tempCount = fromCount;
         List<GameObject> fromTowers = null;
-        if (renlianTowers.Count <= tempCount)
+        if (redTowers.Count <= tempCount)
         {
-            fromTowers = renlianTowers;
+            fromTowers = redTowers;
         }
         else
         {
             fromTowers = new List<GameObject>();
-            int total = renlianTowers.Count;
+            int total = redTowers.Count;
             for (int i = total; i > 0; i--)
             {
                 float choice = (float)tempCount / (float)i;
                 if (UnityEngine.Random.value <= choice)
                 {
                     tempCount--;
-                    fromTowers.Add(renlianTowers[i - 1]);
+                    fromTowers.Add(redTowers[i - 1]);
                     if (tempCount == 0)
                     {
                         break;
@@ -313,13 +313,13 @@ public partial class PVEAIController : MonoBehaviour
         }
 
         GameObject toTower;
-        if (lanlianTowers.Count == 1)
+        if (blueTowers.Count == 1)
         {
-            toTower = lanlianTowers[0];
+            toTower = blueTowers[0];
         }
         else
         {
-            lanlianTowers.Sort(delegate (GameObject tower1, GameObject tower2)
+            blueTowers.Sort(delegate (GameObject tower1, GameObject tower2)
             {
                 // Ascending by soldier count, so [0] is the weakest player tower and [1] the
                 // second weakest.
@@ -330,7 +330,7 @@ public partial class PVEAIController : MonoBehaviour
             // and the weakest 60%.
             int rateSeed = UnityEngine.Random.Range(1, 101);
             //进攻兵数较高的塔
-            toTower = (rateSeed > 60) ? lanlianTowers[1] : lanlianTowers[0];
+            toTower = (rateSeed > 60) ? blueTowers[1] : blueTowers[0];
         }
 
         if (toTower == null)
@@ -366,21 +366,21 @@ public partial class PVEAIController : MonoBehaviour
             return;
         }
 
-        List<GameObject> renlianTowers = new List<GameObject>(this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red));
-        if (renlianTowers == null || renlianTowers.Count == 0)
+        List<GameObject> redTowers = new List<GameObject>(this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red));
+        if (redTowers == null || redTowers.Count == 0)
         {
             return;
         }
 
         GameObject toTower = null;
         // Any tower in the Fighting state is reinforced here, whatever its current soldier count.
-        foreach (GameObject matchTower in renlianTowers)
+        foreach (GameObject matchTower in redTowers)
         {
             TowerEntity towerCtrl = matchTower.GetComponent<TowerEntity>();
             if ((towerCtrl.towerInfo.state & FWUITowerState.Fighting) != 0)
             {
                 toTower = matchTower;
-                renlianTowers.Remove(matchTower);
+                redTowers.Remove(matchTower);
                 break;
             }
         }
@@ -390,9 +390,9 @@ public partial class PVEAIController : MonoBehaviour
             FWUIDispatchInfo info;
             List<FWUIDispatchInfo> dispatchList = new List<FWUIDispatchInfo>();
             //起飞的次数小于等于2，则全部起飞
-            if (renlianTowers.Count <= 2)
+            if (redTowers.Count <= 2)
             {
-                renlianTowers.ForEach(delegate(GameObject tower)
+                redTowers.ForEach(delegate(GameObject tower)
                 {
                     info = new FWUIDispatchInfo();
                     TowerEntity tempCtrl = tower.GetComponent<TowerEntity>();
@@ -411,7 +411,7 @@ public partial class PVEAIController : MonoBehaviour
             else
             {
                 //起飞次数大于２，找离目标塔最近的2座塔
-                renlianTowers.Sort(delegate (GameObject tower1, GameObject tower2)
+                redTowers.Sort(delegate (GameObject tower1, GameObject tower2)
                 {
                     float distance1 = (tower1.transform.position - toTower.transform.position).sqrMagnitude;
                     float distance2 = (tower2.transform.position - toTower.transform.position).sqrMagnitude;
@@ -422,7 +422,7 @@ public partial class PVEAIController : MonoBehaviour
                 for (int i = 0; i < 2; i++)
                 {
                     info = new FWUIDispatchInfo();
-                    GameObject tower = renlianTowers[i];
+                    GameObject tower = redTowers[i];
                     TowerEntity tempCtrl = tower.GetComponent<TowerEntity>();
                     info.fromTowerId = tempCtrl.towerInfo.id;
                     info.targetTowerId = toTower.GetComponent<TowerEntity>().towerInfo.id;
@@ -448,22 +448,22 @@ public partial class PVEAIController : MonoBehaviour
             return;
         }
 
-        List<GameObject> renlianTowers = new List<GameObject>(this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red));
+        List<GameObject> redTowers = new List<GameObject>(this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red));
         // At least two towers are needed so that the source and destination differ.
-        if (renlianTowers == null || renlianTowers.Count <= 1)
+        if (redTowers == null || redTowers.Count <= 1)
         {
             return;
         }
 
         // After sorting ascending, the last tower holds the most soldiers and the first the
         // fewest. A quarter of the largest garrison is moved to the smallest one to balance them.
-        renlianTowers.Sort(delegate (GameObject tower1, GameObject tower2)
+        redTowers.Sort(delegate (GameObject tower1, GameObject tower2)
         {
             return tower1.GetComponent<TowerEntity>().towerInfo.soldierCount.CompareTo(tower2.GetComponent<TowerEntity>().towerInfo.soldierCount);
         });
 
-        GameObject fromTower = renlianTowers[renlianTowers.Count - 1];
-        GameObject toTower = renlianTowers[0];
+        GameObject fromTower = redTowers[redTowers.Count - 1];
+        GameObject toTower = redTowers[0];
         if (fromTower != null && toTower != null)
         {
             TowerEntity fromTowerCtrl = fromTower.GetComponent<TowerEntity>();
@@ -494,8 +494,8 @@ public partial class PVEAIController : MonoBehaviour
             return;
         }
 
-        List<GameObject> renlianTowers = new List<GameObject>(this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red));
-        if (renlianTowers == null || renlianTowers.Count == 0)
+        List<GameObject> redTowers = new List<GameObject>(this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red));
+        if (redTowers == null || redTowers.Count == 0)
         {
             return;
         }
@@ -503,21 +503,21 @@ public partial class PVEAIController : MonoBehaviour
         List<GameObject> fromTowers = new List<GameObject>();
         // This gives 1 or 2 sending towers.
         int dispatchTowerCount = UnityEngine.Random.Range(1, 3);
-        if (renlianTowers.Count <= dispatchTowerCount)
+        if (redTowers.Count <= dispatchTowerCount)
         {
-            fromTowers.AddRange(renlianTowers);
+            fromTowers.AddRange(redTowers);
         }
         else
         {
-            renlianTowers.Sort(delegate (GameObject tower1, GameObject tower2)
+            redTowers.Sort(delegate (GameObject tower1, GameObject tower2)
             {
                 return tower1.GetComponent<TowerEntity>().towerInfo.soldierCount.CompareTo(tower2.GetComponent<TowerEntity>().towerInfo.soldierCount);
             });
             // Walks down from the end of the ascending sort, taking the dispatchTowerCount richest
             // towers.
-            for (int i = renlianTowers.Count - 1; i >= renlianTowers.Count - dispatchTowerCount; i--)
+            for (int i = redTowers.Count - 1; i >= redTowers.Count - dispatchTowerCount; i--)
             {
-                fromTowers.Add(renlianTowers[i]);
+                fromTowers.Add(redTowers[i]);
             }
         }
 
@@ -582,20 +582,20 @@ public partial class PVEAIController : MonoBehaviour
             return;
         }
 
-        List<GameObject> renlianTowers = new List<GameObject>(this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red));
-        if (renlianTowers == null || renlianTowers.Count == 0)
+        List<GameObject> redTowers = new List<GameObject>(this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red));
+        if (redTowers == null || redTowers.Count == 0)
         {
             return;
         }
 
         GameObject toTower = null;
-        foreach (GameObject matchTower in renlianTowers)
+        foreach (GameObject matchTower in redTowers)
         {
             TowerEntity towerCtrl = matchTower.GetComponent<TowerEntity>();
             if ((towerCtrl.towerInfo.state & FWUITowerState.Fighting) != 0)
             {
                 toTower = matchTower;
-                renlianTowers.Remove(matchTower);
+                redTowers.Remove(matchTower);
                 break;
             }
         }
@@ -605,9 +605,9 @@ public partial class PVEAIController : MonoBehaviour
             FWUIDispatchInfo info;
             List<FWUIDispatchInfo> dispatchList = new List<FWUIDispatchInfo>();
             //起飞的次数小于等于2，则全部起飞
-            if (renlianTowers.Count <= 2)
+            if (redTowers.Count <= 2)
             {
-                renlianTowers.ForEach(delegate (GameObject tower)
+                redTowers.ForEach(delegate (GameObject tower)
                 {
                     info = new FWUIDispatchInfo();
                     TowerEntity towerCtrl = tower.GetComponent<TowerEntity>();
@@ -626,7 +626,7 @@ public partial class PVEAIController : MonoBehaviour
             else
             {
                 //起飞次数大于２，找离目标塔最近的2座塔
-                renlianTowers.Sort(delegate (GameObject tower1, GameObject tower2)
+                redTowers.Sort(delegate (GameObject tower1, GameObject tower2)
                 {
                     float distance1 = (tower1.transform.position - toTower.transform.position).sqrMagnitude;
                     float distance2 = (tower2.transform.position - toTower.transform.position).sqrMagnitude;
@@ -637,7 +637,7 @@ public partial class PVEAIController : MonoBehaviour
                 for (int i = 0; i < 2; i++)
                 {
                     info = new FWUIDispatchInfo();
-                    GameObject tower = renlianTowers[i];
+                    GameObject tower = redTowers[i];
                     TowerEntity towerCtrl = tower.GetComponent<TowerEntity>();
                     info.fromTowerId = towerCtrl.towerInfo.id;
                     info.targetTowerId = toTower.GetComponent<TowerEntity>().towerInfo.id;
@@ -666,19 +666,19 @@ public partial class PVEAIController : MonoBehaviour
             return;
         }
 
-        List<GameObject> renlianTowers = new List<GameObject>(this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red));
-        if (renlianTowers == null || renlianTowers.Count <= 1)
+        List<GameObject> redTowers = new List<GameObject>(this.pveManager.GetTowersManager().GetTowersforFaction(FWUIFactionColor.Red));
+        if (redTowers == null || redTowers.Count <= 1)
         {
             return;
         }
 
-        renlianTowers.Sort(delegate (GameObject tower1, GameObject tower2)
+        redTowers.Sort(delegate (GameObject tower1, GameObject tower2)
         {
             return tower1.GetComponent<TowerEntity>().towerInfo.soldierCount.CompareTo(tower2.GetComponent<TowerEntity>().towerInfo.soldierCount);
         });
 
-        GameObject fromTower = renlianTowers[renlianTowers.Count - 1];
-        GameObject toTower = renlianTowers[0];
+        GameObject fromTower = redTowers[redTowers.Count - 1];
+        GameObject toTower = redTowers[0];
         if (fromTower != null && toTower != null)
         {
             TowerEntity fromTowerCtrl = fromTower.GetComponent<TowerEntity>();
