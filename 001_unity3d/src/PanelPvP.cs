@@ -1649,7 +1649,7 @@ public class PanelPvP : StateMachine
 
         // Only ranks 1–100 have a row in the list, matching the 100-cell cap in updateRankList.
         // Rank 0, when the player is not found, also passes and scrolls to the top.
-        bool hasRowInRankList = selfRank <= 100 ? true : false;
+        bool hasRowInRankList = selfRank <= 100;
 
         if (hasRowInRankList)
         {
