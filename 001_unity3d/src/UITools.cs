@@ -289,10 +289,10 @@ public class UITools : MonoBehaviour {
 	public static void SetOthersCanNotClick(GameObject targt,bool action = false)
 	{
 		// Throws if no object named "UI Root" exists; inactive children are included.
-		Transform[] Lsttf = GameObject.Find("UI Root").transform.GetComponentsInChildren<Transform>(true);
-		if(Lsttf != null)
+		Transform[] allTransforms = GameObject.Find("UI Root").transform.GetComponentsInChildren<Transform>(true);
+		if(allTransforms != null)
 		{
-			foreach(Transform tfm in Lsttf)
+			foreach(Transform tfm in allTransforms)
 			{
 				if(tfm.GetComponent<Collider>() != null)
 				{
