@@ -232,17 +232,17 @@ public class FWNewbieGuideManager
                 // alive is ignored and its eventCompleted never fires.
                 if (GameObject.Find("FWNewbieGuideEventType.PVE_ResultGuide") == null)
 				{
-					GameObject busilveupGO = new GameObject(){name="FWNewbieGuideEventType.PVE_ResultGuide"};
-					busilveupGO.tag = "NewbieGuideObject";
-					FWNewbieGuideOfBuildLevelup busilveup = busilveupGO.AddComponent<FWNewbieGuideOfBuildLevelup>();
-					busilveup.JudgeResult(()=>{
+					GameObject guideObject = new GameObject(){name="FWNewbieGuideEventType.PVE_ResultGuide"};
+					guideObject.tag = "NewbieGuideObject";
+					FWNewbieGuideOfBuildLevelup guide = guideObject.AddComponent<FWNewbieGuideOfBuildLevelup>();
+					guide.JudgeResult(()=>{
 						if (eventCompleted != null)
 						{
 							eventCompleted();
 						}
 						// Destroyed 5 seconds after completion; until then a repeat event is
 						// ignored by the name check.
-						GameObject.Destroy(busilveupGO,5f);
+						GameObject.Destroy(guideObject,5f);
 					});
 				}
 				break;
@@ -251,13 +251,13 @@ public class FWNewbieGuideManager
 			case FWNewbieGuideEventType.buildUnclok:
 				if (GameObject.Find("FWNewbieGuideEventType.buildUnclok") == null)
 				{
-					GameObject busilveupGO = new GameObject(){name="FWNewbieGuideEventType.buildUnclok"};
-					busilveupGO.tag = "NewbieGuideObject";					
-					FWNewbieGuideOfBuildUnlock busClock = busilveupGO.AddComponent<FWNewbieGuideOfBuildUnlock>();
+					GameObject guideObject = new GameObject(){name="FWNewbieGuideEventType.buildUnclok"};
+					guideObject.tag = "NewbieGuideObject";					
+					FWNewbieGuideOfBuildUnlock guide = guideObject.AddComponent<FWNewbieGuideOfBuildUnlock>();
 					// The guide object is destroyed on completion, then the caller's eventCompleted
 					// fires if given.
-					busClock.StartGuide(() =>{
-						GameObject.Destroy(busilveupGO);
+					guide.StartGuide(() =>{
+						GameObject.Destroy(guideObject);
 						if (eventCompleted != null)
 						{
 							eventCompleted();
@@ -270,11 +270,11 @@ public class FWNewbieGuideManager
 			case FWNewbieGuideEventType.guideToPvp:
 				if (GameObject.Find("FWNewbieGuideEventType.guideToPvp") == null)
 				{
-					GameObject busilveupGO = new GameObject(){name="FWNewbieGuideEventType.guideToPvp"};
-					busilveupGO.tag = "NewbieGuideObject";
-					FWNewbieGuideOfGoToPvp busilveup = busilveupGO.AddComponent<FWNewbieGuideOfGoToPvp>();
-					busilveup.JudgeResult(() =>{
-						GameObject.Destroy(busilveupGO);
+					GameObject guideObject = new GameObject(){name="FWNewbieGuideEventType.guideToPvp"};
+					guideObject.tag = "NewbieGuideObject";
+					FWNewbieGuideOfGoToPvp guide = guideObject.AddComponent<FWNewbieGuideOfGoToPvp>();
+					guide.JudgeResult(() =>{
+						GameObject.Destroy(guideObject);
 						if (eventCompleted != null)
 						{
 							eventCompleted();
@@ -287,15 +287,15 @@ public class FWNewbieGuideManager
 			case FWNewbieGuideEventType.Guide_Pet_Feed:
 				if (GameObject.Find("FWNewbieGuideEventType.guidePetFeed") == null)
 				{
-					GameObject busilveupGO = new GameObject(){name="FWNewbieGuideEventType.guidePetFeed"};
-					busilveupGO.tag = "NewbieGuideObject";
-					FWNewbieGuideFeed busilveup = busilveupGO.AddComponent<FWNewbieGuideFeed>();
+					GameObject guideObject = new GameObject(){name="FWNewbieGuideEventType.guidePetFeed"};
+					guideObject.tag = "NewbieGuideObject";
+					FWNewbieGuideFeed guide = guideObject.AddComponent<FWNewbieGuideFeed>();
 					if (null != targetObj) {
-						targetObj.GetComponent <FoodView>().foodViewGuideCallback = busilveup;
+						targetObj.GetComponent <FoodView>().foodViewGuideCallback = guide;
 					}
 					
-					busilveup.StartGuide (() => {
-						GameObject.Destroy (busilveupGO);
+					guide.StartGuide (() => {
+						GameObject.Destroy (guideObject);
 						if (eventCompleted != null)
 						{
 							eventCompleted();
@@ -338,11 +338,11 @@ public class FWNewbieGuideManager
                     && PlayerPrefs.GetString("FWNewbieGuideEventType.Guide_Unlock_Pet", "false") == "false")
 				{
                     PlayerPrefs.SetString("FWNewbieGuideEventType.Guide_Unlock_Pet", "true");
-					GameObject busilveupGO = new GameObject(){name="FWNewbieGuideEventType.Guide_Unlock_Pet", tag = "NewbieGuideObject"};
-					FWNewbieGuideOfPetUnlock busilveup = busilveupGO.AddComponent<FWNewbieGuideOfPetUnlock>();
-					if(busilveup!=null)
-					busilveup.StartGuide(() =>{
-						GameObject.Destroy(busilveupGO);
+					GameObject guideObject = new GameObject(){name="FWNewbieGuideEventType.Guide_Unlock_Pet", tag = "NewbieGuideObject"};
+					FWNewbieGuideOfPetUnlock guide = guideObject.AddComponent<FWNewbieGuideOfPetUnlock>();
+					if(guide!=null)
+					guide.StartGuide(() =>{
+						GameObject.Destroy(guideObject);
 						if (eventCompleted != null)
 						{
 							eventCompleted();
