@@ -192,12 +192,11 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
     /// </summary>
     public void PauseGame(bool pause)
     {
-        PVEManager entityType = Target;
         if (pause)
         {
-            entityType.PauseGame(true);
-            entityType.UIManager.HidePauseButton();
-            entityType.UIManager.ShowGamePauseMenu();
+            Target.PauseGame(true);
+            Target.UIManager.HidePauseButton();
+            Target.UIManager.ShowGamePauseMenu();
         }
         else
         {
@@ -207,10 +206,9 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
 
     public void ResumeGame()
     {
-        PVEManager entityType = Target;
-        entityType.UIManager.HideGamePauseMenu();
-        entityType.UIManager.ShowPauseButton();
-        entityType.PauseGame(false);
+        Target.UIManager.HideGamePauseMenu();
+        Target.UIManager.ShowPauseButton();
+        Target.PauseGame(false);
     }
 
     public void RestartGame()
@@ -230,18 +228,17 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
     /// </summary>
     public void ShowResultView(bool win)
     {
-        PVEManager entityType = Target;
-        int levelId = entityType.CurrentLevelId;
-        entityType.EndingGame();
+        int levelId = Target.CurrentLevelId;
+        Target.EndingGame();
         if (aiObj != null)
         {
             aiObj.GetComponent<PVEAIController>().CancelInvoke();
         }
-        entityType.HandleAchievementEvent(win ? PVEAchievementEventType.Win : PVEAchievementEventType.Fail, null);
+        Target.HandleAchievementEvent(win ? PVEAchievementEventType.Win : PVEAchievementEventType.Fail, null);
         List<object> achievements = new List<object>();
-        if (entityType.AchievementController != null)
+        if (Target.AchievementController != null)
         {
-            foreach (KeyValuePair<int, FWAchievementBase> pair in entityType.AchievementController.AchievementDic)
+            foreach (KeyValuePair<int, FWAchievementBase> pair in Target.AchievementController.AchievementDic)
             {
                 if (pair.Value.Succeed)
                 {
@@ -276,11 +273,11 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
             {
                 PVELevelsData.UpdateLevel(new PVELevel(levelId + 1, FWPVELevelLockedStatus.UnLocked));
             }
-            entityType.UIManager.ShowWinView(winBefore);
+            Target.UIManager.ShowWinView(winBefore);
         }
         else
         {
-            entityType.UIManager.ShowLoseView();
+            Target.UIManager.ShowLoseView();
         }
         Dictionary<string, object> guideParam = new Dictionary<string, object>();
         guideParam.Add("win", win);
