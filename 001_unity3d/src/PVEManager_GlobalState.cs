@@ -35,17 +35,17 @@ public class PVEManager_GlobalState : PVEState<PVEManager>
 	}	
 	
 	//进入状态切换
-	public override void Enter (PVEManager entityType)
+	public override void Enter (PVEManager manager)
 	{
 	}			
 	
 	//进入状态后更新
-	public override void Execute (PVEManager entityType)
+	public override void Execute (PVEManager manager)
 	{
 	}
 	
 	//退出状态切换	   
-	public override void Exit (PVEManager entityType)
+	public override void Exit (PVEManager manager)
 	{
 	}	
 }

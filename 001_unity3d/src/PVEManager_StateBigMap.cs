@@ -65,21 +65,21 @@ public class PVEManager_StateBigMap : PVEState<PVEManager>,AchievementPage.IAchi
     }
 	
 	//进入状态切换
-	public override void Enter (PVEManager entityType)
+	public override void Enter (PVEManager manager)
 	{
         // Returning from a game skips the achievement refresh. Every other switch type first
         // refreshes achievements behind a loading screen and then builds the map.
-        if (entityType.SwitchType == PVESwitchType.GameFirstWinToBigMap
-            || entityType.SwitchType == PVESwitchType.GameNotFirstWinToBigMap
-            || entityType.SwitchType == PVESwitchType.GameLoseToBigMap
-            || entityType.SwitchType == PVESwitchType.GamePauseToBigMap)
+        if (manager.SwitchType == PVESwitchType.GameFirstWinToBigMap
+            || manager.SwitchType == PVESwitchType.GameNotFirstWinToBigMap
+            || manager.SwitchType == PVESwitchType.GameLoseToBigMap
+            || manager.SwitchType == PVESwitchType.GamePauseToBigMap)
         {
             Messenger.Broadcast<HomePanelState>(FWEventType.U2U_OpenMainPanel, HomePanelState.STATE_PVE_BIGMAP);
-            EnterBigMap(entityType);
+            EnterBigMap(manager);
         }
         else
         {
-            UpdateAchievement(() => { EnterBigMap(entityType); });
+            UpdateAchievement(() => { EnterBigMap(manager); });
         }
 
         // This is added on every Enter and removed in Exit. Keeping them paired leaves one
@@ -88,18 +88,18 @@ public class PVEManager_StateBigMap : PVEState<PVEManager>,AchievementPage.IAchi
 	}			
 	
 	//进入状态后更新
-	public override void Execute (PVEManager entityType)
+	public override void Execute (PVEManager manager)
 	{
 	}
 	
 	//退出状态切换	   
-	public override void Exit (PVEManager entityType)
+	public override void Exit (PVEManager manager)
 	{
-        entityType.UIManager.HideBigMapView();
-        entityType.UIManager.DestroyBackToHomeButton(true);
-        entityType.UIManager.DestroyStarAndLevelCountView(true);
-        entityType.UIManager.DestroyAchievementView(true);
-        entityType.UIManager.DestroyLevelDetailView(false);
+        manager.UIManager.HideBigMapView();
+        manager.UIManager.DestroyBackToHomeButton(true);
+        manager.UIManager.DestroyStarAndLevelCountView(true);
+        manager.UIManager.DestroyAchievementView(true);
+        manager.UIManager.DestroyLevelDetailView(false);
         // Without this removal, a late achievement reply would still open a page after the map was
         // left.
         Messenger.RemoveListener<NetWorkHttpError, AchievementInfoData>(FWEventType.G2U_RespondGetAchievementInfo, onResultGetAchievementInfoData);  
@@ -211,11 +211,11 @@ public class PVEManager_StateBigMap : PVEState<PVEManager>,AchievementPage.IAchi
         }, FWHTTPRequestMethod.Post,
         dic, string.Empty, null, 30);
     }
-    private void EnterBigMap(PVEManager entityType)
+    private void EnterBigMap(PVEManager manager)
     {
-		entityType.UIManager.ShowBigMapView();
+		manager.UIManager.ShowBigMapView();
         {
-            GameObject bigMapObj = entityType.UIManager.BigMapObj;
+            GameObject bigMapObj = manager.UIManager.BigMapObj;
             if (bigMapObj != null)
             {
                 bigMapScript = bigMapObj.GetComponent<PVEBigMap>();
@@ -225,34 +225,34 @@ public class PVEManager_StateBigMap : PVEState<PVEManager>,AchievementPage.IAchi
                     bigMapScript.SetCurrentLevelToCenter();
                     // Both calls read bigMapScript.PreStateInfo, so they must stay after
                     // bigMapScript is assigned and checked.
-                    ShowStarAndLevelCount(entityType);
-                    handleAchievementView(entityType);
+                    ShowStarAndLevelCount(manager);
+                    handleAchievementView(manager);
                     // The back button and map input turn on only when the flag display reports
                     // completion.
                     bigMapScript.ShowFlags(() =>
                     {
                         // 增加没有通过二级界面标志的情况，进入一级界面标志显示后，返回，按钮不显示
-                        entityType.UIManager.ShowBackToHomeButton();
+                        manager.UIManager.ShowBackToHomeButton();
                         bigMapScript.EnableBigMapEvents();
                     });
                 }
 
                 // Registration happens even when the PVEBigMap component is missing.
-                entityType.EventManager.Register(bigMapObj, true);
+                manager.EventManager.Register(bigMapObj, true);
                 // 跑一下新手引导的触发事件
                 FWNewbieGuideManager.Instance.HandleEvent(FWNewbieGuideEventType.PVE_EnterBigMap, null, null, null);
             }
         }
     }
 
-    private void ShowStarAndLevelCount(PVEManager entityType)
+    private void ShowStarAndLevelCount(PVEManager manager)
     {
-        entityType.UIManager.ShowStarAndLevelCount();
+        manager.UIManager.ShowStarAndLevelCount();
 
-        if (entityType.UIManager.StarAndLevelCountViewObj != null)
+        if (manager.UIManager.StarAndLevelCountViewObj != null)
         {
             // 星数
-            Transform starLabelTransform = entityType.UIManager.StarAndLevelCountViewObj.transform.FindChild("StarCount/Label");
+            Transform starLabelTransform = manager.UIManager.StarAndLevelCountViewObj.transform.FindChild("StarCount/Label");
             if (starLabelTransform != null)
             {
                 // Each level allows at most three stars. With 10 levels and 17 stars, the label
@@ -260,7 +260,7 @@ public class PVEManager_StateBigMap : PVEState<PVEManager>,AchievementPage.IAchi
                 starLabelTransform.GetComponent<UILabel>().text = bigMapScript.PreStateInfo.TotalStarCount + " / " + (3 * PVELevelsData._maxLevels);
             }
             // 关卡数
-            Transform levelLabelTransform = entityType.UIManager.StarAndLevelCountViewObj.transform.FindChild("LevelCount/Label");
+            Transform levelLabelTransform = manager.UIManager.StarAndLevelCountViewObj.transform.FindChild("LevelCount/Label");
             if (levelLabelTransform != null)
             {
                 levelLabelTransform.GetComponent<UILabel>().text = bigMapScript.PreStateInfo.TotalWonLevelCount + " / " + PVELevelsData._maxLevels;
@@ -269,14 +269,14 @@ public class PVEManager_StateBigMap : PVEState<PVEManager>,AchievementPage.IAchi
 
     }
 
-    private void handleAchievementView(PVEManager entityType)
+    private void handleAchievementView(PVEManager manager)
     {
         AchievementConfig.AchievementItem item = bigMapScript.PreStateInfo.AchievementItem;
         // With no current achievement item, the achievement view is not shown.
         if (item != null)
         {
             // 成就
-            entityType.UIManager.ShowAchievementView(item.desc);
+            manager.UIManager.ShowAchievementView(item.desc);
         }
     }
 }

@@ -21,8 +21,8 @@ public class PVEManager_StateDestroy : PVEState<PVEManager>
         }
     }
 
-    public override void Enter(PVEManager entityType)
+    public override void Enter(PVEManager manager)
     {
-        entityType.DestroySelf();
+        manager.DestroySelf();
     }
 }

@@ -42,18 +42,18 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
     /// </summary>
     public PVEDataStatistics DataStatistics { get; private set; }
 
-    public override void Enter(PVEManager entityType)
+    public override void Enter(PVEManager manager)
     {
-        int levelId = entityType.CurrentSelectedLevelId;
-        entityType.CurrentLevelId = levelId;
+        int levelId = manager.CurrentSelectedLevelId;
+        manager.CurrentLevelId = levelId;
         FWPlayerPrefs.SetPVELevelEntered(levelId);
 
-        entityType.ResetStates();
-        entityType.SetGameMode(PVELevelsConfig.Instance.GetGameModeByLevelId(levelId));
-        entityType.SetOperationLevel(PVELevelsConfig.Instance.GetOperationLevelByLevelId(levelId));
-        entityType.PreparePlay();
+        manager.ResetStates();
+        manager.SetGameMode(PVELevelsConfig.Instance.GetGameModeByLevelId(levelId));
+        manager.SetOperationLevel(PVELevelsConfig.Instance.GetOperationLevelByLevelId(levelId));
+        manager.PreparePlay();
 
-        List<User.UserInformation> players = CreatePlayers(entityType.GetGameTeamMode());
+        List<User.UserInformation> players = CreatePlayers(manager.GetGameTeamMode());
         List<FWUserData_War_Static> staticUsers = new List<FWUserData_War_Static>();
         List<FWUserData_War_Dynamic> dynamicUsers = new List<FWUserData_War_Dynamic>();
         foreach (User.UserInformation player in players)
@@ -61,17 +61,17 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
             staticUsers.Add(new FWUserData_War_Static(player));
             dynamicUsers.Add(new FWUserData_War_Dynamic(player));
         }
-        entityType.SetStaticUserList(staticUsers);
-        entityType.SetDynamicUserList(dynamicUsers);
+        manager.SetStaticUserList(staticUsers);
+        manager.SetDynamicUserList(dynamicUsers);
 
-        entityType.LoadMapInfo(levelId, () => StartLevel(entityType, levelId));
+        manager.LoadMapInfo(levelId, () => StartLevel(manager, levelId));
     }
 
-    public override void Execute(PVEManager entityType)
+    public override void Execute(PVEManager manager)
     {
     }
 
-    public override void Exit(PVEManager entityType)
+    public override void Exit(PVEManager manager)
     {
         if (aiObj != null)
         {
@@ -100,14 +100,14 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
         {
             GameObject.DestroyImmediate(resultGuideObj);
         }
-        entityType.AchievementController = null;
-        entityType.StartMoving = false;
+        manager.AchievementController = null;
+        manager.StartMoving = false;
         DataStatistics = null;
 
-        entityType.EndGame();
-        entityType.UIManager.DestroyPauseButton(true);
-        entityType.UIManager.DestroyGamePauseMenu(true);
-        entityType.UIManager.DestroyGameResultView(true);
+        manager.EndGame();
+        manager.UIManager.DestroyPauseButton(true);
+        manager.UIManager.DestroyGamePauseMenu(true);
+        manager.UIManager.DestroyGameResultView(true);
     }
 
     /// <summary>
@@ -151,17 +151,17 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
         };
     }
 
-    private void StartLevel(PVEManager entityType, int levelId)
+    private void StartLevel(PVEManager manager, int levelId)
     {
-        entityType.StartMoving = true;
-        entityType.UIManager.ShowPauseButton();
+        manager.StartMoving = true;
+        manager.UIManager.ShowPauseButton();
 
         DataStatistics = new PVEDataStatistics();
         DataStatistics.LevelInfo.LevelId = levelId;
         DataStatistics.LevelInfo.StartTime = DateTime.Now;
 
         achievementObj = new GameObject("PVEAchievementController");
-        entityType.AchievementController = achievementObj.AddComponent<PVEAchievementController>();
+        manager.AchievementController = achievementObj.AddComponent<PVEAchievementController>();
 
         amountBarObj = new GameObject("SoldierAmountBar");
         amountBarObj.tag = "SoldierAmountBar";
@@ -183,7 +183,7 @@ public class PVEManager_StateGameScene : PVEState<PVEManager>
         FWNewbieGuideManager.Instance.HandleEvent(FWNewbieGuideEventType.PVE_EnterGameScene, param, () => noGuide = true);
         if (noGuide)
         {
-            entityType.StartPlaying();
+            manager.StartPlaying();
         }
     }
 

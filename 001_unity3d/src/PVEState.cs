@@ -11,15 +11,15 @@ public class PVEState<T>
     /// </summary>
     public T Target;
 
-    public virtual void Enter(T entityType)
+    public virtual void Enter(T owner)
     {
     }
 
-    public virtual void Execute(T entityType)
+    public virtual void Execute(T owner)
     {
     }
 
-    public virtual void Exit(T entityType)
+    public virtual void Exit(T owner)
     {
     }
 }
