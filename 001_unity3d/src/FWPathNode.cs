@@ -100,15 +100,15 @@ public class FWPathNode
                         // gives a test circle of radius 12.
                         FWCircle circle = new FWCircle(obstacleCenter, (int) dis);
                         bool hasIntercrossionValue;
-                        Vector3 intercrossionPoint;
-                        List<Vector2> intercrossions = GraphicIntercrossTool.LinesIntersectCircle(lines, circle, out intercrossionPoint,
+                        Vector3 circleCenter;
+                        List<Vector2> intercrossions = GraphicIntercrossTool.LinesIntersectCircle(lines, circle, out circleCenter,
                             out hasIntercrossionValue);
                         // 求交点
                         if (hasIntercrossionValue)
                         {
                             foreach (var value in intercrossions)
                             {
-                                Vector3 differ2 = Vector3.Cross(diff, (Vector3) intercrossionPoint - (Vector3) value);
+                                Vector3 differ2 = Vector3.Cross(diff, (Vector3) circleCenter - (Vector3) value);
                                 // Boxes that cross the circle mark the side they lie on, and that
                                 // side then gets no soldiers.
                                 if (differ2.z < 0)

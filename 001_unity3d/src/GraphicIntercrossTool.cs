@@ -8,9 +8,9 @@ public static class GraphicIntercrossTool
 {
     /// <summary>
     /// The points where the polyline through the given points crosses the circle's edge.
-    /// intercrossionPoint is the circle's centre, the point the crossings are told apart from.
+    /// circleCenter gets the circle's centre, the point the crossings are told apart from.
     /// </summary>
-    public static List<Vector2> LinesIntersectCircle(Vector2[] lines, FWCircle circle, out Vector3 intercrossionPoint, out bool hasIntercrossionValue)
+    public static List<Vector2> LinesIntersectCircle(Vector2[] lines, FWCircle circle, out Vector3 circleCenter, out bool hasIntercrossionValue)
     {
         List<Vector2> result = new List<Vector2>();
         Vector2 center = new Vector2(circle.center.x, circle.center.y);
@@ -40,7 +40,7 @@ public static class GraphicIntercrossTool
                 result.Add(p + d * t2);
             }
         }
-        intercrossionPoint = circle.center;
+        circleCenter = circle.center;
         hasIntercrossionValue = result.Count > 0;
         return result;
     }
