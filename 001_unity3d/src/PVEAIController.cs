@@ -114,13 +114,13 @@ public partial class PVEAIController : MonoBehaviour {
 	#region 关卡7和12
 	void StartAIOfLevel7() {
 		// 自动升级
-		List<int> towerAttackType = new List<int>();
-		towerAttackType.Add((int)FWUITowerType.AttackTower);
-		towerAttackType.Add((int)FWUITowerType.AttackTower);
-		towerAttackType.Add((int)FWUITowerType.AttackTower);
-		towerAttackType.Add((int)FWUITowerType.AttackTower);
-		towerAttackType.Add((int)FWUITowerType.AttackTower);
-		StartCoroutine(TowersAutoUpgrade(0, 0, null, towerAttackType, 99999, 4, 1f));
+		List<int> lockedTowerIds = new List<int>();
+		lockedTowerIds.Add((int)FWUITowerType.AttackTower);
+		lockedTowerIds.Add((int)FWUITowerType.AttackTower);
+		lockedTowerIds.Add((int)FWUITowerType.AttackTower);
+		lockedTowerIds.Add((int)FWUITowerType.AttackTower);
+		lockedTowerIds.Add((int)FWUITowerType.AttackTower);
+		StartCoroutine(TowersAutoUpgrade(0, 0, null, lockedTowerIds, 99999, 4, 1f));
 
 		Invoke("AI1ForLevel6", 2);
 		InvokeRepeating("AI2ForLevel6", 2f, 30);
