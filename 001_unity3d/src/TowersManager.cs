@@ -569,7 +569,7 @@ public class TowersManager
     private void RefreshTechnologyValue()
     {
 
-        Dictionary<FWUIFactionColor, List<GameObject>> UIData = new Dictionary<FWUIFactionColor, List<GameObject>>();
+        Dictionary<FWUIFactionColor, List<GameObject>> technologyTowersByFaction = new Dictionary<FWUIFactionColor, List<GameObject>>();
 
         // When no technology tower exists in any faction, nothing is sent, and the UI keeps its
         // previous values.
@@ -583,10 +583,10 @@ public class TowersManager
 					// friend's. Otherwise only its own are reported.
 					if (_warManager.GetGameTeamMode() == FWUIGameTeamMode.TM2V2)
 					{
-						UIData.Add(faction, GetTeamTechnologyTowers(faction));
+						technologyTowersByFaction.Add(faction, GetTeamTechnologyTowers(faction));
 					}
 					else {
-						UIData.Add(faction, GetTechnologyTowers(faction));
+						technologyTowersByFaction.Add(faction, GetTechnologyTowers(faction));
 					}
 				}
 			}
@@ -624,15 +624,15 @@ public class TowersManager
 								technologyTowers.AddRange(GetTechnologyTowers(faction) ?? new List<GameObject>());
 
 							}
-							UIData.Add(faction, technologyTowers);
+							technologyTowersByFaction.Add(faction, technologyTowers);
 							
 						}
 					}
 				}
 			}
 		}
-		if (UIData != null && UIData.Count > 0) {
-			_warManager.RefreshTechnologyValue(UIData);
+		if (technologyTowersByFaction != null && technologyTowersByFaction.Count > 0) {
+			_warManager.RefreshTechnologyValue(technologyTowersByFaction);
 		}	
 	}
 
