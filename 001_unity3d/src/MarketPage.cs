@@ -148,14 +148,14 @@ public class MarketPage : UIPageBase
 		{
 			return;
 		}
-		GameObject gameObject = targetObject.transform.FindChild("GoodsSprite").gameObject;
-		if (null == gameObject)
+		GameObject goodsSprite = targetObject.transform.FindChild("GoodsSprite").gameObject;
+		if (null == goodsSprite)
 		{
 			return;
 		}
-		MarketGoodsItem component = targetObject.GetComponent<MarketGoodsItem>();
-		UIPropsType type = component.goods.type;
-		Messenger.Broadcast<UIPropsType, Vector3>(FWEventType.U2U_DoGoldPurchaseAnimation, type, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 0f));
+		MarketGoodsItem goodsItem = targetObject.GetComponent<MarketGoodsItem>();
+		UIPropsType type = goodsItem.goods.type;
+		Messenger.Broadcast<UIPropsType, Vector3>(FWEventType.U2U_DoGoldPurchaseAnimation, type, new Vector3(goodsSprite.transform.position.x, goodsSprite.transform.position.y, 0f));
 	}
 
 	private void OnButtonRegister()
@@ -200,11 +200,11 @@ public class MarketPage : UIPageBase
 			});
 			// Only the first title entry is looked at. If it is "props", page 1 decides which
 			// label sprite the two tab buttons get.
-			foreach (MarketGoodsTitleData current in listTitle)
+			foreach (MarketGoodsTitleData titleData in listTitle)
 			{
-				if (current.title == "props")
+				if (titleData.title == "props")
 				{
-					if (current.nPage == 1)
+					if (titleData.nPage == 1)
 					{
 						this._MaterialButton.transform.FindChild("Sprite").GetComponent<UISprite>().spriteName = "Label_Title_Dia";
 						this._CoinButton.transform.FindChild("Sprite").GetComponent<UISprite>().spriteName = "Label_Title_Material";
@@ -222,27 +222,27 @@ public class MarketPage : UIPageBase
 			{
 				if (listGoods[i].nGoods_Show != 0)
 				{
-					UIMarketGoods uIMarketGoods = new UIMarketGoods();
+					UIMarketGoods marketGoods = new UIMarketGoods();
 					// The item config lookup throws if a shown goods id is not in the config. The
 					// id is also cast directly to UIPropsType.
 					ItemInfo itemInfo = ConfigurationManager.Instance.ItemConfig.DicItemConfig[listGoods[i].nGoodsId];
-					uIMarketGoods.type = (UIPropsType)listGoods[i].nGoodsId;
-					uIMarketGoods.payMent = listGoods[i].PayMent;
-					uIMarketGoods.price = listGoods[i].nGoods_Price;
-					uIMarketGoods.describe = itemInfo.strItemDesc;
-					uIMarketGoods.name = itemInfo.strItemName;
-					uIMarketGoods.haveCount = listGoods[i].nGoods_Count;
-					uIMarketGoods._priority = listGoods[i].nGoods_priority;
-					uIMarketGoods.strSpriteIcon = itemInfo.strSpriteIcon;
+					marketGoods.type = (UIPropsType)listGoods[i].nGoodsId;
+					marketGoods.payMent = listGoods[i].PayMent;
+					marketGoods.price = listGoods[i].nGoods_Price;
+					marketGoods.describe = itemInfo.strItemDesc;
+					marketGoods.name = itemInfo.strItemName;
+					marketGoods.haveCount = listGoods[i].nGoods_Count;
+					marketGoods._priority = listGoods[i].nGoods_priority;
+					marketGoods.strSpriteIcon = itemInfo.strSpriteIcon;
 					// Page 1 goes to the material tab and page 2 to the coin tab; items on other
 					// pages are dropped.
 					switch (listGoods[i].nGoods_Page)
 					{
 					case 1:
-						this._MateriallistGoods.Add(uIMarketGoods);
+						this._MateriallistGoods.Add(marketGoods);
 						break;
 					case 2:
-						this._CoinlistGoods.Add(uIMarketGoods);
+						this._CoinlistGoods.Add(marketGoods);
 						break;
 					}
 				}
@@ -292,8 +292,8 @@ public class MarketPage : UIPageBase
 
 	private void ClearMarket()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("UI_MarketPageItem");
-		GameObject[] array2 = array;
+		GameObject[] marketItems = GameObject.FindGameObjectsWithTag("UI_MarketPageItem");
+		GameObject[] array2 = marketItems;
 		for (int i = 0; i < array2.Length; i++)
 		{
 			GameObject obj = array2[i];
@@ -309,33 +309,33 @@ public class MarketPage : UIPageBase
 	/// </summary>
 	private void UIInitGoods(string ListName, List<UIMarketGoods> ListGoods)
 	{
-		GameObject gameObject = base.gameObject.transform.FindChild("InfoLabel").gameObject;
+		GameObject infoLabel = base.gameObject.transform.FindChild("InfoLabel").gameObject;
 		if (ListGoods != null && ListGoods.Count > 0)
 		{
 			if (this._listGoodsItems == null)
 			{
 				this._listGoodsItems = new List<GameObject>();
 			}
-			gameObject.SetActive(false);
-			GameObject gameObject2 = base.gameObject.transform.FindChild(ListName).gameObject;
-			GameObject gameObject3 = gameObject2.transform.FindChild("Panel").gameObject;
-			int num = 0;
-			Vector3 a = Vector3.zero;
-			foreach (UIMarketGoods current in ListGoods)
+			infoLabel.SetActive(false);
+			GameObject listRoot = base.gameObject.transform.FindChild(ListName).gameObject;
+			GameObject panel = listRoot.transform.FindChild("Panel").gameObject;
+			int itemIndex = 0;
+			Vector3 nextItemPosition = Vector3.zero;
+			foreach (UIMarketGoods goods in ListGoods)
 			{
 				// The prefab must have a UIWidget for the height step, and the parent page must
 				// handle the "SetPanel" message.
-				GameObject gameObject4 = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/main/MarketGoodsItem"));
-				gameObject4.name = "item" + ++num;
-				gameObject4.transform.parent = gameObject3.transform;
-				gameObject4.transform.localPosition = a;
-				gameObject4.transform.localScale = new Vector3(1f, 1f, 1f);
-				gameObject4.tag = "UI_MarketPageItem";
-				gameObject4.AddComponent<MarketGoodsItem>();
-				gameObject4.GetComponent<MarketGoodsItem>().goods = current;
-				gameObject4.GetComponent<MarketGoodsItem>().manager = base.gameObject;
-				a -= new Vector3(0f, gameObject4.GetComponent<UIWidget>().localSize.y, 0f);
-				this._listGoodsItems.Add(gameObject4);
+				GameObject itemObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/main/MarketGoodsItem"));
+				itemObject.name = "item" + ++itemIndex;
+				itemObject.transform.parent = panel.transform;
+				itemObject.transform.localPosition = nextItemPosition;
+				itemObject.transform.localScale = new Vector3(1f, 1f, 1f);
+				itemObject.tag = "UI_MarketPageItem";
+				itemObject.AddComponent<MarketGoodsItem>();
+				itemObject.GetComponent<MarketGoodsItem>().goods = goods;
+				itemObject.GetComponent<MarketGoodsItem>().manager = base.gameObject;
+				nextItemPosition -= new Vector3(0f, itemObject.GetComponent<UIWidget>().localSize.y, 0f);
+				this._listGoodsItems.Add(itemObject);
 			}
 			base.gameObject.SendMessage("SetPanel");
 		}
@@ -349,9 +349,9 @@ public class MarketPage : UIPageBase
 
 	private void RefreshGoodsList()
 	{
-		foreach (GameObject current in this._listGoodsItems)
+		foreach (GameObject itemObject in this._listGoodsItems)
 		{
-			current.GetComponent<MarketGoodsItem>().SetData();
+			itemObject.GetComponent<MarketGoodsItem>().SetData();
 		}
 		Logs.Log("RefreshFriendList End--------", LogLevel.NORMAL);
 	}
@@ -383,19 +383,19 @@ public class MarketPage : UIPageBase
 	public void BuyProps(GameObject targetObject)
 	{
 		this.purchasedItemObject_ = targetObject;
-		MarketGoodsItem component = targetObject.GetComponent<MarketGoodsItem>();
-		this._goods = component.goods;
-		string text = string.Empty;
+		MarketGoodsItem goodsItem = targetObject.GetComponent<MarketGoodsItem>();
+		this._goods = goodsItem.goods;
+		string currencyName = string.Empty;
 		switch (this._goods.payMent)
 		{
 		case UIPayment.Coin:
-			text = "金币";
+			currencyName = "金币";
 			break;
 		case UIPayment.Diamond:
-			text = "钻石";
+			currencyName = "钻石";
 			break;
 		case UIPayment.RMB:
-			text = "人民币";
+			currencyName = "人民币";
 			break;
 		}
 		// Shows a confirm prompt in the form "Spend {price}{currency} to buy {name}?", with the
@@ -404,7 +404,7 @@ public class MarketPage : UIPageBase
 		{
 			"是否花费[F9F900]",
 			this._goods.price,
-			text,
+			currencyName,
 			"[-]购买[F9F900]",
 			this._goods.name,
 			"[-]?"
