@@ -293,10 +293,9 @@ public class MarketPage : UIPageBase
 	private void ClearMarket()
 	{
 		GameObject[] marketItems = GameObject.FindGameObjectsWithTag("UI_MarketPageItem");
-		GameObject[] array2 = marketItems;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < marketItems.Length; i++)
 		{
-			GameObject obj = array2[i];
+			GameObject obj = marketItems[i];
 			UnityEngine.Object.Destroy(obj);
 			obj.SetActive(false);
 			obj = null;
