@@ -103,15 +103,15 @@ public class PVEBigMap : MonoBehaviour
 		GameObject starAndLevelCountViewObj = PVEUIManager.Instance.StarAndLevelCountViewObj;
 		if (starAndLevelCountViewObj != null)
 		{
-			Transform transform = starAndLevelCountViewObj.transform.FindChild("StarCount");
-			if (transform != null)
+			Transform starCountTransform = starAndLevelCountViewObj.transform.FindChild("StarCount");
+			if (starCountTransform != null)
 			{
-				transform.GetComponent<UIButton>().isEnabled = false;
+				starCountTransform.GetComponent<UIButton>().isEnabled = false;
 			}
-			Transform transform2 = starAndLevelCountViewObj.transform.FindChild("LevelCount");
-			if (transform2 != null)
+			Transform levelCountTransform = starAndLevelCountViewObj.transform.FindChild("LevelCount");
+			if (levelCountTransform != null)
 			{
-				transform2.GetComponent<UIButton>().isEnabled = false;
+				levelCountTransform.GetComponent<UIButton>().isEnabled = false;
 			}
 		}
 		// 禁用成就按钮
@@ -171,15 +171,15 @@ public class PVEBigMap : MonoBehaviour
 		GameObject starAndLevelCountViewObj = PVEUIManager.Instance.StarAndLevelCountViewObj;
 		if (starAndLevelCountViewObj != null)
 		{
-			Transform transform = starAndLevelCountViewObj.transform.FindChild("StarCount");
-			if (transform != null)
+			Transform starCountTransform = starAndLevelCountViewObj.transform.FindChild("StarCount");
+			if (starCountTransform != null)
 			{
-				transform.GetComponent<UIButton>().isEnabled = true;
+				starCountTransform.GetComponent<UIButton>().isEnabled = true;
 			}
-			Transform transform2 = starAndLevelCountViewObj.transform.FindChild("LevelCount");
-			if (transform2 != null)
+			Transform levelCountTransform = starAndLevelCountViewObj.transform.FindChild("LevelCount");
+			if (levelCountTransform != null)
 			{
-				transform2.GetComponent<UIButton>().isEnabled = true;
+				levelCountTransform.GetComponent<UIButton>().isEnabled = true;
 			}
 		}
 		// 启用成就按钮
@@ -232,19 +232,19 @@ public class PVEBigMap : MonoBehaviour
 			return;
 		}
 		// 隐藏所有关卡按钮
-		foreach (GameObject current in from flagObj in this.flagArray
+		foreach (GameObject flag in from flagObj in this.flagArray
 			where (flagObj != null)
 			select flagObj)
 		{
-			current.SetActive(false);
+			flag.SetActive(false);
 		}
 		// 隐藏所有轨迹点
 		IEnumerable<GameObject> pathPointObjectEnum = from pointObj in this.pathPointArray
 			where (pointObj != null)
 			select pointObj;
-		foreach (GameObject current in pathPointObjectEnum)
+		foreach (GameObject pathPoint in pathPointObjectEnum)
 		{
-			current.SetActive(false);
+			pathPoint.SetActive(false);
 		}
 	}
 
@@ -274,13 +274,13 @@ public class PVEBigMap : MonoBehaviour
 			}
 		}
 
-		int num = PVELevelsConfig.Instance.GetLevelFLagPosXByLevelId(unlockedLevelsCount);
+		int flagX = PVELevelsConfig.Instance.GetLevelFLagPosXByLevelId(unlockedLevelsCount);
 		// The flag X is offset by 480 before centring; this value is only used here.
-		num += 480;
+		flagX += 480;
 		// Shift that puts the flag at the horizontal middle of the screen, measured in UI units of
 		// a 640-high screen. Example: a 1136x640 screen gives 568 half-width, so a flag at x 300
 		// (780 after the +480 offset) gives a shift of 568 - 780 = -212, which is then clamped.
-		float shift = (float)Screen.width * 640f / (float)Screen.height / 2f - (float)num;
+		float shift = (float)Screen.width * 640f / (float)Screen.height / 2f - (float)flagX;
 		this.SetBigMapShift(shift);
 	}
 
@@ -313,8 +313,8 @@ public class PVEBigMap : MonoBehaviour
 			this.pathPointArray = new GameObject[PVEPathPointConfig.PosArray.Length];
 			// LevelPointIndex maps a count of won levels to how many trail dots are shown; the
 			// count is capped at 29 so the lookup stays inside the table once every level is won.
-			int num = PVEPathPointConfig.LevelPointIndex[Mathf.Min(this.PreStateInfo.TotalWonLevelCount, 29)];
-			for (int j = 0; j < num; j++)
+			int pathPointCount = PVEPathPointConfig.LevelPointIndex[Mathf.Min(this.PreStateInfo.TotalWonLevelCount, 29)];
+			for (int j = 0; j < pathPointCount; j++)
 			{
 				this.AddNewPathPoint(j);
 			}
@@ -346,13 +346,13 @@ public class PVEBigMap : MonoBehaviour
 
 	private GameObject AddNewFlag(PVELevelStateInfo levelStateInfo, bool willDoDropAnim)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("UI/PVE/LevelFlag")) as GameObject;
-		if (gameObject != null)
+		GameObject flagObject = UnityEngine.Object.Instantiate(Resources.Load("UI/PVE/LevelFlag")) as GameObject;
+		if (flagObject != null)
 		{
-			gameObject.transform.parent = this.levelsParent;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.name = "Level" + levelStateInfo.LevelId.ToString("D2");
-			gameObject.tag = "PVEMainMenuLevelFlagButton";
+			flagObject.transform.parent = this.levelsParent;
+			flagObject.transform.localScale = Vector3.one;
+			flagObject.name = "Level" + levelStateInfo.LevelId.ToString("D2");
+			flagObject.tag = "PVEMainMenuLevelFlagButton";
 
 			Vector3 flagPos = new Vector3((float)PVELevelsConfig.Instance.GetLevelFLagPosXByLevelId(levelStateInfo.LevelId),
 			                           (float)PVELevelsConfig.Instance.GetLevelFLagPosYByLevelId(levelStateInfo.LevelId), 0f);
@@ -360,23 +360,23 @@ public class PVEBigMap : MonoBehaviour
 
 			// A flag that will drop starts at y 355, above its target, and DoDropAnim tweens it
 			// down to its configured spot.
-			gameObject.transform.localPosition = willDoDropAnim ? new Vector3(flagPos.x, 355, 0) : flagPos;
+			flagObject.transform.localPosition = willDoDropAnim ? new Vector3(flagPos.x, 355, 0) : flagPos;
 			
 			// 如果播放下落动画
 			if (willDoDropAnim)
 			{
 				// 置灰并停用关卡按钮
-				PVEUIEventManager.Instance.Register(gameObject, false);
+				PVEUIEventManager.Instance.Register(flagObject, false);
 			}
 
-			Transform levelIdLabelTran = gameObject.transform.FindChild("LevelId");
+			Transform levelIdLabelTran = flagObject.transform.FindChild("LevelId");
 			if (levelIdLabelTran != null)
 			{
 				UILabel levelIdLabel = levelIdLabelTran.GetComponent<UILabel>();
 				levelIdLabel.text = string.Empty + levelStateInfo.LevelId;
 			}
-			this.flagArray[levelStateInfo.LevelId - 1] = gameObject;
-			Transform crownTran = gameObject.transform.FindChild("Crown");
+			this.flagArray[levelStateInfo.LevelId - 1] = flagObject;
+			Transform crownTran = flagObject.transform.FindChild("Crown");
 			if (crownTran != null)
 			{
 				// Three stars show as a crown instead of star icons, so the stars are hidden and
@@ -385,7 +385,7 @@ public class PVEBigMap : MonoBehaviour
 			}
 			for (int i = 1; i <= 3; i++)
 			{
-				Transform starTran = gameObject.transform.FindChild("Star" + i);
+				Transform starTran = flagObject.transform.FindChild("Star" + i);
 				if (starTran != null)
 				{
 					if (levelStateInfo.StarCount == 3)
@@ -405,7 +405,7 @@ public class PVEBigMap : MonoBehaviour
 					}
 				}
 			}
-			UIButton flagButton = gameObject.GetComponent<UIButton>();
+			UIButton flagButton = flagObject.GetComponent<UIButton>();
 			if (levelStateInfo.WonBefore)
 			{
 				flagButton.normalSprite = "Sprite_War_Checkpoint_passed";
@@ -431,36 +431,36 @@ public class PVEBigMap : MonoBehaviour
 				}
 				// Flags that are unlocked but not yet won carry a sword above and a red circle
 				// below; DoAnimation removes both once the level is won.
-				GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/PVE/LevelFlag_Sword"));
-				gameObject2.name = "LevelFlag_Sword";
-				gameObject2.transform.parent = gameObject.transform;
-				gameObject2.transform.localScale = Vector3.one;
-				gameObject2.transform.localPosition = new Vector3(0f, 57f, 0f);
-				GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/PVE/LevelFlag_RedCircle"));
-				gameObject3.name = "LevelFlag_RedCircle";
-				gameObject3.transform.parent = gameObject.transform;
-				gameObject3.transform.localScale = Vector3.one;
-				gameObject3.transform.localPosition = new Vector3(0f, -64f, 0f);
+				GameObject sword = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/PVE/LevelFlag_Sword"));
+				sword.name = "LevelFlag_Sword";
+				sword.transform.parent = flagObject.transform;
+				sword.transform.localScale = Vector3.one;
+				sword.transform.localPosition = new Vector3(0f, 57f, 0f);
+				GameObject redCircle = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/PVE/LevelFlag_RedCircle"));
+				redCircle.name = "LevelFlag_RedCircle";
+				redCircle.transform.parent = flagObject.transform;
+				redCircle.transform.localScale = Vector3.one;
+				redCircle.transform.localPosition = new Vector3(0f, -64f, 0f);
 			}
-			this.flagArray[levelStateInfo.LevelId - 1] = gameObject;
+			this.flagArray[levelStateInfo.LevelId - 1] = flagObject;
 		}
 		else
 		{
 			Logs.LogError("Init Flag Error!", LogLevel.NORMAL);
 		}
-		return gameObject;
+		return flagObject;
 	}
 
 	private GameObject AddNewPathPoint(int index)
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/PVE/PathPoint"));
-		gameObject.transform.parent = this.pathPointsParent;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.name = "Point" + index.ToString("D2");
-		gameObject.transform.localPosition = PVETools.AdjustPosition(PVEPathPointConfig.PosArray[index]);
-		gameObject.transform.localRotation = PVEPathPointConfig.QuaternionArray[index];
-		this.pathPointArray[index] = gameObject;
-		return gameObject;
+		GameObject pathPoint = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/PVE/PathPoint"));
+		pathPoint.transform.parent = this.pathPointsParent;
+		pathPoint.transform.localScale = Vector3.one;
+		pathPoint.name = "Point" + index.ToString("D2");
+		pathPoint.transform.localPosition = PVETools.AdjustPosition(PVEPathPointConfig.PosArray[index]);
+		pathPoint.transform.localRotation = PVEPathPointConfig.QuaternionArray[index];
+		this.pathPointArray[index] = pathPoint;
+		return pathPoint;
 	}
 
 	private IEnumerator DoAnimation(int levelId, bool onlyStarCountChange, int preStarCount, int currentStarCount, OnShowFlagsCompleted onCompleted = null)
