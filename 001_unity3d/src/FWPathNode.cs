@@ -108,7 +108,7 @@ public class FWPathNode
                         {
                             foreach (var value in intercrossions)
                             {
-                                Vector3 differ2 = Vector3.Cross(diff, (Vector3) circleCenter - (Vector3) value);
+                                Vector3 differ2 = Vector3.Cross(diff, circleCenter - (Vector3) value);
                                 // Boxes that cross the circle mark the side they lie on, and that
                                 // side then gets no soldiers.
                                 if (differ2.z < 0)

@@ -109,7 +109,7 @@ public class Map
         {
             colliderList.Add(new ColliderInfo
             {
-                colliderType = (FWColliderType)(int)collider.colliderType,
+                colliderType = (FWColliderType)collider.colliderType,
                 position = ToVector3(collider.position),
                 center = ToVector3(collider.center),
                 size = ToVector3(collider.size),
