@@ -85,7 +85,7 @@ public class LotteryPage : MonoBehaviour
         {
             loots.Add(ConfigurationManager.Instance.ItemConfig.DicItemConfig[item.itemId].strItemName + " x" + item.itemCount);
         }
-        labelResult.text = string.Join(", ", loots.ToArray());
+        labelResult.text = string.Join(", ", loots);
         Messenger.Broadcast(FWEventType.U2G_RequestBag);
         Messenger.Broadcast(FWEventType.U2G_PAY_GET_Balance);
     }
