@@ -106,10 +106,9 @@ public class FingerActionController : MonoBehaviour
         {
             if (type != towerType && type != FWUITowerType.Rune && i < buttons.Length)
             {
-                FWUITowerType toType = type;
                 UIEventListener.Get(changeTypePanel.transform.FindChild(buttons[i++]).gameObject).onClick = go =>
                 {
-                    Messenger.Broadcast<GameObject, FWUITowerType>(FWEventType.UserAction_ChangeType, tower, toType);
+                    Messenger.Broadcast<GameObject, FWUITowerType>(FWEventType.UserAction_ChangeType, tower, type);
                     Select(null);
                 };
             }
