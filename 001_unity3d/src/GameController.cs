@@ -751,7 +751,7 @@ public class GameController : MonoBehaviour , NoticePage.INoticePage{
             ActiveLogic.StartActiveLogic();
 
             //请求萌宠状态
-            _ = FWPetLogic.Instance;
+            FWPetLogic petLogic = FWPetLogic.Instance;
 
         }
         else
