@@ -158,6 +158,21 @@ public class PvpTests : GameSession
         RunUntil(() => GameObject.Find("UI Root/CountDownPanel(Clone)") == null, "the end of the countdown");
     }
 
+    // From the panel: 1vN, start; the rivals queue too, and the gate's next round starts the match with the players it has.
+    private void QueueOneAgainstMany(UserRecord user, params Opponent[] rivals)
+    {
+        Click(Panel + "/Button1vN");
+        RunFor(0.5);
+        Click(Panel + "/PanelPrepare/ButtonStart");
+        RunUntil(() => servers.Gate.QueuedUsers.Contains(user.Uid), "the player in the 1vN queue");
+        foreach (Opponent o in rivals)
+        {
+            o.Queue(Login.TeamMode.TM1VN);
+            RunUntil(() => servers.Gate.QueuedUsers.Contains(o.User.Uid), o.User.Uid + " queued");
+        }
+        servers.Gate.MatchWait = TimeSpan.Zero;
+    }
+
     private void RivalSurrenders(UserRecord user, Opponent rival)
     {
         rival.Send(FWProtocol.FW_P_GAME_EVENT, new FWProtoPackage.GameEvent { userId = rival.User.Uid, eventType = FWProtoPackage.GameEventType.UserSurrender, gameSessionID = servers.Gate.GameSessionOf(user.Uid) });
@@ -330,16 +345,7 @@ public class PvpTests : GameSession
     {
         var (user, rival) = AtPvpPanel();
         Opponent second = NewOpponent("Second");
-        Click(Panel + "/Button1vN");
-        RunFor(0.5);
-        Click(Panel + "/PanelPrepare/ButtonStart");
-        RunUntil(() => servers.Gate.QueuedUsers.Contains(user.Uid), "the player in the 1vN queue");
-        foreach (Opponent o in new[] { rival, second })
-        {
-            o.Queue(Login.TeamMode.TM1VN);
-            RunUntil(() => servers.Gate.QueuedUsers.Contains(o.User.Uid), o.User.Uid + " queued");
-        }
-        servers.Gate.MatchWait = TimeSpan.Zero; // the gate's next round starts the match with the three it has
+        QueueOneAgainstMany(user, rival, second);
 
         RunUntil(() => Label(Icons + "LowerRight/name_bg/name_label") == "[06d001]Second[-]", "the third player's icon", 15);
         Assert.Equal("[e63217]Rival[-]", Label(Icons + "UpperRight/name_bg/name_label"));
@@ -387,6 +393,71 @@ public class PvpTests : GameSession
         Assert.Equal(1010, Convert.ToInt32(rival.User.Profile["score"]));
         Assert.Equal(FWProtoPackage.GameEventType.GameOver, rival.Last<FWProtoPackage.GameEvent>(FWProtocol.FW_P_GAME_EVENT).eventType);
         RunUntil(() => Convert.ToInt32(((Dictionary<string, object>)user.Tasks[1])["complete"]) == 1, "the match counted toward the PVP task"); // lost, yet played
+    }
+
+    // Opened a second time, the panel again waits for its four replies (ladder, friends' ladder, friends, buff shop).
+    [Fact]
+    public void ThePvpPanelOpenedAgainWaitsForAllItsData()
+    {
+        AtHome();
+        Click(PvpButton);
+        RunUntil(() => GameObject.Find(Panel) != null, "the PVP panel");
+        RunFor(0.5);
+        Click(Panel + "/ButtonBack");
+        RunUntil(() => GameObject.Find(Panel) == null, "the home screen");
+        RunFor(0.5);
+
+        bool? panelAtFirstReply = null;
+        Messenger.AddListener<List<UIUserRankItem>, UIUserRankItem, string>(FWEventType.G2U_RespondRank, (list, self, type) => panelAtFirstReply ??= GameObject.Find(Panel) != null);
+        Messenger.AddListener<List<FWUIUserData>>(FWEventType.G2U_RespondFriends, list => panelAtFirstReply ??= GameObject.Find(Panel) != null);
+        Messenger.AddListener<NetWorkHttpError, List<MarketGoods>, FWMarketType, List<MarketGoodsTitleData>>(FWEventType.G2U_RespondShopList, (error, list, type, titles) => panelAtFirstReply ??= GameObject.Find(Panel) != null);
+        Click(PvpButton);
+        RunUntil(() => GameObject.Find(Panel) != null, "the PVP panel again");
+        Assert.False(panelAtFirstReply);
+    }
+
+    // He surrenders in a 1vN of three and leaves from the pause button, which then offers only exit; the match's
+    // pause button and players' icons go with it. His next match, a friend's 2v2 he joins, starts as a new one.
+    [Fact]
+    public void AfterSurrenderingHeLeavesTheMatchAndHisNextMatchStartsAsNew()
+    {
+        var (user, friend) = AtHomeWithAFriend();
+        Opponent rival = NewOpponent("Rival"), second = NewOpponent("Second");
+        Click(PvpButton);
+        RunUntil(() => GameObject.Find(Panel) != null, "the PVP panel");
+        RunFor(0.5);
+        QueueOneAgainstMany(user, rival, second);
+
+        const string Window = "UI Root/GamePauseConfirmwindow(Clone)";
+        RunUntil(() => GameObject.Find(PauseButton) != null, "the pause button", 30);
+        Click(PauseButton);
+        RunUntil(() => GameObject.Find(Window) != null, "the surrender window");
+        RunFor(0.5);
+        Click(Window + "/confirm");
+        RunUntil(() => GameObject.Find(PauseButton) != null && GameObject.Find(Window) == null, "the pause button after surrendering");
+        Click(PauseButton);
+        RunUntil(() => GameObject.Find(Window) != null, "the exit window");
+        Assert.Equal("Sprite_Text_Exit", GameObject.Find(Window + "/confirm/Sprite").GetComponent<UISprite>().spriteName);
+        RunFor(0.5);
+        Click(Window + "/confirm");
+        RunUntil(() => GameObject.Find(Panel) != null, "back on the PVP panel");
+        RunFor(0.5);
+        Assert.Null(GameObject.Find("UI Root/PVP_PausePanel"));
+        Assert.Null(GameObject.Find(Icons.TrimEnd('/')));
+
+        const string Invitation = "InviteRequestHandler/InviteConfirmLayer(Clone)";
+        friend.Send(FWProtocol.FW_CS_INVITE_GAME, new Login.InviteGame { UserID = friend.User.Uid, GameTeamMode = Login.TeamMode.TM2V2, Mode = Login.GameMode.Normal, FriendIDs = { user.Uid } });
+        RunUntil(() => GameObject.Find(Invitation) != null, "the invitation");
+        RunFor(0.2);
+        Click(Invitation + "/ButtonConfirm");
+        RunUntil(() => friend.Last<Login.NotifyUserInviteState>(FWProtocol.FW_SC_NOTIFY_JOIN_GAME)?.Type == Login.NotifyUserInviteState.NotifyType.JOIN, "the join at the friend");
+        friend.Queue(Login.TeamMode.TM2V2);
+        foreach (Opponent o in new[] { NewOpponent("Third"), NewOpponent("Fourth") }) o.Queue(Login.TeamMode.TM2V2);
+        RunUntil(() => Label(Icons + "LowerRight/name_bg/name_label") == "[06d001]Server Hero[-]", "the 2v2 and his icon as the friend's teammate", 30);
+        RunUntil(() => GameObject.Find(PauseButton) != null, "the pause button", 30);
+        Click(PauseButton);
+        RunUntil(() => GameObject.Find(Window) != null, "the pause window");
+        Assert.Equal("Sprite_Text_Lose", GameObject.Find(Window + "/confirm/Sprite").GetComponent<UISprite>().spriteName);
     }
 
     [Fact]

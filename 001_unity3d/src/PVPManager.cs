@@ -637,6 +637,7 @@ public class PVPManager : WarManager {
         GameScenePropertiesService.SetGameTeamMode(FWUIGameTeamMode.TM1VN);
 
         _mainClientUserId = 0;
+        _pauseState = 0;
     }
 
     /// <summary>
@@ -747,6 +748,7 @@ public class PVPManager : WarManager {
         ClearResultWindow();
         ResetStates();
         ClearTools();
+        FWPlayersIconsMgr.Instance.HidePVPPlayersIcons();
 		
         base.EndGame();
     }
@@ -853,8 +855,8 @@ public class PVPManager : WarManager {
             //是否认输
             if(_resultChecker != null && GetGameTeamMode() == FWUIGameTeamMode.TM1VN && _resultChecker.GetComponent<PVPGameResultChecker>().CheckIsLose(GetFaction()))
             {
-                // Once set to 1, the pause state stays 1, because only Start sets it back to 0.
-                // After a surrender, pressing pause always offers exit instead.
+                // Once set to 1, the pause state stays 1 until ResetStates sets it back to 0 for the
+                // next match. After a surrender, pressing pause offers exit instead.
                 _pauseState = 1;
             }
             PauseGame(true);
@@ -887,11 +889,11 @@ public class PVPManager : WarManager {
                 confirmWindow.GetComponent<GamePauseConfirmWindow>().Show("是否离开战斗？", "Exit", () =>
                 {
                     Messenger.Broadcast(FWEventType.U2G_UserExitGame);
-                    LeaveGameSense(GetGameTeamMode());
                     Destroy(confirmWindow);
                     _pauseState = 1;
                     ShowPauseButton();
                     PauseGame(false);
+                    LeaveGameSense(GetGameTeamMode());
                 }, () =>
                 {
                     Destroy(confirmWindow);

@@ -671,6 +671,7 @@ public class PanelHome : StateMachine
             // Stored before the responses come back, because HomeStatePvP.enter reads it when the
             // transition finally happens.
             initialPvPState_ = status;
+            globalRankDataPrepared_ = friendRankDataPrepared_ = friendUserDataPrepared_ = buffferDataPrepared_ = false;
 
             int userId = FWUserManager.GetInstance().GetUserData().id;
             // Four requests go out together. The PvP page opens only after all four responses have
