@@ -62,6 +62,31 @@ public class BattleTests
             FWUserManager.GetInstance().ClearMyUserInfoCache();
         }
     }
+
+    // A timed attack bonus (a pet's passive skill hands one to each soldier row) is given at once and taken back when its time is up.
+    [Fact]
+    public void ATimedAttackBonusIsGivenAtOnceAndTakenBackWhenItsTimeIsUp()
+    {
+        EngineLoop.Reset();
+        float bonus = 0;
+        Callback<int, EntityBufferType_Attack, float> rowAttack = (entityId, source, value) => bonus += value;
+        Messenger.AddListener(FWEventType.BufferEvent_SoldierRow_AttackAddition, rowAttack);
+        FWBaseGameEntity row = new GameObject("SoldierRow").AddComponent<FWBaseGameEntity>();
+        try
+        {
+            row.BuffManager.AddBuff(new FWBuffArmyAttackAddition { AdditionValue = 10, TotalTime = 2, BuffSource = EntityBufferType_Attack.Pet, Decrease = false });
+            Assert.Equal(10, bonus);
+            EngineLoop.RunFor(1f);
+            Assert.Equal(10, bonus);
+            EngineLoop.RunFor(1.5f);
+            Assert.Equal(0, bonus);
+        }
+        finally
+        {
+            row.DestroySelf();
+            Messenger.RemoveListener(FWEventType.BufferEvent_SoldierRow_AttackAddition, rowAttack);
+        }
+    }
 }
 
 // The campaign as the player meets it: from the home screen's PVE button to the big map, a level's
@@ -182,6 +207,30 @@ public class PveCampaignTests : GameSession
         Assert.Equal(FWProtoPackage.TowerLevel.TowerLevel_2, Tower(4).towerInfo.level);
         Assert.False(FWNewbieGuideManager.Instance.HasGuideShowing());
         Assert.Null(GameObject.Find("UI Root/NPC_UI"));
+    }
+
+    // Level 10's guide (FWNewbieGuideOfTechnologyTower) watches the altar, tower 8: it ends when his army holds it,
+    // also when the enemy took it first.
+    [Fact]
+    public void LevelTensGuideEndsWhenHeTakesTheAltarAfterTheEnemy()
+    {
+        AtHome();
+        EnterLevel("Level10");
+        Stopwatch tapping = Stopwatch.StartNew();
+        RunUntil(() =>
+        {
+            if (tapping.Elapsed.TotalSeconds > 1.2) { Click("UI Root/NPC_UI"); tapping.Restart(); }
+            return GameObject.Find("Finger") != null;
+        }, "the guide's drag demo", 30);
+
+        TowersManager.GetInstance().SendTowerDispatchArmy(1, new List<FWUIDispatchInfo> { new FWUIDispatchInfo { fromTowerId = 1, targetTowerId = 8, dispatchCount = 20 } });
+        RunUntil(() => Tower(8).towerInfo.faction == FWProtoPackage.FactionColor.Red, "the enemy on the altar", 40);
+        RunUntil(() =>
+        {
+            if (tapping.Elapsed.TotalSeconds > 2) { Dispatch(9, 8); Dispatch(4, 8); tapping.Restart(); }
+            return FWPlayerPrefs.GetNewbieGuideofTechnologyTowerStatus();
+        }, "the guide to end when he holds the altar", 60);
+        Assert.Equal(FWProtoPackage.FactionColor.Blue, Tower(8).towerInfo.faction);
     }
 
     private static float ArmySpeed(FWProtoPackage.FactionColor faction)

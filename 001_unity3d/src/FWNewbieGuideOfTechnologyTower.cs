@@ -81,15 +81,15 @@ public class FWNewbieGuideOfTechnologyTower : FWNewbieGuideBase
     /// <param name="completeCallback">Complete callback.</param>
     private IEnumerator CheckTower8state(System.Action completeCallback)
     {
-        // Waits in 0.1-second steps while tower 8 has no faction. If tower 8 is missing, its first
-        // faction is not Blue, or the buff icon is not found, completeCallback never runs.
+        // Waits in 0.1-second steps until Blue holds tower 8. If tower 8 is missing or the buff icon
+        // is not found, completeCallback never runs.
         GameObject tower8 = TowersManager.GetInstance().GetTowerById(8);
         if (tower8 != null)
         {
             TowerEntity tower = tower8.GetComponent<TowerEntity>();
             if (tower != null)
             {
-                while (tower.towerInfo.faction == FWUIFactionColor.Colourless)
+                while (tower.towerInfo.faction != FWUIFactionColor.Blue)
                 {
                     yield return new WaitForSeconds(.1f);
                 }

@@ -40,12 +40,8 @@ public class FWBuffArmyAttackAddition : FWBuffBase
         }
         else
         {
-            // In the timed, non-decreasing case no bonus is sent here. The only broadcast is the
-            // minus AdditionValue at expiry.
-            if (Decrease)
-            {
-                Notify(AdditionValue);
-            }
+            // The timed bonus is sent here in both modes; Update takes it back, at once or drained.
+            Notify(AdditionValue);
         }
         return new List<FWBuffBase>();
     }
