@@ -127,12 +127,13 @@ public class FWBuffTowerAttack : FWBuffBase
     }
 
     /// <summary>
-    /// This handler takes no tower id, so every tower buff subscribed to this event receives every
-    /// soldier. An army already present gets the soldier appended, and duplicate entries are not
-    /// checked.
+    /// Ignores events meant for other towers. An army already present gets the soldier appended,
+    /// and duplicate entries are not checked.
     /// </summary>
-    private void IntoAttackScope(int armyId, GameObject soldierObj)
+    private void IntoAttackScope(int entityId, int armyId, GameObject soldierObj)
     {
+        if (entityId != BuffManager.GetEntityId()) return;
+
         bool isContatins = false;
         foreach (var dic in _soldiersInAttackScope)
         {
@@ -154,8 +155,10 @@ public class FWBuffTowerAttack : FWBuffBase
     /// Removes the whole group once its army has no soldiers left. The loop breaks right away, so
     /// the foreach is not continued after the list changes.
     /// </summary>
-    private void LeaveAttackScope(int armyId, GameObject soldierObj)
+    private void LeaveAttackScope(int entityId, int armyId, GameObject soldierObj)
     {
+        if (entityId != BuffManager.GetEntityId()) return;
+
         foreach (var dic in _soldiersInAttackScope)
         {
             if (dic != null && dic.ContainsKey(armyId))
@@ -176,8 +179,8 @@ public class FWBuffTowerAttack : FWBuffBase
     /// </summary>
     public override List<FWBuffBase> Apply()
     {
-        Messenger.AddListener<int, GameObject>(FWEventType.BufferEvent_Soldier_IntoAttackScope, IntoAttackScope);
-        Messenger.AddListener<int, GameObject>(FWEventType.BufferEvent_Soldier_LeaveAttackScope, LeaveAttackScope);
+        Messenger.AddListener<int, int, GameObject>(FWEventType.BufferEvent_Soldier_IntoAttackScope, IntoAttackScope);
+        Messenger.AddListener<int, int, GameObject>(FWEventType.BufferEvent_Soldier_LeaveAttackScope, LeaveAttackScope);
         Messenger.AddListener<int, float>(FWEventType.BufferEvent_Tower_AttackSpeedChanged, OnAttackSpeedChanged);
         Messenger.Broadcast<int>(FWEventType.BufferEvent_Tower_AttackBuffAdded, BuffManager.GetEntityId());
         return new List<FWBuffBase>();
@@ -202,7 +205,7 @@ public class FWBuffTowerAttack : FWBuffBase
         base.Unload();
         Actived = false;
         Messenger.RemoveListener<int, float>(FWEventType.BufferEvent_Tower_AttackSpeedChanged, OnAttackSpeedChanged);
-        Messenger.RemoveListener<int, GameObject>(FWEventType.BufferEvent_Soldier_IntoAttackScope, IntoAttackScope);
-        Messenger.RemoveListener<int, GameObject>(FWEventType.BufferEvent_Soldier_LeaveAttackScope, LeaveAttackScope);
+        Messenger.RemoveListener<int, int, GameObject>(FWEventType.BufferEvent_Soldier_IntoAttackScope, IntoAttackScope);
+        Messenger.RemoveListener<int, int, GameObject>(FWEventType.BufferEvent_Soldier_LeaveAttackScope, LeaveAttackScope);
     }
 }

@@ -82,7 +82,7 @@ public class FWBuffTowerChainLightingAttack : FWBuffBase
     }
 
     /// <summary>
-    /// Uses the three-argument scope events with a tower id, unlike FWBuffTowerAttack. The event
+    /// Uses the three-argument scope events with a tower id, as FWBuffTowerAttack does. The event
     /// types must match the broadcaster's signature.
     /// </summary>
     public override List<FWBuffBase> Apply()
