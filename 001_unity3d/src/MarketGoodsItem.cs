@@ -85,12 +85,14 @@ public class MarketGoodsItem : MonoBehaviour
 			{
 				this._state = MarketGoodsItemState.Active;
 			}
-			// Only the first entry of listBuff is read, and its count is copied onto this item no
-			// matter what type the entry is.
+			// The held count of this item's own type, from the first listBuff entry of that type.
 			foreach (UIPropsItem uIPropsItem in userData.listBuff)
 			{
-				this._goods.haveCount = uIPropsItem.count;
-				break;
+				if (uIPropsItem.type == (int)this._goods.type)
+				{
+					this._goods.haveCount = uIPropsItem.count;
+					break;
+				}
 			}
 		}
 		this.Refresh();
