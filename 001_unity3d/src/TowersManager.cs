@@ -1029,13 +1029,14 @@ public class TowersManager
 	private List<GameObject> GetTeamTechnologyTowers(FWUIFactionColor faction)
 	{
 		FWUIFactionColor friendFaction = _warManager.GetFriendFaction(faction);
-		// The faction's own list is returned live and the friend's towers are appended to it in
-		// place. Each refresh therefore grows the stored list of this faction.
+		// The friend's towers are appended to a copy, so the stored list of this faction stays as it
+		// is.
 		List<GameObject> technologyTowers = GetTechnologyTowers(faction);
 		if (friendFaction != faction && friendFaction != FWUIFactionColor.Colourless) {
 			List<GameObject> technologyTowersFriend = GetTechnologyTowers (friendFaction);
 			if (technologyTowersFriend != null) {
 				if (technologyTowers != null) {
+					technologyTowers = new List<GameObject>(technologyTowers);
 					technologyTowers.AddRange (GetTechnologyTowers (friendFaction));
 				} else {
 					technologyTowers = GetTechnologyTowers (friendFaction);
