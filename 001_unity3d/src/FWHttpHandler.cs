@@ -111,7 +111,12 @@ public class FWHttpHandler
                 {
                     Debug.Log("55555555555555555");
                     StreamReader streamReader = new StreamReader(streamResponse);
-                    Debug.Log("Request OK! " + streamReader.ReadToEnd());
+                    string text = streamReader.ReadToEnd();
+                    Debug.Log("Request OK! " + text);
+                    if (callback != null)
+                    {
+                        callback(MiniJSON.Json.Deserialize(text) as Dictionary<string, object>);
+                    }
                     streamReader.Close();
                     streamResponse.Close();
                 }
