@@ -7,7 +7,8 @@ using UnityEngine;
 [Serializable]
 public struct FWPetCombatPower
 {
-    [SerializeField]
+    [field: SerializeField]
     public int PetId { get; set; }
+    [field: SerializeField]
     public int CombatPower { get; set; }
 }
